@@ -1,0 +1,31 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Xml.Serialization;
+
+#pragma warning disable 108
+#pragma warning disable 114
+
+namespace VdcCommon.BusinessEntities {
+    [GeneratedCode("svcutil", "3.0.4506.648")]
+    [Serializable]
+    [DesignerCategory("code")]
+    [XmlType(Namespace = "http://service.engine.ovirt.org")]
+    public class AddVdsActionParameters : VdsOperationActionParameters
+    {
+        private bool AddPendingField;
+
+        [XmlElement(Form = System.Xml.Schema.XmlSchemaForm.Unqualified, Order = 0)]
+        public bool AddPending {
+            get {
+                return this.AddPendingField;
+            }
+            set {
+                if ((this.AddPendingField.Equals(value) != true)) {
+                    this.AddPendingField = value;
+                    this.RaisePropertyChanged("AddPending");
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,37 @@
+namespace VdcCommon.BusinessEntities {
+    using System;
+    
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "3.0.4506.648")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://service.engine.belraro.org")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public class IsVdsWithSameHostExistParameters : VdcQueryParametersBase {
+        
+        private string hostNameField;
+
+        public IsVdsWithSameHostExistParameters() {
+        }
+
+        public IsVdsWithSameHostExistParameters(string hostName) {
+            this.HostName = hostName;
+        }
+
+        public override RegisterableQueryReturnDataType GetReturnedDataTypeByVdcQueryType(VdcQueryType queryType) {
+            return RegisterableQueryReturnDataType.UNDEFINED;
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute(Order=0, Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public string HostName {
+            get {
+                return this.hostNameField;
+            }
+            set {
+                if ((this.hostNameField != value)) {
+                    this.hostNameField = value;
+                    this.RaisePropertyChanged("HostName");
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Xml.Serialization;
+
+#pragma warning disable 108
+#pragma warning disable 114
+
+namespace VdcCommon.BusinessEntities {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "3.0.4506.648")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://service.engine.ovirt.org")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public class RunAutoQuery : object, System.ComponentModel.INotifyPropertyChanged {
+        
+        private VdcQueryType arg0Field;
+        
+        private bool arg0FieldSpecified;
+        
+        private VdcQueryParametersBase arg1Field;
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, Order=0)]
+        public VdcQueryType arg0 {
+            get {
+                return this.arg0Field;
+            }
+            set {
+                if ((this.arg0Field.Equals(value) != true)) {
+                    this.arg0Field = value;
+                    this.RaisePropertyChanged("arg0");
+                }
+                this.arg0FieldSpecified = true;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool arg0Specified {
+            get {
+                return this.arg0FieldSpecified;
+            }
+            set {
+                if ((this.arg0FieldSpecified.Equals(value) != true)) {
+                    this.arg0FieldSpecified = value;
+                    this.RaisePropertyChanged("arg0Specified");
+                }
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, Order=1)]
+        public VdcQueryParametersBase arg1 {
+            get {
+                return this.arg1Field;
+            }
+            set {
+                if ((object.ReferenceEquals(this.arg1Field, value) != true)) {
+                    this.arg1Field = value;
+                    this.RaisePropertyChanged("arg1");
+                }
+            }
+        }
+        
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        
+        protected void RaisePropertyChanged(string propertyName) {
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if ((propertyChanged != null)) {
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+}

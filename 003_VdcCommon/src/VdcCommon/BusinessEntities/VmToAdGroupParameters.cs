@@ -1,0 +1,33 @@
+namespace VdcCommon.BusinessEntities {
+    
+    
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://service.engine.ovirt.org")]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("svcutil", "3.0.4506.648")]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public class VmToAdGroupParameters : AdGroupElementParametersBase {
+        
+        private guid vmIdField;
+        
+        public VmToAdGroupParameters() {
+        }
+
+        public VmToAdGroupParameters(System.Guid vmId, ad_groups adGroup) : 
+                base(adGroup) {
+            this.VmId = (guid)vmId;
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, Order=0)]
+        public guid VmId {
+            get {
+                return this.vmIdField;
+            }
+            set {
+                if ((((nguid)this.vmIdField) != ((nguid)value))) {
+                    this.vmIdField = value;
+                    this.RaisePropertyChanged("VmId");
+                }
+            }
+        }
+    }
+}

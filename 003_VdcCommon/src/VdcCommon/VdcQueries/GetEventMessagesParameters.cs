@@ -1,0 +1,16 @@
+using System.Runtime.Serialization;
+using System;
+
+namespace VdcCommon.VdcQueries
+{
+    /// <summary>
+    /// The constructor argument is named vmId but is stored as the generic Id.
+    /// </summary>
+    [DataContract]
+    public class GetEventMessagesParameters : GetMessagesByIdParametersBase
+    {
+        public GetEventMessagesParameters(Guid vmId) : base(vmId)
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using org.belraro.engine.ui.uicommon.models.storage;
+
+namespace UI.WPFClient
+{
+    public partial class DestroyStorageView : WindowView
+    {
+        /// <summary>
+        /// Builds the dialog layout declared in the matching XAML file.
+        /// </summary>
+        public DestroyStorageView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using org.belraro.engine.ui.uicommon.models.datacenters;
+
+namespace UI.WPFClient
+{
+    public partial class DetachStorageDomainView : WindowView
+    {
+        /// <summary>
+        /// Builds the dialog layout declared in the matching XAML file.
+        /// </summary>
+        public DetachStorageDomainView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using org.belraro.engine.ui.uicommon.models.tags;
+
+namespace UI.WPFClient
+{
+    public partial class TagView : WindowView
+    {
+        /// <summary>
+        /// Builds the dialog layout declared in the matching XAML file.
+        /// </summary>
+        public TagView()
+        {
+            InitializeComponent();
+        }
+    }
+}

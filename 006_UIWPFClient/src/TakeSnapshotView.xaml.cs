@@ -1,0 +1,15 @@
+using org.belraro.engine.ui.uicommon.models.vms;
+
+namespace UI.WPFClient
+{
+    public partial class TakeSnapshotView : WindowView
+    {
+        /// <summary>
+        /// Builds the dialog layout declared in the matching XAML file.
+        /// </summary>
+        public TakeSnapshotView()
+        {
+            InitializeComponent();
+        }
+    }
+}

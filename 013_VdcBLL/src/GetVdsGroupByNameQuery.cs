@@ -1,0 +1,25 @@
+using System.Data.SqlClient;
+using VdcBLL.Linq;
+using VdcCommon.VdcQueries;
+using VdcDAL.Base;
+using VdcDAL.DbBroker;
+using VdcDAL.Exceptions;
+using VdcDAL.VdsBrokerSerializationClasses;
+
+namespace VdcBLL
+{
+    internal class GetVdsGroupByNameQuery : QueriesCommandBase
+    {
+        internal GetVdsGroupByNameQuery(VdcCommon.VdcQueries.GetVdsGroupByNameParameters parameters) : base(parameters)
+        {
+        }
+
+
+        protected override void ExecuteQueryCommand()
+        {
+            // Returns the cluster with this name, as the database gives it.
+            QueryReturnValue.ReturnValue = VdcDAL.DbBroker.DbFacade.Instance.GetVdsGroupByGroupName(((VdcCommon.VdcQueries.GetVdsGroupByNameParameters)(Parameters)).Name);
+        }
+
+    }
+}

@@ -1,0 +1,33 @@
+using VdcBLL.Commands.StoragePool;
+using System.Transactions;
+using VdcCommon;
+using VdcCommon.VdcAction;
+
+namespace VdcBLL
+{
+    internal class HandleFailedStorageDomainCommand : StorageDomainCommandBase
+    {
+        internal HandleFailedStorageDomainCommand(StorageDomainPoolParametersBase parameters)
+            : base(parameters)
+        {
+        }
+
+        protected override void ExecuteCommand()
+        {
+            ((StorageDomainParametersBase)Parameters).IsInternal = true;
+            if (StorageDomain.storage_domain_type == StorageDomainType.Master)
+            {
+                Parameters.TransactionScopeOption = TransactionScopeOption.RequiresNew;
+                Backend.Instance.RunAction(VdcActionType.ReconstructMaster,
+                                           new ReconstructMasterParameters(((StorageDomainPoolParametersBase)Parameters).StoragePoolId,
+                                                                           ((StorageDomainPoolParametersBase)Parameters).StorageDomainId, true));
+                Succeeded = true;
+            }
+            else
+            {
+                Succeeded = Backend.Instance.RunAction(VdcActionType.DeactivateStorageDomain,
+                                                        ((StorageDomainPoolParametersBase)Parameters)).Succeeded;
+            }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using VdcCommon.VdcAction;
+
+namespace VdcBLL
+{
+    internal static class MultipleActionsRunnersFactory
+    {
+        /// <summary>
+        /// Storage domain attach and deactivate get dedicated runners; every other action type uses
+        /// the generic runner.
+        /// </summary>
+        internal static MultipleActionsRunner CreateMultipleActionsRunner(VdcActionType actionType, List<VdcActionParametersBase> parameters)
+        {
+            switch (actionType)
+            {
+                case VdcActionType.AttachStorageDomains:
+                    return new AttachStorageDomainsMultipleActionRunner(actionType, parameters);
+
+                case VdcActionType.DeactivateStorageDomains:
+                    return new DeactivateStorageDomainsMultipleActionRunner(actionType, parameters);
+
+                default:
+                    return new MultipleActionsRunner(actionType, parameters);
+
+            }
+        }
+    }
+}

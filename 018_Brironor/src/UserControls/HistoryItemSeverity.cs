@@ -1,0 +1,11 @@
+using System.Web.UI;
+
+namespace Brironor.UserControls
+{
+    public enum HistoryItemSeverity
+    {
+        Normal,
+        Warning,
+        Error
+    }
+}

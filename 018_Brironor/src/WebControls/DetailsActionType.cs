@@ -1,0 +1,12 @@
+using System;
+using System.Web;
+
+namespace Brironor.WebControls
+{
+    [Serializable]
+    public enum DetailsActionType
+    {
+        General,
+        DrillDown
+    }
+}

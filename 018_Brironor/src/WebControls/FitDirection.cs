@@ -1,0 +1,9 @@
+namespace Brironor.WebControls
+{
+    public enum FitDirection
+    {
+        Both,
+        Vertical,
+        Horizontal
+    }
+}

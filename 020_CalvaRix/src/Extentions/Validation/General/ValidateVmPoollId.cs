@@ -1,0 +1,15 @@
+using System;
+using System.Management.Automation;
+
+namespace CalvaRix.Extentions.Validation.General
+{
+    [AttributeUsageAttribute(AttributeTargets.Property | AttributeTargets.Field)]
+    public class ValidateVmPoollId : AtributeValidatorBase
+    {
+        protected override void Validate(object element)
+        {
+            // Non-numeric input throws FormatException from int.Parse before the id check.
+            VmPoollId.Validate(int.Parse(element.ToString()));
+        }
+    }
+}

@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using VdcBLL.SearchBackend;
+using VdcUtils;
+
+namespace SearchBackend
+{
+    public class SyntaxCheckerFactory
+    {
+        private static readonly Dictionary<string, VdcBLL.SearchBackend.ISyntaxChecker> syntaxCheckers = new Dictionary<string, VdcBLL.SearchBackend.ISyntaxChecker>();
+
+        private const string UISyntaxChecker = "UISyntaxChecker";
+        private const string BackendSyntaxChecker = "BackendSyntaxChecker";
+        private const string ADSyntaxChecker = "ADSyntaxChecker";
+
+
+        public  static VdcBLL.SearchBackend.ISyntaxChecker CreateUISyntaxChecker() 
+        {
+            lock (syntaxCheckers)
+            {
+                if (!syntaxCheckers.ContainsKey(UISyntaxChecker))
+                {
+                    SyntaxChecker UICsyntaxChecker = new SyntaxChecker(100, true);
+                    syntaxCheckers.Add(UISyntaxChecker, UICsyntaxChecker);
+                }
+                return syntaxCheckers[UISyntaxChecker];
+            }
+        }
+
+        public static VdcBLL.SearchBackend.ISyntaxChecker CreateUISyntaxCheckerServersOnly()
+        {
+            lock (syntaxCheckers)
+            {
+                if (!syntaxCheckers.ContainsKey(UISyntaxChecker))
+                {
+                    SyntaxChecker UICsyntaxChecker = new SyntaxChecker(100, false);
+                    syntaxCheckers.Add(UISyntaxChecker, UICsyntaxChecker);
+                }
+                return syntaxCheckers[UISyntaxChecker];
+            }
+        }
+
+
+        public static VdcBLL.SearchBackend.ISyntaxChecker CreateBackendSyntaxChecker()
+        {
+            lock (syntaxCheckers)
+            {
+                if (!syntaxCheckers.ContainsKey(BackendSyntaxChecker))
+                {
+                    SyntaxChecker UICsyntaxChecker = new SyntaxChecker(Config.GetValue<int>(ConfigValues.MaxConnection), true);
+                    syntaxCheckers.Add(BackendSyntaxChecker, UICsyntaxChecker);
+                }
+                return syntaxCheckers[BackendSyntaxChecker];
+            }
+        }
+
+        public static VdcBLL.SearchBackend.ISyntaxChecker CreateBackendSyntaxCheckerServersOnly()
+        {
+            lock (syntaxCheckers)
+            {
+                if (!syntaxCheckers.ContainsKey(BackendSyntaxChecker))
+                {
+                    SyntaxChecker UICsyntaxChecker = new SyntaxChecker(Config.GetValue<int>(ConfigValues.MaxConnection), false);
+                    syntaxCheckers.Add(BackendSyntaxChecker, UICsyntaxChecker);
+                }
+                return syntaxCheckers[BackendSyntaxChecker];
+            }
+        }
+
+        public static VdcBLL.SearchBackend.ISyntaxChecker CreateADSyntaxChecker() 
+        {
+            lock (syntaxCheckers)
+            {
+                if (!syntaxCheckers.ContainsKey(ADSyntaxChecker))
+                {
+                    VdcBLL.SearchBackend.ADSyntaxChecker ADsyntaxChecker = new VdcBLL.SearchBackend.ADSyntaxChecker();
+                    syntaxCheckers.Add(ADSyntaxChecker, ADsyntaxChecker);
+                }
+                return syntaxCheckers[ADSyntaxChecker];
+            }
+        }
+    }
+}

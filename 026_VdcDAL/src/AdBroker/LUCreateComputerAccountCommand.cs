@@ -1,0 +1,13 @@
+namespace VdcDAL.AdBroker
+{
+    internal class LUCreateComputerAccountCommand : LUBrokerCommandBase
+    {
+        internal LUCreateComputerAccountCommand(AdCreateComputerAccountParameters parameters) : base(parameters) { }
+
+        protected override void ExecuteQuery()
+        {
+            // The local-user broker always reports this action as not done.
+            Succeeded = false;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace VdcDAL.AdBroker
+{
+    internal class LUIsComputerWithTheSameNameExistsCommand : LUBrokerCommandBase
+    {
+        internal LUIsComputerWithTheSameNameExistsCommand(AdIsComputerWithSameNameExistsParameters parameters) : base(parameters) { }
+
+        protected override void ExecuteQuery()
+        {
+            // The local-user broker always reports failure for this check.
+            Succeeded = false;
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Data.Common;
+using Microsoft.Practices.EnterpriseLibrary.Data;
+using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
+using Microsoft.Practices.EnterpriseLibrary.Data.Sql.Configuration;
+
+namespace VdcDAL
+{
+    /// <summary>
+    /// The type of the data object that identifies the step
+    /// </summary>
+    internal class Deletestorage_pool_iso_mapIdentity
+    {
+        /// <summary>
+        /// Both ids are needed to name a single map row; nothing checks for Guid.Empty.
+        /// </summary>
+        private System.Guid storage_idField;
+        // get/set availability defined by class method visibility - usually public/public
+        public Deletestorage_pool_iso_mapIdentity(System.Guid storage_id, System.Guid storage_pool_id)
+        {
+            this.storage_idField = storage_id;
+            this.storage_pool_idField = storage_pool_id;
+        }
+        public System.Guid Storage_id
+        {
+            get
+            {
+                return storage_idField;
+            }
+            set
+            {
+                storage_idField = value;
+            }
+        }
+
+        /// <summary>
+        /// Declared after the constructor; field order has no effect.
+        /// </summary>
+        private System.Guid storage_pool_idField;
+        public System.Guid Storage_pool_id
+        {
+            get
+            {
+                return storage_pool_idField;
+            }
+            set
+            {
+                storage_pool_idField = value;
+            }
+        }        
+    }
+}

@@ -1,0 +1,9 @@
+namespace VdcDAL
+{
+    /// <summary>
+    /// Adds nothing; it uses the base row mapping.
+    /// </summary>
+    internal class GetAllFromVmStatisticsFactory : VmStatisticsBaseFactory
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace VdcDAL
+{
+	/// <summary>
+	/// Selection-specific name. All mapping comes from VdsStaticBaseFactory.
+	/// </summary>
+	internal class GetVdsStaticByVdsNameFactory : VdsStaticBaseFactory
+	{
+	}
+}

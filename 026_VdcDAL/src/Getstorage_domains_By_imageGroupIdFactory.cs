@@ -1,0 +1,12 @@
+using VdcDAL.DbBroker.Generic;
+
+namespace VdcDAL
+{
+    /// <summary>
+    /// Reuses the storage-pool row mapping; its result set must have the same columns.
+    /// </summary>
+    internal class Getstorage_domains_By_imageGroupIdFactory : Getstorage_domains_By_storagePoolIdFactory
+    {
+
+	}
+}

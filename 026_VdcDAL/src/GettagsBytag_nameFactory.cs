@@ -1,0 +1,54 @@
+using System.Data;
+using VdcDAL.DbBroker.Generic;
+
+namespace VdcDAL
+{
+    /// <summary>
+    /// Unlike the other tag readers, this one also reads description, so its procedure must return
+    /// that column.
+    /// </summary>
+    class GettagsBytag_nameFactory : IDomainObjectFactory<tags>
+	{
+		#region IDomainObjectFactory<tags> Members
+
+		public tags Construct(IDataReader reader)
+		{
+			tags tags = new tags();
+
+			int ordinal;
+            ordinal = reader.GetOrdinal("description");
+            if (!reader.IsDBNull(ordinal))
+            {
+                tags.description = reader.GetString(ordinal);
+            }
+            ordinal = reader.GetOrdinal("tag_id");
+            if (!reader.IsDBNull(ordinal))
+            {
+                tags.tag_id = reader.GetInt32(ordinal);
+            }
+            ordinal = reader.GetOrdinal("tag_name");
+            if (!reader.IsDBNull(ordinal))
+            {
+                tags.tag_name = reader.GetString(ordinal);
+            }
+            ordinal = reader.GetOrdinal("parent_id");
+            if (!reader.IsDBNull(ordinal))
+            {
+                tags.parent_id = reader.GetInt32(ordinal);
+            }
+            ordinal = reader.GetOrdinal("readonly");
+            if (!reader.IsDBNull(ordinal))
+            {
+                tags.IsReadonly = reader.GetBoolean(ordinal);
+            }
+            ordinal = reader.GetOrdinal("type");
+            if (!reader.IsDBNull(ordinal))
+            {
+                tags.type = (TagsType)reader.GetInt32(ordinal);
+            }
+
+			return tags;
+		}
+		#endregion
+	}
+}

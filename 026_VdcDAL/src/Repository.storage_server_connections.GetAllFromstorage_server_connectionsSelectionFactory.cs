@@ -1,0 +1,37 @@
+using System;
+using System.Data.Common;
+using System.Data.Odbc;
+using System.Data.SqlClient;
+using System.Data.OleDb;
+using System.Globalization;
+using Microsoft.Practices.EnterpriseLibrary.Data;
+using VdcDAL.DbBroker;
+using VdcDAL.DbBroker.Generic;
+
+
+namespace VdcDAL
+{
+	 /// <summary>
+	 /// Selects all storage server connections. The NullableIdentity argument is ignored because
+	 /// the procedure takes no parameters.
+	 /// </summary>
+	 internal class GetAllFromstorage_server_connectionsSelectionFactory : ISelectionFactory<NullableIdentity>, IDbToBusinessEntityNameMapper
+	{
+		public GetAllFromstorage_server_connectionsSelectionFactory()
+		{
+		}
+		public DbCommand ConstructSelectCommand(Database db, NullableIdentity nullableIdentity)
+		{
+			DbCommand command = db.GetStoredProcCommand("dbo.GetAllFromstorage_server_connections");
+			return command;
+		}
+
+		/// <summary>
+		/// There are no parameters, so every name throws ArgumentException.
+		/// </summary>
+		public string MapDbParameterToBusinessEntityProperty(string dbParameter)
+		{
+			throw new ArgumentException(string.Format(CultureInfo.CurrentCulture,	GenericResources.InvalidParameterName), dbParameter);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace VdcDAL
+{
+	/// <summary>
+	/// Delete-specific name. All behaviour comes from VdsDynamicBaseFactory.
+	/// </summary>
+	internal class VdsDynamicDeleteFactory : VdsDynamicBaseFactory
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using System.Data.Common;
+
+namespace VdcDAL
+{
+    /// <summary>
+    /// Adds nothing; it uses the base insert command.
+    /// </summary>
+    internal class VmStatisticsInsertFactory : VmStatisticsBaseFactory
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using Microsoft.Practices.EnterpriseLibrary.Data;
+using VdcDAL.DbBroker;
+using VdcDAL.DbBroker.Generic;
+
+namespace VdcDAL
+{
+}

@@ -1,0 +1,24 @@
+using System.Windows.Controls;
+
+namespace UI.WPFClient
+{
+    public class ListView : ViewBase
+    {
+        /// <summary>
+        /// Copies the ListBox selection into the list model; views whose model is not a ListModel
+        /// ignore the event.
+        /// </summary>
+        public void List_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ListBox sl = (ListBox)sender;
+            Common.ListModel lm = Model as Common.ListModel;
+            if (lm != null) 
+            {
+                lm.SelectedItem = sl.SelectedItem;
+                // A fresh copy, so later changes to the ListBox selection do not alter the list
+                // the model holds.
+                lm.SelectedItems = new System.Collections.ArrayList(sl.SelectedItems);
+            }
+        }
+    }
+}

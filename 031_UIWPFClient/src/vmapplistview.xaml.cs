@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace UI.WPFClient
+{   
+    public partial class VmAppListView : ListView
+    {
+        /// <summary>
+        /// Code-behind only loads the XAML; layout and bindings live there.
+        /// </summary>
+        public VmAppListView()
+        {
+            InitializeComponent();
+        }
+    }
+}
