@@ -1284,5 +1284,23 @@ namespace VdcUtils
         /// </summary>
         [DefaultValue("TELVATIX"), TypeConverter(typeof(string))]
         OvfVirtualSystemType,
+
+        /// <summary>
+        /// When true, each host command logs its name on entry.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        FullStackTraceInConsole,
+
+        /// <summary>
+        /// Whether the SPICE channels are sent to the host as secure when a VM is created.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        SpiceUsesSsl,
+
+        /// <summary>
+        /// Polls of the hosts over which the monitoring of all hosts starts, spread evenly.
+        /// </summary>
+        [DefaultValue(3), TypeConverter(typeof(int))]
+        MaxRetriesPollingVm,
     }
 }

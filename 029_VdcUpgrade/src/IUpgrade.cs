@@ -11,17 +11,6 @@ namespace VdcUpgrade
     enum RunType { Script, StoredProcedure };
 
     /// <summary>
-    /// Builds the database work. Non-transactive units come from the selected steps, while the
-    /// first and last units wrap the whole run.
-    /// </summary>
-    public interface IScriptManager
-    {
-        void AddNonTransactiveDbUnits(List<IUpgrade> upgradeSteps);
-        void AddFirstUpgradeStepDbUnits();
-        void AddLastUpgradeStepDbUnits();
-    }
-
-    /// <summary>
     /// Upgrade interface
     /// An update should be run after all previous updates were run and before 
     /// any updates after it.

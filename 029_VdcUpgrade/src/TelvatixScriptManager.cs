@@ -6,7 +6,7 @@ using System.Transactions;
 using System.Xml;
 using System.IO;
 using System.Security;
-using System.Data.SqlClient;
+using Microsoft.Data.SqlClient;
 using VdcUtils;
 using ObvoNor;
 

@@ -4,28 +4,14 @@ using System.IO;
 using System.Configuration;
 using System.Security.Cryptography;
 using System.Data;
-using System.Data.SqlClient;
+using Microsoft.Data.SqlClient;
 using System.Transactions;
 using log4net.Repository;
 using VdcUtils;
 using Microsoft.SqlServer.Management.Common;
-using Microsoft.SqlServer.Management.Smo;
 
 namespace VdcUpgrade
 {
-    /// <summary>
-    /// Steps are chosen by the from/to range relative to the installed and assembly Major.Minor
-    /// versions.
-    /// </summary>
-    public interface IUpgrade
-    {
-        Version upgrateFrom();
-        Version upgradeTo();
-        bool IsReEntrant();
-        /// Upgrade should be atomic! on error throw exception.
-        void Upgrade(Configuration config);
-    }
-
     /// <summary>
     /// All upgrade state is static and shared between the main and history passes: the queued
     /// units, the stage, the configuration and the script manager.

@@ -44,11 +44,13 @@ namespace VdcUpgrade
                 {
                     ConfigurationManager.RefreshSection(cs.SectionInformation.Name);
                 }
-                foreach (ConfigurationSectionGroup csg in defaultConfig.SectionGroups)
+                // Mono enumerates the groups as their names and builds each section it enumerates
+                // (some of its own fail to build): groups and sections are taken by name.
+                foreach (string groupName in defaultConfig.SectionGroups.Keys)
                 {
-                    foreach (ConfigurationSection s in csg.Sections)
+                    foreach (string sectionName in defaultConfig.SectionGroups[groupName].Sections.Keys)
                     {
-                        ConfigurationManager.RefreshSection(s.SectionInformation.SectionName);
+                        ConfigurationManager.RefreshSection(groupName + "/" + sectionName);
                     }
                 }
             }
