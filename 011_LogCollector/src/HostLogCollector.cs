@@ -97,7 +97,7 @@ namespace LogCollector
                 {
                     String remoteTargetDir = String.Format(ConfigurationManager.AppSettings["CollectorOutputFile"], guid);
                     String remoteFile      = remoteTargetDir.Substring(remoteTargetDir.LastIndexOf('/') + 1);
-                    String localFile       = mOutputDirName + "\\" + mServerInfo.server_name + "-" + remoteFile;
+                    String localFile       = mOutputDirName + Path.DirectorySeparatorChar + mServerInfo.server_name + "-" + remoteFile;
 
                     // DownloadFile will log an "ERROR" on failure.
                     if (!mVdsConnectionWrapper.DownloadFile(remoteTargetDir, localFile))

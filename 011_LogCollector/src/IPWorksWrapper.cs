@@ -124,7 +124,7 @@ namespace LogCollector
                 // Connect to the SSH File Transfer Server
                 //---------------------------------
                 _sFtp.Timeout = _exec.Timeout;
-                _sFtp.SSHAuthMode = _exec.SSHAuthMode;
+                _sFtp.SSHAuthMode = (SftpSSHAuthModes)_exec.SSHAuthMode;
                 _sFtp.SSHUser = _exec.SSHUser;
                 if (SftpSSHAuthModes.amPassword == _sFtp.SSHAuthMode)
                 {

@@ -41,7 +41,7 @@ public class IPWorksInstallWrapper : IVdsInstallWrapper
     {
         _timer.Elapsed += _timer_Elapsed;
         _exec.RuntimeLicense = _runTimeLicense;
-        _exec.Timeout = Config.GetValue<int>(ConfigValues.HandlerTimeoutInSeconds);
+        _exec.Timeout = Config.GetValue<int>(ConfigValues.SSHInactivityTimoutSeconds);
         _exec.OnStdout += _exec_OnStdout;
         _exec.OnStderr += _exec_OnStderr;
         _exec.OnSSHServerAuthentication += _exec_OnSSHServerAuthentication;
@@ -118,7 +118,7 @@ public class IPWorksInstallWrapper : IVdsInstallWrapper
     {
         var certMgr = new Certmgr();
         var certStoreType = CertStoreTypes.cstPFXFile;
-        if (Config.GetValue<string>(ConfigValues.HandlerSshKeyLocation).EndsWith(".pem"))
+        if (Config.GetValue<string>(ConfigValues.CertificateFileName).EndsWith(".pem"))
         {
             //See: http://www.nsoftware.com/support/Support/CertstoreTypes.aspx
             //For more details
@@ -153,7 +153,7 @@ public class IPWorksInstallWrapper : IVdsInstallWrapper
 
     public bool ConnectToServer(string server)
     {
-        return ConnectToServer(server, Config.GetValue<string>(ConfigValues.HandlerSshKeyLocation), Config.GetValue<string>(ConfigValues.HandlerSshPassphrase));
+        return ConnectToServer(server, Config.GetValue<string>(ConfigValues.CertificateFileName), Config.GetValue<string>(ConfigValues.CertificatePassword));
     }
 
     public bool ConnectToServer(string server, string rootPassword)
@@ -336,7 +336,7 @@ public interface ICAWrapper
 public class OpenSslCAWrapper : ICAWrapper
 {
     private const string SignRequestFileName = "SignReq.bat";
-    private readonly string _path = Config.GetValue<string>(ConfigValues.InstallerSSL);
+    private readonly string _path = Config.GetValue<string>(ConfigValues.CABaseDirectory);
 
     public bool SignCertificateRequest(string requestFileName, int days, string signedCertificateFileName)
     {
@@ -345,7 +345,7 @@ public class OpenSslCAWrapper : ICAWrapper
         var yesterday = DateTime.Now.Subtract(new TimeSpan(1, 0, 0, 0));
         var formattedDateTime = yesterday.ToString(@"yyMMddHHmmssZ");
         var arguments = string.Format(@"{0} {1} {2} ""{3}"" {4}",
-            requestFileName, signedCertificateFileName, days, Config.GetValue<string>(ConfigValues.InstallerSSL), formattedDateTime);
+            requestFileName, signedCertificateFileName, days, Config.GetValue<string>(ConfigValues.CABaseDirectory), formattedDateTime);
         if (File.Exists(signScriptPath))
         {
             System.Diagnostics.Process signRequestProcess = System.Diagnostics.Process.Start(signScriptPath, arguments);
