@@ -17,15 +17,26 @@ namespace Tests.ObvoNor
 
         static string AddCertificateToUserStore()
         {
-            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString());
-            System.IO.Directory.CreateDirectory(dir);
-            Run("openssl", string.Format("req -x509 -newkey rsa:2048 -nodes -subj /CN=vdc-test -days 2 -keyout {0}/k.pem -out {0}/c.pem", dir));
-            Run("openssl", string.Format("pkcs12 -export -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1 -inkey {0}/k.pem -in {0}/c.pem -out {0}/c.pfx -passout pass:pw", dir));
-            // Mono keeps the private key of a store certificate apart: certmgr puts both in place.
-            Run("certmgr", string.Format("-add -c -p pw My {0}/c.pfx", dir));
-            Run("certmgr", string.Format("-importKey -c -p pw My {0}/c.pfx", dir));
-            var cert = new X509Certificate2(dir + "/c.pfx", "pw");
-            return cert.Thumbprint;
+            // Mono misses the imported private key of some generated keys: a new key is tried then.
+            for (int attempt = 0; ; attempt++)
+            {
+                string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString());
+                System.IO.Directory.CreateDirectory(dir);
+                Run("openssl", string.Format("req -x509 -newkey rsa:2048 -nodes -subj /CN=vdc-{1} -days 2 -keyout {0}/k.pem -out {0}/c.pem", dir, Guid.NewGuid()));
+                Run("openssl", string.Format("pkcs12 -export -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1 -inkey {0}/k.pem -in {0}/c.pem -out {0}/c.pfx -passout pass:pw", dir));
+                // Mono keeps the private key of a store certificate apart: certmgr puts both in place.
+                Run("certmgr", string.Format("-add -c -p pw My {0}/c.pfx", dir));
+                Run("certmgr", string.Format("-importKey -c -p pw My {0}/c.pfx", dir));
+                string thumbprint = new X509Certificate2(dir + "/c.pfx", "pw").Thumbprint;
+                var store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+                store.Open(OpenFlags.ReadOnly);
+                bool hasKey = store.Certificates.Find(X509FindType.FindByThumbprint, thumbprint, false)[0].HasPrivateKey;
+                store.Close();
+                if (hasKey || attempt == 4)
+                {
+                    return thumbprint;
+                }
+            }
         }
 
         [Fact]

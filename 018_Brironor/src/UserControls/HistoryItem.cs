@@ -1,5 +1,4 @@
 using System;
-using Brironor.ErrorLibrary;
 
 namespace Brironor.UserControls
 {

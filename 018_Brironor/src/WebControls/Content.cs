@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using AjaxControlToolkit;
-using Brironor.ErrorLibrary;
 
 namespace Brironor.WebControls
 {

@@ -9,7 +9,6 @@ using System.Web.UI.Design;
 using System.Web.UI.WebControls;
 
 using AjaxControlToolkit;
-using Brironor.ErrorLibrary;
 
 namespace Brironor.WebControls
 {

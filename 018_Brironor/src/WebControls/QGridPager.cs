@@ -103,7 +103,10 @@ namespace Brironor.WebControls
 
             this.grid = grid;
 
-            RecreateChildControls();
+            // Mono's CompositeControl.RecreateChildControls calls CreateChildControls without
+            // clearing the old links, so they showed twice; this is what it does on .NET.
+            ChildControlsCreated = false;
+            EnsureChildControls();
         }
 
         protected override void CreateChildControls()

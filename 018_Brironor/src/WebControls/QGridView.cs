@@ -662,7 +662,9 @@ namespace Brironor.WebControls
                     HighlightedDataKeys.Add(key);
                 }
             }
-            var selectesDataKey = GetDataKeyFromString(serializer.Deserialize<string>(states[1]));
+            // Mono's serializer rejects a bare "null" (what SaveClientState writes when no row is
+            // selected), so that one is read here.
+            var selectesDataKey = GetDataKeyFromString(states[1] == "null" ? null : serializer.Deserialize<string>(states[1]));
             if (selectesDataKey != null)
             {
                 SelectedRowDataKey = selectesDataKey;

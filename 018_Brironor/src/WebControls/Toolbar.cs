@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using AjaxControlToolkit;
-using Brironor.ErrorLibrary;
 
 namespace Brironor.WebControls
 {
