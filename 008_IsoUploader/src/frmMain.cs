@@ -52,7 +52,7 @@ namespace IsoUploader
 				// access.
 				if (string.IsNullOrEmpty(_isoFilePrefix))
 				{
-					_isoFilePrefix = _dbUtils.GetConfigValue(_vdcDbConnectionString, VdcUtils.ConfigValues.DefaultISODomainName.ToString(), "general");
+					_isoFilePrefix = _dbUtils.GetConfigValue(_vdcDbConnectionString, VdcUtils.ConfigValues.GuestToolsSetupIsoPrefix.ToString(), "general");
 				}
 
 				return _isoFilePrefix;
@@ -564,17 +564,17 @@ namespace IsoUploader
 				string mydir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
 				// get the ssh-key-file
-				string knownHostsPath = _dbUtils.GetConfigValue(_vdcDbConnectionString, VdcUtils.ConfigValues.VdsSshKeyFingerprint.ToString(), "general");
+				string knownHostsPath = _dbUtils.GetConfigValue(_vdcDbConnectionString, VdcUtils.ConfigValues.CertificateFileName.ToString(), "general");
 				if (!Path.IsPathRooted(knownHostsPath))
 					knownHostsPath = Path.Combine(mydir, knownHostsPath);
 
-				string identityPath = _dbUtils.GetConfigValue(_vdcDbConnectionString, VdcUtils.ConfigValues.VdsSshPrivateKeyFilePath.ToString(), "general");
+				string identityPath = _dbUtils.GetConfigValue(_vdcDbConnectionString, VdcUtils.ConfigValues.CATelvatixKey.ToString(), "general");
 				if (!Path.IsPathRooted(identityPath))
 					identityPath = Path.Combine(mydir, identityPath);
 
 				// decrypt the key-file password
-				string decryptedKeyPass = _dbUtils.GetConfigValue(_vdcDbConnectionString, VdcUtils.ConfigValues.VdsSshKeyFilePassKey.ToString(), "general");
-				string encryptedKeyPass = _dbUtils.GetConfigValue(_vdcDbConnectionString, VdcUtils.ConfigValues.VdsSshKeyFilePass.ToString(), "general");
+				string decryptedKeyPass = _dbUtils.GetConfigValue(_vdcDbConnectionString, VdcUtils.ConfigValues.CertificateFingerPrint.ToString(), "general");
+				string encryptedKeyPass = _dbUtils.GetConfigValue(_vdcDbConnectionString, VdcUtils.ConfigValues.CertificatePassword.ToString(), "general");
 				string keyPass = ObvoNor.EncryptionUtils.Decrypt(encryptedKeyPass, decryptedKeyPass, out decryptError);
 
 				// ssh-using calls:

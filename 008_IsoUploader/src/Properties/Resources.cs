@@ -1,0 +1,24 @@
+// Resources of the window: the logo at its top left, embedded in the assembly as logo.png (see
+// IsoUploader.csproj).
+namespace IsoUploader.Properties
+{
+    using System.Drawing;
+    using System.IO;
+
+    internal class Resources
+    {
+        internal static Bitmap logo
+        {
+            get
+            {
+                // The bitmap keeps reading its stream, so the copy in memory stays open with it.
+                var memory = new MemoryStream();
+                using (Stream stream = typeof(Resources).Assembly.GetManifestResourceStream("IsoUploader.Properties.logo.png"))
+                {
+                    stream.CopyTo(memory);
+                }
+                return new Bitmap(memory);
+            }
+        }
+    }
+}
