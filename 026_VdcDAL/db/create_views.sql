@@ -179,11 +179,17 @@ LEFT JOIN tags ON tags_vm_pool_map.tag_id = tags.tag_id;
 CREATE OR REPLACE VIEW vdc_users AS
 SELECT users.* FROM users;
 
+-- The search joins users to their VMs (through the users' tags) and to their pools (the pools
+-- tagged like the user, or leased to the user) by vm_guid and vm_pool_name.
 CREATE OR REPLACE VIEW vdc_users_with_tags AS
-SELECT users.*, tags.tag_name, tags.tag_id
+SELECT users.*, tags.tag_name, tags.tag_id, tags_vm_map.vm_id AS vm_guid, vm_pools.vm_pool_name
 FROM users
 LEFT JOIN tags_user_map ON users.user_id = tags_user_map.user_id
-LEFT JOIN tags ON tags_user_map.tag_id = tags.tag_id;
+LEFT JOIN tags ON tags_user_map.tag_id = tags.tag_id
+LEFT JOIN tags_vm_map ON tags.tag_id = tags_vm_map.tag_id
+LEFT JOIN vm_pools ON vm_pools.vm_pool_id IN (
+    SELECT tags_vm_pool_map.vm_pool_id FROM tags_vm_pool_map WHERE tags_vm_pool_map.tag_id = tags.tag_id
+    UNION SELECT time_lease_vm_pool_map.vm_pool_id FROM time_lease_vm_pool_map WHERE time_lease_vm_pool_map.id = users.user_id);
 
 CREATE OR REPLACE VIEW interface_view AS
 SELECT interface_statistics.rx_rate, interface_statistics.tx_rate, interface_statistics.rx_drop,
