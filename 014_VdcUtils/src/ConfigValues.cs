@@ -1258,7 +1258,7 @@ namespace VdcUtils
         /// pass the same three arguments as for the SQLServer template, and {2} receives
         /// PostgresPagingSyntax.
         /// </summary>
-        [DefaultValue("SELECT * FROM ( {1}) as T1 {2}"), TypeConverter(typeof(string))]
+        [DefaultValue("SELECT * FROM ( {1})) as T1 {2}"), TypeConverter(typeof(string))]
         PostgresSearchTemplate,
 
         //---------------------------------------------------------------------
@@ -1302,5 +1302,35 @@ namespace VdcUtils
         /// </summary>
         [DefaultValue(3), TypeConverter(typeof(int))]
         MaxRetriesPollingVm,
+
+        /// <summary>
+        /// The product's version as the About dialog shows it.
+        /// </summary>
+        [DefaultValue(""), TypeConverter(typeof(string))]
+        ProductRPMVersion,
+
+        /// <summary>
+        /// The directory attributes the admin GUI asks for.
+        /// </summary>
+        [DefaultValue(""), TypeConverter(typeof(string))]
+        ADAttributeString,
+
+        /// <summary>
+        /// Virtual CPUs a new VM may have per physical core of its cluster's hosts.
+        /// </summary>
+        [DefaultValue(1), TypeConverter(typeof(int))]
+        DefaultMaxVCpuPerCore,
+
+        /// <summary>
+        /// Days of a time-leased pool's maximum lease: the default, the least and the most allowed.
+        /// </summary>
+        [DefaultValue(5), TypeConverter(typeof(int))]
+        VmPoolDefaultMaximumLeasePeriod,
+
+        [DefaultValue(1), TypeConverter(typeof(int))]
+        VmPoolDefaultMinimalMaximumLeasePeriod,
+
+        [DefaultValue(30), TypeConverter(typeof(int))]
+        VmPoolDefaultMaximumMaximumLeasePeriod,
     }
 }

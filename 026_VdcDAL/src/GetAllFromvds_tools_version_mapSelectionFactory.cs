@@ -2,7 +2,6 @@ using System;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
 using VdcDAL.DbBroker.Generic;
-using VdcDAL.ExceptionHandling.Repository;
 using System.Globalization;
 
 namespace VdcDAL

@@ -1,7 +1,5 @@
 using System;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using VdcDAL.DbBroker.Entity;
-using Dbo;
 
 namespace VdcDAL
 {

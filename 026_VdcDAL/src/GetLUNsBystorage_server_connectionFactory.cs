@@ -1,7 +1,6 @@
 using System.Data;
 using System.Data.Common;
 using System.Text;
-using VdcDAL.DbBroker.SqlServer;
 using VdcDAL.DbBroker.Generic;
 
 namespace VdcDAL

@@ -3,7 +3,6 @@ using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
 using VdcDAL.DbBroker.Generic;
-using VdcDAL.ExceptionHandling.Repository;
 
 namespace VdcDAL
 {

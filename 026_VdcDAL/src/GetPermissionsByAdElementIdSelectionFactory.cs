@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.Common;
-using VdcDAL.DbBroker.SqlServer;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using VdcDAL.DbBroker.Generic;
 using System.Globalization;

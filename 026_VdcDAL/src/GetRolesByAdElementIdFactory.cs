@@ -1,5 +1,4 @@
 using System.Data;
-using VDCCommon;
 
 namespace VdcDAL
 {
@@ -11,7 +10,7 @@ namespace VdcDAL
     {
         public roles Construct(IDataReader reader)
         {
-            VDCCommon.roles roles = new VDCCommon.roles();
+            roles roles = new roles();
             int ord = reader.GetOrdinal("description");
             if (!reader.IsDBNull(ord))
             {

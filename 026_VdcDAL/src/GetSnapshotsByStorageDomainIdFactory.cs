@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using VdcBll;
 
 namespace VdcDAL
 {

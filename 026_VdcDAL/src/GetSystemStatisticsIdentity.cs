@@ -1,7 +1,6 @@
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using VdcDAL.DbBroker.Generic;
-using VDCCommon;
 
 namespace VdcDAL
 {

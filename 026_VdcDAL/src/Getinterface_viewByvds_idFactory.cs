@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using VDCCommon.VO;
 
 namespace VdcDAL
 {
@@ -13,7 +12,7 @@ namespace VdcDAL
     {
         public Interface Construct(IDataReader reader)
         {
-            VDCCommon.VO.Interface Interface = new VDCCommon.VO.Interface();
+            Interface Interface = new Interface();
             // rx_rate, tx_rate, rx_drop and tx_drop must be decimal columns, because GetDecimal
             // does not convert other types.
             int ord = reader.GetOrdinal("rx_rate");
@@ -41,7 +40,7 @@ namespace VdcDAL
             {
                 // The int is cast to InterfaceStatus without a range check, so unknown values pass
                 // through.
-                Interface.IfaceStatus = ((VDCCommon.VO.InterfaceStatus)(reader.GetInt32(ord5)));
+                Interface.IfaceStatus = ((InterfaceStatus)(reader.GetInt32(ord5)));
             }
             int ord6 = reader.GetOrdinal("type");
             if (!reader.IsDBNull(ord6) && !reader.IsDBNull(ord6))
@@ -142,7 +141,7 @@ namespace VdcDAL
             {
                 // Unlike the mapping by vm id, this one also reads boot_protocol. The procedure
                 // behind it must therefore return that column.
-                Interface.BootProtocol = ((VDCCommon.VO.NetworkBootProtocol)(reader.GetInt32(ord24)));
+                Interface.BootProtocol = ((NetworkBootProtocol)(reader.GetInt32(ord24)));
             }
             return Interface;
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using VDCCommon.VO;
 
 namespace VdcDAL
 {
@@ -12,7 +11,7 @@ namespace VdcDAL
     {
         public Interface Construct(IDataReader reader)
         {
-            VDCCommon.VO.Interface Interface = new VDCCommon.VO.Interface();
+            Interface Interface = new Interface();
             // The rate and drop columns are read as decimals. A NULL leaves the nullable field
             // null instead of zero.
             int ord = reader.GetOrdinal("rx_rate");
@@ -40,7 +39,7 @@ namespace VdcDAL
             {
                 // The status int is cast to InterfaceStatus without checking that the value is
                 // defined in the enum.
-                Interface.IfaceStatus = ((VDCCommon.VO.InterfaceStatus)(reader.GetInt32(ord5)));
+                Interface.IfaceStatus = ((InterfaceStatus)(reader.GetInt32(ord5)));
             }
             int ord6 = reader.GetOrdinal("type");
             if (!reader.IsDBNull(ord6) && !reader.IsDBNull(ord6))

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using VDCCommon;
 
 namespace VdcDAL
 {
@@ -12,7 +11,7 @@ namespace VdcDAL
     {
         public tags Construct(IDataReader reader)
         {
-            VDCCommon.tags tags = new VDCCommon.tags();
+            tags tags = new tags();
             int ord = reader.GetOrdinal("description");
             if (!reader.IsDBNull(ord))
             {
@@ -43,7 +42,7 @@ namespace VdcDAL
             {
                 // The int is cast to TagsType without a range check. A value with no matching enum
                 // member is still stored.
-                tags.type = ((VDCCommon.TagsType)(reader.GetInt32(ord6)));
+                tags.type = ((TagsType)(reader.GetInt32(ord6)));
             }
             return tags;
         }

@@ -4,7 +4,6 @@ using System.Data.Common;
 using System.Globalization;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using VdcDAL.DbBroker.Generic;
-using VDCCommon;
 
 namespace VdcDAL
 {

@@ -28,7 +28,7 @@ namespace VdcDAL
 			// Initialize the building blocks to talk to the database
 			db = DatabaseFactory.CreateDatabase(databaseName);
 			// The same timeout is applied to selects, inserts, updates and deletes alike.
-			selectCommandTimeout = Config.GetValue<int>(ConfigValues.UttlConfigConnectionString);
+			selectCommandTimeout = Config.GetValue<int>(ConfigValues.SelectCommandTimeout);
 		}
 
 		#region Queries
@@ -168,7 +168,7 @@ namespace VdcDAL
         {
             // The config flag is read on every call, so logging can be switched without rebuilding
             // the repository.
-            if (command != null && Config.GetValue<bool>(ConfigValues.LogSqlCommandsEnabled))
+            if (command != null && Config.GetValue<bool>(ConfigValues.LogDBCommands))
             {
                 char seperator = ' ';
                 string stringQuotes = "";
@@ -196,7 +196,7 @@ namespace VdcDAL
 
         private void LogAfterCommand(DbCommand command, DateTime startTime)
         {
-            if (command != null && Config.GetValue<bool>(ConfigValues.LogSqlCommandsEnabled))
+            if (command != null && Config.GetValue<bool>(ConfigValues.LogDBCommands))
             {
                 DateTime currTime = DateTime.Now;
                 TimeSpan duration = currTime - startTime;

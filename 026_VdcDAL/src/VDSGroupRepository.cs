@@ -148,7 +148,7 @@ namespace VdcDAL
                 // this is our err code - so look at the state to deduce more details
                 switch (ex.State)
                 {
-                    case (int)ErrorStates.ValidationFailed:
+                    case (int)SQLServer.ErrorCodes.ValidationError:
                         // Validation messages are expected as "parameter:message". Without a
                         // colon, exParam[1] throws IndexOutOfRangeException, and any extra colons
                         // cut the message at the second one.
@@ -157,7 +157,7 @@ namespace VdcDAL
                         // know, and that exception replaces the validation exception.
                         throw new RepositoryValidationException(mapper.MapDbParameterToBusinessEntityProperty(exParam[0]), exParam[1], ex);
 
-                    case (int)ErrorStates.ConcurrencyFailed:
+                    case (int)SQLServer.ErrorCodes.ConcurrencyViolationError:
                         throw new ConcurrencyViolationException(ex.Message, ex);
                 }
             }

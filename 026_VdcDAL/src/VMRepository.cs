@@ -2,8 +2,6 @@ using System;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
-using VdcDAL.DbBroker.Entity;
-using Dbo;
 
 namespace VdcDAL
 {

@@ -5,7 +5,6 @@ namespace VdcDAL
     using System.Collections.Generic;
     using System.Data.SqlClient;
 
-    using ovirt_engine_dal.Generated;
     #endregion
 
     /// <summary>
@@ -143,16 +142,16 @@ namespace VdcDAL
         {
             // Only the framework's custom error number is translated by state; every other SQL
             // error becomes RepositoryFailureException.
-            if (ex.Number == (int)SpExceptionSeverity.SeFrameworkCustomExceptions)
+            if (ex.Number == (int)SQLServer.ErrorCodes.SqlUserRaisedError)
             {
                 switch (ex.State)
                 {
-                    case (byte)SpCustomExceptions.CeRaiseError:
+                    case (byte)SQLServer.ErrorCodes.ValidationError:
                         // The message is expected as "parameter:text"; a message without a colon
                         // makes index 1 throw IndexOutOfRangeException.
                         string[] exceptionMessageParts = ex.Errors[0].Message.Split(':');
                         throw new RepositoryValidationException(mapper.MapDbParameterToBusinessEntityProperty(exceptionMessageParts[0]), exceptionMessageParts[1], ex);
-                    case (byte)SpCustomExceptions.CeConcurrencyViolation:
+                    case (byte)SQLServer.ErrorCodes.ConcurrencyViolationError:
                         // A concurrency state keeps the SQL message and wraps the original
                         // exception.
                         throw new ConcurrencyViolationException(ex.Message, ex);

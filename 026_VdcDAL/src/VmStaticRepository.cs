@@ -226,7 +226,7 @@ namespace VdcDAL
             {
                 switch (ex.State)
                 {
-                    case (byte)StoredProcedureErrorState.ValidationFailure:
+                    case (byte)SQLServer.ErrorCodes.ValidationError:
                         {
                             // The message is expected as "parameter:text". A message without a
                             // colon makes messageArray[1] throw IndexOutOfRangeException. A name
@@ -238,7 +238,7 @@ namespace VdcDAL
                                 messageArray[1],
                                 ex);
                         }
-                    case (byte)StoredProcedureErrorState.OptimisticConcurrencyViolation:
+                    case (byte)SQLServer.ErrorCodes.ConcurrencyViolationError:
                         {
                             // A concurrency violation keeps the raw SQL message, with no property
                             // mapping.

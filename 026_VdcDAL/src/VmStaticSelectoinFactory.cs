@@ -4,7 +4,6 @@ using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
 using VdcDAL.DbBroker.Generic;
-using VdcDAL.ExceptionHandling.Repository;
 using System.Globalization;
 
 namespace VdcDAL

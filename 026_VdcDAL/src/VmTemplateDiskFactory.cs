@@ -19,7 +19,7 @@ namespace VdcDAL
         public DbCommand ConstructSelectCommand(Database db, string sqlQuery)
         {
             // The text is run exactly as given, with no parameters added.
-            DbCommand command = new System.Data.SqlClient.SqlCommand(sqlQuery);
+            DbCommand command = db.GetSqlStringCommand(sqlQuery);
             return command;
         }
 

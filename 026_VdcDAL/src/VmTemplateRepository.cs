@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using VdcDAL.DbBroker.Entity;
 using System.Data.SqlClient;
-using Dbo;
 
 namespace VdcDAL
 {

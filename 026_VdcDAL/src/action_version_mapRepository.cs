@@ -3,7 +3,6 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data.Common;
 using VdcDAL.DbBroker.Generic;
 using System.Collections.Generic;
-using VdcDAL.ExceptionHandling.Repository;
 using System.Data.SqlClient;
 
 namespace VdcDAL

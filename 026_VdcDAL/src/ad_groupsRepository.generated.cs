@@ -3,10 +3,8 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using System.Globalization;
-using VdcCommon.Hibernate;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using VdcDAL.DbBroker.Generic;
-using VdcDAL.DbBroker.SqlServer.Repository;
 
 namespace VdcDAL
 {

@@ -4,7 +4,6 @@ namespace VdcDAL {
     using System.Data.SqlClient;
 
     using VdcDAL.DbBroker.Generic;
-    using VdcDAL.DbBroker.SQLServer;
 
     #region Repository Class
 

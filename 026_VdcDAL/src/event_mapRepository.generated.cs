@@ -1,9 +1,7 @@
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
-using VdcCommon.Hibernate;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using VdcDAL.DbBroker.SqlServer.Repository;
 
 namespace VdcDAL
 {

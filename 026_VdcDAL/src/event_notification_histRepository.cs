@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using VdcDAL.DbBroker.SqlServer;
-using VdcDAL.DbBroker.SqlServer.Repository;
-using VdcCommon.Utils.Serializer;
 using System.Data.SqlClient;
-using vdcUtils;
 namespace VdcDAL
 {
     // Repository for event_notification_hist

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using VdcDAL;
 using System.Data.SqlClient;
-using VDCCommon;
 
 namespace VdcDAL
 {

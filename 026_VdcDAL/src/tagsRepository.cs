@@ -397,7 +397,7 @@ namespace VdcDAL
 
 				switch (ex.State)
 				{
-					case (byte)ViolationType.FieldNotSet:
+					case (byte)SQLServer.ErrorCodes.ValidationError:
 						// Expects a message of the form "parameter:token". If there is no colon,
 						// index 1 throws IndexOutOfRangeException. The parameter name must also be
 						// known to the mapper, or the mapper throws ArgumentException.
@@ -407,7 +407,7 @@ namespace VdcDAL
 							parameterNameAndErrorToken[1],
 							ex
 						);
-					case (byte)ViolationType.ConcurrencyLockingFailed:
+					case (byte)SQLServer.ErrorCodes.ConcurrencyViolationError:
 						throw new ConcurrencyViolationException(
 							ex.Message,
 							ex

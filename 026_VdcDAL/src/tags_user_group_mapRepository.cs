@@ -134,17 +134,17 @@ namespace VdcDAL
 		/// </summary>
 		private void HandleSqlException(SqlException ex, IDbToBusinessEntityNameMapper mapper)
 		{
-			if (ex.Number == (int)ErrorCodes.SqlErrorInfoNumber)
+			if (ex.Number == (int)SQLServer.ErrorCodes.SqlUserRaisedError)
 			{
 				switch (ex.State)
 				{
-					case (byte)ErrorCodes.ValidationFailed:
+					case (byte)SQLServer.ErrorCodes.ValidationError:
 						// Expects the message as "parameter:text"; the part before the first colon
 						// is mapped to a property name, the next part becomes the message.
 						string[] splittedMessage = ex.Errors[0].Message.Split(':');
 						throw new RepositoryValidationException(mapper.MapDbParameterToBusinessEntityProperty(splittedMessage[0]), splittedMessage[1], ex);
 
-					case (byte)ErrorCodes.RowHasAlreadyBeenModified:
+					case (byte)SQLServer.ErrorCodes.ConcurrencyViolationError:
 						throw new ConcurrencyViolationException(ex.Message, ex);
 				}
 			}

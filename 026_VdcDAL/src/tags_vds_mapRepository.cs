@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using VdcCommon;
-using VdcCommon.Data.Common;
 using VdcCommon.Interfaces;
-using VdcCommon.Utils;
 using VdcDAL.DbBroker.Generic;
 using System.Xml.Serialization;
 

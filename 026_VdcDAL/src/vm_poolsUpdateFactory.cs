@@ -1,8 +1,6 @@
 using System;
 using System.Data.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using VdcDAL.DbBroker.Entity;
-using Dbo;
 
 namespace VdcDAL
 {

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using VdcDAL.DALCommon;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using System.Xml;
-using VdcCommon.VdcNetwork;
-using VdcCommon.VdcThreads;
 using VdcCommon.VdcQueries;
 
 

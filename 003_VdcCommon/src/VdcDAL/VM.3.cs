@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using VdcDAL;
-using VdcUtil;
+using VdcUtils;
 
 namespace VdcDAL
 {

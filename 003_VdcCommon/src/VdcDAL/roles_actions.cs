@@ -22,7 +22,7 @@ namespace VdcDAL
 
         public roles_actions() { }
 
-        public roles_actions(VdcAction.VdcActionType action_id, Guid role_id)
+        public roles_actions(VdcCommon.VdcAction.VdcActionType action_id, Guid role_id)
         {
             action_idField = action_id;
             role_idField = role_id;

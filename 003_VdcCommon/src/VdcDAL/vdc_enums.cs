@@ -47,7 +47,11 @@ namespace VdcDAL
         [System.Runtime.Serialization.EnumMember]
         ImageLocked = 15,
         [System.Runtime.Serialization.EnumMember]
-        PoweringDown = 16
+        PoweringDown = 16,
+        [System.Runtime.Serialization.EnumMember]
+        Error = 17,
+        [System.Runtime.Serialization.EnumMember]
+        PreparingForHibernate = 18,
     }
 
     /// <summary>
@@ -70,7 +74,9 @@ namespace VdcDAL
     {
         VDS = 0,
         PowerClient = 1,
-        oVirtNode = 2
+        oVirtNode = 2,
+        // members 013 (VdcBLL) uses, appended
+        VdsCBC,
     }
     
     [Serializable]
@@ -103,7 +109,12 @@ namespace VdcDAL
         [System.Runtime.Serialization.EnumMember]
         EvenlyDistribute=1,
         [System.Runtime.Serialization.EnumMember]
-        PowerSave=2
+        PowerSave=2,
+        // members 013 (VdcBLL) uses, appended
+        [System.Runtime.Serialization.EnumMember]
+        VmCount,
+        [System.Runtime.Serialization.EnumMember]
+        VmCountDistributeVm,
     }
 
     [Serializable]
@@ -160,7 +171,29 @@ namespace VdcDAL
         Windows2008x64 = 16,
         [System.Runtime.Serialization.EnumMember]
         Windows2008R2x64 = 17,
-        
+        [System.Runtime.Serialization.EnumMember]
+        WindowsOther = 18,
+        [System.Runtime.Serialization.EnumMember]
+        Windows = 19,
+        [System.Runtime.Serialization.EnumMember]
+        WindowsVista = 20,
+        [System.Runtime.Serialization.EnumMember]
+        Windows8 = 21,
+        [System.Runtime.Serialization.EnumMember]
+        Windows8X64 = 22,
+        [System.Runtime.Serialization.EnumMember]
+        Windows2012x64 = 23,
+        [System.Runtime.Serialization.EnumMember]
+        Windows2012X64_plus = 24,
+        [System.Runtime.Serialization.EnumMember]
+        Windows2008R2x64_plus = 25,
+        [System.Runtime.Serialization.EnumMember]
+        Windows10 = 26,
+        [System.Runtime.Serialization.EnumMember]
+        Windows10x64 = 27,
+        // members 013 (VdcBLL) uses, appended
+        [System.Runtime.Serialization.EnumMember]
+        RHEL6x64,
     }
 
     [Serializable]
@@ -283,6 +316,9 @@ namespace VdcDAL
         Swap,
         [System.Runtime.Serialization.EnumMember]
         Temp,
+        // members 013 (VdcBLL) uses, appended
+        [System.Runtime.Serialization.EnumMember]
+        Memory,
     }
 
     [Serializable]
@@ -314,7 +350,12 @@ namespace VdcDAL
         [System.Runtime.Serialization.EnumMember]
         ISCSI,
         [System.Runtime.Serialization.EnumMember]
-        ALL
+        ALL,
+        [System.Runtime.Serialization.EnumMember]
+        LOCALFS = 5,
+        // members 013 (VdcBLL) uses, appended
+        [System.Runtime.Serialization.EnumMember]
+        POSIXFS,
     }
 
     /// <summary>
@@ -444,7 +485,9 @@ namespace VdcDAL
         [System.Runtime.Serialization.EnumMember]
         InActive,
         [System.Runtime.Serialization.EnumMember]
-        Locked
+        Locked,
+        [System.Runtime.Serialization.EnumMember]
+        PreparingForMaintenance
     }
 
     [System.Runtime.Serialization.DataContractAttribute]
@@ -459,7 +502,10 @@ namespace VdcDAL
         [System.Runtime.Serialization.EnumMember]
         ImportExport,
         [System.Runtime.Serialization.EnumMember]
-        Unknown
+        Unknown,
+        // members 013 (VdcBLL) uses, appended
+        [System.Runtime.Serialization.EnumMember]
+        ExportDummyDomain,
     }
 
     /// <summary>
@@ -503,6 +549,10 @@ namespace VdcDAL
         Unknown_Pool,
         [System.Runtime.Serialization.EnumMember]
         SPM_ERROR,
+        [System.Runtime.Serialization.EnumMember]
+        UNINITIALIZED,
+        [System.Runtime.Serialization.EnumMember]
+        NOT_STICKY_MEMBER,
     }
 
     [Serializable]
@@ -569,7 +619,9 @@ namespace VdcDAL
         [System.Runtime.Serialization.EnumMember]
         vnc,
         [System.Runtime.Serialization.EnumMember]
-        qxl
+        qxl,
+        [System.Runtime.Serialization.EnumMember]
+        none,
     }
 
     [System.Runtime.Serialization.DataContractAttribute]
@@ -602,7 +654,14 @@ namespace VdcDAL
         Active
         ,
         [System.Runtime.Serialization.EnumMember]
-        LoggedOff
+        LoggedOff,
+        [System.Runtime.Serialization.EnumMember]
+        UserSwitching,
+        // members 013 (VdcBLL) uses, appended
+        [System.Runtime.Serialization.EnumMember]
+        RebootInProgress,
+        [System.Runtime.Serialization.EnumMember]
+        Unregistering,
     }
 
 
@@ -627,6 +686,14 @@ namespace VdcDAL
         PendingApproval = 11,
         Initializing = 12,
         Problematic=13,
+        RecoveryFailed = 14,
+        ShuttingDown = 15,
+        ActionTimeout = 16,
+        Kdumping = 17,
+        // members 013 (VdcBLL) uses, appended
+        MaintenanceEnclosure,
+        MaintenanceFailed,
+        NotInstalled,
     }
 
     /// <summary>
@@ -658,7 +725,15 @@ namespace VdcDAL
         Domain,
         Initializing,
         NoKVM,
-        Version
+        Version,
+        TIMEOUT,
+        SetStoppedByUser,
+        // members 013 (VdcBLL) uses, appended
+        ERRNET_DEGRADED,
+        FAILED_RUN_ON_VDS,
+        NotSupportedCpuFlags,
+        UNEXPECTED_DOWN,
+        UNREACHABLE,
     }
     /// <summary>
     /// The contract holds a password as a plain settable string; any implementer owns how that
@@ -717,7 +792,9 @@ namespace VdcDAL
         [System.Runtime.Serialization.EnumMember]
         Storage,
         [System.Runtime.Serialization.EnumMember]
-        Pools
+        Pools,
+        [System.Runtime.Serialization.EnumMember]
+        Desktops_Tab,
     }
 
     [Serializable]
@@ -727,7 +804,10 @@ namespace VdcDAL
         [System.Runtime.Serialization.EnumMember]
         GeneralTag,
         [System.Runtime.Serialization.EnumMember]
-        AdElementTag
+        AdElementTag,
+        // members 013 (VdcBLL) uses, appended
+        [System.Runtime.Serialization.EnumMember]
+        TagDC,
     }
 
     /// <summary>

@@ -23,7 +23,7 @@ namespace VdcDAL.AdBroker
             {
                 LoginName = mDefaultUserName;
                 Password = mDefaultUserPassword;
-                Domain = VdcUtils.Config.GetValue<string>(VdcUtils.ConfigValues.Domain);
+                Domain = VdcUtils.Config.GetValue<string>(VdcUtils.ConfigValues.DomainName);
             }
         }
 

@@ -22,11 +22,9 @@ namespace VdcDAL.AdBroker
         /// <summary>
         /// ANSI entry point. A nonzero return means success, and the token handle is then set.
         /// </summary>
-        [DllImport("advapi32.dll", SetLastError = true)]
-        public static extern int LogonUserA(String lpszUserName, String lpszDomain, String lpszPassword, int dwLogonType, int dwLogonProvider, ref IntPtr phToken);
+        public static int LogonUserA(String lpszUserName, String lpszDomain, String lpszPassword, int dwLogonType, int dwLogonProvider, ref IntPtr phToken) { return Advapi32.Logon.LogonUserA(lpszUserName, lpszDomain, lpszPassword, dwLogonType, dwLogonProvider, ref phToken); }
 
-        [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
-        public static extern bool CloseHandle(IntPtr handle);
+        public static bool CloseHandle(IntPtr handle) { return Advapi32.Logon.CloseHandle(handle); }
 
         internal LUAuthenticateUserCommand(AdUserPasswordBaseParameters parameters) : base(parameters) { }
 

@@ -112,7 +112,7 @@ namespace VdcDAL.DbBroker
         /// </summary>
         private DbFacade()
         {
-            _connectionName = Config.GetValue<string>(ConfigValues.GeneralDatabaseConnection);
+            _connectionName = Config.GetValue<string>(ConfigValues.DefaultDataBaseName);
             testDbConnection();
             _vdsRepo = new VDSRepository(_connectionName);
             _vdsStaticRepo = new VdsStaticRepository(_connectionName);
@@ -202,7 +202,7 @@ namespace VdcDAL.DbBroker
                 {
                     // The connection exists only to prove the database is reachable; disposing it
                     // right after the open returns it to the pool.
-                    using (SqlConnection conn = new SqlConnection(connectionString))
+                    using (System.Data.Common.DbConnection conn = DatabaseFactory.CreateDatabase(_connectionName).CreateConnection())
                     {
                         conn.Open();
                     }

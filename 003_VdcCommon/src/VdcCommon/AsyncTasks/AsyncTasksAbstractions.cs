@@ -76,7 +76,9 @@ namespace VdcCommon.AsyncTasks
         deleteVolume = 4,
         deleteImage = 5,
         mergeSnapshots = 6,
-        moveMultipleImages = 7
+        moveMultipleImages = 7,
+        // members 013 (VdcBLL) uses, appended
+        vdsCommand,
     }
 
     /// <summary>

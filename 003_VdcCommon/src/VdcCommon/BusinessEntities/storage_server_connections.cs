@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
 
-namespace VdcCommon.BusinessEntities
+namespace VdcDAL
 {
     using org.belraro.engine.ui.uicompat;
 
@@ -10,7 +10,7 @@ namespace VdcCommon.BusinessEntities
     [DesignerCategory("code")]
     [XmlType(Namespace = "http://service.engine.ovirt.org")]
     [System.CodeDom.Compiler.GeneratedCode("svcutil", "3.0.4506.648")]
-    public class storage_server_connections : INotifyPropertyChanged
+    public class storage_server_connections : INotifyPropertyChanged, ICloneable
     {
         private string connectionField;
         private string idField;
@@ -21,6 +21,7 @@ namespace VdcCommon.BusinessEntities
         private StorageType storage_typeField;
         private bool storage_typeFieldSpecified;
         private string user_nameField;
+        private string vfs_typeField;
 
         public storage_server_connections()
         {
@@ -182,6 +183,33 @@ namespace VdcCommon.BusinessEntities
                     this.RaisePropertyChanged("user_name");
                 }
             }
+        }
+
+        /// <summary>
+        /// The file system type of a mount connection (e.g. nfs); empty for block storage.
+        /// </summary>
+        [XmlElement(Form = System.Xml.Schema.XmlSchemaForm.Unqualified, Order = 8)]
+        public string vfs_type
+        {
+            get { return this.vfs_typeField; }
+            set
+            {
+                if (this.vfs_typeField != value)
+                {
+                    this.vfs_typeField = value;
+                    this.RaisePropertyChanged("vfs_type");
+                }
+            }
+        }
+
+        /// <summary>
+        /// A copy with the same values and no change listeners.
+        /// </summary>
+        public object Clone()
+        {
+            storage_server_connections copy = (storage_server_connections)MemberwiseClone();
+            copy.PropertyChanged = null;
+            return copy;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -770,7 +770,62 @@ namespace VdcCommon.Errors
         /// member after it.
         /// </summary>
         [EnumMember()]
-        NO_FREE_VM_IN_POOL = 5023
+        NO_FREE_VM_IN_POOL = 5023,
+        [EnumMember()]
+        StorageUnavailableError = 5024,
+        [EnumMember()]
+        DomainNotExistError = 5025,
+        [EnumMember()]
+        MissingMasterDomainIdError = 5026,
+        [EnumMember()]
+        CannotRetrieveDataStructureError = 5027,
+        [EnumMember()]
+        StorageDomainAPLConflict = 5028,
+        [EnumMember()]
+        StoragePoolProblematic = 5029,
+        [EnumMember()]
+        STORAGE_POOL_STATUS_HANDLE_SPM_CONTENDING_CHANGE_TO_PREOPERATIONAL = 5030,
+        [EnumMember()]
+        PrepareImageErr = 5031,
+        // members 013 (VdcBLL) uses, appended
+        [EnumMember()]
+        CopyTemplateFailed = 6000,
+        [EnumMember()]
+        CreateSnapshotFailed = 6001,
+        [EnumMember()]
+        DefaultVdcBLLException = 6002,
+        [EnumMember()]
+        EMPTY_POOL = 6003,
+        [EnumMember()]
+        ENTITY_NOT_FOUND = 6004,
+        [EnumMember()]
+        ErrorCantFindCluster = 6005,
+        [EnumMember()]
+        IRSErrorException = 6006,
+        [EnumMember()]
+        MISSING_OS_TEMPLATE_IMAGE_INFO = 6007,
+        [EnumMember()]
+        ManagementNetworkOperationFailedException = 6008,
+        [EnumMember()]
+        NOT_RESPONDING_VDS = 6009,
+        [EnumMember()]
+        NoImagesFound = 6010,
+        [EnumMember()]
+        RUNVM_FAILED = 6011,
+        [EnumMember()]
+        RUNVM_NO_VDS_IN_GROUP = 6012,
+        [EnumMember()]
+        VDS_AGENT_CANNOT_BE_REACHED = 6013,
+        [EnumMember()]
+        VDS_BROKER_COMMAND_FAILURE = 6014,
+        [EnumMember()]
+        VDS_FENCING_NOT_SUPPORTED = 6015,
+        [EnumMember()]
+        VDS_NO_READY = 6016,
+        [EnumMember()]
+        VM_CANNOT_PERFORM_TEMPLATE_FROM_SNAPSHOT_BAD_VM_STATUS = 6017,
+        [EnumMember()]
+        VdcBLLException = 6018,
     }
 
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using VdcDAL;
-using VdcUtil;
+using VdcUtils;
 
 namespace VdcCommon.VDSCommands
 {

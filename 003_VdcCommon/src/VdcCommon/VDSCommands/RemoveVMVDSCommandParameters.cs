@@ -1,5 +1,5 @@
 using System;
-using VdcUtil;
+using VdcUtils;
 using System.Runtime.Serialization;
 using VdcDAL;
 

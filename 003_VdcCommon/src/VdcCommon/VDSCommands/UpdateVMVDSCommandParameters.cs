@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using VdcDAL;
-using VdcUtil;
+using VdcUtils;
 
 namespace VdcCommon.VDSCommands
 {

@@ -157,5 +157,7 @@ namespace VdcCommon.VDSCommands
 
         //Storage Domains Commands: Add/Extend.
         ExtendStorageDomain,
+        // members 013 (VdcBLL) uses, appended
+        GetVdsBondingOptions,
     }
 }

@@ -101,7 +101,7 @@ namespace VdcCommon.VDSCommands
         /// </summary>
         private void CacheFencingAgentsOptionMapping()
         {
-            string value = Config.GetValue<string>(ConfigValues.FencingOptionMapping);
+            string value = Config.GetValue<string>(ConfigValues.VdsFenceOptionMapping);
             string[] agents = value.Split(SEMICOLON);
             foreach (string agent in agents)
             {
@@ -140,7 +140,7 @@ namespace VdcCommon.VDSCommands
         private void CacheFencingAgentsOptionTypes()
         {
 
-            string value = Config.GetValue<string>(ConfigValues.FencingOptionTypes);
+            string value = Config.GetValue<string>(ConfigValues.VdsFenceOptionTypes);
             string[] types = value.Split(COMMA);
             foreach (string type in types)
             {

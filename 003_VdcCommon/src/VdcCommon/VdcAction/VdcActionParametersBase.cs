@@ -132,6 +132,7 @@ namespace VdcCommon.VdcAction
     [KnownType(typeof(RemoveVgParameters))]
     [KnownType(typeof(ExtendSANStorageDomainParameters))]
     [KnownType(typeof(MigrateVmToServerParameters))]
+    [KnownType(typeof(MigrateVmParameters))]
     [KnownType(typeof(FenceVdsActionParameters))]
     [KnownType(typeof(FenceVdsResultTreatmentParameters))]
     [KnownType(typeof(SetStoragePoolStatusParameters))]

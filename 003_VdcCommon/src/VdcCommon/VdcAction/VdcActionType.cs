@@ -312,6 +312,26 @@ namespace VdcCommon.VdcAction
         /// <summary>
         /// SetConfigurationValue is set to 1300, after all the area values.
         /// </summary>
-        SetConfigurationValue = 1300
+        SetConfigurationValue = 1300,
+        // members 013 (VdcBLL) uses, appended
+        ActivateStorageDomainConnection = 1400,
+        AddVdsToKnownDisconnectedHosts = 1401,
+        AttachAdGroupToVmFromPoolAndRunSysPrep = 1402,
+        ClearVdsMigrationDestinationCache = 1403,
+        CloneAndRemoveImage = 1404,
+        DailyBackup = 1405,
+        DisconnectVmDevice = 1406,
+        GetEntityFromExternalDatabase = 1407,
+        InitializeStorage = 1408,
+        MergeVmDiskSnapshots = 1409,
+        ProcessDownStorage = 1410,
+        ProcessIfPoolNotOperational = 1411,
+        RemoteviewerInfoBind = 1412,
+        RemoteviewerInfoUnBind = 1413,
+        SPMStart = 1414,
+        SPMStop = 1415,
+        SetVdsStatus = 1416,
+        VdsHibernation = 1417,
+        VdsRefreshHostDevices = 1418,
     }
 }

@@ -57,6 +57,14 @@ namespace VdcCommon.VdcQueries
         VM64BitMaxMemorySizeInMB,
         VmPriorityMaxValue,
         StorageDomainNameSizeLimit,
-        StoragePoolNameSizeLimit
+        StoragePoolNameSizeLimit,
+        ProductRPMVersion,
+        ADAttributeString,
+        DefaultMaxVCpuPerCore,
+        VmPoolDefaultMaximumLeasePeriod,
+        VmPoolDefaultMinimalMaximumLeasePeriod,
+        VmPoolDefaultMaximumMaximumLeasePeriod,
+        // members 013 (VdcBLL) uses, appended
+        ApplicationUserVersion,
     }
 }

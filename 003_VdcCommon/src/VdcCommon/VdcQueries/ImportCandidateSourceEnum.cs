@@ -11,6 +11,16 @@ namespace VdcCommon.VdcQueries
         [EnumMember]
         KVM,
         [EnumMember]
-        VMWARE
+        VMWARE,
+        /// <summary>
+        /// The product's own export (OVF) format, read from its storage ("brironor" on the wire).
+        /// </summary>
+        [EnumMember]
+        Brironor,
+        /// <summary>
+        /// Candidates read from an export storage domain.
+        /// </summary>
+        [EnumMember]
+        ExportDomain
     }
 }

@@ -209,5 +209,9 @@ namespace VdcCommon.VdcQueries
         /// Last member; add new query types after this one.
         /// </summary>
         GetTasksStatusesByTasksIDs,
+        // members 013 (VdcBLL) uses, appended
+        GetPermittedAdElements,
+        GetPowerClientByClientInfo,
+        GetTopLevelPermittedAdElements,
     }
 }

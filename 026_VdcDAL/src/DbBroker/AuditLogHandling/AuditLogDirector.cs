@@ -33,7 +33,7 @@ namespace VdcDAL.DbBroker.AuditLogHandling
         /// </summary>
         private static void initMessages()
         {
-            ResXResourceReader resx = new ResXResourceReader(AppDomain.CurrentDomain.BaseDirectory + "\\AuditLogMessages.resx");
+            ResXResourceReader resx = new ResXResourceReader(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AuditLogMessages.resx"));
             AuditLogType a;
             string sFirstVal;
             string sSecondVal;
@@ -402,7 +402,7 @@ namespace VdcDAL.DbBroker.AuditLogHandling
             mSeverities.Add(AuditLogType.VDS_UPGRADE, AuditLogSeverity.Normal);
             mSeverities.Add(AuditLogType.VDS_UPGRADE_FAILED, AuditLogSeverity.Error);
             mSeverities.Add(AuditLogType.VDS_REGISTERED, AuditLogSeverity.Normal);
-            mSeverities.Add(AuditLogType.VDS_REGISTRATION_FAILED, AuditLogSeverity.Error);
+            mSeverities.Add(AuditLogType.VDS_REGISTER_FAILED, AuditLogSeverity.Error);
             mSeverities.Add(AuditLogType.VDS_INITIALIZING, AuditLogSeverity.Warning);
             mSeverities.Add(AuditLogType.USER_ADD_VM_TEMPLATE, AuditLogSeverity.Normal);
             mSeverities.Add(AuditLogType.USER_ADD_VM_TEMPLATE_FINISHED_SUCCESS, AuditLogSeverity.Normal);
@@ -440,7 +440,7 @@ namespace VdcDAL.DbBroker.AuditLogHandling
             mSeverities.Add(AuditLogType.USER_FAILED_UNDO_SNAPSHOT, AuditLogSeverity.Error);
             mSeverities.Add(AuditLogType.VM_MIGRATION_FAILED, AuditLogSeverity.Error);
             mSeverities.Add(AuditLogType.VM_MIGRATION_ABORT, AuditLogSeverity.Warning);
-            mSeverities.Add(AuditLogType.VM_MIGRATION_FAILED_DURING_MOVE_TO_MAINTENANCE, AuditLogSeverity.Error);
+            mSeverities.Add(AuditLogType.VM_MIGRATION_FAILED_DURING_MOVE_TO_MAINTANANCE, AuditLogSeverity.Error);
             mSeverities.Add(AuditLogType.VM_DOWN_ERROR, AuditLogSeverity.Error);
             mSeverities.Add(AuditLogType.VDS_DETECTED, AuditLogSeverity.Normal);
             mSeverities.Add(AuditLogType.VM_MIGRATION_DONE, AuditLogSeverity.Normal);

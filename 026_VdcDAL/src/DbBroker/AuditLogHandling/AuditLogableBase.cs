@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using ovirt_engine_dal.Generated;
 using VdcUtils;
 using System.Data;
 using System.Collections;
 using VdcDAL;
-using VdcCommon.ThreadPooling;
 using System.Transactions;
 
 namespace VdcDAL.DbBroker.AuditLogHandling

@@ -62,23 +62,23 @@ namespace VdcDAL.DbBroker.Generic
                 {                    
                     switch (attribute.Behaviour)
                     {
-                        case OptionBehaviour.HandleAsArray:
+                        case OptionBehaviour.CommaSeparatedStringArray:
                             // Assumes a string here; a non-string default would throw
                             // InvalidCastException.
                             returnValue = ((string)returnValue).Split(',');
                             break;
 
-                        case OptionBehaviour.HandleAsCrypt:
+                        case OptionBehaviour.Password:
                             Dictionary<string, object> optionDict = null;
                             object certFingerprint = null;
                             // The thumbprint is read from the cache first; during a refresh it may
                             // not be loaded yet, so it falls back to the database.
-                            if (!_vdcOptionCache.TryGetValue(ConfigValues.CertificateThumbprint.ToString(), out optionDict) ||
+                            if (!_vdcOptionCache.TryGetValue(ConfigValues.CertificateFingerPrint.ToString(), out optionDict) ||
                                 !optionDict.TryGetValue("general", out certFingerprint))
                             {
                                 VdcOption certFingerprintOption =
                                     DbFacade.Instance.GetVdcOptionByName(
-                                        ConfigValues.CertificateThumbprint.ToString(),
+                                        ConfigValues.CertificateFingerPrint.ToString(),
                                         "general");
 
                                 if (certFingerprintOption == null)
@@ -102,7 +102,7 @@ namespace VdcDAL.DbBroker.Generic
                             }                            
                             break;
 
-                        case OptionBehaviour.HandleAsFilePath:
+                        case OptionBehaviour.Path:
                             // A relative path is resolved against the directory containing the
                             // application base directory.
                             returnValue = System.IO.Path.IsPathRooted((string)returnValue) ?
@@ -110,7 +110,7 @@ namespace VdcDAL.DbBroker.Generic
                                             System.IO.Path.Combine(System.IO.Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory), (string)returnValue);
                             break;
 
-                        case OptionBehaviour.HandleAsDependentOnRealValue:
+                        case OptionBehaviour.ValueDependent:
                             // When the option this depends on is not cached yet, the raw value is
                             // kept; cache load order therefore affects the result.
                             if (!_vdcOptionCache.TryGetValue(attribute.DependentOn.ToString(), out optionDict))
@@ -126,7 +126,7 @@ namespace VdcDAL.DbBroker.Generic
                             returnValue = optionDict["general"];
                             break;
 
-                        case OptionBehaviour.HandleAsVersionList:
+                        case OptionBehaviour.CommaSeparatedVersionArray:
                             HashSet<Version> set = new HashSet<Version>();
                             foreach(string s in returnValue.ToString().Split(','))
                             {
@@ -208,9 +208,9 @@ namespace VdcDAL.DbBroker.Generic
             {
                 case DataType.Bool:
                     return GetValue<bool>(result, "general");
-                case DataType.Date:
+                case DataType.DateTime:
                     return GetValue<DateTime>(result, "general");
-                case DataType.Integer:
+                case DataType.Int:
                     return GetValue<int>(result, "general");
                 case DataType.Version:
                     return GetValue<Version>(result, "general");
