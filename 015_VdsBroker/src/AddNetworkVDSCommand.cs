@@ -1,6 +1,5 @@
 using System;
 using CookComputing.XmlRpc;
-using vdsm;
 using VdsBroker;
 using VdcCommon.VDSCommands;
 using System.Transactions;
@@ -42,7 +41,7 @@ namespace VdsBroker
                 case NetworkBootProtocol.Dhcp:
                     networkInfo[VdsProperties.bootproto] = VdsProperties.dhcp;
                     break;
-                case NetworkBootProtocol.Static:
+                case NetworkBootProtocol.StaticIp:
                     if (!String.IsNullOrEmpty(NetworkParameters.InetAddr))
                         networkInfo[VdsProperties.ipaddr] = NetworkParameters.InetAddr;
                     if (!String.IsNullOrEmpty(NetworkParameters.NetworkMask))

@@ -15,6 +15,11 @@ namespace VdsBroker
     {
         protected StatusOnlyReturnForXmlRpc status;
 
+        /// <summary>
+        /// Bytes in a gigabyte (2^30); sizes the host reports in bytes are stored in whole GB.
+        /// </summary>
+        protected const long GB = 1024L * 1024 * 1024;
+
         internal BrokerCommandBase(VDSParametersBase parameters)
             : base(parameters)
         { }
@@ -38,7 +43,7 @@ namespace VdsBroker
             {
                 case VdcBllErrors.Done:
                     return;
-                case VdcBllErrors.VDS_INITIALIZING:
+                case VdcBllErrors.recovery:
                     exception = new VDSRecoveringException(vdsmReturnStatus, ReturnStatus.mMessage);
                     break;
                 case VdcBllErrors.StorageUnavailableError:
@@ -63,7 +68,7 @@ namespace VdsBroker
                 case VdcBllErrors.StorageDomainAccessError:
                     exception = new IRSNonOperationalException(this.ReturnStatus.mMessage);
                     break;
-                case VdcBllErrors.UnicodeArgumentError:
+                case VdcBllErrors.UnicodeArgumentException:
                     exception = new IRSUnicodeArgumentException(this.ReturnStatus.mMessage);
                     break;
                 // This status gets no special exception and is handled like any unknown code.
@@ -99,7 +104,7 @@ namespace VdsBroker
             }
             catch
             {
-                return VdcBllErrors.ENGINE;
+                return VdcBllErrors.VDC;
             }
         }
 

@@ -74,7 +74,7 @@ namespace VdsBroker
             //Set non-operational
             if (networkMissing && vds.status != VDSStatus.NonOperational)
             {
-                ResourceManager.Instance.EventListener.VdsNonOperational(vds.vds_id, VdsMovedToNonOperationalType.NETWORK_UNREACHABLE, true, true, Guid.Empty);
+                ResourceManager.Instance.EventListener.VdsNonOperational(vds.vds_id, VdsMovedToNonOperationalType.Network, true, true, Guid.Empty);
                 retVal = true;
             }
             return retVal;

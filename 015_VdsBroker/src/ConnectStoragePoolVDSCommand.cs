@@ -25,7 +25,7 @@ namespace VdsBroker
         protected override void ExecuteVdsBrokerCommand()
         {
            // The pool id is sent twice, in the first and third arguments.
-           status = Broker.connectStoragePool(ConnectParameters.StoragePoolId.ToString(),ConnectParameters.vds_spm_id,ConnectParameters.StoragePoolId.ToString(),
+           status = Broker.connectStoragePool(ConnectParameters.StoragePoolId.ToString(),ConnectParameters.VdsSpmId,ConnectParameters.StoragePoolId.ToString(),
                 ConnectParameters.MasterDomainId.ToString(), ConnectParameters.MasterVersion);
            ProceedProxyReturnValue();
             
@@ -44,7 +44,7 @@ namespace VdsBroker
                 case VdcBllErrors.Done:
                 case VdcBllErrors.StoragePoolWrongMaster:
                 case VdcBllErrors.StoragePoolUnknown:
-                case VdcBllErrors.SpmStop:
+                case VdcBllErrors.SpmStopError:
                     break;
                 default:
                     VDSReturnValue.Succeeded = false;

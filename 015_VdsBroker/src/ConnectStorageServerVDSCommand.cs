@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CookComputing.XmlRpc;
-using vdsm;
 using VdcCommon.VDSCommands;
 using VdcDAL;
 using System.Transactions;

@@ -1,7 +1,5 @@
 using System;
 using VdcCommon.VDSCommands;
-using VdcCommon.VDSBroker;
-using VdcDAL.Common.Collections;
 using VdcDAL;
 using VdcCommon.Errors;
 using VdcUtils;
@@ -49,7 +47,7 @@ namespace VdsBroker
             // The newer call also sends the destination domain, volume type, format, preallocation
             // and lower-case "true"/"false" flags. The older call sends only ids and the
             // description.
-            if (Config.GetValue<bool>(ConfigValues.IsIrsCopyImageNewStyle, CopyParameters.CompatibilityVersion))
+            if (Config.GetValue<bool>(ConfigValues.UseFullMoveCopyImage, CopyParameters.CompatibilityVersion))
             {
                 uuidReturn = IrsProxy.copyImage(CopyParameters.StorageDomainId.ToString()
                 , CopyParameters.StoragePoolId.ToString()
@@ -83,7 +81,7 @@ namespace VdsBroker
             Guid taskId = new Guid(uuidReturn.mUuid);
             mCreatedImageId = CopyParameters.DstImageId.ToString();
             // Unlike the create commands, no ReturnValue is set here, so it stays Guid.Empty.
-            VDSReturnValue.CreationInfo = new VdcCommon.AsyncTasks.AsyncTaskCreationInfo(taskId, VdcCommon.AsyncTasks.AsyncTaskType.cloneImageStructure, CopyParameters.StoragePoolId);
+            VDSReturnValue.CreationInfo = new VdcCommon.AsyncTasks.AsyncTaskCreationInfo(taskId, VdcCommon.AsyncTasks.AsyncTaskType.copyImage, CopyParameters.StoragePoolId);
         }
     }
 }

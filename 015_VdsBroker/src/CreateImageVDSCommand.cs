@@ -1,7 +1,5 @@
 using System;
 using VdcCommon.VDSCommands;
-using VdcCommon.VDSBroker;
-using VdcDAL.Common.Collections;
 using VdcDAL;
 using VdcCommon.Errors;
 using VdcUtils;
@@ -52,7 +50,7 @@ namespace VdsBroker
 
             // Under this setting the server takes the size in bytes, sent as a string. Otherwise
             // it takes an int count of 512-byte blocks.
-            if (Config.GetValue<bool>(ConfigValues.IsImagesSizesValuesConvertedToBlocks, CreateParameters.CompatibilityVersion))
+            if (Config.GetValue<bool>(ConfigValues.UseBytesInDiskSize, CreateParameters.CompatibilityVersion))
             {
                 uuidReturn = IrsProxy.createVolume(CreateParameters.StorageDomainId.ToString()
                     , CreateParameters.StoragePoolId.ToString()

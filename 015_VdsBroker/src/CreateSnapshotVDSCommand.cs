@@ -1,7 +1,5 @@
 using System;
 using VdcCommon.VDSCommands;
-using VdcCommon.VDSBroker;
-using VdcDAL.Common.Collections;
 using VdcDAL;
 using VdcCommon.Errors;
 using VdcUtils;
@@ -56,7 +54,7 @@ namespace VdsBroker
 
             // Same size rule as a plain create: bytes as a string, or an int count of 512-byte
             // blocks.
-            if (Config.GetValue<bool>(ConfigValues.IsImagesSizesValuesConvertedToBlocks, SnapshotParameters.CompatibilityVersion))
+            if (Config.GetValue<bool>(ConfigValues.UseBytesInDiskSize, SnapshotParameters.CompatibilityVersion))
             {
                 uuidReturn = IrsProxy.createVolume(SnapshotParameters.StorageDomainId.ToString()
                     , SnapshotParameters.StoragePoolId.ToString()

@@ -49,10 +49,10 @@ namespace VdsBroker
             Errors.VdcBllErrors ret = GetReturnValueFromStatus(ReturnStatus);
             // StoragePoolExists is reported with the host's own message and returns without the
             // base handling, so the caller can tell an existing pool apart from other failures.
-            if (ret == Errors.VdcBllErrors.StoragePoolExists)
+            if (ret == Errors.VdcBllErrors.StoragePoolAlreadyExists)
             {
                 VDSReturnValue.Succeeded = false;
-                VDSReturnValue.VdsError = new Errors.VDSError(){Code = Errors.VdcBllErrors.StoragePoolExists,Message = ReturnStatus.mMessage};
+                VDSReturnValue.VdsError = new Errors.VDSError(){Code = Errors.VdcBllErrors.StoragePoolAlreadyExists,Message = ReturnStatus.mMessage};
                 return;
             }
             base.ProceedProxyReturnValue();

@@ -79,7 +79,7 @@ namespace VdsBroker
             mCreateInfo.Add(VdsProperties.num_of_cpus, mVm.num_of_cpus.ToString());
             // The cores-per-socket value is sent only when the cluster's compatibility version
             // supports it.
-            if (Config.GetValue<bool>(ConfigValues.CpuPerSocketSupport, mVm.vds_group_compatibility_version.ToString()))
+            if (Config.GetValue<bool>(ConfigValues.SendSMPOnRunVm, mVm.vds_group_compatibility_version.ToString()))
             {
                 mCreateInfo.Add(VdsProperties.cores_per_socket, mVm.cpu_per_socket.ToString());
             }
@@ -87,7 +87,7 @@ namespace VdsBroker
 
             if (Config.GetValue<bool>(ConfigValues.SpiceUsesSsl))
             {
-                mCreateInfo.Add(VdsProperties.spiceSslCipherSuite, Config.GetValue<string>(ConfigValues.SpiceSslCipherSuite));
+                mCreateInfo.Add(VdsProperties.spiceSslCipherSuite, Config.GetValue<string>(ConfigValues.CipherSuite));
                 mCreateInfo.Add(VdsProperties.SpiceSecureChannels, Config.GetValue<string>(ConfigValues.SpiceSecureChannels));
             }
 

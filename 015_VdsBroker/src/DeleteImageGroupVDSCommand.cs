@@ -31,7 +31,7 @@ namespace VdsBroker
         {
             // The force flag is sent only when the pool's compatibility version allows it; older
             // versions get the four-argument call.
-            if (Config.GetValue<bool>(ConfigValues.MoveToTrashSupported, DeleteParameters.CompatibilityVersion))
+            if (Config.GetValue<bool>(ConfigValues.SendForceDeleteOnDeleteImage, DeleteParameters.CompatibilityVersion))
             {
                 uuidReturn = IrsProxy.deleteImage(DeleteParameters.StorageDomainId.ToString(),
                               DeleteParameters.StoragePoolId.ToString(),

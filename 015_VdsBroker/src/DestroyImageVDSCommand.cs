@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using VdcCommon.VDSCommands;
-using VdcCommon.VDSBroker;
-using VdcDAL.Common.Collections;
 using VdcDAL;
 using VdcCommon.Errors;
 using VdcUtils;
@@ -29,7 +27,7 @@ namespace VdsBroker
         protected override void ExecuteIrsBrokerCommand()
         {
             // The newer call adds a lower-case force flag after the post-zero flag.
-            if (Config.GetValue<bool>(ConfigValues.IsIrsDeleteVolumeNewStyle, DestroyParameters.CompatibilityVersion))
+            if (Config.GetValue<bool>(ConfigValues.SendForceDeleteOnDeleteImage, DestroyParameters.CompatibilityVersion))
             {
                 uuidReturn = IrsProxy.deleteVolume(DestroyParameters.StorageDomainId.ToString(), DestroyParameters.StoragePoolId.ToString(), DestroyParameters.ImageGroupId.ToString(), DestroyParameters.ImageList.Select(imageId => imageId.ToString()).ToArray(), DestroyParameters.PostZero.ToString().ToLower(), DestroyParameters.Force.ToString().ToLower());
             }

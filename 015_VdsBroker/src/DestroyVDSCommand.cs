@@ -27,7 +27,7 @@ namespace VdsBroker
             // configured message; otherwise the VM is destroyed at once.
             if (destroyParameters.Gracefully)
             {
-                status = Broker.shutdown(destroyParameters.VmId.ToString(), destroyParameters.SecondsToWait.ToString(), Config.GetValue<string>(ConfigValues.BrokerShutdownMessage));//<xmlrpc input
+                status = Broker.shutdown(destroyParameters.VmId.ToString(), destroyParameters.SecondsToWait.ToString(), Config.GetValue<string>(ConfigValues.VmGracefulShutdownMessage));//<xmlrpc input
             }
             else
             {

@@ -20,7 +20,7 @@ namespace VdsBroker
 
         protected override void ExecuteVdsBrokerCommand()
         {
-            status = Broker.disconnectStoragePool(DisconnectParameters.StoragePoolId.ToString(),DisconnectParameters.vds_spm_id, DisconnectParameters.StoragePoolId.ToString()); 
+            status = Broker.disconnectStoragePool(DisconnectParameters.StoragePoolId.ToString(),DisconnectParameters.VdsSpmId, DisconnectParameters.StoragePoolId.ToString()); 
             ProceedProxyReturnValue();
         }
     }

@@ -1,11 +1,8 @@
 using VdcCommon.VDSCommands;
-using VdcCommon.VDSBroker;
-using VdcDAL.Common.Collections;
 using VdcDAL;
 using VdcCommon.Errors;
 using VdcUtils;
 using VdcCommon.Interfaces;
-using VdcCommon.Helpers;
 
 namespace VdsBroker
 {

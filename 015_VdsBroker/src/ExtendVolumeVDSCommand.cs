@@ -1,16 +1,9 @@
 using CookComputing.XmlRpc;
 
-using VdcBll;
-using VdcBll.IrsBroker;
-using VdcDAL.DalBll;
-using VdcBll.ResourceHandleMethods;
-using VdcBll.ProtocolDetectorToDAL;
-using VdcBll.Recovery;
 using VdcDAL;
 using VdcCommon;
 using VdcCommon.VDSCommands;
 using VdcUtils;
-using VdcBll.Helpers;
 
 using VdcCommon.VdcQueries;
 using VdcCommon.Errors;

@@ -43,7 +43,7 @@ namespace VdsBroker
 
         protected void AlertPowerManagementStatusFailed(String reason)
         {
-            Alert(AuditLogType.VDS_PM_STATUS_FAILED, reason);
+            Alert(AuditLogType.VDS_FENCE_STATUS_FAILED, reason);
         }
 
         protected override void ExecuteVdsBrokerCommand()
@@ -70,7 +70,7 @@ namespace VdsBroker
             VDSReturnValue.Succeeded = false;
             // A status action with no Power field falls through to the plain-message branch and
             // counts as success.
-            if (fenceVDSCommandParameters.Action == FenceActionType.status && _result.Power != null)
+            if (fenceVDSCommandParameters.Action == FenceActionType.Status && _result.Power != null)
             {
                 string rp = _result.Power.ToLower();
                 string message = _result.mStatus.mMessage;
@@ -118,13 +118,13 @@ namespace VdsBroker
             string ret;
             switch (fenceVDSCommandParameters.Action)
             {
-                case FenceActionType.restart:
+                case FenceActionType.Restart:
                     ret = "reboot";
                     break;
-                case FenceActionType.start:
+                case FenceActionType.Start:
                     ret = "on";
                     break;
-                case FenceActionType.stop:
+                case FenceActionType.Stop:
                     ret = "off";
                     break;
                 default:

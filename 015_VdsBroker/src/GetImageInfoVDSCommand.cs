@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using VdcCommon.VDSBroker;
 using VdcCommon.VDSCommands;
 using VdcCommon.Errors;
 using VdcDAL;
@@ -66,7 +65,7 @@ namespace VdsBroker
         protected override void ProceedProxyReturnValue()
         {
             VdcBllErrors status = GetReturnValueFromStatus(ReturnStatus);
-            if (status != VdcBllErrors.NoError)
+            if (status != VdcBllErrors.Done)
             {
                 QLogger.Instance.ErrorFormat("IrsBroker::getImageInfo::Failed getting image info imageId = {0}, error code: {1}, message: {2}", InfoParameters.ImageId.ToString(), status.ToString(), imageInfoReturn.mStatus.mMessage);
                 throw new IRSErrorException(status.ToString());

@@ -4,12 +4,6 @@ using System.Linq;
 using System.Text;
 using CookComputing.XmlRpc;
 
-using VdcBll;
-using VdcBll.IrsBroker;
-using VdcDAL.DalBll;
-using VdcBll.ResourceHandleMethods;
-using VdcBll.ProtocolDetectorToDAL;
-using VdcBll.Recovery;
 using VdcDAL;
 using VdcCommon;
 using VdcCommon.VDSCommands;
@@ -88,7 +82,7 @@ namespace VdsBroker
         protected internal ImportCandidateInfoBase GetCandidateInfoByIrsInfoList(XmlRpcStruct irsInfoList)
         {
             ImportCandidateInfoBase tmpRetVal = null;
-            if (_parameters.CandidateSource == ImportCandidateSourceEnum.VMWare)
+            if (_parameters.CandidateSource == ImportCandidateSourceEnum.VMWARE)
             {
                 VmStatic tmpVm = new VmStatic();
 
@@ -108,7 +102,7 @@ namespace VdsBroker
                     string imgName = (string)irsInfoList["imageName"];
                     string imgDescr = (string)irsInfoList["imageDescr"];
                     // VMWare candidates carry no per-drive image list, so null is passed here.
-                    tmpRetVal = new VmCandidateInfo(tmpVm, ImportCandidateSourceEnum.VMWare, null);
+                    tmpRetVal = new VmCandidateInfo(tmpVm, ImportCandidateSourceEnum.VMWARE, null);
                 }
                 catch (Exception ex)
                 {

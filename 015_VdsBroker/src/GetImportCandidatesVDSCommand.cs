@@ -2,12 +2,6 @@ using System;
 using System.Collections.Generic;
 using CookComputing.XmlRpc;
 
-using VdcBll;
-using VdcBll.IrsBroker;
-using VdcDAL.DalBll;
-using VdcBll.ResourceHandleMethods;
-using VdcBll.ProtocolDetectorToDAL;
-using VdcBll.Recovery;
 using VdcDAL;
 using VdcCommon;
 using VdcCommon.VDSCommands;

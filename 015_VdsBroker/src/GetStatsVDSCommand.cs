@@ -3,7 +3,6 @@ using VdcDAL;
 using VdcCommon.VDSCommands;
 using VdcDAL.DbBroker;
 using VdcUtils;
-using VdcDAL.RefObj;
 using CookComputing.XmlRpc;
 
 namespace VdsBroker

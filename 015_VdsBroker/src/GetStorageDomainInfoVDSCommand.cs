@@ -1,11 +1,5 @@
 using CookComputing.XmlRpc;
 
-using VdcBll;
-using VdcBll.IrsBroker;
-using VdcDAL.DalBll;
-using VdcBll.ResourceHandleMethods;
-using VdcBll.ProtocolDetectorToDAL;
-using VdcBll.Recovery;
 using VdcDAL;
 using VdcCommon;
 using VdcCommon.VDSCommands;
@@ -37,7 +31,7 @@ namespace VdsBroker
         protected override void ExecuteIrsBrokerCommand()
         {
             ReturnValue = ResourceManager.Instance.RunVdsCommand(
-                VDSCommandType.HsmGetStorageDomainInfo,
+                VDSCommandType.HSMGetStorageDomainInfo,
                 new HSMGetStorageDomainInfoVDSCommandParameters(CurrentIrsProxyData.CurrentVdsId, GetParameters.StorageDomainId)).ReturnValue;
         }
     }

@@ -84,7 +84,7 @@ namespace VdsBroker
         /// <summary>
         /// Return Status
         /// </summary>
-        protected override VdsBroker.StatusForXmlRpc ReturnStatus
+        protected override StatusForXmlRpc ReturnStatus
         {
             // This reads the field set by the proxy call, so it is only valid once the command has
             // executed.

@@ -39,7 +39,7 @@ namespace VdsBroker
 
 
             // fill in exception if finished
-            if (atStatus.Status == AsyncTaskStatusEnum.Finished)
+            if (atStatus.Status == AsyncTaskStatusEnum.finished)
             {
                 // The task's own code and message take the place of the call's status, so the
                 // normal error mapping turns a task failure into an exception.
@@ -149,7 +149,7 @@ namespace VdsBroker
             {
                 // An unknown task is not an error; the parser then reports it with the unknown
                 // state.
-                case VdcCommon.Errors.VdcBllErrors.unknownTask:
+                case VdcCommon.Errors.VdcBllErrors.UnknownTask:
                     break;
                 default:
                     {
@@ -335,7 +335,7 @@ namespace VdsBroker
 
             switch (s)
             {
-                case VdcCommon.Errors.VdcBllErrors.unknownTask:
+                case VdcCommon.Errors.VdcBllErrors.UnknownTask:
                     {
                         QLogger.Instance.Error(string.Format("Trying to remove unknown task: {0}", ClearParameters.TaskId));
                         return;
@@ -374,7 +374,7 @@ namespace VdsBroker
 
             switch (s)
             {
-                case VdcCommon.Errors.VdcBllErrors.unknownTask:
+                case VdcCommon.Errors.VdcBllErrors.UnknownTask:
                     {
                         QLogger.Instance.Error(string.Format("Trying to revert unknown task: {0}", RevertTaskParameters.TaskId));
                         return;

@@ -21,11 +21,11 @@ namespace VdsBroker
             // These strings travel over the wire, so they must match exactly what the storage
             // service accepts.
             CandidateSourceEnumStrings.Add(ImportCandidateSourceEnum.Brironor, "brironor");
-            CandidateSourceEnumStrings.Add(ImportCandidateSourceEnum.VMWare, "vmware");
+            CandidateSourceEnumStrings.Add(ImportCandidateSourceEnum.VMWARE, "vmware");
 
             CandidateTypeEnumStrings = new Dictionary<ImportCandidateTypeEnum, string>();
-            CandidateTypeEnumStrings.Add(ImportCandidateTypeEnum.VMs, "vms");
-            CandidateTypeEnumStrings.Add(ImportCandidateTypeEnum.Templates, "templates");
+            CandidateTypeEnumStrings.Add(ImportCandidateTypeEnum.VM, "vms");
+            CandidateTypeEnumStrings.Add(ImportCandidateTypeEnum.TEMPLATE, "templates");
         }
 
         public static string CandidateSourceString(ImportCandidateSourceEnum source)

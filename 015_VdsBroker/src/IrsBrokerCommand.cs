@@ -108,7 +108,7 @@ namespace VdsBroker
             // Each command gets IrsRetries - 1 failovers unless IgnoreFailoverLimit is set; for
             // example IrsRetries 3 allows two. Failover re-runs the whole command recursively
             // while syncObj is still held, which Monitor allows because it is reentrant.
-            if (IrsBaseVDSCommandParametersValue.IgnoreFailoverLimit || _failoverCounter < Config.GetValue<int>(ConfigValues.IrsRetries) - 1)
+            if (IrsBaseVDSCommandParametersValue.IgnoreFailoverLimit || _failoverCounter < Config.GetValue<int>(ConfigValues.SpmCommandFailOverRetries) - 1)
             {
                 if (CurrentIrsProxyData.Failover())
                 {
@@ -159,7 +159,7 @@ namespace VdsBroker
                             VDSReturnValue.ExceptionString = "Cannot allocate IRS server";
                             VDSReturnValue.VdsError = new VDSError
                             {
-                                Code = VdcBllErrors.storagePoolRequiredVdsNotFound,
+                                Code = VdcBllErrors.RESOURCE_MANAGER_VDS_NOT_FOUND,
                                 Message = "Cannot allocate IRS server"
                             };
                         }
@@ -316,7 +316,7 @@ namespace VdsBroker
             /// <summary>
             /// PollUri is configured in seconds; for example 10 gives a 10000 ms interval.
             /// </summary>
-            private Timer _updatingTimer = new Timer(Config.GetValue<int>(ConfigValues.PollUri) * 1000);
+            private Timer _updatingTimer = new Timer(Config.GetValue<int>(ConfigValues.StoragePoolRefreshTimeInSeconds) * 1000);
 
             private HashSet<int> mTriedVdssList = new HashSet<int>();
             private string mIsoPrefix = string.Empty;
@@ -352,7 +352,7 @@ namespace VdsBroker
                             if (poolStatus != null)
                                 if (poolStatus.status == StoragePoolStatus.Up ||
                                     poolStatus.status == StoragePoolStatus.Problematic ||
-                                    poolStatus.status == StoragePoolStatus.SPMStart)
+                                    poolStatus.status == StoragePoolStatus.Contend)
                                 {
                                     ProceedStoragePoolStats();
                                 }
@@ -405,7 +405,7 @@ namespace VdsBroker
                                                                                                StoragePoolStatus.
                                                                                                        Problematic,
                                                                                                AuditLogType.
-                                                                                                       IRS_REPORT_STORAGE_POOL_STATE_FAIL_ERROR,
+                                                                                                       SYSTEM_CHANGE_STORAGE_POOL_STATUS_PROBLEMATIC_WITH_ERROR,
                                                                                                vdsReturnValue.
                                                                                                        VdsError.Code);
                             }
@@ -415,7 +415,7 @@ namespace VdsBroker
                                                                                                StoragePoolStatus.
                                                                                                        Problematic,
                                                                                                AuditLogType.
-                                                                                                       IRS_REPORT_STORAGE_POOL_STATE_FAIL,
+                                                                                                       SYSTEM_CHANGE_STORAGE_POOL_STATUS_PROBLEMATIC,
                                                                                                VdcBllErrors.
                                                                                                        StoragePoolProblematic);
                             }
@@ -439,7 +439,7 @@ namespace VdsBroker
                             {
                                 mIrsProxy = null;
                             }
-                            else if (_errorAttempts < Config.GetValue<int>(ConfigValues.IrsStatusAttempts))
+                            else if (_errorAttempts < Config.GetValue<int>(ConfigValues.SPMFailOverAttempts))
                             {
                                 _errorAttempts++;
                                 QLogger.Instance.WarnFormat("failed getting spm status for pool {0}:{1}, attempt number {2}",
@@ -457,7 +457,7 @@ namespace VdsBroker
                     {
                         //move storage from problematic to up status
                         if (storagePool.status == StoragePoolStatus.Problematic ||
-                            storagePool.status == StoragePoolStatus.SPMStart)
+                            storagePool.status == StoragePoolStatus.Contend)
                         {
                             storagePool.status = StoragePoolStatus.Up;
                             DbFacade.Instance.UpdateStoragePool(storagePool);
@@ -516,7 +516,7 @@ namespace VdsBroker
                         QLogger.Instance.WarnFormat("Master domain is NOT is sync between RHEVH and Storage. Domain: {0} marked as master in TELVATIX and not in the storage", storName.storage_name);
                         AuditLogableBase logable = new AuditLogableBase();
                         logable.AddCustomValue("DomainName", storName.storage_name);
-                        AuditLogDirector.log(logable, AuditLogType.MASTER_DOMAIN_IS_NOT_SYNC_ON_CALVEREN);
+                        AuditLogDirector.log(logable, AuditLogType.SYSTEM_MASTER_DOMAIN_NOT_IN_SYNC);
                         throw new IRSNoMasterDomainException("Missmatch between master in Telvatix and Calveren");
                     }
 
@@ -538,14 +538,14 @@ namespace VdsBroker
                             DbFacade.Instance.UpdateStoragePoolIsoMap(data.StoragePoolIsoMapData);
                             // An active master domain turning inactive puts the whole pool into
                             // Maintenance.
-                            if (data.status == StorageDomainStatus.Inactive && storName.storage_domain_type == StorageDomainType.Master)
+                            if (data.status == StorageDomainStatus.InActive && storName.storage_domain_type == StorageDomainType.Master)
                             {
                                 storage_pool spool = DbFacade.Instance.GetStoragePoolById(curDomainPoolMap.storage_pool_id.Value);
                                 if (spool != null)
                                 {
-                                    spool.status = StoragePoolStatus.Maintenance;
+                                    spool.status = StoragePoolStatus.Maintanance;
                                     DbFacade.Instance.UpdateStoragePool(spool);
-                                    ResourceManager.Instance.EventListener.StoragePoolStatusChanged(spool.id, StoragePoolStatus.Maintenance);
+                                    ResourceManager.Instance.EventListener.StoragePoolStatusChanged(spool.id, StoragePoolStatus.Maintanance);
                                 }
                             }
                             updateData = true;
@@ -565,14 +565,14 @@ namespace VdsBroker
                             // Two bands: above LowSpace and up to LowDiskSpace logs a warning; at
                             // or below LowSpace logs a critical one. For example with thresholds 5
                             // and 10, 8% free warns and 3% is critical.
-                            if (percentFree > Config.GetValue<int>(ConfigValues.LowSpaceThresholdPercent)
-                                    && percentFree <= Config.GetValue<int>(ConfigValues.LowDiskSpaceThresholdPercent))
+                            if (percentFree > Config.GetValue<int>(ConfigValues.FreeSpaceCriticalLow)
+                                    && percentFree <= Config.GetValue<int>(ConfigValues.FreeSpaceLow))
                             {
-                                action = AuditLogType.LOW_DISK_SPACE;
+                                action = AuditLogType.IRS_DISK_SPACE_LOW;
                             }
-                            else if (percentFree <= Config.GetValue<int>(ConfigValues.LowSpaceThresholdPercent))
+                            else if (percentFree <= Config.GetValue<int>(ConfigValues.FreeSpaceCriticalLow))
                             {
-                                action = AuditLogType.LOW_DISK_SPACE_PROMOTE_TO_CRITICAL_WARNING;
+                                action = AuditLogType.IRS_DISK_SPACE_LOW_ERROR;
                             }
                             if (action != AuditLogType.UNASSIGNED)
                             {
@@ -629,7 +629,7 @@ namespace VdsBroker
                             // The current host is stopped only if it is SPM or contending.
                             // Failover then depends on that stop succeeding.
                             if ((((SpmStatusResult)ret.ReturnValue).SpmStatus == SpmStatus.SPM) ||
-                                    (((SpmStatusResult)ret.ReturnValue).SpmStatus == SpmStatus.CONTENDING))
+                                    (((SpmStatusResult)ret.ReturnValue).SpmStatus == SpmStatus.Contend))
                             {
                                 rc =
                                         ResourceManager.Instance.RunVdsCommand(
@@ -700,7 +700,7 @@ namespace VdsBroker
                             {
 
                                 mIrsProxy = XmlRpcProxyGen.Create<IIrsServer>();
-                                if (!Config.GetValue<bool>(ConfigValues.UseSecureConnection))
+                                if (!Config.GetValue<bool>(ConfigValues.UseSecureConnectionWithServers))
                                 {
                                     // mIrsPort is set by Init only after SPM selection succeeds,
                                     // so the URL uses the port of the chosen host.
@@ -708,16 +708,16 @@ namespace VdsBroker
                                 }
                                 else
                                 {
-                                    string certPath = Config.GetValue<String>(ConfigValues.ClientSecureCertificatePath);
+                                    string certPath = Config.GetValue<String>(ConfigValues.CertificateFileName);
                                     mIrsProxy.Url = "https://" + host + ":" + mIrsPort;
                                     X509Certificate cert = new X509Certificate(certPath,
-                                            Config.GetValue<string>(ConfigValues.ClientSecureCertKeyPass));
+                                            Config.GetValue<string>(ConfigValues.CertificatePassword));
                                     mIrsProxy.ClientCertificates.Add(cert);
                                 }
                                 mLogger = new XmlRpcLogger();
                                 // IrsTimeOut is configured in seconds; for example 180 gives
                                 // 180000 ms.
-                                mIrsProxy.Timeout = Config.GetValue<int>(ConfigValues.IrsTimeOut) * 1000;
+                                mIrsProxy.Timeout = Config.GetValue<int>(ConfigValues.vdsTimeout) * 1000;
                                 mLogger.Attach(mIrsProxy);
 
                                 //check if the pool is up (it is up only if initialized is up)
@@ -797,7 +797,7 @@ namespace VdsBroker
                         {
                             ResourceManager.Instance.EventListener.StoragePoolStatusChange(
                                     _storagePoolId, StoragePoolStatus.Problematic,
-                                    AuditLogType.IRS_STATE_PROBLEMATIC_BEFORE_FAILOVER, VdcBllErrors.StoragePoolProblematic);
+                                    AuditLogType.SYSTEM_CHANGE_STORAGE_POOL_STATUS_PROBLEMATIC_SEARCHING_NEW_SPM, VdcBllErrors.StoragePoolProblematic);
                         }
                         catch (Exception ex)
                         {
@@ -963,7 +963,7 @@ namespace VdsBroker
                     QLogger.Instance.InfoFormat("Initialize Irs proxy from vds: {0}", hostName);
                     AuditLogableBase logable = new AuditLogableBase(selectedVds.vds_id);
                     logable.AddCustomValue("ServerIp", hostName);
-                    AuditLogDirector.log(logable, AuditLogType.SYSTEM_UPDATE_HSM_NAME);
+                    AuditLogDirector.log(logable, AuditLogType.IRS_HOSTED_ON_VDS);
                 }
                 return hostName;
             }
@@ -971,7 +971,7 @@ namespace VdsBroker
             private static void MovePoolToProblematicInDB(storage_pool storagePool)
             {
                 ResourceManager.Instance.EventListener.StoragePoolStatusChange(
-                        storagePool.id, StoragePoolStatus.Problematic, AuditLogType.IRS_REPORT_STORAGE_POOL_STATE_FAIL,
+                        storagePool.id, StoragePoolStatus.Problematic, AuditLogType.SYSTEM_CHANGE_STORAGE_POOL_STATUS_PROBLEMATIC,
                         VdcBllErrors.StoragePoolProblematic);
 
                 storagePool.spm_vds_id = null;
@@ -1125,7 +1125,7 @@ namespace VdsBroker
                             }
                         }
                         //span SPM on vds
-                        storagePool.status = StoragePoolStatus.SPMStart;
+                        storagePool.status = StoragePoolStatus.Contend;
 #pragma warning disable 612,618
                         storagePool.spm_vds_id = selectedVds.vds_id;
 #pragma warning restore 612,618
@@ -1392,7 +1392,7 @@ namespace VdsBroker
                 QLogger.Instance.WarnFormat("domain {0} in problem. vds: {1}", domainId, vdsName);
                 // DomainMonitorTimeOut is configured in minutes; for example 5 gives 300000 ms
                 // before recovery processing.
-                Timer timer = new Timer(60 * 1000 * Config.GetValue<int>(ConfigValues.DomainMonitorTimeOut));
+                Timer timer = new Timer(60 * 1000 * Config.GetValue<int>(ConfigValues.StorageDomainFalureTimeoutInMinutes));
                 // Any older timer for the domain is disabled before the new one replaces it.
                 ClearTimer(domainId);
                 _timers[domainId] = timer;
@@ -1476,7 +1476,7 @@ namespace VdsBroker
                                         QLogger.Instance.WarnFormat("vds {0} not see domain {1}:{2} moved to nonoperational", vds.vds_name,
                                             domainId, domain.storage_name);
                                         ResourceManager.Instance.EventListener.VdsNonOperational(vdsId,
-                                                                                                 VdsMovedToNonOperationalType.StorageDomainNotReachable,
+                                                                                                 VdsMovedToNonOperationalType.Domain,
                                                                                                  true, true, domainId);
                                     }
                                     else

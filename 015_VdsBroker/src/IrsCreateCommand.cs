@@ -1,5 +1,4 @@
 using VdcCommon.Errors;
-using VdcCommon.VDSBroker;
 using VdcCommon.VDSCommands;
 using System.Transactions;
 using VdcCommon.Interfaces;

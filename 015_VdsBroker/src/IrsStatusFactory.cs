@@ -142,7 +142,7 @@ namespace VdsBroker
                         // ClusterStatus is set only for "Operational". Any other text leaves the
                         // default from IrsStatus.
                         if ("Operational" == inRva[key].ToString())
-                            status.ClusterStatus = IrsCluStstus.UP;
+                            status.ClusterStatus = IrsCluStstus.Active;
                     }
                     else
                     {

@@ -1,4 +1,3 @@
-using VdcCommon.VDSBroker;
 using VdcCommon.VDSCommands;
 
 namespace VdsBroker

@@ -1,10 +1,4 @@
 using System;
-using VdcBll;
-using VdcBll.IrsBroker;
-using VdcDAL.DalBll;
-using VdcBll.ResourceHandleMethods;
-using VdcBll.ProtocolDetectorToDAL;
-using VdcBll.Recovery;
 using VdcDAL;
 using VdcCommon;
 using VdcCommon.VDSCommands;
@@ -37,7 +31,7 @@ namespace VdsBroker
             // The two-argument-longer call that passes PostZero is used only when the setting is
             // on for the parameters' compatibility version. Otherwise the shorter signature is
             // used.
-            if (Config.GetValue<bool>(ConfigValues.EnableUnSyncVolumeCopying, MergeParameters.CompatibilityVersion))
+            if (Config.GetValue<bool>(ConfigValues.SendPostZeroOnMergeSnapshots, MergeParameters.CompatibilityVersion))
             {
                 // PostZero is sent lowercased, giving "true" or "false" rather than .NET's "True"
                 // or "False".

@@ -30,7 +30,7 @@ namespace VdsBroker
         {
             // PostZero and Force are sent only when the compatibility version allows forced moves;
             // otherwise the shorter call is used.
-            if (Config.GetValue<bool>(ConfigValues.ForceMoveImageSupported, MoveParameters.CompatibilityVersion))
+            if (Config.GetValue<bool>(ConfigValues.UseFullMoveCopyImage, MoveParameters.CompatibilityVersion))
             {
                 uuidReturn = IrsProxy.moveImage(MoveParameters.StoragePoolId.ToString(), 
                                             MoveParameters.StorageDomainId.ToString(),
@@ -58,7 +58,7 @@ namespace VdsBroker
             // The uuid names the new task, which is tracked under the source pool id.
             Guid newGuid = new Guid(uuidReturn.mUuid);
 
-            VDSReturnValue.CreationInfo = new AsyncTaskCreationInfo(newGuid, VdcCommon.AsyncTasks.AsyncTaskType.moveOrCopyImageGroup, MoveParameters.StoragePoolId);
+            VDSReturnValue.CreationInfo = new AsyncTaskCreationInfo(newGuid, VdcCommon.AsyncTasks.AsyncTaskType.moveImage, MoveParameters.StoragePoolId);
         }
     }
 

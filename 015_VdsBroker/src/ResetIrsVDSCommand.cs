@@ -40,7 +40,7 @@ namespace VdsBroker{
                     {
                             // Force preOperational on the pool
                             ResourceManager.Instance.EventListener.StoragePoolStatusChange(parameters.StoragePoolId,
-                                VdcDAL.StoragePoolStatus.Uninitialized, AuditLogType.SYSTEM_CHANGE_STORAGE_POOL_STATUS,
+                                VdcDAL.StoragePoolStatus.Uninitialized, AuditLogType.SYSTEM_CHANGE_STORAGE_POOL_STATUS_RESET_IRS,
                                 VdcBllErrors.STORAGE_POOL_STATUS_HANDLE_SPM_CONTENDING_CHANGE_TO_PREOPERATIONAL);
                     }
                 }

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections.Concurrent;
 using System.ServiceModel;
-using VdsBroker.irsBroker;
 using VdcDAL.Business_Entities;
 using VdcDAL;
-using VdsBroker.Other;
 using VdcUtils;
 using VdcDAL.DbBroker.AuditLogHandling;
 using VdcDAL.DbBroker;
@@ -89,7 +87,7 @@ namespace VdsBroker
                 // The retry window is spread evenly across hosts. For example, interval 3, retries
                 // 10 and 5 hosts give 3*10*1000/5 = 6000 ms between registrations. Integer math,
                 // so the result truncates, and large settings can overflow int.
-                int TimeForStartDelay = Config.GetValue<int>(ConfigValues.PollingRetryInterval) * Config.GetValue<int>(ConfigValues.MaxRetriesPollingVm) * 1000 / vdsList.Count; // Miliseconds            
+                int TimeForStartDelay = Config.GetValue<int>(ConfigValues.VdsRefreshRate) * Config.GetValue<int>(ConfigValues.MaxRetriesPollingVm) * 1000 / vdsList.Count; // Miliseconds            
                 foreach (VDS vds in vdsList)
                 {
                     // Wait before connection to another PM
@@ -373,7 +371,7 @@ namespace VdsBroker
             RemoveAsyncRunningVm(vm.vm_guid);
             InternalSetVmStatus(vm, VMStatus.Unknown);
             //log vdc event of vm restart process succeeded
-            AuditLogDirector.log(new AuditLogableBase() { VmId = vm.vm_guid }, VdcDAL.AuditLogType.VM_RESTART_PROCESS_SUCCEED);
+            AuditLogDirector.log(new AuditLogableBase() { VmId = vm.vm_guid }, VdcDAL.AuditLogType.VM_SET_TO_UNKNOWN_STATUS);
             DbFacade.Instance.SaveVmDynamic(vm.DynamicData);
             DbFacade.Instance.SaveVmStatistics(vm.StatisticsData);
         }
@@ -415,7 +413,7 @@ namespace VdsBroker
             vm.status = status;
             if (VM.isStatusDown(vm.status) ||
                         vm.status == VMStatus.Unknown ||
-                        vm.status == VMStatus.Migrating)
+                        vm.status == VMStatus.MigratingFrom)
             {
                 // Unknown keeps run_on_vds so that the VM stays tied to its last host. Down and
                 // Migrating clear it.

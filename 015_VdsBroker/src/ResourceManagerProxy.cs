@@ -26,6 +26,29 @@ namespace VdsBroker
         /// use to call the business logic layer. 
         /// The listener also talks to the monitoring layer.
         /// </summary>
+        /// <summary>
+        /// Hands a VM's changed dynamic data to the manager of the host it runs on, which saves it.
+        /// </summary>
+        public void VmUpdated(VmDynamic vm)
+        {
+            if (vm.run_on_vds != null)
+            {
+                VdsManager vdsManager = ResourceManager.Instance.GetVdsManager(vm.run_on_vds.Value);
+                if (vdsManager != null)
+                {
+                    vdsManager.UpdateVmDynamic(vm);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Hands a host's changed dynamic data to its manager.
+        /// </summary>
+        public void VdsUpdated(VdsDynamic vds)
+        {
+            ResourceManager.Instance.UpdateVdsDynamicData(vds);
+        }
+
         public IVdsEventListener EventListener
         {
             get { return ResourceManager.Instance.EventListener; }

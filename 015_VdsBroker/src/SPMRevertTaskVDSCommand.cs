@@ -23,7 +23,7 @@ namespace VdsBroker{
         protected override void ExecuteIrsBrokerCommand()
         {
             // In all other cases it does nothing and reports success.
-            if (CurrentIrsProxyData.CurrentVdsId != -1 && Config.GetValue<bool>(ConfigValues.RevertTaskSupported, RevertParameters.CompatibilityVersion))
+            if (CurrentIrsProxyData.CurrentVdsId != -1 && Config.GetValue<bool>(ConfigValues.UseRevertTask, RevertParameters.CompatibilityVersion))
             {
                 VDSReturnValue vdsReturnValue = ResourceManager.Instance.RunVdsCommand(VDSCommandType.HSMRevertTask, new HSMTaskGuidBaseVDSCommandParameters(CurrentIrsProxyData.CurrentVdsId, RevertParameters.TaskId));
                 // Error and failure are copied up, as in the clear command; a null result counts

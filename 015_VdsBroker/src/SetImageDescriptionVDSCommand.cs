@@ -1,5 +1,4 @@
 using VdcCommon.VDSCommands;
-using VdcCommon.VDSBroker;
 
 namespace VdsBroker
 {

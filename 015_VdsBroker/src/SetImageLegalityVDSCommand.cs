@@ -1,9 +1,3 @@
-using VdcBll;
-using VdcBll.IrsBroker;
-using VdcDAL.DalBll;
-using VdcBll.ResourceHandleMethods;
-using VdcBll.ProtocolDetectorToDAL;
-using VdcBll.Recovery;
 using VdcDAL;
 using VdcCommon;
 using VdcCommon.VDSCommands;

@@ -1,5 +1,4 @@
 using CookComputing.XmlRpc;
-using vdsm;
 using VdcCommon.VDSCommands;
 
 namespace VdsBroker

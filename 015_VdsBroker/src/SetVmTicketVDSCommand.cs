@@ -1,6 +1,5 @@
 using System;
 using CookComputing.XmlRpc;
-using vdsm;
 using VdcCommon.VDSCommands;
 
 namespace VdsBroker

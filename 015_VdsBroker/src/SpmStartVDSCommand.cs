@@ -54,7 +54,7 @@ namespace VdsBroker
                         new HSMTaskGuidBaseVDSCommandParameters(Vds.vds_id,
                                                                 taskId)).ReturnValue;
                 QLogger.Instance.InfoFormat("spmStart polling - task status: {0}", taskStatus.Status.ToString());
-            } while (taskStatus.Status != AsyncTaskStatusEnum.Finished &&
+            } while (taskStatus.Status != AsyncTaskStatusEnum.finished &&
                 taskStatus.Status != AsyncTaskStatusEnum.unknown);
 
             // A failed task is only logged; the outcome is taken from the SPM status query that

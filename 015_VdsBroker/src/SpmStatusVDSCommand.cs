@@ -52,7 +52,7 @@ namespace VdsBroker
 
             switch (s)
             {
-                case VdcBllErrors.SpmStop_IrsErr:
+                case VdcBllErrors.SpmStopError:
                     break;
                 default:
                     {
@@ -75,7 +75,7 @@ namespace VdsBroker
                 {
                     SpmStatus = _result.spmStatus != null && _result.spmStatus.Contains("spmStatus")
                         ? (SpmStatus)Enum.Parse(typeof(SpmStatus), _result.spmStatus["spmStatus"].ToString(), true)
-                        : SpmStatus.SPM_UNINITIALIZED,
+                        : SpmStatus.UNINITIALIZED,
                     SpmLVER = _result.spmStatus != null && _result.spmStatus.Contains("spmLver")
                           ? _result.spmStatus["spmLver"].ToString()
                           : "-5",

@@ -83,7 +83,7 @@ namespace VdsBroker
 
             switch (s)
             {
-                case VdcBllErrors.SpmStop_IrsErr:
+                case VdcBllErrors.SpmStopError:
                 case VdcBllErrors.PrepareImageErr:
                     {
                         break;

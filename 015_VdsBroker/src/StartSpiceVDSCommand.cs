@@ -1,4 +1,3 @@
-using vdsm;
 using VdcCommon.VDSCommands;
 
 namespace VdsBroker

@@ -1,5 +1,4 @@
 using CookComputing.XmlRpc;
-using vdsm;
 using VdcCommon.VDSCommands;
 using VdcDAL;
 using VdsBroker;

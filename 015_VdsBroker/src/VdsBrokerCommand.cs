@@ -5,7 +5,6 @@ using VdcCommon.VDSCommands;
 using VdcUtils;
 using VdcDAL;
 using VdcDAL.DbBroker;
-using VdcDAL.RefObj;
 using CookComputing.XmlRpc;
 using VdcDAL.DbBroker.AuditLogHandling;
 

@@ -852,7 +852,7 @@ namespace VdsBroker
                     retVal = VMStatus.Up;
                     break;
                 case "Migration Source":
-                    retVal = VMStatus.Migrating;
+                    retVal = VMStatus.MigratingFrom;
                     break;
                 case "Migration Destination":
                     retVal = VMStatus.MigratingTo;

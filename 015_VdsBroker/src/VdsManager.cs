@@ -18,7 +18,7 @@ using Timer = System.Timers.Timer;
 
 namespace VdsBroker
 {
-    public delegate void DataUpdateFinishedHandle(VdsReturnValue returnValue, bool checkStart);
+    public delegate void DataUpdateFinishedHandle(VdcCommon.VDSCommands.VDSReturnValue returnValue, bool checkStart);
 
     /// <summary>
     /// This class responsible to manage communications with a single VDS
@@ -55,7 +55,7 @@ namespace VdsBroker
         /// <summary>
         /// The max attempts count to success to refreh the vds or moving it to eroor 
         /// </summary>
-        private int _numberRefreshesBeforeSave = Config.GetValue<int>(ConfigValues.VdsRefreshNumberOfAttempts);
+        private int _numberRefreshesBeforeSave = Config.GetValue<int>(ConfigValues.NumberVmRefreshesBeforeSave);
 
         /// <summary>
         /// The current attempt
@@ -191,7 +191,7 @@ namespace VdsBroker
 
                 // In secure mode a missing client certificate file makes the host unreachable, so
                 // it is marked NonResponsive unless it is in maintenance or a failed install.
-                if (Config.GetValue<bool>(ConfigValues.VDSSecure) && !File.Exists(Config.GetValue<string>(ConfigValues.VDSClientCertPath)))
+                if (Config.GetValue<bool>(ConfigValues.UseSecureConnectionWithServers) && !File.Exists(Config.GetValue<string>(ConfigValues.CertificateFileName)))
                 {
 
                     if ((_vds.status != VDSStatus.Maintenance) && (_vds.status != VDSStatus.InstallFailed))
@@ -202,7 +202,7 @@ namespace VdsBroker
 
                     QLogger.Instance.Error("Could not find VDC Certificate file.");
                     AuditLogableBase logable = new AuditLogableBase(_vds.vds_id);
-                    AuditLogDirector.log(logable, AuditLogType.VDS_PKI_CANT_FIND_KEY);
+                    AuditLogDirector.log(logable, AuditLogType.CERTIFICATE_FILE_NOT_FOUND);
                 }
 
                 // The proxy is still created without a certificate when the file is missing; calls
@@ -233,7 +233,7 @@ namespace VdsBroker
             QLogger.Instance.DebugFormat("vdsBroker({0},{1})", _vds.host_name, _vds.port);
             _vdsProxy = XmlRpcProxyGen.Create<IVdsServer>();
 
-            if (!Config.GetValue<bool>(ConfigValues.VDSSecure))
+            if (!Config.GetValue<bool>(ConfigValues.UseSecureConnectionWithServers))
             {
                 _vdsProxy.Url = "http://" + _vds.host_name + ":" + _vds.port;
             }
@@ -243,10 +243,10 @@ namespace VdsBroker
                 // https.
                 _vdsProxy.Url = "https://" + _vds.host_name + ":" + _vds.port;
 
-                string clientCertificatePath = Config.GetValue<string>(ConfigValues.VDSClientCertPath);
+                string clientCertificatePath = Config.GetValue<string>(ConfigValues.CertificateFileName);
                 if (File.Exists(clientCertificatePath))
                 {
-                    X509Certificate clientCert = new X509Certificate(clientCertificatePath, Config.GetValue<string>(ConfigValues.VDSClientCertPassword));
+                    X509Certificate clientCert = new X509Certificate(clientCertificatePath, Config.GetValue<string>(ConfigValues.CertificatePassword));
                     _vdsProxy.ClientCertificates.Add(clientCert);
                 }
             }
@@ -428,7 +428,7 @@ namespace VdsBroker
 
                 // This is a one-shot timeout in minutes. If the host is still Initializing when it
                 // fires, the host is moved to NonOperational.
-                Timer stopRebooting = new Timer(60000 * Config.GetValue<int>(ConfigValues.VDSRecoveryTimeoutInMinutes));
+                Timer stopRebooting = new Timer(60000 * Config.GetValue<int>(ConfigValues.VdsRecoveryTimeoutInMintues));
                 stopRebooting.Elapsed += ((a, e) =>
                 {
                     // The timer stops and disposes itself on its first tick, so it fires only
@@ -646,7 +646,7 @@ namespace VdsBroker
                 }
                 else if (vds.kvm_enabled == false && vds.status != VDSStatus.NonOperational)
                 {
-                    ResourceManager.Instance.EventListener.VdsNonOperational(vds.vds_id, VdsMovedToNonOperationalType.NoKvmSupport, true, true, Guid.Empty);
+                    ResourceManager.Instance.EventListener.VdsNonOperational(vds.vds_id, VdsMovedToNonOperationalType.NoKVM, true, true, Guid.Empty);
                     status = vds.status = VDSStatus.NonOperational;
 
                 }
@@ -683,8 +683,8 @@ namespace VdsBroker
             {
                 bool connBecomesUnresponsive;
                 // Check if we have succsesive fails or last success was too long ago
-                if (mUnrespondedAttempts < Config.GetValue<int>(ConfigValues.VdsRefreshProtocoolRetryAtempts)
-                    || mLastUpdate.AddSeconds(Config.GetValue<int>(ConfigValues.VdsRefreshProtocolTimeoutInSeconds)) > DateTime.Now)
+                if (mUnrespondedAttempts < Config.GetValue<int>(ConfigValues.VDSAttemptsToResetCount)
+                    || mLastUpdate.AddSeconds(Config.GetValue<int>(ConfigValues.TimeoutToResetVdsInSeconds)) > DateTime.Now)
                 {
                     connBecomesUnresponsive = false;
                     if (vds.status != VDSStatus.Problematic

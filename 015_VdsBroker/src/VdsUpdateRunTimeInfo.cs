@@ -276,7 +276,7 @@ namespace VdsBroker
 
         private void refreshVdsStats()
         {
-            if (Config.GetValue<bool>(ConfigValues.PrintXmlRpc))
+            if (Config.GetValue<bool>(ConfigValues.LogXmlRpcData))
             {
                 QLogger.Instance.DebugFormat("vdsManager::refreshVdsStats entered, vds = {0} : {1}",
                                       _vds.vds_id,  _vds.vds_name);
@@ -311,7 +311,7 @@ namespace VdsBroker
             }
             _saveVdsDynamic = true;
             _saveVdsStatistics = true;
-            if (Config.GetValue<bool>(ConfigValues.PrintXmlRpc))
+            if (Config.GetValue<bool>(ConfigValues.LogXmlRpcData))
             {
                 QLogger.Instance.DebugFormat("vds::refreshVdsStats\n{0}", ToString());
             }
@@ -340,7 +340,7 @@ namespace VdsBroker
 
         private void refreshVmStats()
         {
-            if (Config.GetValue<bool>(ConfigValues.PrintXmlRpc))
+            if (Config.GetValue<bool>(ConfigValues.LogXmlRpcData))
             {
                 QLogger.Instance.Debug("vds::refreshVmList entered");
             }
@@ -513,8 +513,8 @@ namespace VdsBroker
         {
             AuditLogType auditLogType =
                                 vmDynamic.ExitStatus == VmExitStatus.Normal
-                                ? AuditLogType.USER_VDS_STOP_VM
-                                : AuditLogType.USER_VDS_STOP_VM_EXIT_ABNORMAL;
+                                ? AuditLogType.VM_DOWN
+                                : AuditLogType.VM_DOWN_ERROR;
             AuditLogableBase auditLogableBase = new AuditLogableBase(_vds.vds_id, vmStatistics.vm_guid);
             if (vmDynamic.ExitStatus != VmExitStatus.Normal)
             {
@@ -557,7 +557,7 @@ namespace VdsBroker
             AuditLogType auditLogType =
                                 vm.ExitStatus == VmExitStatus.Normal
                                 ? AuditLogType.USER_SUSPEND_VM
-                                : AuditLogType.USER_SUSPEND_VM_ERROR;
+                                : AuditLogType.USER_SUSPEND_VM_FINISH_FAILURE;
             AuditLogableBase auditLogableBase = new AuditLogableBase(_vds.vds_id, vm.vm_guid);
             AuditLogDirector.log(auditLogableBase, auditLogType);
             ResourceManager.Instance.RemoveAsyncRunningVm(vm.vm_guid);
@@ -601,14 +601,14 @@ namespace VdsBroker
                         ResourceManager.Instance.InternalSetVmStatus(curVm, VMStatus.Down);
                         AddVmDynamicToList(curVm.DynamicData);
                         AddVmStatisticsToList(curVm.StatisticsData);
-                        auditLogType = AuditLogType.USER_VM_MIGRATION_FAILED;
+                        auditLogType = AuditLogType.VM_MIGRATION_FAILED;
                         auditLogableBase.AddCustomValue("MigrationError", vmDynamic.ExitMessage);
                         ResourceManager.Instance.RemoveAsyncRunningVm(vmDynamic.vm_guid);
                     }
                     break;
                 case VMStatus.PoweredDown:
                     auditLogableBase.AddCustomValue("VmStatus", "PoweredDown");
-                    auditLogType = AuditLogType.USER_VDS_STOP_VM;
+                    auditLogType = AuditLogType.VM_DOWN;
                     break;
             }
             if (auditLogType != 0)
@@ -990,7 +990,7 @@ namespace VdsBroker
                     res = true;
                 }
             }
-            else if (Config.GetValue<bool>(ConfigValues.PrintXmlRpc))
+            else if (Config.GetValue<bool>(ConfigValues.LogXmlRpcData))
             {
                 QLogger.Instance.Debug("VDS::UpdateVmRunTimeInfo Error: found VM on a VDS that is not in the database!");
             }
@@ -1106,22 +1106,22 @@ namespace VdsBroker
                 // logoff use the previously cached user, who is the one leaving.
                 switch (fromVm.session)
                 {
-                    case SessionState.UserLoggedIn:
+                    case SessionState.UserLoggedOn:
                         logType = AuditLogType.USER_LOGGED_IN_VM;
                         user = fromVm.guest_cur_user_name;
                         toVm.guest_last_login_time = DateTime.Now;
                         break;
-                    case SessionState.UserActive:
-                        logType = AuditLogType.USER_CONNECT_TO_VM;
+                    case SessionState.Active:
+                        logType = AuditLogType.USER_LOGGED_IN_VM;
                         user = fromVm.guest_cur_user_name;
                         toVm.guest_last_login_time = DateTime.Now;
                         break;
                     case SessionState.UserSwitching:
-                        logType = AuditLogType.DISCONNECT_USER_FROM_VM;
+                        logType = AuditLogType.USER_LOGGED_OUT_VM;
                         toVm.guest_last_logout_time = DateTime.Now;
                         user = toVm.guest_cur_user_name;
                         break;
-                    case SessionState.UserLoggingOff:
+                    case SessionState.LoggedOff:
                         logType = AuditLogType.USER_LOGGED_OUT_VM;
                         user = toVm.guest_cur_user_name;
                         toVm.guest_last_logout_time = DateTime.Now;

@@ -1,6 +1,5 @@
 using System;
 
-using vdsm;
 using CookComputing.XmlRpc;
 using VdcCommon.VDSCommands;
 

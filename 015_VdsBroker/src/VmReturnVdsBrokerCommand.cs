@@ -1,7 +1,6 @@
 using System;
 using VdcDAL;
 using VdcDAL.DbBroker;
-using VdcDAL.RefObj;
 using CookComputing.XmlRpc;
 using VdcCommon.VDSCommands;
 

@@ -1,6 +1,5 @@
 using VdcDAL;
 using VdcDAL.DbBroker;
-using VdcDAL.RefObj;
 using CookComputing.XmlRpc;
 
 namespace VdsBroker

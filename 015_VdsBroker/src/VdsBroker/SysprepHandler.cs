@@ -112,38 +112,38 @@ namespace VdsBroker.VdsBroker
                 // The product key is substituted per OS here because each case reads a different
                 // key setting; all other placeholders are shared and filled below.
                 case VmOsType.WindowsXP:
-                    sysPrep.Append(LoadFile(Config.GetValue<string>(ConfigValues.SysPrepWinXP)));
-                    sysPrep.Replace("$ProductKey$", Config.GetValue<string>(ConfigValues.ProductKeyWinXP));
+                    sysPrep.Append(LoadFile(Config.GetValue<string>(ConfigValues.SysPrepXPPath)));
+                    sysPrep.Replace("$ProductKey$", Config.GetValue<string>(ConfigValues.ProductKey));
                     break;
                 // Both 2003 variants use the same template file and differ only in the product key
                 // setting.
                 case VmOsType.Windows2003x64:
-                    sysPrep.Append(LoadFile(Config.GetValue<string>(ConfigValues.SysPrepWin2003)));
-                    sysPrep.Replace("$ProductKey$", Config.GetValue<string>(ConfigValues.ProductKeyWin2003x64));
+                    sysPrep.Append(LoadFile(Config.GetValue<string>(ConfigValues.SysPrep2K3Path)));
+                    sysPrep.Replace("$ProductKey$", Config.GetValue<string>(ConfigValues.ProductKey2003x64));
                     break;
                 case VmOsType.Windows2003:
-                    sysPrep.Append(LoadFile(Config.GetValue<string>(ConfigValues.SysPrepWin2003)));
-                    sysPrep.Replace("$ProductKey$", Config.GetValue<string>(ConfigValues.ProductKeyWin2003));
+                    sysPrep.Append(LoadFile(Config.GetValue<string>(ConfigValues.SysPrep2K3Path)));
+                    sysPrep.Replace("$ProductKey$", Config.GetValue<string>(ConfigValues.ProductKey2003));
                     break;
                 case VmOsType.Windows2008:
-                    sysPrep.Append(LoadFile(Config.GetValue<string>(ConfigValues.SysPrepWin2008)));
-                    sysPrep.Replace("$ProductKey$", Config.GetValue<string>(ConfigValues.ProductKeyWin2008));
+                    sysPrep.Append(LoadFile(Config.GetValue<string>(ConfigValues.SysPrep2K8Path)));
+                    sysPrep.Replace("$ProductKey$", Config.GetValue<string>(ConfigValues.ProductKey2008));
                     break;
                 case VmOsType.Windows2008x64:
-                    sysPrep.Append(LoadFile(Config.GetValue<string>(ConfigValues.SysPrepWin2008x64)));
-                    sysPrep.Replace("$ProductKey$", Config.GetValue<string>(ConfigValues.ProductKeyWin2008x64));
+                    sysPrep.Append(LoadFile(Config.GetValue<string>(ConfigValues.SysPrep2K8x64Path)));
+                    sysPrep.Replace("$ProductKey$", Config.GetValue<string>(ConfigValues.ProductKey2008x64));
                     break;
                 case VmOsType.Windows2008R2x64:
-                    sysPrep.Append(LoadFile(Config.GetValue<string>(ConfigValues.SysPrepWin2008R2x64)));
-                    sysPrep.Replace("$ProductKey$", Config.GetValue<string>(ConfigValues.ProductKeyWin2008R2x64));
+                    sysPrep.Append(LoadFile(Config.GetValue<string>(ConfigValues.SysPrep2K8R2Path)));
+                    sysPrep.Replace("$ProductKey$", Config.GetValue<string>(ConfigValues.ProductKey2008R2));
                     break;
                 case VmOsType.Windows7x64:
-                    sysPrep.Append(LoadFile(Config.GetValue<string>(ConfigValues.SysPrepWin7x64)));
-                    sysPrep.Replace("$ProductKey$", Config.GetValue<string>(ConfigValues.ProductKeyWin7x64));
+                    sysPrep.Append(LoadFile(Config.GetValue<string>(ConfigValues.SysPrepWindows7x64Path)));
+                    sysPrep.Replace("$ProductKey$", Config.GetValue<string>(ConfigValues.ProductKeyWindow7x64));
                     break;
                 case VmOsType.Windows7:
-                    sysPrep.Append(LoadFile(Config.GetValue<string>(ConfigValues.SysPrepWin7)));
-                    sysPrep.Replace("$ProductKey$", Config.GetValue<string>(ConfigValues.ProductKeyWin7));
+                    sysPrep.Append(LoadFile(Config.GetValue<string>(ConfigValues.SysPrepWindows7Path)));
+                    sysPrep.Replace("$ProductKey$", Config.GetValue<string>(ConfigValues.ProductKeyWindow7));
                     break;
                 // These types get no template, so the result stays empty and the shared
                 // substitution block below is skipped.
@@ -165,17 +165,17 @@ namespace VdsBroker.VdsBroker
                 // $DomainAdmin$ is replaced before $DomainAdminPassword$ and $AdminPassword$; none
                 // of these tokens contains another, including its closing $, so the order does not
                 // change the result.
-                sysPrep.Replace("$DomainAdmin$", Config.GetValue<string>(ConfigValues.DomainAdmin));
-                sysPrep.Replace("$DomainAdminPassword$", Config.GetValue<string>(ConfigValues.DomainAdminPassword));
+                sysPrep.Replace("$DomainAdmin$", Config.GetValue<string>(ConfigValues.AdUserName));
+                sysPrep.Replace("$DomainAdminPassword$", Config.GetValue<string>(ConfigValues.AdUserPassword));
                 sysPrep.Replace("$ComputerName$", hostName);
-                sysPrep.Replace("$AdminPassword$", Config.GetValue<string>(ConfigValues.AdminPassword));
+                sysPrep.Replace("$AdminPassword$", Config.GetValue<string>(ConfigValues.LocalAdminPassword));
 
                 // Must run after the template is loaded because the chosen format depends on the
                 // OS.
                 string timeZone = getTimeZone(vm);
 
                 sysPrep.Replace("$TimeZone$", timeZone);
-                sysPrep.Replace("$OrgName$", Config.GetValue<string>(ConfigValues.OrgName));
+                sysPrep.Replace("$OrgName$", Config.GetValue<string>(ConfigValues.OrganizationName));
             }
 
             return sysPrep.ToString();
