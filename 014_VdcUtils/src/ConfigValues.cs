@@ -1332,5 +1332,269 @@ namespace VdcUtils
 
         [DefaultValue(30), TypeConverter(typeof(int))]
         VmPoolDefaultMaximumMaximumLeasePeriod,
+
+        /// <summary>
+        /// Read by RunVmCommandBase.cs.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        AllowMultipleVmRunsOnPowerClient,
+
+        /// <summary>
+        /// Read by VdsInstaller.cs.
+        /// </summary>
+        [DefaultValue(""), TypeConverter(typeof(string))]
+        BLLEntryPoint,
+
+        /// <summary>
+        /// Read by BackendCallBacksDirector.cs.
+        /// </summary>
+        [DefaultValue(1), TypeConverter(typeof(int))]
+        BackendQueriesRefreshRate,
+
+        /// <summary>
+        /// Read by GetVdsCertificateSubjectByVdsIdQuery.cs.
+        /// </summary>
+        [DefaultValue(""), TypeConverter(typeof(string))]
+        CertificateOU,
+
+        /// <summary>
+        /// Read by CBCInstaller.cs.
+        /// </summary>
+        [DefaultValue(""), TypeConverter(typeof(string))]
+        CreateCertReqCommand,
+
+        /// <summary>
+        /// Read by RegisterVdsQuery.cs.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        Debug,
+
+        /// <summary>
+        /// Read by BackendCallBacksDirector.cs.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        DebugLogEnabled,
+
+        /// <summary>
+        /// Read by CallbackData.cs.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        DebugVdcQueriesEnabled,
+
+        /// <summary>
+        /// Read by HandleVdsVersionCommand.cs.
+        /// </summary>
+        [DefaultValue(""), TypeConverter(typeof(string))]
+        DefaultConfigurationVersion,
+
+        /// <summary>
+        /// Read by GetCACertificateQuery.cs.
+        /// </summary>
+        [DefaultValue(""), TypeConverter(typeof(string))]
+        ENGINECertificatePath,
+
+        /// <summary>
+        /// Read by RunVmCommandBase.cs.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        EnablePririviaCompression,
+
+        /// <summary>
+        /// Read by FencingHandler.cs.
+        /// </summary>
+        [DefaultValue(5), TypeConverter(typeof(int))]
+        FenceQuietTimeBetweenRetriesInMinutes,
+
+        /// <summary>
+        /// Read by FencingHandler.cs.
+        /// </summary>
+        [DefaultValue(3), TypeConverter(typeof(int))]
+        FenceStatusMaxRetries,
+
+        /// <summary>
+        /// Read by FencingHandler.cs.
+        /// </summary>
+        [DefaultValue(60), TypeConverter(typeof(int))]
+        FenceStatusRetryIntervalInSec,
+
+        /// <summary>
+        /// Read by CBCInstaller.cs.
+        /// </summary>
+        [DefaultValue(""), TypeConverter(typeof(string))]
+        FinishCommandInitial,
+
+        /// <summary>
+        /// Read by ImagesSyncronizer.cs.
+        /// </summary>
+        [DefaultValue(60000), TypeConverter(typeof(int))]
+        ImagesRefreshRateInMilliseconds,
+
+        /// <summary>
+        /// Read by AddDiskToVmCommand.cs.
+        /// </summary>
+        [DefaultValue(500), TypeConverter(typeof(int))]
+        LargestPossibleDisk,
+
+        /// <summary>
+        /// Read by VdsCpuVdsLoadBalancingAlgorithm.cs VmCountVdsLoadBalancingAlgorithm.cs.
+        /// </summary>
+        [DefaultValue(80), TypeConverter(typeof(int))]
+        LoadBalancerThresholdLimitPercentage,
+
+        /// <summary>
+        /// Read by VmCountVdsLoadBalancingAlgorithm.cs.
+        /// </summary>
+        [DefaultValue(2), TypeConverter(typeof(int))]
+        LoadBalancerVMCountEvenDistribution_LowHosts,
+
+        /// <summary>
+        /// Read by VmCountVdsLoadBalancingAlgorithm.cs.
+        /// </summary>
+        [DefaultValue(2), TypeConverter(typeof(int))]
+        LoadBalancerVMCount_LowHosts,
+
+        /// <summary>
+        /// Read by VMQueries.2.cs.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        LogClientIp,
+
+        /// <summary>
+        /// Read by StoragePoolStatusHandler.cs.
+        /// </summary>
+        [DefaultValue(5), TypeConverter(typeof(int))]
+        MaintenanceTimeoutInMinutesForTakingSpmDown,
+
+        /// <summary>
+        /// Read by ApproveVdsCommand.cs.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        ManualHostApproveTriggerInstall,
+
+        /// <summary>
+        /// Read by RunVmCommandBase.cs.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        NotifyOnVdsChange,
+
+        /// <summary>
+        /// Read by ConfigCommands.cs.
+        /// </summary>
+        [DefaultValue(""), TypeConverter(typeof(string))]
+        PasswordSalt,
+
+        /// <summary>
+        /// Read by VdsSelector.cs.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        PowerClientEnableSwapStatsCollection,
+
+        /// <summary>
+        /// Read by VdsSelector.cs.
+        /// </summary>
+        [DefaultValue(0), TypeConverter(typeof(int))]
+        PowerClientGeneralSwapValueMinimalMB,
+
+        /// <summary>
+        /// Read by VdsEventListener.cs.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        RebootVMInsteadOfResumeWhenVdsUp,
+
+        /// <summary>
+        /// Read by RunVmCommandBase.cs.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        RunVmHyperChannelCommand,
+
+        /// <summary>
+        /// Read by RunVmCommandBase.cs.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        RunVmHyperChannelCommandWhenMovingBetweenSegment,
+
+        /// <summary>
+        /// Read by AttachStorageDomainToPoolCommand.cs.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        SANWipeAfterDelete,
+
+        /// <summary>
+        /// Read by AttachStorageDomainToPoolCommand.cs.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        ShowEmailOption,
+
+        /// <summary>
+        /// Read by VdsCpuVdsLoadBalancingAlgorithm.cs.
+        /// </summary>
+        [DefaultValue(5), TypeConverter(typeof(int))]
+        SpmCpuConsumptionEvenDistribution,
+
+        /// <summary>
+        /// Read by VdsCpuVdsLoadBalancingAlgorithm.cs.
+        /// </summary>
+        [DefaultValue(5), TypeConverter(typeof(int))]
+        SpmCpuPercentage,
+
+        /// <summary>
+        /// Read by VmCountVdsLoadBalancingAlgorithm.cs.
+        /// </summary>
+        [DefaultValue(10), TypeConverter(typeof(int))]
+        TotalVMsAllowedOnHost,
+
+        /// <summary>
+        /// Read by VmCountVdsLoadBalancingAlgorithm.cs.
+        /// </summary>
+        [DefaultValue(10), TypeConverter(typeof(int))]
+        TotalVMsAllowedOnHostDistribute,
+
+        /// <summary>
+        /// Read by VdsInstaller.cs.
+        /// </summary>
+        [DefaultValue(""), TypeConverter(typeof(string))]
+        UseNetworkControllerPort,
+
+        /// <summary>
+        /// Read by VdsInstaller.cs.
+        /// </summary>
+        [DefaultValue(""), TypeConverter(typeof(string))]
+        VDSProxyEntrypoint,
+
+        /// <summary>
+        /// Read by VmTemplateCommand.cs.
+        /// </summary>
+        [DefaultValue(256), TypeConverter(typeof(int))]
+        VM64BitMinMemorySizeInMB,
+
+        /// <summary>
+        /// Read by VdsBrokerFrontend.cs.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        VdsBrokerAcquireFromPool,
+
+        /// <summary>
+        /// Read by VdsInstaller.cs.
+        /// </summary>
+        [DefaultValue(""), TypeConverter(typeof(string))]
+        VdsInstalationFilesLocation,
+
+        /// <summary>
+        /// Read by VdsLoadBalancer.cs.
+        /// </summary>
+        [DefaultValue(10), TypeConverter(typeof(int))]
+        VdsLoadBalencingApplyThresholdInMinutes,
+
+        /// <summary>
+        /// Read by RegisterVdsQuery.cs.
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        VirtualizationEnabled,
+
+        /// <summary>
+        /// Read by VdsCommand.cs.
+        /// </summary>
+        [DefaultValue(60), TypeConverter(typeof(int))]
+        WaitForVdsInitInSec,
     }
 }
