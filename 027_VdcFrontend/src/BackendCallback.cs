@@ -41,7 +41,7 @@ namespace VdcFrontend
 			CheckTypeAndThrowIfNeeded(queryType, queryParams, out returnDataType);
 
 			// Verify that query data types match
-			if (returnDataType != RegisterableQueryReturnDataType.IVdcQueryableObject)
+			if (returnDataType != RegisterableQueryReturnDataType.IQUERYABLE)
 			{
 				throw new ArgumentException(string.Format(
 					              "BackendCallback::RegisterQuery: Failed to register queryType '{0}' - registerable query type ({1}) don't match queryData type (IVdcQueryable)!",
@@ -63,8 +63,8 @@ namespace VdcFrontend
 			CheckTypeAndThrowIfNeeded(queryType, queryParams, out returnDataType);
 
 			// Verify that query data types match
-			if (returnDataType != RegisterableQueryReturnDataType.ListIVdcQueryableObject
-			    && returnDataType != RegisterableQueryReturnDataType.GuidListObservableCollection)
+			if (returnDataType != RegisterableQueryReturnDataType.LIST_IQUERYABLE
+			    && returnDataType != RegisterableQueryReturnDataType.SEARCH)
 			{
 				throw new ArgumentException(string.Format(
 					              "BackendCallback::RegisterQuery: Failed to register queryType '{0}' - registerable query type ({1}) don't match queryData type (ObservableCollection<IVdcQueryable>)!",
@@ -82,7 +82,7 @@ namespace VdcFrontend
 		                                       out RegisterableQueryReturnDataType type)
 		{
 			type = RegisterableQueryTypes.GetReturnedDataTypeByQueryType(queryType, queryParams);
-			if (type == RegisterableQueryReturnDataType.None)
+			if (type == RegisterableQueryReturnDataType.UNDEFINED)
 			{
 				throw new ArgumentException(
 					string.Format(
@@ -99,14 +99,14 @@ namespace VdcFrontend
 			_queries.Add(queryId, queryUpdatableData);
 
 			var queryParameters = new RegisterQueryParameters(queryId, queryType, queryParams);
-			Frontend.RunAsyncQuery(VdcQueryType.RegisterQueryUpdates, queryParameters);
+			Frontend.RunAsyncQuery(VdcQueryType.RegisterQuery, queryParameters);
 
 			return queryId;
 		}
 
 		public void UnregisterQuery(Guid queryId)
 		{
-			Frontend.RunAsyncQuery(VdcQueryType.UnregisterQueryUpdates, new UnregisterQueryParameters(queryId));
+			Frontend.RunAsyncQuery(VdcQueryType.UnregisterQuery, new UnregisterQueryParameters(queryId));
 			// Updates arriving after removal are dropped by the ContainsKey check below.
 			_queries.Remove(queryId);
 		}

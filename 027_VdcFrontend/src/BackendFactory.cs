@@ -20,15 +20,15 @@ namespace VdcFrontend
 		internal static IBackend createBackend()
 		{
 			IBackend backend;
-			bool IsRemote = Config.GetValue<bool>(ConfigValues.IsRemote);
+			bool IsRemote = Config.GetValue<bool>(ConfigValues.RemoteBackend);
 			if (IsRemote)
 			{
-				string remoteMethod = Config.GetValue<string>(ConfigValues.RemoteMethod);
+				string remoteMethod = Config.GetValue<string>(ConfigValues.RemoteInterface);
 				// Only the Remoting method is supported; any other configured value throws
 				// InvalidOperationException.
 				if (remoteMethod == Remoting)
 				{
-					string RemotingObjURL = Config.GetValue<string>(ConfigValues.RemotingObjURL);
+					string RemotingObjURL = Config.GetValue<string>(ConfigValues.RemoteUri);
 					// Activator.GetObject only builds a proxy, so a wrong URL fails on first call,
 					// not here.
 					backend = Activator.GetObject(typeof (IBackend), RemotingObjURL) as IBackend;
@@ -52,13 +52,13 @@ namespace VdcFrontend
 		internal static IPublicServices createClientPublicServices()
 		{
 			IPublicServices services;
-			bool IsRemote = Config.GetValue<bool>(ConfigValues.IsRemote);
+			bool IsRemote = Config.GetValue<bool>(ConfigValues.RemoteBackend);
 			if (IsRemote)
 			{
-				string remoteMethod = Config.GetValue<string>(ConfigValues.RemoteMethod);
+				string remoteMethod = Config.GetValue<string>(ConfigValues.RemoteInterface);
 				if (remoteMethod == Remoting)
 				{
-					string RemotingObjURL = Config.GetValue<string>(ConfigValues.RemotingObjURL);
+					string RemotingObjURL = Config.GetValue<string>(ConfigValues.RemoteUri);
 					services = Activator.GetObject(typeof (IPublicServices), RemotingObjURL) as IPublicServices;
 				}
 				else

@@ -40,7 +40,7 @@ namespace VdcFrontend
             // The local backend is built only when WCF remoting is off or the remoting
             // configuration is "Remoting". In WCF mode _backend and _publicServices stay null, and
             // every call goes through WCFFactory instead.
-            if (!Config.GetValue<bool>(ConfigValues.WCFRemoting) || (Config.GetValue<string>(ConfigValues.RemotingConfiguration) == "Remoting"))
+            if (!Config.GetValue<bool>(ConfigValues.RemoteBackend) || (Config.GetValue<string>(ConfigValues.RemoteInterface) == "Remoting"))
             {
                 _backend = BackendFactory.createBackend();
                 _publicServices = BackendFactory.createClientPublicServices();
@@ -50,8 +50,8 @@ namespace VdcFrontend
 
             // Both translators are created whatever the backend mode is. InitErrorTranslator can
             // later replace only the CanDoAction one.
-            _canDoActionErrorsTranslator = new ErrorTranslator(Config.GetValue<string>(ConfigValues.CanDoActionMessagesFile));
-            _vdsErrorsTranslator = new ErrorTranslator(Config.GetValue<string>(ConfigValues.VdsErrorMessagesFile));
+            _canDoActionErrorsTranslator = new ErrorTranslator(Config.GetValue<string>(ConfigValues.AppErrorsFileName));
+            _vdsErrorsTranslator = new ErrorTranslator(Config.GetValue<string>(ConfigValues.VdsErrorsFileName));
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace VdcFrontend
                 {
                     _currentBackendType = BackendType.UserBackend;
                 }
-                else if(!Config.GetValue<bool>(ConfigValues.WCFRemoting))
+                else if(!Config.GetValue<bool>(ConfigValues.RemoteBackend))
                 {
                     _currentBackendType = BackendType.Backend;
                 }
@@ -111,7 +111,7 @@ namespace VdcFrontend
         {
             get
             {
-                if (Config.GetValue<bool>(ConfigValues.WCFRemoting) && Config.GetValue<string>(ConfigValues.RemotingConfiguration) != "Remoting")
+                if (Config.GetValue<bool>(ConfigValues.RemoteBackend) && Config.GetValue<string>(ConfigValues.RemoteInterface) != "Remoting")
                 {
                     return WCFFactory.GetBackend();
                 }
@@ -138,9 +138,9 @@ namespace VdcFrontend
             get
             {
                 VdcUser user = SessionContainer.Instance.GetData("VdcUser") as VdcUser;
-                if (Config.GetValue<bool>(ConfigValues.WCFRemoting) && Config.GetValue<string>(ConfigValues.RemotingConfiguration) != "Remoting")
+                if (Config.GetValue<bool>(ConfigValues.RemoteBackend) && Config.GetValue<string>(ConfigValues.RemoteInterface) != "Remoting")
                 {
-                    if (user == null || Config.GetValue<bool>(ConfigValues.AutoLogin))
+                    if (user == null || Config.GetValue<bool>(ConfigValues.RemoteUserBackend))
                     {
                         return WCFFactory.GetUserBackend();
                     }
@@ -180,7 +180,7 @@ namespace VdcFrontend
             get
             {
                 IAutoBackend autoBackend = null;
-                if (Config.GetValue<bool>(ConfigValues.WCFRemoting) && Config.GetValue<string>(ConfigValues.RemotingConfiguration) != "Remoting")
+                if (Config.GetValue<bool>(ConfigValues.RemoteBackend) && Config.GetValue<string>(ConfigValues.RemoteInterface) != "Remoting")
                 {
                     // The callback is discarded here. Login() captures it separately into
                     // _backendCallback.
@@ -197,7 +197,7 @@ namespace VdcFrontend
             {
                 // Same mode test as Instance, inverted. The local public services object is used
                 // unless WCF remoting applies. In WCF mode each read creates a new channel.
-                if (!Config.GetValue<bool>(ConfigValues.WCFRemoting) || Config.GetValue<string>(ConfigValues.RemotingConfiguration) == "Remoting")
+                if (!Config.GetValue<bool>(ConfigValues.RemoteBackend) || Config.GetValue<string>(ConfigValues.RemoteInterface) == "Remoting")
                     return _publicServices;
                 return WCFFactory.PublicServices;
             }
@@ -250,7 +250,7 @@ namespace VdcFrontend
         {
             get
             {
-                if (Config.GetValue<bool>(ConfigValues.WCFRemoting))
+                if (Config.GetValue<bool>(ConfigValues.RemoteBackend))
                 {
                     // Failed logins, logoff and channel faults all null these properties, so they
                     // are what this check relies on.
@@ -319,14 +319,14 @@ namespace VdcFrontend
         {
             AutoLogIn = true;
             string userName = string.Empty;
-            string domain = Config.GetValue<string>(ConfigValues.Domain);
+            string domain = Config.GetValue<string>(ConfigValues.DomainName);
             //the autoBackend is requested in order to get callback for the login as well
             if (_backendCallback == null)
             {
                 WCFFactory.GetAutoBackend(out _backendCallback);
             }
-            VdcReturnValueBase actionReturnValue = AutoBackend.Login(GetLoginParameters(VdcActionType.LoginUserSsoToken, userName, string.Empty, domain));
-            HandleActionResult(VdcActionType.LoginUserSsoToken, actionReturnValue);
+            VdcReturnValueBase actionReturnValue = AutoBackend.Login(GetLoginParameters(VdcActionType.AutoLogin, userName, string.Empty, domain));
+            HandleActionResult(VdcActionType.AutoLogin, actionReturnValue);
 
             // A failed login leaves a null user here, and that null is then stored in the session.
             VdcUser result = (VdcUser)actionReturnValue.ActionReturnValue;
@@ -344,7 +344,7 @@ namespace VdcFrontend
 
             // Each password login replaces the previous WCF channel. CreateBackend closes the old
             // one first.
-            if (Config.GetValue<bool>(ConfigValues.WCFRemoting) && Config.GetValue<string>(ConfigValues.RemotingConfiguration) != "Remoting")
+            if (Config.GetValue<bool>(ConfigValues.RemoteBackend) && Config.GetValue<string>(ConfigValues.RemoteInterface) != "Remoting")
                 WCFFactory.CreateBackend(out _backendCallback);
 
             try
@@ -619,7 +619,7 @@ namespace VdcFrontend
             {
                 switch (actionType)
                 {
-                    case VdcActionType.LoginUserSsoToken:
+                    case VdcActionType.AutoLogin:
                         WCFFactory.AutoBackend = null;
                         break;
                     case VdcActionType.LoginUser:

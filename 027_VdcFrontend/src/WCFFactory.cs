@@ -39,7 +39,7 @@ namespace VdcFrontend
 
             // The same callback instance is reused, so queries registered before a re-login keep
             // receiving updates.
-            Backend = DuplexChannelFactory<IBackend>.CreateChannel(new InstanceContext(_backendCallBack), Config.GetValue<string>(ConfigValues.RemotingConfiguration));
+            Backend = DuplexChannelFactory<IBackend>.CreateChannel(new InstanceContext(_backendCallBack), Config.GetValue<string>(ConfigValues.RemoteInterface));
 
             ICommunicationObject channel = Backend as ICommunicationObject;
             if (channel != null)
@@ -105,7 +105,7 @@ namespace VdcFrontend
                 _userBackendCallBack = new BackendCallback();
             callback = _userBackendCallBack;
 
-            _userBackend = DuplexChannelFactory<IUserBackend>.CreateChannel(new InstanceContext(_userBackendCallBack), Config.GetValue<string>(ConfigValues.RemotingConfiguration));
+            _userBackend = DuplexChannelFactory<IUserBackend>.CreateChannel(new InstanceContext(_userBackendCallBack), Config.GetValue<string>(ConfigValues.RemoteInterface));
 
             ICommunicationObject channel = _userBackend as ICommunicationObject;
             if (channel != null)
@@ -162,7 +162,7 @@ namespace VdcFrontend
                 {
                     // This uses the separate AutoRemotingConfiguration endpoint, not the one for
                     // password logins.
-                    AutoBackend = DuplexChannelFactory<IAutoBackend>.CreateChannel(new InstanceContext(callback), Config.GetValue<string>(ConfigValues.AutoRemotingConfiguration));
+                    AutoBackend = DuplexChannelFactory<IAutoBackend>.CreateChannel(new InstanceContext(callback), Config.GetValue<string>(ConfigValues.AutoRemoteInterface));
 
                     ICommunicationObject channel = AutoBackend as ICommunicationObject;
                     if (channel != null)
