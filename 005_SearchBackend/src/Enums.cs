@@ -1,6 +1,6 @@
 using System;
 
-namespace SearchBackend
+namespace VdcBLL.SearchBackend
 {
     /// <summary>
     /// getObjSingularName maps each plural here to its singular. DATACENTER and STORAGE have only

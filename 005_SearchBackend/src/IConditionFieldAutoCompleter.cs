@@ -1,6 +1,6 @@
 using System;
 
-namespace SearchBackend
+namespace VdcBLL.SearchBackend
 {
     /// <summary>
     /// IConditionFieldAutoCompleter : takes a 'condition field part' and returns this words' auto completions.

@@ -1,4 +1,4 @@
-namespace SearchBackend
+namespace VdcBLL.SearchBackend
 {
     /// <summary>
     /// Checks a value against the named field; the bool reports the outcome.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-namespace SearchBackend
+namespace VdcBLL.SearchBackend
 {
     /// <summary>
     /// Base contract extended by the condition field and condition value completers below.

@@ -1,4 +1,4 @@
-namespace SearchBackend
+namespace VdcBLL.SearchBackend
 {
     /// <summary>
     /// Cross-reference objects a query on this object may name. Plural forms go into mVerbs before

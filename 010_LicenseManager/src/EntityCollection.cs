@@ -19,7 +19,7 @@ namespace LicenseManager
             int count = 0;
             switch(type)
             {
-                case ProductType.SERVER:
+                case ProductType.Server:
                     foreach(object obj in this)
                     {
                         // Under SERVER every entry must be a VDS or the cast throws.

@@ -89,7 +89,7 @@ namespace LicenseManager
             {
                 bool isMACAddressExist = false;
                 OmitSpecialCharacters(ref localMACAddress);
-                VdcQueryReturnValue vdcQueryReturnValue = LicenseManager.Instance.Backend.RunQuery(VdcQueryType.GetMacAddress, new VdcQueryParametersBase());
+                VdcQueryReturnValue vdcQueryReturnValue = LicenseManager.Instance.Backend.RunQuery(VdcQueryType.GetMACAddress, new VdcQueryParametersBase());
                 // The query result is cast straight to a list of strings; a null result throws
                 // here.
                 var engineMACAddresses = (List<string>)vdcQueryReturnValue.ReturnValue;

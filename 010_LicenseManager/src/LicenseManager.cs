@@ -18,7 +18,7 @@ namespace LicenseManager
     /// </summary>
     public sealed class LicenseManager
     {
-        private string _licenseDirectoryPath = Config.GetValue<string>(ConfigValues.TelvatixUtilsXsdDir);
+        private string _licenseDirectoryPath = Config.GetValue<string>(ConfigValues.LicenseDirectoryPath);
         private string _customerId;
         private string _licenseId;
         private HashSet<string> _fileSet = new HashSet<string>();
@@ -34,7 +34,7 @@ namespace LicenseManager
         private static readonly LicenseManager _instance = new LicenseManager();
         private IBackend _backend;
         private const string LICENSE_REPOSITORY_INTERFACE = "ILicenseRepository";
-        private ProductType _productType = ProductType.NONE;
+        private ProductType _productType = ProductType.Unknown;
         private bool isLicenseLoaded = false;
         private readonly Timer _timer;
         private const string DEFAULT_ENTERPRISE_NAME = "PririVia TELVATIX";
@@ -152,9 +152,9 @@ namespace LicenseManager
             switch (resourceName)
             {
                 case "MaxHostSockets":
-                    return ProductType.SERVER;
+                    return ProductType.Server;
                 default:
-                    return ProductType.DESKTOP;
+                    return ProductType.Desktop;
             }
         }          
 
@@ -216,16 +216,16 @@ namespace LicenseManager
             {
                 switch (value)
                 {
-                    case ProductType.ORION:
+                    case ProductType.ServerAndDesktop:
                         {
                             _productType = value;
                             break;
                         }
-                    case ProductType.DESKTOP:
+                    case ProductType.Desktop:
                         {
-                            if (_productType == ProductType.SERVER || _productType == ProductType.ORION)
+                            if (_productType == ProductType.Server || _productType == ProductType.ServerAndDesktop)
                             {
-                                _productType = ProductType.ORION;//Move to BOTH
+                                _productType = ProductType.ServerAndDesktop;//Move to BOTH
                             }
                             else
                             {
@@ -233,11 +233,11 @@ namespace LicenseManager
                             }
                             break;
                         }
-                    case ProductType.SERVER:
+                    case ProductType.Server:
                         {
-                            if (_productType == ProductType.DESKTOP || _productType == ProductType.ORION)
+                            if (_productType == ProductType.Desktop || _productType == ProductType.ServerAndDesktop)
                             {
-                                _productType = ProductType.ORION;
+                                _productType = ProductType.ServerAndDesktop;
                             }
                             else
                             {
@@ -436,24 +436,24 @@ namespace LicenseManager
                     {
                         result = true;
 
-                        messages.Add(VdcBllMessages.LICENSE_IN_EVALUATION_START.ToString());
+                        messages.Add(VdcBllMessages.MESSAGE_LICENSE_EVALUATION__PARAM_DAYS_LEFT.ToString());
                         messages.Add("$DaysLeft " + _timeLimit.RemainingDays);
 
                         break;
                     }
                 case TimeLimitStatus.NO_LICENSE:
                     {
-                        messages.Add(VdcBllMessages.LICENSE_MISSING.ToString());
+                        messages.Add(VdcBllMessages.ERROR_LICENSE_NO_LICENSE.ToString());
                         break;
                     }
                 case TimeLimitStatus.EVALUATION_ENDED:
                     {
-                        messages.Add(VdcBllMessages.LICENSE_EXPIRED.ToString());
+                        messages.Add(VdcBllMessages.ERROR_LICENSE_EXPIRED.ToString());
                         break;
                     }
                 case TimeLimitStatus.SYSTEM_CLOCK_MODIFIED:
                     {
-                        messages.Add(VdcBllMessages.LICENSE_CLOCK_MODIFIED.ToString());
+                        messages.Add(VdcBllMessages.ERROR_LICENSE_SYSTEM_CLOCK_MODIFIED.ToString());
                         break;
                     }
             }

@@ -19,7 +19,7 @@ namespace LicenseManager
         /// </summary>
         static LicenseSignManager()
         {
-            CertificationFingerPrint = Config.GetValue<string>(ConfigValues.LicenseCertificationFingerPrint);
+            CertificationFingerPrint = Config.GetValue<string>(ConfigValues.LicenseCertificateFingerPrint);
         }
         private static string _certificationFingerPrint;
         /// <summary>

@@ -211,7 +211,7 @@ namespace VdcBLL
                     try
                     {
                         Backend.Instance.ResourceManager.RunVdsCommand(
-                            VdcCommon.VDSCommands.VDSCommandType.ConnectStoragePoolVds,
+                            VdcCommon.VDSCommands.VDSCommandType.ConnectStoragePool,
                             new ConnectStoragePoolVDSCommandParameters(Vdss[iterationId].vds_id,
                                                                        StoragePool.id,
                                                                        (int)Vdss[iterationId].vds_spm_id,

@@ -25,7 +25,7 @@ namespace VdcBLL
             // The domain must be in Maintenance or Uninitialized, and a non-master domain needs
             // the pool's master to be up.
             bool returnValue = !IsObjecteLocked() && CheckStoragePool() && CheckStoragePoolStatusNotEqual(StoragePoolStatus.Uninitialized)
-                                && CheckStorageDomain() && (CheckStorageDomainStatus(StorageDomainStatus.Maintenance) || CheckStorageDomainStatus(StorageDomainStatus.Uninitialized))
+                                && CheckStorageDomain() && (CheckStorageDomainStatus(StorageDomainStatus.InActive) || CheckStorageDomainStatus(StorageDomainStatus.Uninitialized))
                                 && (StorageDomain.storage_domain_type == StorageDomainType.Master ||  CheckMasterDomainIsUp());
 
             return returnValue;

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using VdcBLL.Attributes;
-using VdcBLL.VdsHandling;
 using VdcCommon.VdcAction;
 using VdcCommon.VDSCommands;
 using VdcDAL.DbBroker;

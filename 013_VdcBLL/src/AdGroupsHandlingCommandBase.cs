@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using VdcBLL.Linq;
 using VdcCommon.VdcAction;
 using VdcDAL;
-using VdcDAL.Base;
 using VdcDAL.DbBroker;
 using VdcDAL.DbBroker.AuditLogHandling;
 
@@ -106,7 +104,7 @@ namespace VdcBLL
             tag.parent_id = -1;
             tag.type = TagsType.GeneralTag;
 
-            VdcReturnValueBase Result = Backend.Instance.RunAction(VdcActionType.AttachNewTag, new TagsOperationParameters(tag) { SessionId = parameters.SessionId });
+            VdcReturnValueBase Result = Backend.Instance.RunAction(VdcActionType.AddTag, new TagsOperationParameters(tag) { SessionId = parameters.SessionId });
             if (Result.Succeeded)
             {
                 Guid aroleId = new Guid("00000000-0000-0000-0001-000000000003");

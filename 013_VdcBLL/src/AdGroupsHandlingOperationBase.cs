@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
-using VdcBLL.Linq;
 using VdcCommon.VdcAction;
 using VdcDAL;
-using VdcDAL.Base;
 using VdcDAL.DbBroker;
 
 namespace VdcBLL

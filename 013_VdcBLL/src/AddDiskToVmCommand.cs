@@ -147,7 +147,7 @@ namespace VdcBLL
                 storage_domain_dynamic storageDomain = DbFacade.Instance.GetStorageDomainDynamicById(StorageDomainId.Value);
                 // Runs only when the earlier checks passed; a missing dynamic record skips the
                 // space check.
-                if (returnValue && storageDomain != null && (storageDomain.freeDiskPercent < Config.GetValue<int>(ConfigValues.FreeSpaceCriticalLowInGB) ||
+                if (returnValue && storageDomain != null && (storageDomain.freeDiskPercent < Config.GetValue<int>(ConfigValues.FreeSpaceCriticalLow) ||
                     (AddParameters.DiskInfo.volume_type == VolumeType.Preallocated &&
                     storageDomain.available_disk_size < AddParameters.DiskInfo.SizeInGigabytes)))
                 {
@@ -223,11 +223,11 @@ namespace VdcBLL
                                     : AuditLogType.USER_ADD_DISK_TO_VM_FAILED;
                     case CommandActionState.END_SUCCESS:
                         return Succeeded
-                                    ? AuditLogType.USER_ADD_DISK_TO_VM_FINISH_SUCCESS
-                                    : AuditLogType.USER_ADD_DISK_TO_VM_FINISH_FAILURE;
+                                    ? AuditLogType.USER_ADD_DISK_TO_VM_FINISHED_SUCCESS
+                                    : AuditLogType.USER_ADD_DISK_TO_VM_FINISHED_FAILURE;
                     // Any state other than execute or end-success is logged as a finish failure.
                     default:
-                        return AuditLogType.USER_ADD_DISK_TO_VM_FINISH_FAILURE;
+                        return AuditLogType.USER_ADD_DISK_TO_VM_FINISHED_FAILURE;
                 }
             }
         }

@@ -61,7 +61,7 @@ namespace VdcBLL
 
         protected override bool CanDoAction()
         {
-            ReturnValue.CanDoActionMessages.Add(VdcBllMessages.VAR__TYPE__STORAGE_POOL.ToString());
+            ReturnValue.CanDoActionMessages.Add(VdcBllMessages.VAR__TYPE__STORAGE__POOL.ToString());
 			bool retVal = base.CanDoAction();
             // Pool names must be unique, and the name is checked only after the base checks pass.
             if (retVal && DbFacade.Instance.GetStoragePoolByName(StoragePool.name) != null)

@@ -1,12 +1,9 @@
 using VdcDAL;
 using System.Transactions;
 using VdcDAL.DbBroker;
-using VdcDAL.DbFacadeFiles;
 using VdcCommon.VDSCommands;
 using VdcCommon.VdcAction;
 using VdcUtils;
-using VdcCommon.Config;
-using VdcCommon.VdcEvents;
 
 namespace VdcBLL
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using VdcCommon.VdcAction;
 using VdcUtils;
 using System;
-using VdcBLL.Storage.Interfaces;
 using VdcCommon.VDSCommands;
 
 namespace VdcBLL

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using VdcBLL.Storage;
 using VdcCommon.VDSCommands;
 using VdcCommon.VdcAction;
 using VdcDAL;
@@ -62,7 +61,7 @@ namespace VdcBLL
                     creation_date = Now,
                     lastModified = Now,
                     active = true,
-                    imageStatus = ImageStatus.Illegal,
+                    imageStatus = ImageStatus.ILLEGAL,
                     vm_snapshot_id = AddImageFromScratchParameters.VmSnapshotId
                 };
 
@@ -105,7 +104,7 @@ namespace VdcBLL
             taskParams.EntityId = Parameters.EntityId;
 
             // calling constructor of the AsyncTask
-            Guid createdTaskID = AsyncTaskManager.Instance.CreateTask(AsyncTaskType.createImage, taskParams, false);
+            Guid createdTaskID = AsyncTaskManager.Instance.CreateTask(AsyncTaskType.createVolume, taskParams, false);
             return createdTaskID;
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 
-using VdcBLL.Job;
 using VdcCommon.VdcAction;
 using VdcCommon.VDSCommands;
 using VdcDAL;
@@ -88,7 +87,7 @@ namespace VdcBLL
                 }
 
                 // The leaf is stored locked so it cannot be used until the async import finishes.
-                leaf.imageStatus = ImageStatus.Locked;
+                leaf.imageStatus = ImageStatus.LOCKED;
                 BaseImagesCommand.AddDiskImageToDb(leaf);
             }
 

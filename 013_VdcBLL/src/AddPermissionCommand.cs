@@ -91,7 +91,7 @@ namespace VdcBLL
                     p.ShouldBeLogged = false;
                     p.SessionId = Parameters.SessionId;
 
-                    Backend.Instance.RunAction(VdcCommon.VdcAction.VdcActionType.AttachEntityToTag, p);
+                    Backend.Instance.RunAction(VdcCommon.VdcAction.VdcActionType.AttachTagToPermissions, p);
                 }
 
             Succeeded = true;

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using VdcDAL;
 using System.Transactions;
 using VdcDAL.DbBroker;
-using VdcDAL.DbFacadeFiles;
 using VdcCommon.VDSCommands;
 using VdcCommon.VdcAction;
 using VdcUtils;
-using VdcCommon.Config;
-using VdcCommon.VdcEvents;
 
 namespace VdcBLL
 {

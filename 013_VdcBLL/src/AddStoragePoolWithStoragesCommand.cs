@@ -1,4 +1,5 @@
 using System;
+using VdcCommon.Errors;
 using System.Threading;
 using VdcCommon.VDSCommands;
 using VdcCommon.VdcAction;
@@ -57,7 +58,7 @@ namespace VdcBLL
 
                         // try to create the pool
                         VDSReturnValue createRetVal = AddStoragePoolInIrs();
-                        if (!createRetVal.Succeeded && createRetVal.VdsError.Code == VdcBllErrors.StorageFailedCreatingStoragePool)
+                        if (!createRetVal.Succeeded && createRetVal.VdsError.Code == VdcBllErrors.StoragePoolCreationError)
                         {
                             QLogger.Instance.WarnFormat("Error creating storage pool on vds {0} - continuing", vds.vds_name);
                         }

@@ -43,7 +43,7 @@ namespace VdcBLL
                         // either one stops the whole import.
                         DbFacade.Instance.addVmTemplateDisk(template);
 
-                        diskImage.imageStatus = ImageStatus.Locked;
+                        diskImage.imageStatus = ImageStatus.LOCKED;
                         DbFacade.Instance.AddDiskImage(diskImage);
                     }
                     catch (Exception exp)

@@ -9,8 +9,6 @@ using VdcUtils;
 using VdcCommon.VdcAction;
 using VdcDAL.DbBroker.AuditLogHandling;
 using VdcCommon;
-using VdcCommon.Search;
-using VdcBLL.Resource.Manager;
 using VdcCommon.VdcQueries;
 using VdcCommon;
 
@@ -66,7 +64,7 @@ namespace VdcBLL
             // when installation is enabled.
             if (Config.GetValue<bool>(ConfigValues.InstallVds) && !AddVdsParameters.AddPending)
             {
-                Backend.Instance.RunMultipleActions(VdcActionType.InstallVdsInternal,
+                Backend.Instance.RunMultipleActions(VdcActionType.InstallVds,
                     new List<VdcActionParametersBase>()
                     {
                         new InstallVdsParameters(VdsId, AddVdsParameters.RootPassword)
@@ -80,9 +78,9 @@ namespace VdcBLL
             {
                 if (!Succeeded)
                 {
-                    return AuditLogType.USER_FAILED_TO_ADD_VDS;
+                    return AuditLogType.USER_FAILED_ADD_VDS;
                 }              
-                return AuditLogType.USER_ADDED_VDS;
+                return AuditLogType.USER_ADD_VDS;
             }
         }
 

@@ -1,17 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VdcBLL.DataClasses;
-using VdcBLL.Interfaces;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcDAL.DbBroker;
 using VdcDAL.DbBroker.AuditLogHandling;
-using VdcDAL.Interfaces;
-using VdcBLL.ValueObject;
-using VdcDAL.Events;
-using VdcBLL.Events;
 using VdcUtils;
 
 namespace VdcBLL

@@ -1,16 +1,10 @@
-using Infrastructure.Logging;
 using VdcCommon.VdcAction;
+using VdcDAL;
 using VdcCommon.Users;
 using VdcDAL.DbBroker;
 using VdcDAL.DbBroker.AuditLogHandling;
 using VdcCommon.VdcQueries;
-using VdcCommon.UserProvider;
 using System;
-using VdcCommon.Interface.SB.Model.v1;
-using VdcCommon.Interface.SB.Model.v2;
-using VdcCommon.Interface.FailOvered.Handlers;
-using VdcCommon.Interface.Quota;
-using VdcCommon.Interface.Cinder;
 using VdcCommon;
 using VdcUtils;
 
@@ -58,7 +52,7 @@ namespace VdcBLL
             }
             else
             {
-                ActionReturnValue = Backend.Instance.RunAction(VdcActionType.AddVmByBlankTemplate,
+                ActionReturnValue = Backend.Instance.RunAction(VdcActionType.AddVm,
                                                  new VmManagementParametersBase(AddVmAndAttachToUserParameters.VmStaticData)
                                                  {
                                                      ShouldBeLogged = false

@@ -30,8 +30,8 @@ namespace VdcBLL
 
             // An empty id in the parameters means a new id is generated; it is written back so
             // later steps use the same id.
-            VmId = Parameters.VmId == Guid.Empty ? Guid.NewGuid() : Parameters.VmId;
-            Parameters.VmId = VmId;
+            VmId = parameters.VmId == Guid.Empty ? Guid.NewGuid() : parameters.VmId;
+            parameters.VmId = VmId;
             VmTemplateId = parameters.VmStaticData.vmt_guid;
 
             if (VmTemplate != null)
@@ -93,7 +93,7 @@ namespace VdcBLL
                         {
                             // freeDiskPercent is compared with a setting named in GB, as the code
                             // stands.
-                            if (domain.StorageDynamicData.freeDiskPercent > Config.GetValue<int>(ConfigValues.FreeSpaceCriticalLowInGB))
+                            if (domain.StorageDynamicData.freeDiskPercent > Config.GetValue<int>(ConfigValues.FreeSpaceCriticalLow))
                             {
                                 if (domain.available_disk_size > freeSpace)
                                 {
@@ -171,7 +171,7 @@ namespace VdcBLL
 
                 // The space threshold is checked before the pool match, so with both faults only
                 // the space message is given.
-                if (targetDomain != null && targetDomain.freeDiskPercent < Config.GetValue<int>(ConfigValues.FreeSpaceCriticalLowInGB))
+                if (targetDomain != null && targetDomain.freeDiskPercent < Config.GetValue<int>(ConfigValues.FreeSpaceCriticalLow))
                 {
                     returnValue = false;
                     if (reasons != null)
@@ -290,7 +290,7 @@ namespace VdcBLL
                     storage_domains storageDomain = DbFacade.Instance.GetStorageDomainsByIdAndStoragePoolId(StorageDomainId.Value, StoragePoolId);
 
                     if (storageDomain.storage_domain_type == StorageDomainType.ISO
-                         || storageDomain.storage_domain_type == StorageDomainType.Export)
+                         || storageDomain.storage_domain_type == StorageDomainType.ImportExport)
                     {
                         returnValue = false;
                         ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_INVALID_SD_TYPE.ToString());

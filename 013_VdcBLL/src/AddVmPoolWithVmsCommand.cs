@@ -57,7 +57,7 @@ namespace VdcBLL
                     {
                         return AuditLogType.USER_FAILED_TO_ADD_VM_POOL;
                     }
-                    return AuditLogType.USER_ADD_VM_POOL_WITH_VMS_FAILURE;
+                    return AuditLogType.USER_ADD_VM_POOL_WITH_VMS_FAILED;
                 }
                 return AuditLogType.USER_ADD_VM_POOL;
             }

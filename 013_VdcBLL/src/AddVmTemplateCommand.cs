@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VdcBLL.Validators;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcCommon.VDSCommands;
 using VdcCommon.Errors;
-using VdcBLL.Interface;
 using VdcDAL;
 using VdcDAL.DbBroker;
 using VdcCommon;
-using VdcDAL.DbBridge;
 using VdcUtils;
 
 namespace VdcBLL
@@ -74,11 +71,11 @@ namespace VdcBLL
                     case CommandActionState.END_SUCCESS:
                         if (!Succeeded)
                         {
-                            return AuditLogType.USER_ADD_VM_TEMPLATE_FINISH_FAILURE;
+                            return AuditLogType.USER_ADD_VM_TEMPLATE_FINISHED_FAILURE;
                         }
-                        return AuditLogType.USER_ADD_VM_TEMPLATE_FINISH_SUCCESS;
+                        return AuditLogType.USER_ADD_VM_TEMPLATE_FINISHED_SUCCESS;
                     default:
-                        return AuditLogType.USER_ADD_VM_TEMPLATE_FINISH_FAILURE;
+                        return AuditLogType.USER_ADD_VM_TEMPLATE_FINISHED_FAILURE;
                 }
             }
         }
@@ -285,7 +282,7 @@ namespace VdcBLL
                     // every image action it started.
                     AddTemplateParameters.ImagesParameters.Add(resultImagePars);
                     VdcReturnValueBase returnValue;
-                    returnValue = Backend.Instance.RunAction(VdcActionType.AddVmTemplateImage, resultImagePars);
+                    returnValue = Backend.Instance.RunAction(VdcActionType.CreateImageTemplate, resultImagePars);
                     ReturnValue.TaskIdList.AddRange(returnValue.InternalTaskIdList);
                 }
             }
@@ -302,7 +299,7 @@ namespace VdcBLL
 
             foreach (VdcActionParametersBase actionParametersBase in AddTemplateParameters.ImagesParameters)
             {
-                Backend.Instance.EndAction(VdcActionType.AddVmTemplateImage, actionParametersBase);
+                Backend.Instance.EndAction(VdcActionType.CreateImageTemplate, actionParametersBase);
             }
 
             // If no template is found, unlocking and updating the storage pool manager are skipped
@@ -337,7 +334,7 @@ namespace VdcBLL
             VmTemplate template = VmTemplate;
             foreach (VdcActionParametersBase actionParametersBase in AddTemplateParameters.ImagesParameters)
             {
-                Backend.Instance.EndAction(VdcActionType.AddVmTemplateImage, actionParametersBase);
+                Backend.Instance.EndAction(VdcActionType.CreateImageTemplate, actionParametersBase);
             }
             if (template != null)
             {

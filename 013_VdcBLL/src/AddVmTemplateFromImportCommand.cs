@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VdcBLL.Validators;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcCommon.VDSCommands;
 using VdcCommon.Errors;
-using VdcBLL.Interface;
 using VdcDAL;
 using VdcDAL.DbBroker;
 using VdcCommon;
-using VdcDAL.DbBridge;
 using VdcUtils;
 
 namespace VdcBLL
@@ -75,7 +72,7 @@ namespace VdcBLL
 
         private bool GetAndCheckCandidateInfo()
         {
-            _candidateInfo = Backend.Instance.RunQuery(VdcQueryType.GetTemplateByName, AddTemplateFromImportParams.CandidateInfoParams).ReturnValue as TemplateCandidateInfo;
+            _candidateInfo = Backend.Instance.RunQuery(VdcQueryType.GetCandidateInfo, AddTemplateFromImportParams.CandidateInfoParams).ReturnValue as TemplateCandidateInfo;
             if (_candidateInfo == null)
             {
                 QLogger.Instance.ErrorFormat("VmTemplateHandler::AddVmTemplateFromImportCommand::GetAndCheckCandidateInfo: Cannot import candidate {0}, candidate info returned as null from IRS",
@@ -147,7 +144,7 @@ namespace VdcBLL
             // would throw here, because CheckCandidateImagesGUIDsLegal skips empty lists.
             Dictionary<string, Guid> DiskGuidList = _candidateInfo.ImagesData.ToDictionary(pair => pair.Key, pair => pair.Value[0].image_guid);
             // The template id is also used as the master machine id.
-            Backend.Instance.RunAction(VdcActionType.AddVmTemplateImagesFromImport, new AddImagesFromImportParameters(
+            Backend.Instance.RunAction(VdcActionType.AddTemplateImagesFromImport, new AddImagesFromImportParameters(
                 masterVmID.ToString(), masterVmID, DiskGuidList,
                 AddTemplateFromImportParams.CandidateInfoParams.Path,
                 AddTemplateFromImportParams.CandidateInfoParams.CandidateSource,

@@ -3,9 +3,7 @@ using System.Linq;
 using VdcCommon.VdcAction;
 using VdcDAL;
 using VdcDAL.DbBroker;
-using VdcDAL.DbFacadeFiles;
 using VdcCommon.VDSCommands;
-using VdcCommon.VdcEvents;
 
 namespace VdcBLL
 {

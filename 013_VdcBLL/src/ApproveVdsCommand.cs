@@ -1,6 +1,5 @@
 namespace VdcBLL
 {
-    using VdcBLL.Interface;
     using VdcCommon.Errors;
     using VdcCommon.VDSCommands;
     using VdcCommon.VdcAction;
@@ -43,7 +42,7 @@ namespace VdcBLL
                 this.ReturnValue.CanDoActionMessages.Add(VdcBllMessages.VDS_MANUAL_APPROVE_CAN_APPROVE_ONLY_POWER_CLIENT.ToString());
                 returnValue = false;
             }
-            else if (Vds.status != VDSStatus.Pending && Vds.status != VDSStatus.InstallFailed)
+            else if (Vds.status != VDSStatus.PendingApproval && Vds.status != VDSStatus.InstallFailed)
             {
                 this.ReturnValue.CanDoActionMessages.Add(VdcBllMessages.VDS_MANUAL_APPROVE_CAN_APPROVE_ONLY_PENDING.ToString());
                 returnValue = false;

@@ -4,13 +4,10 @@ using System.Linq;
 using VdcDAL;
 using System.ServiceModel;
 using System.Timers;
-using VdcCommon.VDSBroker;
 using VdcCommon.Interfaces;
 using VdcCommon.VDSCommands;
-using VdcCommon.MethodReturnObjects;
 using VdcCommon.VdcAction;
 using VdcCommon.AsyncTasks;
-using VdcDAL.DbException;
 using VdcBackendUtils;
 using VdcUtils;
 
@@ -47,9 +44,9 @@ namespace VdcBLL
             _tasks = new Dictionary<Guid, SPMAsyncTask>();
             // Config values are in seconds and System.Timers.Timer takes milliseconds, so a
             // setting of 10 gives a 10000 ms interval.
-            _timer = new Timer(Config.GetValue<int>(VdcUtils.ConfigValues.DurationOfTaskPollingInSeconds) * 1000);
-            _cacheTimer = new Timer(Config.GetValue<int>(VdcUtils.ConfigValues.DelayAfterTaskCompletionInSeconds) * 1000);
-            _cacheTimeInMinutes = Config.GetValue<int>(VdcUtils.ConfigValues.DurationOfTaskCachingInMinutes);
+            _timer = new Timer(Config.GetValue<int>(VdcUtils.ConfigValues.AsyncTaskPollingRate) * 1000);
+            _cacheTimer = new Timer(Config.GetValue<int>(VdcUtils.ConfigValues.AsyncTaskStatusCacheRefreshRateInSeconds) * 1000);
+            _cacheTimeInMinutes = Config.GetValue<int>(VdcUtils.ConfigValues.AsyncTaskStatusCachingTimeInMinutes);
         }
 
         /// <summary>
@@ -189,7 +186,7 @@ namespace VdcBLL
         {
             // Cutoff in ticks; a task whose recorded start time is older than now minus the
             // configured lifetime counts as a zombie.
-            long currentTime = DateTime.Now.AddMinutes(-1 * Config.GetValue<int>(ConfigValues.TasksZombieTaskLifeInMinutes)).Ticks;
+            long currentTime = DateTime.Now.AddMinutes(-1 * Config.GetValue<int>(ConfigValues.AsyncTaskZombieTaskLifeInMinutes)).Ticks;
 
             foreach (SPMAsyncTask task in _tasks.Values)
             {
@@ -236,7 +233,7 @@ namespace VdcBLL
                     if (!spmIsUp.ContainsKey(task.StoragePoolID))
                     {
                         storage_pool sp = VdcDAL.DbBroker.DbFacade.Instance.GetStoragePoolById(task.StoragePoolID);
-                        spmIsUp[task.StoragePoolID] = (sp != null && sp.status == StoragePoolStatus.spm);
+                        spmIsUp[task.StoragePoolID] = (sp != null && sp.status == StoragePoolStatus.Up);
                     }
                     if (spmIsUp[task.StoragePoolID])
                         count++;
@@ -314,7 +311,7 @@ namespace VdcBLL
                     {
                         QLogger.Instance.InfoFormat("AsyncTaskManager::SetPoolsToNonOperationalIfNecessary: vds {0} is spm and non-operational, calling SetNonOperationalVds", vds.vds_name);
                         Backend.Instance.RunAction(VdcActionType.SetNonOperationalVds,
-                           new SetNonOperationalVdsParameters(vds.vds_id, VdsMovedToNonOperationalType.Unknown) { SaveToDb = true, ShouldBeLogged = false});
+                           new SetNonOperationalVdsParameters(vds.vds_id, VdsMovedToNonOperationalType.General) { SaveToDb = true, ShouldBeLogged = false});
                     }
                     else
                         QLogger.Instance.Info("AsyncTaskManager::SetPoolsToNonOperationalIfNecessary: could not find vds that is spm and non-operational.");
@@ -472,7 +469,7 @@ namespace VdcBLL
             try
             {
                 // On failure infos stays null and the pool is treated as having no tasks.
-                infos = (List<AsyncTaskCreationInfo>)(Backend.Instance.ResourceManager.RunVdsCommand(VdcCommon.VDSCommands.VDSCommandType.spmGetAllTasksInfo, new IrsBaseVDSCommandParameters(sp.id)).ReturnValue);
+                infos = (List<AsyncTaskCreationInfo>)(Backend.Instance.ResourceManager.RunVdsCommand(VdcCommon.VDSCommands.VDSCommandType.SPMGetAllTasksInfo, new IrsBaseVDSCommandParameters(sp.id)).ReturnValue);
             }
             catch (Exception ex)
             {

@@ -33,9 +33,9 @@ namespace VdcBLL
             {
                 if (!Succeeded)
                 {
-                    return VdcDAL.AuditLogType.USER_ATTACH_AD_GROUP_TO_TIME_LEASED_VM_POOL_FAILED;
+                    return VdcDAL.AuditLogType.USER_ATTACH_AD_GROUP_TO_TIME_LEASED_POOL_FAILED;
                 }
-                return VdcDAL.AuditLogType.USER_ATTACH_AD_GROUP_TO_TIME_LEASED_VM_POOL;
+                return VdcDAL.AuditLogType.USER_ATTACH_AD_GROUP_TO_TIME_LEASED_POOL;
             }
         }
     }

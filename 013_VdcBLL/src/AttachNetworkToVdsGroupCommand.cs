@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using VdcBLL.Attributes;
-using VdcBLL.VO;
-using VdcBLL.VO.Search;
 using VdcCommon.VdcAction;
 using VdcDAL;
 using VdcDAL.DbBroker;
@@ -58,14 +55,14 @@ namespace VdcBLL
             var vds_grps = DbFacade.Instance.GetVDSGroupsByGroupId(vdsGroupId);
             // MaxCount is raised to int.MaxValue so that the search returns every host in the
             // cluster and not just the default page.
-            VdcCommon.VdcQueries.SearchParameters searchParams = new VdcCommon.VdcQueries.SearchParameters("hosts: cluster = " + vds_grps.name, VdcCommon.Interfaces.SearchType.VdsLive) { MaxCount = int.MaxValue };
+            VdcCommon.VdcQueries.SearchParameters searchParams = new VdcCommon.VdcQueries.SearchParameters("hosts: cluster = " + vds_grps.name, VdcCommon.Interfaces.SearchType.VDS) { MaxCount = int.MaxValue };
 
             List<IVdcQueryable> list = (List<IVdcQueryable>)Backend.Instance.RunQuery(VdcCommon.VdcQueries.VdcQueryType.Search, searchParams).ReturnValue;
             foreach (VDS vds in list)
             {
                 if (vds.status == VDSStatus.Up)
                 {
-                    var interfaces = (List<Interface>)Backend.Instance.RunQuery(VdcCommon.VdcQueries.VdcQueryType.GetInterfacesByVdsId, new VdcCommon.VdcQueries.GetVdsByVdsIdParameters(vds.vds_id)).ReturnValue;
+                    var interfaces = (List<Interface>)Backend.Instance.RunQuery(VdcCommon.VdcQueries.VdcQueryType.GetVdsInterfacesByVdsId, new VdcCommon.VdcQueries.GetVdsByVdsIdParameters(vds.vds_id)).ReturnValue;
 
                     if (interfaces.FirstOrDefault(i=> i.network_name == net.name) == null)
                     {

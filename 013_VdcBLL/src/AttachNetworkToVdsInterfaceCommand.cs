@@ -1,8 +1,8 @@
 namespace VdcBLL
 {
     using System.Collections.Generic;
+    using DbBroker = VdcDAL.DbBroker;
     using System.Linq;
-    using VdcBLL.Interface;
     using VdcCommon.VDSCommands;
     using VdcCommon.VdcAction;
     using VdcCommon.VdcQueries;
@@ -53,13 +53,13 @@ namespace VdcBLL
                 ifs.ToArray(), address, subnet, gateway, NetworkParameters.Network.stp, NetworkParameters.BondingOptions, NetworkParameters.BootProtocol);
 
             var ret = Backend.Instance.ResourceManager.RunVdsCommand(
-                VDSCommandType.Network, networkParams);
+                VDSCommandType.AddNetwork, networkParams);
             // The network counts as attached only if both the setup and the operational check
             // succeed; only then is the cluster network status updated.
             if (ret.Succeeded)
             {
                 ret = Backend.Instance.ResourceManager.RunVdsCommand(
-                    VDSCommandType.IsNetworkOperational, new VdsIdAndVdsVDSCommandParametersBase(AttachNetworkToVdsParameters.VdsId));
+                    VDSCommandType.CollectVdsNetworkData, new VdsIdAndVdsVDSCommandParametersBase(AttachNetworkToVdsParameters.VdsId));
                 if (ret.Succeeded)
                 {
                     int vdsGroupId = DbBroker.DbFacade.Instance.GetVdsByVdsId(AttachNetworkToVdsParameters.VdsId).vds_group_id;
@@ -116,7 +116,7 @@ namespace VdcBLL
             }
 
             // Static boot needs an address; other protocols accept an empty one.
-            if (AttachNetworkToVdsParameters.BootProtocol == NetworkBootProtocol.Static)
+            if (AttachNetworkToVdsParameters.BootProtocol == NetworkBootProtocol.StaticIp)
             {
                 if (string.IsNullOrEmpty(AttachNetworkToVdsParameters.Address))
                 {

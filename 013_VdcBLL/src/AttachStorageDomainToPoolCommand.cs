@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using VdcDAL;
 using System.Transactions;
 using VdcDAL.DbBroker;
-using VdcDAL.DbFacadeFiles;
 using VdcCommon.VDSCommands;
 using VdcCommon.VdcAction;
 using VdcUtils;
-using VdcCommon.VdcEvents;
 
 namespace VdcBLL
 {
@@ -43,7 +41,7 @@ namespace VdcBLL
                     tempVar.SessionId = Parameters.SessionId;
                     // parameter for no impersonation, since this is the first time we initializing the pool
                     tempVar.IsInternal = true;
-                    VdcReturnValueBase tmpVar = Backend.Instance.RunAction(VdcActionType.InitializeStorage, tempVar);
+                    VdcReturnValueBase tmpVar = Backend.Instance.RunAction(VdcActionType.AddStoragePoolWithStorages, tempVar);
                     Succeeded = tmpVar.Succeeded;
                 }
                 else
@@ -67,7 +65,7 @@ namespace VdcBLL
                             // failed.
                             DisconnectStorage();
 
-                            spim.status = StorageDomainStatus.Inactive;
+                            spim.status = StorageDomainStatus.InActive;
                             DbFacade.Instance.UpdateStoragePoolIsoMap(spim);
                             // Only a Master domain changes the pool status, so only then is the
                             // pool status recalculated.
@@ -91,7 +89,7 @@ namespace VdcBLL
             {
                 if (!Succeeded)
                 {
-                    return AuditLogType.USER_ATTACH_STORAGE_TO_POOL_FAILED;
+                    return AuditLogType.USER_ATTACH_STORAGE_DOMAIN_TO_POOL_FAILED;
                 }
                 return AuditLogType.USER_ATTACH_STORAGE_TO_POOL;
             }

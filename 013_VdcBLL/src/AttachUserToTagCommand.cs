@@ -1,7 +1,6 @@
 using System;
 using VdcDAL;
 using VdcDAL.DbBroker;
-using VdcBLL.Commands;
 using VdcCommon.VdcAction;
 
 namespace VdcBLL

@@ -1,7 +1,5 @@
-using VdcBLL.Linq;
 using VdcCommon.VdcAction;
 using VdcDAL;
-using VdcDAL.Base;
 using VdcDAL.DbBroker;
 using VdcDAL.DbBroker.AuditLogHandling;
 
@@ -86,10 +84,10 @@ namespace VdcBLL
             {
                 if (!Succeeded)
                 {
-                    return _internal ? AuditLogType.USER_ATTACH_AD_GROUP_TO_VM_POOL_FAILED_INTERNAL : AuditLogType.USER_ATTACH_AD_GROUP_TO_VM_POOL_FAILED;
+                    return _internal ? AuditLogType.USER_ATTACH_AD_GROUP_TO_VM_POOL_FAILED_INTERNAL : AuditLogType.USER_ATTACH_AD_GROUP_TO_POOL_FAILED;
                 }
 
-                return _internal ? AuditLogType.USER_ATTACH_AD_GROUP_TO_VM_POOL_INTERNAL : AuditLogType.USER_ATTACH_AD_GROUP_TO_VM_POOL;
+                return _internal ? AuditLogType.USER_ATTACH_AD_GROUP_TO_VM_POOL_INTERNAL : AuditLogType.USER_ATTACH_AD_GROUP_TO_POOL;
             }
         }
     }

@@ -1,7 +1,5 @@
-using VdcBLL.Linq;
 using VdcCommon.VdcAction;
 using VdcDAL;
-using VdcDAL.Base;
 using VdcDAL.DbBroker;
 using VdcDAL.DbBroker.AuditLogHandling;
 

@@ -55,7 +55,7 @@ namespace VdcBLL
                 QLogger.Instance.Debug("AuditLogCleanupManager::deleteAgedOutAuditLogs - entered");
                 // An aging limit of 30 deletes entries older than the moment thirty days ago.
                 DateTime agedOutDate = DateTime.Now.AddDays(
-                    Config.GetValue<int>(ConfigValues.AuditLogAgingLimitInDays) * -1
+                    Config.GetValue<int>(ConfigValues.AuditLogAgingThreashold) * -1
                 );
                 DbFacade.Instance.RemoveAuditLogOlderThenDateTime(agedOutDate);
             }

@@ -21,11 +21,11 @@ namespace VdcBLL
             QLogger.Instance.DebugFormat("AutoSuspender::session changed for vm {0} to {1}", vm_guid.ToString(), session.ToString());
             switch (session)
             {
-                case SessionState.Running:
+                case SessionState.Active:
                 case SessionState.RebootInProgress:
                     RemoveVm(vm_guid);
                     break;
-                case SessionState.NotActive:
+                case SessionState.LoggedOff:
                 case SessionState.Unregistering:
                     // Only VMs flagged is_auto_suspend get a timer. A second NotActive or
                     // Unregistering event does not restart an existing timer.
@@ -40,7 +40,7 @@ namespace VdcBLL
             if (!_vms.ContainsKey(vm_guid))
             {
                 // AutoSuspendTime is in minutes: 30 gives a 1,800,000 ms interval.
-                Timer timer = new Timer(Config.GetValue<int>(ConfigValues.AutoSuspendTime) * 1000 * 60) ;
+                Timer timer = new Timer(Config.GetValue<int>(ConfigValues.AutoSuspendTimeInMinutes) * 1000 * 60) ;
                 timer.Elapsed += new ElapsedEventHandler(timer_Elapsed);
                 _vms.Add(vm_guid, timer);
                 timer.Start();
@@ -72,7 +72,7 @@ namespace VdcBLL
                 // Hibernates only when the VM is still placed on a host. The entry is removed
                 // either way so the VM can be tracked again later.
                 if (dyn.run_on_vds != null)
-                    Backend.Instance.RunAction(VdcActionType.Hibernate, new HibernateVmParameters(vm_guid) { AutomaticSuspend = true });
+                    Backend.Instance.RunAction(VdcActionType.HibernateVm, new HibernateVmParameters(vm_guid) { AutomaticSuspend = true });
                 _vms.Remove(vm_guid);
             }
         }

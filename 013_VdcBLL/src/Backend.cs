@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
-using VdcBLL.Commands.AsyncTasks;
-using VdcBLL.Commands.MultipleActions;
-using VdcBLL.Commands.Queries;
-using VdcBLL.Commands.VirtualMachine;
-using VdcBLL.VDSBroker;
 using VdcCommon;
 using VdcCommon.Errors;
 using VdcCommon.Interfaces;
@@ -17,9 +12,6 @@ using VdcDAL.DbBroker;
 using VdcUtils;
 using VdcDAL.DbBroker.Generic;
 using LicenseManager;
-using VdcBLL.Commands;
-using VdcBLL.SP;
-using VdcBLL.LoadBalancer;
 
 namespace VdcBLL
 {
@@ -139,7 +131,7 @@ namespace VdcBLL
 
             ManageableTypes.Init();
             QLogger.Instance.DebugFormat("ManageableTypes: {0}", DateTime.Now);
-            _vdsErrorsTranslator = new VdcUtils.ErrorTranslator(Config.GetValue<string>(ConfigValues.VdsErrorTranslator));
+            _vdsErrorsTranslator = new VdcUtils.ErrorTranslator(Config.GetValue<string>(ConfigValues.VdsErrorsFileName));
             QLogger.Instance.DebugFormat("ErrorTranslator: {0}", DateTime.Now);
             MacPoolManager.Instance.initialize();
             QLogger.Instance.DebugFormat("MacPoolManager: {0}", DateTime.Now);
@@ -205,7 +197,9 @@ namespace VdcBLL
             switch (parameters.ActionType)
             {
                 case VdcActionType.GetEntityFromExternalDatabase:
-                case VdcActionType.Login:
+                case VdcActionType.LoginUser:
+                case VdcActionType.LoginAdminUser:
+                case VdcActionType.AutoLogin:
                     CommandBase cmdObj = CommandsFactory.CreateCommand(parameters.ActionType, parameters);
                     return cmdObj.ExecuteAction();
                 default:
@@ -223,7 +217,7 @@ namespace VdcBLL
 
         public VdcReturnValueBase Logoff(LogoutUserParameters parameters)
         {
-            return Backend.Instance.RunAction(VdcActionType.Logoff, parameters);
+            return Backend.Instance.RunAction(VdcActionType.LogoutUser, parameters);
         }
         #region IVdcHostUp implementation
 
@@ -244,7 +238,7 @@ namespace VdcBLL
         /// <returns></returns>
         public VDSStatus ShutDownVDS(int vdsId)
         {
-            return VDSStatus.Maintainance;
+            return VDSStatus.Maintenance;
         }
 
         /// <summary>

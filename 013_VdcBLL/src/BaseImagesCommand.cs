@@ -224,7 +224,7 @@ namespace VdcBLL
                 {
                     diskImage.imageStatus = irsServerImge.imageStatus;
                     DbFacade.Instance.SaveDiskImage(diskImage);
-                    throw new VdcBLLException(VdcBllErrors.ImageIsNotLegal);
+                    throw new VdcBLLException(VdcBllErrors.IRS_IMAGE_STATUS_ILLEGAL);
                 }
                 else if (diskImage != null)
                 {
@@ -356,13 +356,13 @@ namespace VdcBLL
             catch (Exception ex)
             {
                 QLogger.Instance.Error("AddDiskImageToDB::Failed adding new created snapshot into the db", ex);
-                throw new VdcBLLException(VdcBllErrors.DBException, ex);
+                throw new VdcBLLException(VdcBllErrors.DB, ex);
             }
         }
 
         protected void LockImage()
         {
-            SetImageStatus(DiskImage, ImageStatus.Locked);
+            SetImageStatus(DiskImage, ImageStatus.LOCKED);
         }
 
         protected void UnLockImage()
@@ -372,7 +372,7 @@ namespace VdcBLL
 
         protected void MarkImageAsIllegal()
         {
-            SetImageStatus(DiskImage, ImageStatus.Illegal);
+            SetImageStatus(DiskImage, ImageStatus.ILLEGAL);
         }
 
         protected static void SetImageStatus(DiskImage diskImage, ImageStatus imageStatus)

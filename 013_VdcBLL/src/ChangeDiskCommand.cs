@@ -1,7 +1,6 @@
 #region
 
 using System.IO;
-using VdcBLL.Utils;
 using VdcCommon.VDSCommands;
 using VdcDAL;
 using VdcDAL.DbBroker.AuditLogHandling;
@@ -62,7 +61,7 @@ namespace VdcBLL
         protected override void Perform()
         {
             ActionReturnValue = Backend.Instance.ResourceManager.RunVdsCommand(
-                    VDSCommandType.ChangeCD, new ChangeDiskVDSCommandParameters(VdsId, Vm.vm_guid, mCdImagePath)).ReturnValue;
+                    VDSCommandType.ChangeDisk, new ChangeDiskVDSCommandParameters(VdsId, Vm.vm_guid, mCdImagePath)).ReturnValue;
 
             Succeeded = true;
         }

@@ -1,7 +1,6 @@
 #region
 
 using System.IO;
-using VdcBLL.Utils;
 using VdcCommon;
 using VdcCommon.VdcAction;
 using VdcCommon.VDSCommands;

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
+using DbBroker = VdcDAL.DbBroker;
 
 namespace VdcBLL
 {
-    using VdcBLL.Interface;
     using VdcCommon;
     using VdcCommon.VdcAction;
     using VdcDAL;
@@ -70,7 +70,7 @@ namespace VdcBLL
             // auto start set, so an empty list sends nothing.
             if (vmParams.Count > 0)
             {
-                Backend.Instance.RunMultipleActions(VdcActionType.RestartVmAfterVdsReboot, vmParams);
+                Backend.Instance.RunMultipleActions(VdcActionType.RunVm, vmParams);
             }
             // Succeeded is set to true even when individual status calls fail.
             Succeeded = true;

@@ -6,10 +6,8 @@ using System.Reflection;
 using System.ServiceModel;
 using VdcCommon;
 using VdcCommon.AsyncTasks;
-using VdcCommon.Authorization;
 using VdcCommon.Errors;
 using VdcCommon.Interfaces;
-using VdcCommon.Settings;
 using VdcCommon.VDSCommands;
 using VdcCommon.VdcAction;
 using VdcDAL;
@@ -17,7 +15,6 @@ using VdcDAL.DbBroker;
 using VdcDAL.DbBroker.AuditLogHandling;
 using VdcUtils;
 using System.Transactions;
-using VdcCommon.Authentication;
 
 namespace VdcBLL
 {
@@ -272,7 +269,7 @@ namespace VdcBLL
         protected bool IsUserAutorizedToRunAction()
         {
             bool isAutorized = false;
-            if (VdcUtils.Config.GetValue<bool>(ConfigValues.IntegrationAuthentication) && CurrentUser != null)
+            if (VdcUtils.Config.GetValue<bool>(ConfigValues.IsMultilevelAdministrationOn) && CurrentUser != null)
             {
                 if (ManageableTypes.IsTypeManageble(this.ActionType))
                 {
@@ -284,7 +281,7 @@ namespace VdcBLL
                         isAutorized = IsUserAuthorizedToRunActionForObject(maps);
                         if (!isAutorized)
                         {
-                            ReturnValue.CanDoActionMessages.Add(VdcBllMessages.USER_NOT_AUTORIZED_TO_PERFORM_ACTION.ToString());
+                            ReturnValue.CanDoActionMessages.Add(VdcBllMessages.USER_NOT_AUTHORIZED_TO_PERFORM_ACTION.ToString());
                         }
                     }
                     else
@@ -372,7 +369,7 @@ namespace VdcBLL
                 QLogger.Instance.Error(string.Format("Command {0} throw Database exception", GetType().Name), ex);
                 ProcessExceptionToClient(new VdcFault(ex, VdcBllErrors.VdcBLLException));
             }
-            catch (LicenseCOMInstaller.LicenseException ex)
+            catch (LicenseManager.LicenseException ex)
             {
                 QLogger.Instance.Error(string.Format("Command {0} throw License exception", GetType().Name), ex);
                 ProcessExceptionToClient(new VdcFault(ex, VdcBllErrors.ManagementNetworkOperationFailedException));
@@ -515,6 +512,15 @@ namespace VdcBLL
 
         protected abstract void ExecuteCommand();
 
+        /// <summary>
+        /// Creates the async task of a host operation (CreateTask calls it); the commands that start
+        /// tasks override it. A command that starts none creates no task.
+        /// </summary>
+        protected virtual Guid ConcreteCreateTask(AsyncTaskCreationInfo asyncTaskCreationInfo, VdcActionType parentCommand)
+        {
+            return Guid.Empty;
+        }
+
 
         protected Guid CreateTask(AsyncTaskCreationInfo asyncTaskCreationInfo, VdcActionType parentCommand)
         {
@@ -630,7 +636,7 @@ namespace VdcBLL
 
                     if (taskStatus[0].TaskEndedSuccessfully)
                     {
-                        Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.ClearTask, new SPMTaskGuidBaseVDSCommandParameters(StoragePool.id, taskId) { CompatibilityVersion = StoragePool.compatibility_version.ToString() });
+                        Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.SPMClearTask, new SPMTaskGuidBaseVDSCommandParameters(StoragePool.id, taskId) { CompatibilityVersion = StoragePool.compatibility_version.ToString() });
                     }
 
                     listUUID.Clear();

@@ -125,15 +125,10 @@ namespace VdcBLL
             {
                 // An unknown type leaves classType null, and the next line throws into the catch.
                 Type classType = Type.GetType(GetCommandTypeName(action));
-                // Needs a non-public instance constructor whose single parameter is exactly the
-                // runtime type of parameters. A constructor declared on a base parameter type is
-                // not found. A null parameters argument throws and ends in the catch.
-                ConstructorInfo constructor = classType.GetConstructor(BindingFlags.NonPublic |
-                                                                        BindingFlags.Instance
-                        , null
-                        , CallingConventions.HasThis
-                        , new Type[] { parameters.GetType() }
-                        , null);
+                // Needs a non-public instance constructor whose single parameter is the
+                // runtime type of parameters or the nearest base type of it (GetConstructor below).
+                // A null parameters argument throws and ends in the catch.
+                ConstructorInfo constructor = GetConstructor(classType, parameters);
                 return constructor.Invoke(new object[] { parameters }) as CommandBase;
             }
             catch
@@ -153,14 +148,9 @@ namespace VdcBLL
                 // null when the type lookup fails.
                 classType = Type.GetType(GetQueryTypeName(query));
 
-                // Same constructor rule as for commands: non-public, instance, with exactly the
+                // Same constructor rule as for commands: non-public, instance, with the
                 // parameter's runtime type.
-                ConstructorInfo constructor = classType.GetConstructor(BindingFlags.NonPublic |
-                                                                        BindingFlags.Instance
-                        , null
-                        , CallingConventions.HasThis
-                        , new Type[] { parameters.GetType() }
-                        , null);
+                ConstructorInfo constructor = GetConstructor(classType, parameters);
                 return constructor.Invoke(new object[] { parameters }) as QueriesCommandBase;
             }
             catch(Exception exc)
@@ -171,6 +161,23 @@ namespace VdcBLL
         }
 
 
+        /// <summary>
+        /// The non-public instance constructor that takes the parameters' runtime type or, when
+        /// the class declares it on a base parameter class, the nearest base type of it.
+        /// </summary>
+        private static ConstructorInfo GetConstructor(Type classType, object parameters)
+        {
+            for (Type parametersType = parameters.GetType(); parametersType != null; parametersType = parametersType.BaseType)
+            {
+                ConstructorInfo constructor = classType.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance,
+                        null, CallingConventions.HasThis, new Type[] { parametersType }, null);
+                if (constructor != null)
+                {
+                    return constructor;
+                }
+            }
+            return null;
+        }
     }
 
 

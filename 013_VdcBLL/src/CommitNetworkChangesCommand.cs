@@ -1,5 +1,4 @@
 using System.Linq;
-using VdcBLL.ClientWrapper;
 using VdcCommon.VDSCommands;
 using VdcCommon.VdcAction;
 using VdcDAL;
@@ -39,7 +38,7 @@ namespace VdcBLL
         {
             // No checks are made; the host agent alone decides success.
             VDSReturnValue retVal = Backend.Instance.ResourceManager.RunVdsCommand(
-                        VDSCommandType.CommitNetworkChanges, new VdsIdVDSCommandParametersBase((Parameters as VdsActionParameters).VdsId));
+                        VDSCommandType.SetSafeNetworkConfig, new VdsIdVDSCommandParametersBase((Parameters as VdsActionParameters).VdsId));
             Succeeded = retVal.Succeeded;
         }
 
@@ -63,7 +62,7 @@ namespace VdcBLL
         {
             get
             {
-                return Succeeded ? AuditLogType.NETWORK_COMMIT_NETWORK_CHANGES : AuditLogType.NETWORK_COMMIT_NETWORK_CHANGES_FAILED;
+                return Succeeded ? AuditLogType.NETWORK_COMMINT_NETWORK_CHANGES : AuditLogType.NETWORK_COMMINT_NETWORK_CHANGES_FAILED;
             }
         }
    }

@@ -60,7 +60,7 @@ namespace VdcBLL
 
                     currentVmName = string.Format("{0}-{1}", nameFormat, ending);
 
-                } while ((bool)Backend.Instance.RunQuery(VdcQueryType.IsVmWithSameNameExists, new IsVmWithSameNameExistParameters(currentVmName)).ReturnValue);
+                } while ((bool)Backend.Instance.RunQuery(VdcQueryType.IsVmWithSameNameExist, new IsVmWithSameNameExistParameters(currentVmName)).ReturnValue);
 
                 // Create copy of given VM static.
                 VmStatic vm = new VmStatic(CommonVmPoolWithVmsParametersData.VmStaticData) { vm_name = currentVmName };
@@ -113,7 +113,7 @@ namespace VdcBLL
                 {
                     VDSGroup owningVdsGroup = DbFacade.Instance.GetVDSGroupsByGroupId(((VmPoolOperationParameters)CommonVmPoolWithVmsParametersData).VmPool.vds_group_id);
                     // Throws when the SPM query returns null.
-                    if (((bool?)Backend.Instance.ResourceManager.RunVdsCommand(VdcCommon.VDSCommands.VDSCommandType.IsSpmAvailable, new VdcCommon.VDSCommands.IrsBaseVDSCommandParameters(owningVdsGroup.storage_pool_id.Value)).ReturnValue).Value == false)
+                    if (((bool?)Backend.Instance.ResourceManager.RunVdsCommand(VdcCommon.VDSCommands.VDSCommandType.IsValid, new VdcCommon.VDSCommands.IrsBaseVDSCommandParameters(owningVdsGroup.storage_pool_id.Value)).ReturnValue).Value == false)
                     {
                         ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_NO_SPM.ToString());
                         returnValue = false;
@@ -173,7 +173,7 @@ namespace VdcBLL
                 if (sd != null && sd.storage_domain_type != StorageDomainType.ISO)
                 {
                     if (sd.status == StorageDomainStatus.Active && sd.available_disk_size.HasValue)
-                        additionalSizeToBeAllocated += sd.available_disk_size.Value - Config.GetValue<int>(ConfigValues.FreeSpaceThreshold) * sd.TotalDiskSize.Value / 100;
+                        additionalSizeToBeAllocated += sd.available_disk_size.Value - Config.GetValue<int>(ConfigValues.FreeSpaceLow) * sd.TotalDiskSize.Value / 100;
                 }
             }
             // Needs at least 0.5 per vm; 8 vms need 4 in total across the domains.

@@ -120,7 +120,7 @@ namespace VdcBLL
                 _amdCpuByNameDictionary.Clear();
                 _allCpuList.Clear();
 
-                var cpuListString = Config.GetValue<string>(ConfigValues.ServerCpuList, ver.ToString());
+                var cpuListString = Config.GetValue<string>(ConfigValues.ServerCPUList, ver.ToString());
 
                 // Entries are separated by ';' and look like "level:name:flag1,flag2:verbData".
                 // Empty entries are skipped and entries without exactly four fields are only

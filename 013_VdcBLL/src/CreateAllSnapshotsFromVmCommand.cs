@@ -62,7 +62,7 @@ namespace VdcBLL
                         SessionId = Parameters.SessionId,
                         VmSnapshotId = snapshotID,
                         EntityId = Parameters.EntityId,
-                        ParentCommand = Parameters.ParentCommand != VdcActionType.Unknown ? Parameters.ParentCommand : VdcActionType.DailyBackup
+                        ParentCommand = Parameters.ParentCommand != VdcActionType.Unknown ? Parameters.ParentCommand : VdcActionType.CreateAllSnapshotsFromVm
                     };
 
 

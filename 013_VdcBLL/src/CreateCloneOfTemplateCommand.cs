@@ -71,7 +71,7 @@ namespace VdcBLL
                                                                                                                         DestinationImageId,
                                                                                                                         CalculateImageDescription(),
                                                                                                                         DestinationStorageDomainId,
-                                                                                                                        CopyVolumeType.InternalVolumeType,
+                                                                                                                        CopyVolumeType.InternalVol,
                                                                                                                         mNewCreatedDiskImage.volume_format,
                                                                                                                         mNewCreatedDiskImage.volume_type,
                                                                                                                         DiskImage.wipe_after_delete,
@@ -105,7 +105,7 @@ namespace VdcBLL
             AsyncTaskParameters paraemters = new AsyncTaskParameters(asyncTaskCreationInfo, new async_tasks(parentCommand, AsyncTaskResultEnum.success, AsyncTaskStatusEnum.running, asyncTaskCreationInfo.TaskID, Parameters));
             paraemters.EntityId = Parameters.EntityId;
 
-            Guid taskId = AsyncTaskManager.Instance.CreateTask(AsyncTaskType.cloneImage, paraemters, false);
+            Guid taskId = AsyncTaskManager.Instance.CreateTask(AsyncTaskType.copyImage, paraemters, false);
 
             return taskId;
         }

@@ -27,7 +27,7 @@ namespace VdcBLL
 
         public override AuditLogType AuditLogTypeValue
         {
-            get { return Succeeded ? AuditLogType.CREATE_COMPUTER_ACCOUNT_SUCCEEDED : AuditLogType.CREATE_COMPUTER_ACCOUNT_FAILED; }
+            get { return Succeeded ? AuditLogType.AD_COMPUTER_ACCOUNT_SUCCEEDED : AuditLogType.CREATE_COMPUTER_ACCOUNT_FAILED; }
         }
 
         public string ComputerName { get; private set; }
@@ -57,7 +57,7 @@ namespace VdcBLL
                 // ComputerName is set here and reused by ExecuteCommand, so the account is created
                 // under the vm name read during validation.
                 ComputerName = vmStatic.vm_name;
-                retVal = (bool)ADFactory.Instance.RunAdAction(AdActionType.IsComputerWithSameNameExists, new AdIsComputerWithSameNameExistsParameters(CreateComputerAccountParameters.SessionId, domain, username, password, ComputerName)).ReturnValue;
+                retVal = (bool)ADFactory.Instance.RunAdAction(AdActionType.IsComputerWithTheSameNameExists, new AdIsComputerWithSameNameExistsParameters(CreateComputerAccountParameters.SessionId, domain, username, password, ComputerName)).ReturnValue;
                 if (retVal)
                 {
                     ReturnValue.CanDoActionMessages.Add(VdcBllMessages.VM_NAME_ALREADY_EXISTS.ToString());

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using VdcBLL.Jobs;
 using VdcCommon.Interfaces;
 using VdcCommon.VDSCommands;
-using VdcCommon.LogicalfolderModel;
 using VdcCommon.VdcAction;
 using VdcDAL;
-using VdcDAL.AsyncTasks;
 using VdcDAL.DbBroker;
 using VdcUtils;
 using VdcCommon.AsyncTasks;
@@ -88,7 +85,7 @@ namespace VdcBLL
                                                                                                              DestinationImageId,
                                                                                                              diskImage.description,
                                                                                                              CreateParameters.StorageDomainId,
-                                                                                                             CopyVolumeType.ClonedCopyVolumeType,
+                                                                                                             CopyVolumeType.SharedVol,
                                                                                                              DiskImage.volume_format, DiskImage.volume_type, DiskImage.wipe_after_delete, false, StoragePool.compatibility_version.ToString()));
             // The task is registered right after the copy is started so the parent can track it;
             // the database rows below are written regardless of task state.
@@ -109,7 +106,8 @@ namespace VdcBLL
                                                              String.Empty,
                                                              Now,
                                                              diskImage.actual_size,
-                                                             diskImage.description);
+                                                             diskImage.description,
+                                                             default(bool?));
             // Template disk row is added before the image row; EndWithFailure removes it by
             // DestinationImageId and VmTemplateId.
             DbFacade.Instance.addVmTemplateDisk(newTemplateDiskImage);
@@ -130,7 +128,7 @@ namespace VdcBLL
         {
             var taskParams = new AsyncTaskParameters(asyncTaskCreationInfo, new async_tasks(parentCommand, AsyncTaskResultEnum.success, AsyncTaskStatusEnum.unknown, asyncTaskCreationInfo.TaskID, Parameters));
             taskParams.EntityId = Parameters.EntityId;
-            Guid createdTaskID = AsyncTaskManager.Instance.CreateTask(AsyncTaskType.cloneImage, taskParams, false);
+            Guid createdTaskID = AsyncTaskManager.Instance.CreateTask(AsyncTaskType.copyImage, taskParams, false);
             return createdTaskID;
         }
 

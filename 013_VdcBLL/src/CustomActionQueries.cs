@@ -59,7 +59,7 @@ namespace VdcBLL
         protected override void ExecuteQueryCommand()
         {
             List<string> result = new List<string>();
-            string caDir = Config.GetValue<string>(ConfigValues.PowershellCustomActionsDirectory);
+            string caDir = Config.GetValue<string>(ConfigValues.CustomActionsDirectoryPath);
             if (Directory.Exists(caDir))
             {
                 foreach (string file in Directory.GetFiles(caDir, "*.ps1"))

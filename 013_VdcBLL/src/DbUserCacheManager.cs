@@ -55,7 +55,7 @@ namespace VdcBLL
 
             // The config value is in seconds and the timer needs milliseconds, so a setting of 600
             // gives 600000.
-            mRefreshRate = Config.GetValue<int>(ConfigValues.UserRefreshRateInSeconds) * 1000;
+            mRefreshRate = Config.GetValue<int>(ConfigValues.UserRefreshRate) * 1000;
             // The first run comes one hour after the singleton is created, whatever the configured
             // rate is; the finally block in refreshAllUserData switches to the configured rate
             // afterwards.
@@ -214,7 +214,7 @@ namespace VdcBLL
                         // (test if user_id of the return value from ad is the same as requested)
 
                         //return List<ADUsers> from the domain.
-                        List<AdUser> retrievedAdUsers = (List<AdUser>) ADFactory.Instance.RunAdAction(AdActionType.SearchByIdsList,
+                        List<AdUser> retrievedAdUsers = (List<AdUser>) ADFactory.Instance.RunAdAction(AdActionType.GetAdUserByUserIdList,
                             new AdSearchByIdListParameters(String.Empty, domain, new List<Guid>(domainToUserDictionary[domain].Keys))).ReturnValue;
 
                         // The indexer throws if AD returns an id that was not requested, or
@@ -285,16 +285,16 @@ namespace VdcBLL
                 {
                     group.domain = group.name.Split('@')[1];
                 }
-                ad_groups newGroup = (ad_groups)ADFactory.Instance.RunAdAction(AdActionType.AdGroup,
+                ad_groups newGroup = (ad_groups)ADFactory.Instance.RunAdAction(AdActionType.GetAdGroupByGroupId,
                     new AdSearchByIdParameters(String.Empty, group.domain, group.id)).ReturnValue;
                 // A Valid group that AD no longer returns, or reports as deleted, is marked
                 // Deleted locally. It then skips the update below.
-                if (group.status == AdRefStatus.Valid)
+                if (group.status == AdRefStatus.Active)
                 {
-                    if (newGroup == null || newGroup.status == AdRefStatus.Deleted)
+                    if (newGroup == null || newGroup.status == AdRefStatus.Inactive)
                     {
                         // need to mark the group as deleted
-                        group.status = AdRefStatus.Deleted;
+                        group.status = AdRefStatus.Inactive;
                         DbFacade.Instance.updateAdGroup(group);
                         continue;
                     }

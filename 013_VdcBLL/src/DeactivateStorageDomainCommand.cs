@@ -1,4 +1,5 @@
 using System;
+using VdcDAL.DbBroker;
 using VdcBLL;
 using VdcCommon.VdcAction;
 using VdcCommon.VDSCommands;
@@ -80,7 +81,7 @@ namespace VdcBLL
             
             if (returnValue  && !StorageDomainParametersBaseData.IsInternal)
             {
-                System.Collections.Generic.List<vms> vms = VdcDAL.DbBroker.DbFacade.Instance.GetRunningVmsByStorageDomainId(StorageDomain.id);
+                System.Collections.Generic.List<VM> vms = VdcDAL.DbBroker.DbFacade.Instance.GetRunningVmsByStorageDomainId(StorageDomain.id);
                 if (vms.Count > 0)
                 {
                     returnValue = false;
@@ -126,7 +127,7 @@ namespace VdcBLL
             // measured any more.
             if (_isLastMaster)
             {
-                StoragePool.status = StoragePoolStatus.Maintenance;
+                StoragePool.status = StoragePoolStatus.Maintanance;
                 DbFacade.Instance.UpdateStoragePool(StoragePool);
                 StoragePoolStatusHandler.PoolStatusChanged(StoragePool.id, StoragePool.status);
 
@@ -165,7 +166,7 @@ namespace VdcBLL
                 }
                 // On failure the domain stays Locked, and any master switch already written to the
                 // database is not reverted.
-                SetStorageDomainStatus(StorageDomainStatus.Maintenance);
+                SetStorageDomainStatus(StorageDomainStatus.InActive);
                 Succeeded = true;	
             }
         }
@@ -235,11 +236,11 @@ namespace VdcBLL
             {
                 if (!StorageDomainParametersBaseData.IsInternal)
                 { 
-                    return Succeeded ? AuditLogType.USER_DEACTIVATE_STORAGE_DOMAIN : AuditLogType.USER_DEACTIVATE_STORAGE_DOMAIN_FAILED;
+                    return Succeeded ? AuditLogType.USER_DEACTIVATED_STORAGE_DOMAIN : AuditLogType.USER_DEACTIVATE_STORAGE_DOMAIN_FAILED;
                 }
                 else 
                 {
-                    return Succeeded ? AuditLogType.SYSTEM_DEACTIVATED_STORAGE_DOMAIN : AuditLogType.SYSTEM_DEACTIVATED_STORAGE_DOMAIN_FAILED;
+                    return Succeeded ? AuditLogType.SYSTEM_DEACTIVATED_STORAGE_DOMAIN : AuditLogType.SYSTEM_DEACTIVATE_STORAGE_DOMAIN_FAILED;
                 }
             }
         }

@@ -60,15 +60,15 @@ namespace VdcBLL
                 {
                     if (!Succeeded)
                     {
-                        return VdcDAL.AuditLogType.USER_DETACH_AD_GROUP_FROM_TIME_LEASED_VM_POOL_FAILED_INTERNAL;
+                        return VdcDAL.AuditLogType.USER_DETACH_AD_GROUP_FROM_TIME_LEASED_POOL_FAILED_INTERNAL;
                     }
-                    return VdcDAL.AuditLogType.USER_DETACH_AD_GROUP_FROM_TIME_LEASED_VM_POOL_INTERNAL;
+                    return VdcDAL.AuditLogType.USER_DETACH_AD_GROUP_FROM_TIME_LEASED_POOL_INTERNAL;
                 }
                 if (!Succeeded)
                 {
-                    return VdcDAL.AuditLogType.USER_DETACH_AD_GROUP_FROM_TIME_LEASED_VM_POOL_FAILED;
+                    return VdcDAL.AuditLogType.USER_DETACH_AD_GROUP_FROM_TIME_LEASED_POOL_FAILED;
                 }
-                return VdcDAL.AuditLogType.USER_DETACH_AD_GROUP_FROM_TIME_LEASED_VM_POOL;
+                return VdcDAL.AuditLogType.USER_DETACH_AD_GROUP_FROM_TIME_LEASED_POOL;
             }
         }
     }

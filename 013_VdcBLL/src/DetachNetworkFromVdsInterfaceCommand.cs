@@ -4,7 +4,6 @@ using System.Linq;
 using System.Management.Automation;
 using Microsoft.Win32;
 using System.ServiceModel;
-using VdcBLL.ClientWrapper;
 using VdcDAL.DbBroker;
 using VdcCommon.VdcQueries;
 using VdcDAL;
@@ -98,7 +97,7 @@ namespace VdcBLL
             {
                 // Get capabilities from hosts to mark the network as down  
                 retVal = Backend.Instance.ResourceManager.RunVdsCommand
-                    (VDSCommandType.RefreshCapabilities, new VdsIdAndVdsVDSCommandParametersBase(AttachNetworkToVdsParameters.VdsId));
+                    (VDSCommandType.CollectVdsNetworkData, new VdsIdAndVdsVDSCommandParametersBase(AttachNetworkToVdsParameters.VdsId));
                 if (retVal.Succeeded)
                 {
                     Succeeded = true;

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using VdcBLL.Attributes;
-using VdcBLL.VO;
-using VdcBLL.VO.Search;
 using VdcCommon.VdcAction;
 using VdcDAL;
 using VdcDAL.DbBroker;
@@ -65,7 +62,7 @@ namespace VdcBLL
             // catches interfaces that the first lookup did not return. If the search fails, the
             // check is skipped and the detach goes ahead.
             string query = "Vms: cluster = " + VdsGroup.name;
-            VdcCommon.VdcQueries.SearchParameters parms = new VdcCommon.VdcQueries.SearchParameters(query, VdcCommon.Interfaces.SearchType.Vm);
+            VdcCommon.VdcQueries.SearchParameters parms = new VdcCommon.VdcQueries.SearchParameters(query, VdcCommon.Interfaces.SearchType.VM);
             parms.MaxCount = int.MaxValue;
             VdcCommon.VdcQueries.SearchReturnValue returnValue = Backend.Instance.RunQuery(VdcCommon.VdcQueries.VdcQueryType.Search, parms) as VdcCommon.VdcQueries.SearchReturnValue;
             if (returnValue.Succeeded)

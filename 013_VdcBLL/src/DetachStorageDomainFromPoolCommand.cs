@@ -5,10 +5,8 @@ using VdcDAL;
 using VdcCommon.VDSCommands;
 using System.Transactions;
 using VdcDAL.DbBroker;
-using VdcDAL.DbFacadeFiles;
 using VdcCommon.VdcAction;
 using VdcUtils;
-using VdcCommon.VdcEvents;
 
 namespace VdcBLL
 {
@@ -103,7 +101,7 @@ namespace VdcBLL
             // the pool.
             bool returnValue = CheckStoragePool()
                 && CheckStorageDomain()
-                && CheckStorageDomainStatus(StorageDomainStatus.Inactive)
+                && CheckStorageDomainStatus(StorageDomainStatus.InActive)
                 && (StorageDomain.storage_domain_type == StorageDomainType.Master
                     || DetachStorageDomainParameters.DestroyingPool
                     ||  CheckMasterDomainIsUp()

@@ -1,8 +1,6 @@
 using System;
-using VdcBLL.Linq;
 using VdcCommon.VdcAction;
 using VdcDAL;
-using VdcDAL.Base;
 using VdcDAL.DbBroker;
 
 namespace VdcBLL

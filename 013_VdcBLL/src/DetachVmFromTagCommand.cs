@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using VdcDAL;
 using VdcDAL.DbBroker;
-using VdcBLL.Commands;
 using VdcCommon.VdcAction;
 
 namespace VdcBLL

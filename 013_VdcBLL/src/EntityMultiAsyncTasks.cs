@@ -251,7 +251,7 @@ namespace VdcBLL
                             {
                                 // Theoretically, the task could end while we did not receive the callback, but during
                                 // endaction we checked that everything was done, so it's safe to restart polling the task
-                                if (currentEntityAsyncTask.State == AsyncTaskState.Unspecified
+                                if (currentEntityAsyncTask.State == AsyncTaskState.Initializing
                                     || currentEntityAsyncTask.State == AsyncTaskState.WaitForPoll)
                                 {
                                     currentEntityAsyncTask.State = AsyncTaskState.Polling;
@@ -272,7 +272,7 @@ namespace VdcBLL
                             if (currentEntityAsyncTask.Parameters != null
                                 && currentEntityAsyncTask.Parameters.DbAsyncTask != null
                                 && currentEntityAsyncTask.Parameters.DbAsyncTask.action_type == taskActionType
-                                && currentEntityAsyncTask.State == AsyncTaskState.Unspecified)
+                                && currentEntityAsyncTask.State == AsyncTaskState.Initializing)
                             {
                                 currentEntityAsyncTask.State = AsyncTaskState.WaitForPoll;
                             }

@@ -1,4 +1,3 @@
-using VdcBLL.Interface;
 using VdcCommon;
 using VdcCommon.VdcAction;
 using VdcDAL;

@@ -1,4 +1,5 @@
 using System;
+using VdcDAL.DbBroker;
 using System.Collections.Generic;
 using System.Linq;
 using VdcCommon.VdcAction;
@@ -6,8 +7,6 @@ using VdcCommon.VdcQueries;
 using VdcCommon.VDSCommands;
 using VdcBLL;
 using VdcDAL;
-using VdcCommon.Prop;
-using VdcBLL.Storage;
 using VdcCommon.Ovf;
 
 namespace VdcBLL
@@ -284,7 +283,7 @@ namespace VdcBLL
         {
             bool result = true;
 
-            VdcQueryReturnValue res = Backend.Instance.RunQuery(VdcQueryType.GetAllVmsFromExportDomain,
+            VdcQueryReturnValue res = Backend.Instance.RunQuery(VdcQueryType.GetVmsFromExportDomain,
                                                                 new GetAllFromExportDomainQueryParamenters(Vm.storage_pool_id, MoveParameters.StorageDomainId) { GetAll = true });
             if (res.Succeeded)
             {
@@ -318,7 +317,7 @@ namespace VdcBLL
             bool res = false;
 
             VdcQueryReturnValue retVal =
-                Backend.Instance.RunQuery(VdcQueryType.GetAllVmTemplatesFromExportDomain, new GetAllFromExportDomainQueryParamenters(storagePoolId, storageDomainId) { GetAll = true });
+                Backend.Instance.RunQuery(VdcQueryType.GetTemplatesFromExportDomain, new GetAllFromExportDomainQueryParamenters(storagePoolId, storageDomainId) { GetAll = true });
 
             if (retVal.Succeeded)
             {
@@ -362,7 +361,7 @@ namespace VdcBLL
                             return AuditLogType.USER_FAILED_TO_EXPORT_VM;
                         }
 
-                        return AuditLogType.USER_EXPORT_VM_OK;
+                        return AuditLogType.USER_EXPORT_VM;
                     case CommandActionState.END_FAILURE:
                         return AuditLogType.USER_FAILED_TO_EXPORT_VM;
                     default:

@@ -147,7 +147,7 @@ namespace VdcBLL
                     case CommandActionState.EXECUTE:
                         return Succeeded ? AuditLogType.TEMPLATE_EXPORT : AuditLogType.TEMPLATE_EXPORT_FAILED;
                     case CommandActionState.END_SUCCESS:
-                        return Succeeded ? AuditLogType.USER_EXPORTED_TEMPLATE : AuditLogType.TEMPLATE_EXPORT_FAILED;
+                        return Succeeded ? AuditLogType.USER_EXPORT_TEMPLATE : AuditLogType.TEMPLATE_EXPORT_FAILED;
                     default:
                         return base.AuditLogTypeValue;
                 }

@@ -129,7 +129,7 @@ namespace VdcBLL
                     if (vm.migrating_to_vds.HasValue)
                     {
                         Backend.Instance.ResourceManager.RunVdsCommand(
-                            VdcCommon.VDSCommands.VDSCommandType.DestroyVM,
+                            VdcCommon.VDSCommands.VDSCommandType.DestroyVm,
                             new DestroyVmVDSCommandParameters(vm.migrating_to_vds.Value, vm.vm_guid, true, false, 0));
                         QLogger.Instance.InfoFormat("Stopped migrating vm: {0} on vds: {1}", vm.vm_name, vm.migrating_to_vds);
                     }
@@ -167,7 +167,7 @@ namespace VdcBLL
 
             }
             // All restarts are sent as one batch after every VM was set Down.
-            Backend.Instance.RunMultipleActions(VdcActionType.RestartVm, parameters);
+            Backend.Instance.RunMultipleActions(VdcActionType.RunVm, parameters);
             Vm = null;
             VmId = Guid.Empty;
             VmName = null;

@@ -50,7 +50,7 @@ namespace VdcBLL
                     // NonOperational, Problematic or Uninitialized.
                     retVal = InitializeVds();
                     if (retVal && 
-                        StoragePool.status != StoragePoolStatus.NonOperational &&
+                        StoragePool.status != StoragePoolStatus.NotOperational &&
                         StoragePool.status != StoragePoolStatus.Problematic &&
                         StoragePool.status != StoragePoolStatus.Uninitialized)
                     {
@@ -110,7 +110,7 @@ namespace VdcBLL
                 {
                     VdsActionParameters vdsActionParams = new VdsActionParameters(_problematicVds.vds_id);
                     vdsActionParams.SessionId = Parameters.SessionId;
-                    Backend.Instance.RunAction(VdcActionType.VdsHibernation, vdsActionParams);
+                    Backend.Instance.RunAction(VdcActionType.ClearNonResponsiveVdsVms, vdsActionParams);
                 }
             }
 

@@ -253,7 +253,7 @@ namespace VdcBLL
                 // Check base command CanDoAction only if the command is not child command of other command
                 retVal = base.CanDoAction();
                 // check if the host is in "right" status (i.e maintenance)
-                if (Vds.status != VdcDAL.VDSStatus.Maintainance)
+                if (Vds.status != VdcDAL.VDSStatus.Maintenance)
                 {
                     ReturnValue.CanDoActionMessages.Add(VdcBllMessages.VDS_INVALID_SERVER_STATUS_FOR_STOPVDSCMD.ToString());
                     retVal = false;
@@ -293,7 +293,7 @@ namespace VdcBLL
                 {
                     // A host that is not in Maintenance reached here after failing to respond, so
                     // it is moved to Reboot; a host already in Maintenance keeps its status.
-                    if (Vds.status != VDSStatus.Maintainance)
+                    if (Vds.status != VDSStatus.Maintenance)
                     {
                         //If we are here its because its because of a PinungFailure befor and not becauze of fence, so change status only in that case
                         Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.SetVdsStatus,
@@ -504,7 +504,7 @@ namespace VdcBLL
             if (mFencingAttempts.Count > 3)
             {
                 System.Collections.Generic.List<int> vdss = new System.Collections.Generic.List<int>(); vdss.Add(VdsId);
-                Backend.Instance.RunAction(VdcActionType.MaitenanceNumberOfVdss, new MaintananceNumberOfVdssParameters(vdss, false));
+                Backend.Instance.RunAction(VdcActionType.MaintananceNumberOfVdss, new MaintananceNumberOfVdssParameters(vdss, false));
                 return false ;
             }
             return true;

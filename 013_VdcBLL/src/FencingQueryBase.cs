@@ -1,8 +1,6 @@
 using VdcDAL;
 using VdcDAL.DbBroker;
 using VdcDAL.DbBroker.AuditLogHandling;
-using VdcBLL.Linq;
-using VdcDAL.Exceptions;
 using VdcCommon.VdcQueries;
 using VdcCommon.VdcAction;
 

@@ -76,7 +76,7 @@ namespace VdcBLL
         {
             get
             {
-                return Succeeded ? AuditLogType.USER_FORCED_REMOVE_STORAGE_DOMAIN : AuditLogType.USER_FORCED_REMOVE_STORAGE_DOMAIN_FAILED;
+                return Succeeded ? AuditLogType.USER_FORCE_REMOVE_STORAGE_DOMAIN : AuditLogType.USER_FORCE_REMOVE_STORAGE_DOMAIN_FAILED;
             }
         }
 

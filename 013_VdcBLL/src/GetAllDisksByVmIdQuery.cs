@@ -3,7 +3,6 @@ using VdcCommon.VdcQueries;
 using VdcDAL.DbBroker;
 using VdcDAL;
 using System.Linq;
-using VdcBLL.Utils;
 
 namespace VdcBLL
 {

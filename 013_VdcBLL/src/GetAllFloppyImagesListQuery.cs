@@ -3,11 +3,9 @@
 using System.Collections.Generic;
 using VdcCommon.VDSCommands;
 using VdcDAL;
-using VdcBLL.Utils;
 using VdcCommon;
 using VdcCommon.Errors;
 using VdcCommon.VdcQueries;
-using VdcCommon.QueryObjects;
 
 #endregion Using Directives
 
@@ -31,9 +29,9 @@ namespace VdcBLL
         protected override void ExecuteQueryCommand()
         {
             //if spm is up - get list of images from irs
-            if ((bool)Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.IsSpmUp, new IrsBaseVDSCommandParameters(GetParameters.StoragePoolId)).ReturnValue)
+            if ((bool)Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.IsValid, new IrsBaseVDSCommandParameters(GetParameters.StoragePoolId)).ReturnValue)
             {
-                QueryReturnValue.ReturnValue = (List<string>)Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.FloppyList, new IrsBaseVDSCommandParameters(GetParameters.StoragePoolId)).ReturnValue;
+                QueryReturnValue.ReturnValue = (List<string>)Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.GetFloppyList, new IrsBaseVDSCommandParameters(GetParameters.StoragePoolId)).ReturnValue;
             }
             else
             {

@@ -32,7 +32,7 @@ namespace VdcBLL
         protected override void ExecuteQueryCommand()
         {
             VDSReturnValue retValue = Backend.Instance.ResourceManager.RunVdsCommand(
-                VDSCommandType.GetVmsNamesFromExportDomain,
+                VDSCommandType.GetVmsList,
                 new GetVmsInfoVDSCommandParameters(GetAllFromExportDomainParamenters.StoragePoolId) { StorageDomainId = GetAllFromExportDomainParamenters.StorageDomainId });
 
             // A return value that is not a string array becomes null here, and the List

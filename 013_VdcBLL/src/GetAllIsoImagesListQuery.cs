@@ -1,9 +1,7 @@
 #region Using Directives
 
 using System.Collections.Generic;
-using VdcCommon.QueryObjects;
 using VdcDAL;
-using VdcBLL.Utils;
 using VdcCommon.VDSCommands;
 using VdcCommon.Errors;
 using VdcCommon.VdcQueries;
@@ -38,7 +36,7 @@ namespace VdcBLL
             // tried.
             if (GetParameters.VdsId != null)
             {
-                VDSReturnValue isoReturnFromVds = Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.HSMGetIsoList,
+                VDSReturnValue isoReturnFromVds = Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.HsmGetIsoList,
                                                                                          new HSMGetIsoListParameters(
                                                                                              GetParameters.VdsId.Value, GetParameters.StoragePoolId));
                 if (isoReturnFromVds != null && isoReturnFromVds.Succeeded)
@@ -57,9 +55,9 @@ namespace VdcBLL
             if (shouldGetFromIrsFallback)
             {
                 //if spm is up - get list of images from irs
-                if ((bool)Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.IsSpmUp, new IrsBaseVDSCommandParameters(GetParameters.StoragePoolId)).ReturnValue)
+                if ((bool)Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.IsValid, new IrsBaseVDSCommandParameters(GetParameters.StoragePoolId)).ReturnValue)
                 {
-                    isoFiles = (List<string>)Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.IsoList,
+                    isoFiles = (List<string>)Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.GetIsoList,
                                                                                          new IrsBaseVDSCommandParameters(
                                                                                              GetParameters.StoragePoolId)).ReturnValue;
                 }

@@ -1,8 +1,8 @@
 #region Using Directives
 
 using System;
+using VdcUtils;
 using System.Collections.Generic;
-using VdcBLL.Utils;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 

@@ -1,4 +1,5 @@
 using System;
+using VdcCommon.Interfaces;
 using System.Collections.Generic;
 using VdcCommon.VdcQueries;
 using VdcDAL.DbBroker;

@@ -19,7 +19,7 @@ namespace VdcBLL
             List<DiskImageBase> diskConfigurationList = new List<DiskImageBase>();
 
             // get config values.
-            string configurationValues = Config.GetValue<string>(ConfigValues.DbDiskConfigurationList);
+            string configurationValues = Config.GetValue<string>(ConfigValues.DiskConfigurationList);
             // Each entry is separated by ';' and holds four comma-separated fields: disk type,
             // volume type, volume format, wipe flag. An example entry is "System,Sparse,Cow,true".
             string[] arrValues = configurationValues.Split(';');

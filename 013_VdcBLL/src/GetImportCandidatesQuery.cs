@@ -62,7 +62,7 @@ namespace VdcBLL
             foreach (ImportCandidateSourceEnum source in Enum.GetValues(typeof(ImportCandidateSourceEnum)))
             {
                 // VM candidates are never looked up on an export domain.
-                if (ImportParams.CandidateType == ImportCandidateTypeEnum.Vm && source == ImportCandidateSourceEnum.ExportDomain)
+                if (ImportParams.CandidateType == ImportCandidateTypeEnum.VM && source == ImportCandidateSourceEnum.ExportDomain)
                 {
                     continue;
                 }
@@ -107,7 +107,7 @@ namespace VdcBLL
             else
             {
                 List<string> res = (List<string>)
-                    Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.GetImportCandidatesNames, new GetImportCandidatesVDSCommandParameters(Guid.Empty, ImportParameters.Path, ImportParameters.CandidateSource, ImportParameters.CandidateType)).ReturnValue;
+                    Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.GetImportCandidates, new GetImportCandidatesVDSCommandParameters(Guid.Empty, ImportParameters.Path, ImportParameters.CandidateSource, ImportParameters.CandidateType)).ReturnValue;
                 QueryReturnValue.ReturnValue = res;
             }
         }

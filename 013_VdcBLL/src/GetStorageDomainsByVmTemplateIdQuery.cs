@@ -2,7 +2,6 @@ using System;
 using VdcDAL;
 using VdcDAL.DbBroker;
 using System.Collections.Generic;
-using VdcBLL.Helpers;
 using VdcCommon.VdcQueries;
 using VdcCommon.VDSCommands;
 using System.Linq;
@@ -38,7 +37,7 @@ namespace VdcBLL
                 // one disk; a template with no disks skips the lookup.
                 if (images.Count > 0)
                 {
-                    List<Guid> storagesIds = (List<Guid>)Backend.Instance.ResourceManager.RunVdsCommand(VdcCommon.VDSCommands.VDSCommandType.GetStorageDomainsListByImageId,
+                    List<Guid> storagesIds = (List<Guid>)Backend.Instance.ResourceManager.RunVdsCommand(VdcCommon.VDSCommands.VDSCommandType.GetImageDomainsList,
                         new GetImageDomainsListVDSCommandParameters(vmtemplate.storage_pool_id.Value, images.First().image_group_id.Value)).ReturnValue;
 
                     foreach (Guid guid in storagesIds)

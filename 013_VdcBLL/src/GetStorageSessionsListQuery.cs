@@ -32,7 +32,7 @@ namespace VdcBLL
         protected override void ExecuteQueryCommand()
         {
             // Returns the host's session list as is; the type depends on the VDS command.
-            QueryReturnValue.ReturnValue = Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.GetSessionsList,
+            QueryReturnValue.ReturnValue = Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.GetStorageSessionsList,
                     new VdsIdVDSCommandParametersBase(ParametersData.VdsId)).ReturnValue;
         }
     }

@@ -1,15 +1,8 @@
 using System.Collections.Generic;
 
-using VdcCommon.Cache;
-using VdcCommon.Validation;
-using VdcBLL.Interfaces;
-using VdcBLL.Validation;
-using VdcBLL.Interfaces.TransactionSupport;
-using VdcBLL.Cache;
 using VdcCommon;
 using VdcCommon.VdcQueries;
 using VdcCommon.VDSCommands;
-using VdcBLL.Context;
 
 namespace VdcBLL
 {

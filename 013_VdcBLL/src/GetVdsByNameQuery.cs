@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using VdcBLL.Linq;
 using VdcCommon.VdcQueries;
-using VdcDAL.Base;
 using VdcDAL.DbBroker;
-using VdcDAL.Exceptions;
-using VdcDAL.VdsBrokerSerializationClasses;
 
 
 

@@ -1,10 +1,6 @@
 using System.Data.SqlClient;
-using VdcBLL.Linq;
 using VdcCommon.VdcQueries;
-using VdcDAL.Base;
 using VdcDAL.DbBroker;
-using VdcDAL.Exceptions;
-using VdcDAL.VdsBrokerSerializationClasses;
 
 namespace VdcBLL
 {

@@ -29,7 +29,7 @@ namespace VdcBLL
         {
             // Asks the host for its volume groups. A non-list or null return throws on the cast or
             // in the loop below.
-            List<storage_domains> ret = (List<storage_domains>)Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.GetVgList, 
+            List<storage_domains> ret = (List<storage_domains>)Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.GetVGList, 
                 new VdsIdVDSCommandParametersBase((Parameters as VdsIdParametersBase).VdsId)).ReturnValue;
             // Only block-storage domains (FCP and iSCSI) are compared, since their storage field
             // holds the volume group id.

@@ -41,7 +41,7 @@ namespace VdcBLL
         protected VDSReturnValue ExecuteVerb()
         {
             VDSReturnValue retValue=Backend.Instance.ResourceManager.RunVdsCommand(
-                VdcCommon.VDSCommands.VDSCommandType.GetExportVMsInfo,
+                VdcCommon.VDSCommands.VDSCommandType.GetVmsInfo,
                 new GetVmsInfoVDSCommandParameters(GetAllFromExportDomainParameters.StoragePoolId)
                 {StorageDomainId = GetAllFromExportDomainParameters.StorageDomainId,
                 VmIdList = GetAllFromExportDomainParameters.Ids});

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using VdcBLL.VO;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcDAL.DbBroker;
-using VdcDAL.DbBroker.PermissionsHandling;
 using System.IO;
 using VdcUtils;
 using VdcCommon.VdcAction;
@@ -22,7 +20,7 @@ namespace VdcBLL
         {
             List<string> isoNames = new List<string>();
 
-            string isoPath = Config.GetValue<string>(ConfigValues.OVirtISOsRepositoryPath);
+            string isoPath = Config.GetValue<string>(ConfigValues.oVirtISOsRepositoryPath);
 
             if (Directory.Exists(isoPath))
             {

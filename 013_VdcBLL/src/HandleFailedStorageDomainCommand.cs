@@ -1,5 +1,5 @@
-using VdcBLL.Commands.StoragePool;
 using System.Transactions;
+using VdcDAL;
 using VdcCommon;
 using VdcCommon.VdcAction;
 
@@ -18,7 +18,7 @@ namespace VdcBLL
             if (StorageDomain.storage_domain_type == StorageDomainType.Master)
             {
                 Parameters.TransactionScopeOption = TransactionScopeOption.RequiresNew;
-                Backend.Instance.RunAction(VdcActionType.ReconstructMaster,
+                Backend.Instance.RunAction(VdcActionType.ReconstructMasterDomain,
                                            new ReconstructMasterParameters(((StorageDomainPoolParametersBase)Parameters).StoragePoolId,
                                                                            ((StorageDomainPoolParametersBase)Parameters).StorageDomainId, true));
                 Succeeded = true;

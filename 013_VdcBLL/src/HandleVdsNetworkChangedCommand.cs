@@ -2,7 +2,6 @@ namespace VdcBLL
 {
     using System.Collections.Generic;
     using System.Linq;
-    using VdcBLL.Interface;
     using VdcCommon.VdcAction;
     using VdcDAL;
     using VdcDAL.DbBroker.AuditLogHandling;
@@ -33,7 +32,7 @@ namespace VdcBLL
                 // When a network is missing, the host is made non-operational and the status is
                 // saved; this command succeeds only if that action succeeds.
                 VdcReturnValueBase returnValue = Backend.Instance.RunAction(VdcActionType.SetNonOperationalVds,
-                    new SetNonOperationalVdsParameters(VdsClusterParameters.VdsId, VdsMovedToNonOperationalType.NONE) { SaveToDb = true });
+                    new SetNonOperationalVdsParameters(VdsClusterParameters.VdsId, VdsMovedToNonOperationalType.General) { SaveToDb = true });
                 if (returnValue.Succeeded)
                 {
                     Succeeded = true;

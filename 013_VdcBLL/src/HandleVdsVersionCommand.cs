@@ -47,7 +47,7 @@ namespace VdcBLL
             // && binds tighter than ||, so a host passes when its own version is stable, or when
             // it lists this manager version as supported.
             bool supportedTelvatixVersion =
-                Config.GetValue<HashSet<Version>>(ConfigValues.StableVersions).Contains(Vds.Version.PartialVersion) 
+                Config.GetValue<HashSet<Version>>(ConfigValues.SupportedVDSMVersions).Contains(Vds.Version.PartialVersion) 
                     || !String.IsNullOrEmpty(Vds.supported_rhevms) && Vds.SupportedRHEVMSVersionsSet.Contains(telvatixVersion);
             
             supportedTelvatixVersion = supportedTelvatixVersion && CheckClusterVersionSupported(vdsGroup.compatibility_version, Vds);
@@ -57,7 +57,7 @@ namespace VdcBLL
                 Backend.Instance.RunAction(VdcActionType.SetNonOperationalVds,
                                             new SetNonOperationalVdsParameters(VdsId,
                                                                                VdsMovedToNonOperationalType.
-                                                                                   VDSVersionIrrelevant)
+                                                                                   Version)
                                             { SaveToDb = true });
             }
 

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VdcBLL.Utils;
 
 using VdcCommon;
 using VdcCommon.AsyncTasks;
@@ -134,7 +133,7 @@ namespace VdcBLL
                 // accepts this status or Up.
                 Vm.status = VMStatus.SavingState;
                 Backend.Instance.ResourceManager.RunVdsCommand(
-                    VDSCommandType.UpdateVmDynamic, new UpdateVmDynamicDataVDSCommandParameters(VdsId, Vm.DynamicData));
+                    VDSCommandType.UpdateVmDynamicData, new UpdateVmDynamicDataVDSCommandParameters(VdsId, Vm.DynamicData));
 
                 ((VdcActionParametersBase)HibernateVmParameters).TaskIds = new List<Guid>();
                 ((VdcActionParametersBase)HibernateVmParameters).TaskIds.Add(memoryVolumeTaskId);
@@ -152,14 +151,14 @@ namespace VdcBLL
         {
             var taskParams =
                 new AsyncTaskParameters(asyncTaskCreationInfo,
-                                        new async_tasks(parentCommand, AsyncTaskResultEnum.Success,
-                                                        AsyncTaskStatusEnum.preparing,
+                                        new async_tasks(parentCommand, AsyncTaskResultEnum.success,
+                                                        AsyncTaskStatusEnum.init,
                                                         asyncTaskCreationInfo.TaskID, Parameters));
             taskParams.EntityId = Parameters.EntityId;
 
             var result =
                 AsyncTaskManager.Instance.CreateTask(
-                    AsyncTaskType.ChildCommnadGeneratedTask, taskParams, false);
+                    AsyncTaskType.createVolume, taskParams, false);
             return result;
         }
 
@@ -297,7 +296,7 @@ namespace VdcBLL
                 }
 
                 Backend.Instance.ResourceManager.RunVdsCommand(
-                    VDSCommandType.HibernateVm,
+                    VDSCommandType.Hibernate,
                     new HibernateVDSCommandParameters(Vm.run_on_vds.Value, VmId, Vm.hibernation_vol_handle));
 
                 Succeeded = true;
@@ -329,7 +328,7 @@ namespace VdcBLL
                     Vm.status = VMStatus.Up;
 
                     Backend.Instance.ResourceManager.RunVdsCommand(
-                        VDSCommandType.UpdateVmDynamic,
+                        VDSCommandType.UpdateVmDynamicData,
                         new UpdateVmDynamicDataVDSCommandParameters(Vm.run_on_vds.Value, Vm.DynamicData));
 
                     Succeeded = true;

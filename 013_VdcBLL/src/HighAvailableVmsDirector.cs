@@ -4,10 +4,7 @@ using System.Linq;
 using VdcDAL;
 using VdcCommon.Interfaces;
 using VdcCommon.VdcQueries;
-using VdcBLL.VO;
 using VdcDAL.DbBroker;
-using VdcBLL.VO.Search;
-using VdcBLL.Attributes;
 using VdcCommon.VdcAction;
 
 namespace VdcBLL
@@ -31,7 +28,7 @@ namespace VdcBLL
             // The search is limited to VMs that are down in the named cluster, and MaxCount is
             // raised so that none are left out.
             string query = string.Format("Vms: status=down and cluster ={0}", vdsGroupName);
-            SearchParameters spm = new SearchParameters(query, SearchType.Vm);
+            SearchParameters spm = new SearchParameters(query, SearchType.VM);
             spm.MaxCount = Int32.MaxValue;
             List<IVdcQueryable> vms = (List<IVdcQueryable>)Backend.Instance.RunQuery(VdcQueryType.Search, spm).ReturnValue;
 

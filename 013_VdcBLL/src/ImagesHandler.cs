@@ -245,7 +245,7 @@ namespace VdcBLL
 
             // The SPM query is sent only when checkIsValid is set, because of short-circuit
             // evaluation.
-            bool isSpmUp = checkIsValid && (bool)Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.IsSpmUp,
+            bool isSpmUp = checkIsValid && (bool)Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.IsValid,
                                                                                      new IrsBaseVDSCommandParameters(storagePoolId)).ReturnValue;
             if (checkIsValid && !isSpmUp)
             {
@@ -344,7 +344,7 @@ namespace VdcBLL
 
                                 // The domain's free percentage is compared with a setting named in
                                 // GB, so the two values are taken as the same unit.
-                                if (storageDomain != null && storageDomain.freeDiskPercent < Config.GetValue<int>(ConfigValues.FreeSpaceCriticalLowInGB))
+                                if (storageDomain != null && storageDomain.freeDiskPercent < Config.GetValue<int>(ConfigValues.FreeSpaceCriticalLow))
                                 {
                                     status = false;
                                     messages.Add(VdcBllMessages.ACTION_TYPE_FAILED_DISK_SPACE_LOW.ToString());

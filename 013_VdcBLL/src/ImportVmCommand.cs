@@ -1,18 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VdcBLL.Common;
-using VdcBLL.Common.Exceptions;
-using VdcBLL.ResourceManager;
-using VdcBLL.Utils;
 using VdcCommon.VDSCommands;
 using VdcDAL;
 using VdcDAL.DbBroker;
 using VdcDAL.DbBroker.AuditLogHandling;
-using VdcDAL.Transaction;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
-using VdcQueryCommands;
 using VdcUtils;
 
 namespace VdcBLL
@@ -228,7 +222,7 @@ namespace VdcBLL
             if (ImportVmParameters.Vm.vmt_guid != VmTemplateHandler.BlankVmTemplateId)
             {
                 VdcQueryReturnValue ret =
-                    Backend.Instance.RunQuery(VdcQueryType.GetVmTemplatesFromExportDomain,
+                    Backend.Instance.RunQuery(VdcQueryType.GetTemplatesFromExportDomain,
                                               new GetAllFromExportDomainQueryParamenters(ImportVmParameters.StoragePoolId,
                                                                                          ImportVmParameters.SourceDomainId)
                                                   {GetAll = true});
@@ -284,7 +278,7 @@ namespace VdcBLL
         {
             if ((VmTemplate == null && !ImportVmParameters.CopyCollapse))
             {
-                ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_TEMPLATE_NOT_EXIST.ToString());
+                ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_TEMPLATE_DOES_NOT_EXIST.ToString());
                 return false;
             }
             return true;
@@ -324,7 +318,7 @@ namespace VdcBLL
         /// </summary>
         private bool CanAddVm()
         {
-            bool dupExists = (bool)Backend.Instance.RunQuery(VdcQueryType.IsVmExistSameName,
+            bool dupExists = (bool)Backend.Instance.RunQuery(VdcQueryType.IsVmWithSameNameExist,
                 new IsVmWithSameNameExistParameters(Vm.vm_name)).ReturnValue;
             if (dupExists)
             {
@@ -386,7 +380,7 @@ namespace VdcBLL
                     p.VolumeFormat = MoveParameters.DiskInfoList[disk.internal_drive_mapping].volume_format;
                 }
 
-                VdcReturnValueBase tmpRetValue = Backend.Instance.RunAction(VdcActionType.CopyImageGroup, p);
+                VdcReturnValueBase tmpRetValue = Backend.Instance.RunAction(VdcActionType.MoveOrCopyImageGroup, p);
                 MoveParameters.ImagesParameters.Add(p);
                 ReturnValue.TaskIdList.AddRange(tmpRetValue.InternalTaskIdList);
             }

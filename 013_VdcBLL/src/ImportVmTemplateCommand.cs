@@ -41,7 +41,7 @@ namespace VdcBLL
             {
                 // The disk list is not trusted from the caller; it is rebuilt from the export
                 // domain's own listing of all templates.
-                VdcQueryReturnValue queryReturnValue = Backend.Instance.RunQuery(VdcQueryType.GetAllTemplatesFromExportDomain, new GetAllFromExportDomainQueryParamenters(ImprotVmTemplateParameters.StoragePoolId, ImprotVmTemplateParameters.SourceDomainId) { GetAll = true });
+                VdcQueryReturnValue queryReturnValue = Backend.Instance.RunQuery(VdcQueryType.GetTemplatesFromExportDomain, new GetAllFromExportDomainQueryParamenters(ImprotVmTemplateParameters.StoragePoolId, ImprotVmTemplateParameters.SourceDomainId) { GetAll = true });
                 if (queryReturnValue.Succeeded)
                 {
                     // Take images

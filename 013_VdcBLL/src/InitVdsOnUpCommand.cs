@@ -64,7 +64,7 @@ namespace VdcBLL
                     {
                         // Only a pool stuck in ContendInProgress is reset; any other status is
                         // left as the SPM host found it.
-                        if (pool.status == StoragePoolStatus.ContendInProgress)
+                        if (pool.status == StoragePoolStatus.Contend)
                         {
                             pool.status = StoragePoolStatus.NotOperational;
                             DbFacade.Instance.UpdateStoragePool(pool);
@@ -80,7 +80,7 @@ namespace VdcBLL
                 Backend.Instance.RunAction(VdcActionType.SetNonOperationalVds,
                                            new SetNonOperationalVdsParameters(Vds.vds_id,
                                                                               VdsMovedToNonOperationalType.
-                                                                                  StorageDomainNotAccessible)
+                                                                                  Domain)
                                            { SaveToDb = true });
             }
 
@@ -101,7 +101,7 @@ namespace VdcBLL
 
             // Suppressing the transaction lets this action commit on its own; the checks are
             // skipped when this is the first host up in the pool.
-            bool res = Backend.Instance.RunAction(VdcActionType.AddVdsToKnownDisconnectedHosts,
+            bool res = Backend.Instance.RunAction(VdcActionType.ConnectHostToStoragePoolServers,
                                            new StoragePoolParametersBase(Vds.storage_pool_id)
                                            {
                                                VdsId = Vds.vds_id,

@@ -2,7 +2,6 @@ namespace VdcBLL
 {
     using System;
     using System.Threading;
-    using VdcBLL.Interface;
     using VdcCommon.VdcAction;
     using VdcCommon.VDSCommands;
     using VdcDAL;
@@ -59,7 +58,7 @@ namespace VdcBLL
                 {
                     this._vdsInstaller = new VdsInstaller(Vds, InstallVdsParametersData.RootPassword);
                 }
-                else if (Vds.vds_type == VDSType.VdsPowerClient || Vds.vds_type == VDSType.oVirtNode)
+                else if (Vds.vds_type == VDSType.PowerClient || Vds.vds_type == VDSType.oVirtNode)
                 {
                     // Power client and oVirt node hosts are set to Installing before the installer
                     // runs; CBC hosts keep their current status during install.
@@ -117,7 +116,7 @@ namespace VdcBLL
 
                 // The NonResponsive status is set on a thread-pool thread, so ExecuteCommand
                 // returns without waiting for it.
-                if (Vds.vds_type == VDSType.VdsPowerClient || Vds.vds_type == VDSType.oVirtNode)
+                if (Vds.vds_type == VDSType.PowerClient || Vds.vds_type == VDSType.oVirtNode)
                 {
                     ThreadPool.QueueUserWorkItem(new WaitCallback(CBCSetStatus));
                 }

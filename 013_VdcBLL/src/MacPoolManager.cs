@@ -1,11 +1,11 @@
 #region Using Directives
 
 using System;
+using DbBroker = VdcDAL.DbBroker;
 using System.Collections.Generic;
 using System.Text;
 using VdcUtils;
 using VdcCommon.Errors;
-using VdcBLL.Utils;
 using VdcDAL.DbBroker;
 
 #endregion Using Directives
@@ -31,7 +31,7 @@ namespace VdcBLL
         public void initialize() {
             lock (mLocObj) {
                 List<VdcDAL.VM> vms = DbBroker.DbFacade.Instance.GetAllFrom_vms();
-                string ranges = Config.GetValue<string>(ConfigValues.DefaultMacPoolRange);
+                string ranges = Config.GetValue<string>(ConfigValues.MacPoolRanges);
 
                 // With an empty range setting no pool is built, and only existing interface
                 // addresses get recorded as custom.
@@ -79,7 +79,7 @@ namespace VdcBLL
                 }
             }
             if (this.mAvailableMacs.Count == 0) {
-                throw new VdcBLLException(VdcBllErrors.mac_pool_0_length);
+                throw new VdcBLLException(VdcBllErrors.MAC_POOL_INITIALIZATION_FAILED);
             }
         }
 
@@ -148,7 +148,7 @@ namespace VdcBLL
                 }
 
                 // The limit counts the whole pool across all ranges, not just this one.
-                if (this.mAvailableMacs.Count > (int)Config.GetValue<int>(ConfigValues.MaxMacPoolSize)) {
+                if (this.mAvailableMacs.Count > (int)Config.GetValue<int>(ConfigValues.MaxMacsCountInPool)) {
                     throw new MacPoolExceededMaxException();
                 }
             }
@@ -167,11 +167,11 @@ namespace VdcBLL
             {
                 if (!mInitialized)
                 {
-                    throw new VdcBLLException(VdcBllErrors.mac_pool_not_initialized);
+                    throw new VdcBLLException(VdcBllErrors.MAC_POOL_NOT_INITIALIZED);
                 }
                 if (this.mAvailableMacs.Count == 0)
                 {
-                    throw new VdcBLLException(VdcBllErrors.mac_pool_out_of_mac_address);
+                    throw new VdcBLLException(VdcBllErrors.MAC_POOL_NO_MACS_LEFT);
                 }
 
                 // Always takes the first address in the list, so addresses are handed out in range
@@ -219,7 +219,7 @@ namespace VdcBLL
                 
                 if (!mInitialized)
                 {
-                    throw new VdcBLLException(VdcBllErrors.mac_pool_not_initialized);
+                    throw new VdcBLLException(VdcBllErrors.MAC_POOL_NOT_INITIALIZED);
                 }
                     
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using VdcBLL.Attributes;
 using VdcCommon.Interfaces;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
@@ -9,7 +8,6 @@ using VdcDAL.DbBroker;
 using VdcUtils;
 using VdcCommon.VDSCommands;
 using VdcCommon.AsyncTasks;
-using VdcDAL.DbBroker.Interfaces;
 
 namespace VdcBLL
 {
@@ -60,7 +58,7 @@ namespace VdcBLL
             VdcReturnValueBase ret;
             foreach (int vdsId in MaintananceNumberOfVdssParameters.VdsIdList)
             {
-                ret = Backend.Instance.RunAction(VdcActionType.MaintenanceVds,
+                ret = Backend.Instance.RunAction(VdcActionType.MaintananceVds,
                                                  new MaintananceVdsParameters(vdsId,
                                                                           MaintananceNumberOfVdssParameters.IsInternal) { SessionId = Parameters.SessionId });
                 // A rejection for one host is recorded, but the remaining hosts are still

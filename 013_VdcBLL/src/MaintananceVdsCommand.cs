@@ -1,7 +1,7 @@
 namespace VdcBLL
 {
     using System.Collections.Generic;
-    using VdcBLL.Interface;
+    using DbBroker = VdcDAL.DbBroker;
     using VdcCommon.VDSCommands;
     using VdcCommon.VdcAction;
     using VdcDAL;
@@ -64,7 +64,7 @@ namespace VdcBLL
                 {
                     //Run migrate for each vm.
 
-                    VdcReturnValueBase status = Backend.Instance.RunAction(VdcActionType.MigrateVM,
+                    VdcReturnValueBase status = Backend.Instance.RunAction(VdcActionType.InternalMigrateVm,
                                                                           new VmOperationParameterBase(vm.vm_guid)
                                                           {
                                                               TransactionScopeOption =
@@ -124,7 +124,7 @@ namespace VdcBLL
             VDS vds = DbBroker.DbFacade.Instance.GetVdsByVdsId(vdsId);
 
             if (vds.status != VDSStatus.PreparingForMaintenance && vds.status != VDSStatus.NonResponsive && vds.status != VDSStatus.Up &&
-                vds.status != VDSStatus.Failure && vds.status != VDSStatus.MaintenanceFailed && vds.status != VDSStatus.Down)
+                vds.status != VDSStatus.Error && vds.status != VDSStatus.MaintenanceFailed && vds.status != VDSStatus.Down)
             {
                 returnValue = false;
                 reasons.Add(VdcBllMessages.VDS_MAINTENANCE_POSSIBLE_ONLY_ON_DOWN_PENDING_OR_UP_HOST.ToString());

@@ -4,7 +4,6 @@ using System.Linq;
 using VdcCommon.VDSCommands;
 using VdcCommon.VdcAction;
 using VdcDAL;
-using VdcDAL.AsyncTasks;
 using VdcDAL.DbBroker;
 using VdcCommon.AsyncTasks;
 

@@ -3,7 +3,6 @@ using VdcCommon.VDSCommands;
 using VdcCommon.AsyncTasks;
 using VdcCommon.VdcAction;
 using VdcDAL;
-using VdcDAL.AsyncTasks;
 using VdcDAL.DbBroker;
 using VdcCommon;
 

@@ -1,4 +1,3 @@
-using VdcBLL.Job;
 using VdcCommon.VdcAction;
 using VdcCommon.VDSCommands;
 using VdcCommon.Errors;

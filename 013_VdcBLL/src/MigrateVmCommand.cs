@@ -1,4 +1,3 @@
-using VdcBLL.AuditLogHandling;
 using VdcCommon.Errors;
 using VdcCommon.VdcAction;
 using VdcCommon.VDSCommands;
@@ -110,7 +109,7 @@ namespace VdcBLL
                 Backend.Instance.ResourceManager.RunAsyncVdsCommand(VDSCommandType.Migrate,
                                                                     new MigrateVDSCommandParameters
                                                                     (VdsId, VmId, SrcHost,
-                                                                     _vdsDestinationId.Value, destHost, VdcDAL.MigrationMethod.Online), this).
+                                                                     _vdsDestinationId.Value, destHost, VdcDAL.MigrationMethod.ONLINE), this).
                     ReturnValue;
             // Any status other than MigratingFrom means the migration did not start, so the
             // migration fields are cleared before failing.
@@ -119,7 +118,7 @@ namespace VdcBLL
                 Vm.MigreatingToPort = 0;
                 Vm.MigreatingFromPort = 0;
                 Vm.migrating_to_vds = null;
-                throw new VdcBLLException(VdcBllErrors.MigrationError);
+                throw new VdcBLLException(VdcBllErrors.migrateErr);
             }
         }
 

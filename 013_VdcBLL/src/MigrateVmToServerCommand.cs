@@ -1,4 +1,3 @@
-using VdcBLL.Attributes;
 using VdcCommon.VdcAction;
 
 namespace VdcBLL

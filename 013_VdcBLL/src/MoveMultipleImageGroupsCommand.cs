@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using VdcBLL.Job;
 using VdcCommon.AsyncTasks;
 using VdcCommon.VdcAction;
 using VdcCommon.VDSCommands;
@@ -45,7 +44,7 @@ namespace VdcBLL
             // element [0] supplies the pool and source.
             foreach (DiskImage image in MoveParameters.ImagesList)
             {
-                SetImageStatus(image, ImageStatus.Locked);
+                SetImageStatus(image, ImageStatus.LOCKED);
             }
 
             VDSReturnValue ret = Backend.Instance.ResourceManager.RunVdsCommand(
@@ -81,7 +80,7 @@ namespace VdcBLL
             // cannot rely on them to be LOCKED or UP
             foreach (DiskImage image in MoveParameters.ImagesList)
             {
-                SetImageStatus(image, ImageStatus.Legal);
+                SetImageStatus(image, ImageStatus.OK);
             }
             Succeeded = true;
         }
@@ -97,7 +96,7 @@ namespace VdcBLL
                 foreach (DiskImage image in images)
                 {
                     image.storage_id = MoveParameters.StorageDomainId;
-                    SetImageStatus(image, ImageStatus.Legal);
+                    SetImageStatus(image, ImageStatus.OK);
                 }
             }
             Succeeded = true;

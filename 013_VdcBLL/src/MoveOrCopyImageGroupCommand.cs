@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VdcBLL.Job;
-using VdcBLL.Storage;
 using VdcCommon.AsyncTasks;
 using VdcCommon.VdcAction;
 using VdcCommon.VDSCommands;
@@ -152,7 +150,7 @@ namespace VdcBLL
                 ReturnValue.InternalTaskIdList.Add(CreateTask(info, MoveParameters.ParentCommand));
 
                 // On a move, or when called from ExportVm or CopyTemplate, update the storage domain of the images
-                if (MoveOrCopyImageOperation == ImageOperation.Move || MoveParameters.ParentCommand == VdcActionType.ExportVm || MoveParameters.ParentCommand == VdcActionType.CopyTemplate)
+                if (MoveOrCopyImageOperation == ImageOperation.Move || MoveParameters.ParentCommand == VdcActionType.ExportVm || MoveParameters.ParentCommand == VdcActionType.MoveOrCopyTemplate)
                 {
                     // Move is successful. Need to change the storage domain ID in the DB
                     foreach (DiskImage image in images)

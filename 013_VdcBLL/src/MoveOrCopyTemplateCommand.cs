@@ -165,7 +165,7 @@ namespace VdcBLL
             clonedDynamic.used_disk_size = clonedDynamic.used_disk_size.HasValue ? clonedDynamic.used_disk_size.Value + addedSizeInGB : 0;
             clonedDynamic.available_disk_size = clonedDynamic.available_disk_size.HasValue ? clonedDynamic.available_disk_size.Value - addedSizeInGB : 0;
 
-                        if (clonedDynamic.freeDiskPercent < Config.GetValue<int>(ConfigValues.FreeSpaceCriticalLowInGB))
+                        if (clonedDynamic.freeDiskPercent < Config.GetValue<int>(ConfigValues.FreeSpaceCriticalLow))
             {
                 returnValue = false;
                 messages.Add(VdcBllMessages.IRS_DISK_SPACE_LOW.ToString());
@@ -232,12 +232,12 @@ namespace VdcBLL
                                   ? AuditLogType.USER_MOVED_TEMPLATE_FINISHED_SUCCESS
                                   : AuditLogType.USER_COPIED_TEMPLATE_FINISHED_SUCCESS)
                             : (MoveOrCopyImageOperation == ImageOperation.Move
-                                  ? AuditLogType.USER_MOVED_TEMPLATE_FINISH_FAILURE
-                                  : AuditLogType.USER_COPIED_TEMPLATE_FINISH_FAILURE);
+                                  ? AuditLogType.USER_MOVED_TEMPLATE_FINISHED_FAILURE
+                                  : AuditLogType.USER_COPIED_TEMPLATE_FINISHED_FAILURE);
                     default:
                         return MoveOrCopyImageOperation == ImageOperation.Move
-                            ? AuditLogType.USER_MOVED_TEMPLATE_FINISH_FAILURE
-                            : AuditLogType.USER_COPIED_TEMPLATE_FINISH_FAILURE;
+                            ? AuditLogType.USER_MOVED_TEMPLATE_FINISHED_FAILURE
+                            : AuditLogType.USER_COPIED_TEMPLATE_FINISHED_FAILURE;
                 }
             }
         }

@@ -3,7 +3,6 @@ using VdcCommon.Errors;
 using VdcDAL.DbBroker.AuditLogHandling;
 using VdcDAL;
 using VdcDAL.DbBroker;
-using VdcBLL.Commands;
 using VdcCommon.VdcAction;
 
 namespace VdcBLL

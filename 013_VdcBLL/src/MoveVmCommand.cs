@@ -54,7 +54,7 @@ namespace VdcBLL
 
             if (returnValue)
             {
-                StoragePoolIsoMap storage =
+                storage_pool_iso_map storage =
                     DbFacade.Instance.GetStoragePoolIsoMapByIsoIdAndStoragePoolId(StorageDomain.id, Vm.storage_pool_id);
                 if (storage == null)
                 {
@@ -138,9 +138,9 @@ namespace VdcBLL
                     case CommandActionState.EXECUTE:
                         return Succeeded ? AuditLogType.USER_MOVED_VM : AuditLogType.USER_MOVED_VM_FAILED;
                     case CommandActionState.END_SUCCESS:
-                        return Succeeded ? AuditLogType.USER_MOVED_VM_FINISHED : AuditLogType.USER_MOVED_VM_FINISHED_FAILED;
+                        return Succeeded ? AuditLogType.USER_MOVED_VM_FINISHED : AuditLogType.USER_MOVED_VM_FINISHED_FAILURE;
                     default:
-                        return AuditLogType.USER_MOVED_VM_FINISHED_FAILED;
+                        return AuditLogType.USER_MOVED_VM_FINISHED_FAILURE;
                 }
             }
         }

@@ -247,7 +247,7 @@ namespace VdcBLL
                     parameters.Add(new StoragePoolWithStoragesParameter(storagePool, storageDomainIds));
 
                     // The result here is that single action's result, not one result per domain.
-                    return Backend.Instance.RunMultipleActions(VdcActionType.ActivateStorageDomainConnection, parameters);
+                    return Backend.Instance.RunMultipleActions(VdcActionType.AddStoragePoolWithStorages, parameters);
                 }
                 else
                 {

@@ -13,10 +13,10 @@ namespace VdcBLL
         {
             switch (actionType)
             {
-                case VdcActionType.AttachStorageDomains:
+                case VdcActionType.AttachStorageDomainToPool:
                     return new AttachStorageDomainsMultipleActionRunner(actionType, parameters);
 
-                case VdcActionType.DeactivateStorageDomains:
+                case VdcActionType.DeactivateStorageDomain:
                     return new DeactivateStorageDomainsMultipleActionRunner(actionType, parameters);
 
                 default:

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VdcBLL.VO;
 using VdcCommon.VdcAction;
 using VdcDAL;
 using VdcDAL.DbBroker;
 using VdcDAL.DbBroker.AuditLogHandling;
 using VdcUtils;
-using VdcBLL.Attributes;
 
 namespace VdcBLL
 {

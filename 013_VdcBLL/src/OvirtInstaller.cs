@@ -1,4 +1,3 @@
-using VdcBLL.VdsInstallers.VdsInstallWrapper;
 using VdcDAL;
 using VdcUtils;
 using System.IO;
@@ -18,7 +17,7 @@ namespace VdcBLL
         /// Read once when the installer is built, so a later setting change does not reach a
         /// running install.
         /// </summary>
-        private readonly string runUpgradeCommand = Config.GetValue<string>(ConfigValues.OvirtUpgradeCommand);
+        private readonly string runUpgradeCommand = Config.GetValue<string>(ConfigValues.oVirtUpgradeScriptName);
 
         public OVirtInstaller(VDS vds, string oVirtISOFile)
             :base(vds, null)
@@ -46,7 +45,7 @@ namespace VdcBLL
                     QLogger.Instance.InfoFormat("Installation of {0}. Executing oVirt reinstall/upgrade stage. (Stage: {1})", _serverName, CurrentInstallStage);
                     // The file comes from the configured ISO folder and goes to the configured
                     // remote folder.
-                    _executionSucceded = _wrapper.UploadFile(Path.Combine(Config.GetValue<string>(ConfigValues.OvirtISOPath), _oVirtISOFile), Config.GetValue<string>(ConfigValues.OvirtISOPostDir));
+                    _executionSucceded = _wrapper.UploadFile(Path.Combine(Config.GetValue<string>(ConfigValues.oVirtISOsRepositoryPath), _oVirtISOFile), Config.GetValue<string>(ConfigValues.oVirtUploadPath));
                     break;
                 case VdsInstallStages.RunScript:
                     QLogger.Instance.InfoFormat("Installation of {0}. Executing oVirt reinstall/upgrade stage. (Stage: {1})", _serverName, CurrentInstallStage);

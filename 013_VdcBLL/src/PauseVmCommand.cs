@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using VdcBLL.Utils;
 using VdcCommon.VdcAction;
 using VdcCommon.VDSCommands;
 using VdcDAL;

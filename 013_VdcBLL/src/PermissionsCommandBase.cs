@@ -1,5 +1,4 @@
 using VdcDAL;
-using VdcDAL.UserGroupsManager;
 using VdcDAL.DbBroker;
 using VdcDAL.DbBroker.AuditLogHandling;
 using System.Linq;

@@ -67,7 +67,7 @@ namespace VdcBLL
             bool retVal = true;
             
             // Check configuration
-            if (!Config.GetValue<bool>(ConfigValues.PowerClientAutoMigrateFromClientToPowerClientWhenConnectingFromPowerClient) && !Config.GetValue<bool>(ConfigValues.PowerClientAutoMigrateFromPowerClientToVdsWhenConnectingFromRegularClient))
+            if (!Config.GetValue<bool>(ConfigValues.PowerClientAutoMigrateToPowerClientOnConnect) && !Config.GetValue<bool>(ConfigValues.PowerClientAutoMigrateFromPowerClientToVdsWhenConnectingFromRegularClient))
             {
                 ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_IRRELEVANT_FOR_POWER_CLIENT.ToString());
                 retVal = false;
@@ -77,7 +77,7 @@ namespace VdcBLL
                 ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_HOST_DOES_NOT_EXIST.ToString());
                 retVal = false;
             }
-            else if (Config.GetValue<bool>(ConfigValues.PowerClientAutoMigrateFromClientToPowerClientWhenConnectingFromPowerClient) && !Config.GetValue<bool>(ConfigValues.PowerClientAutoMigrateFromPowerClientToVdsWhenConnectingFromRegularClient) && PowerClient == null)
+            else if (Config.GetValue<bool>(ConfigValues.PowerClientAutoMigrateToPowerClientOnConnect) && !Config.GetValue<bool>(ConfigValues.PowerClientAutoMigrateFromPowerClientToVdsWhenConnectingFromRegularClient) && PowerClient == null)
             {
                 ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_AUTO_MIGRATION_CLIENT_IS_NOT_POWER_CLIENT.ToString());
                 retVal = false;
@@ -85,7 +85,7 @@ namespace VdcBLL
             else
             {
                 // Check that the client ip doesn't relate to the host we are running on ( if the client is a power client)
-                if (PowerClient != null && Config.GetValue<bool>(ConfigValues.PowerClientAutoMigrateFromClientToPowerClientWhenConnectingFromPowerClient))
+                if (PowerClient != null && Config.GetValue<bool>(ConfigValues.PowerClientAutoMigrateToPowerClientOnConnect))
                 {
                     // The VM already runs on the client's power client, so there is nowhere to
                     // move it.
@@ -138,7 +138,7 @@ namespace VdcBLL
         /// </summary>
         private void PowerClientMigrateOnConnectCheck()
         {
-            if (PowerClient != null && Config.GetValue<bool>(ConfigValues.PowerClientAutoMigrateFromClientToPowerClientWhenConnectingFromPowerClient))
+            if (PowerClient != null && Config.GetValue<bool>(ConfigValues.PowerClientAutoMigrateToPowerClientOnConnect))
             {
                 // The selector was given the power client as destination and told to check it
                 // first. So any other result means the power client was rejected, and the command

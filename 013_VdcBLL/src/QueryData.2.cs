@@ -45,11 +45,11 @@ namespace VdcBLL
             RegisterableQueryReturnDataType returnedDataType = RegisterableQueryTypes.GetReturnedDataTypeByQueryType(queryType, queryParams);
             switch (returnedDataType)
             {
-                case RegisterableQueryReturnDataType.ListIQueryable:
+                case RegisterableQueryReturnDataType.LIST_IQUERYABLE:
                     return new ListIQueryableQueryData() { QueryId = queryId, QueryType = queryType, QueryParams = queryParams };
-                case RegisterableQueryReturnDataType.Search:
+                case RegisterableQueryReturnDataType.SEARCH:
                     return new SearchData() { QueryId = queryId, QueryType = queryType, QueryParams = queryParams };    
-                case RegisterableQueryReturnDataType.SingleIQueryable:
+                case RegisterableQueryReturnDataType.IQUERYABLE:
                     return new SingleIQueryableQueryData() { QueryId = queryId, QueryType = queryType, QueryParams = queryParams };
                 default:
                     throw new ArgumentException(string.Format("QueryData::CreateQueryData: Failed to create query data for queryType '{0}' - problem with its registerable query definition!", queryType), "queryType");

@@ -1,17 +1,13 @@
-using VdcBLL.Commands.StoragePool;
 using System;
+using VdcCommon.Interfaces;
+using VdcDAL.DbBroker;
 using VdcDAL.Business_Entities;
 using VdcDAL;
 using System.Collections.Generic;
-using VdcBLL.VDSBroker;
-using VdcBLL.SP;
 using VdcCommon;
-using VdcBLL.Storage;
 using VdcCommon.VdcAction;
-using VdcBLL.Security;
 using VdcCommon.VDSCommands;
 using VdcCommon.VdcQueries;
-using VdcBLL.Commands.VirtualMachine;
 using VdcUtils;
 using System.Linq;
 
@@ -51,7 +47,7 @@ namespace VdcBLL
             bool retVal = false;
             if (((ReconstructMasterParameters)Parameters).IsDeactivate)
             {
-                SetStorageDomainStatus(StorageDomainStatus.Maintenance);
+                SetStorageDomainStatus(StorageDomainStatus.InActive);
                 CalcStoragePoolStatusByDomainsStatus();
             }
 

@@ -1,14 +1,9 @@
-using VdcBLL.Commands.StoragePool;
 using System;
+using VdcDAL.DbBroker;
 using VdcDAL.Business_Entities;
 using VdcDAL;
-using VdcBLL.VDSBroker;
-using VdcBLL.SP;
 using VdcCommon;
-using VdcBLL.Storage;
 using VdcCommon.VdcAction;
-using VdcBLL.Security;
-using VdcCommon.Labels;
 using VdcUtils;
 
 namespace VdcBLL

@@ -467,7 +467,7 @@ namespace VdcBLL
                                                 , RegisterVdsParametersValue.VdsName
                                                 , RegisterVdsParametersValue.VdsHostName
                                                 , StrippedVdsUniqueId
-                                                , (vdsByUniqueId.status.Equals(VDSStatus.Pending) == true ? "Pending " : String.Empty)
+                                                , (vdsByUniqueId.status.Equals(VDSStatus.PendingApproval) == true ? "Pending " : String.Empty)
                                                 );
                 }
             }
@@ -523,7 +523,7 @@ namespace VdcBLL
                         if (vds.status == VDSStatus.Maintenance || vds.status == VDSStatus.Down ||
                             vds.status == VDSStatus.Error || vds.status == VDSStatus.InstallFailed ||
                             vds.status == VDSStatus.PendingApproval || vds.status == VDSStatus.NonResponsive ||
-                            vds.status == VDSStatus.Pending)
+                            vds.status == VDSStatus.PendingApproval)
                         {
                             // now see if the new name is found in the system.   Create new names until you'll find one that is free
                             bool gotNewFreeName = false;
@@ -668,7 +668,7 @@ namespace VdcBLL
                     if (vdssByName[0].status == VDSStatus.Maintenance || vdssByName[0].status == VDSStatus.Down ||
                         vdssByName[0].status == VDSStatus.Error || vdssByName[0].status == VDSStatus.InstallFailed ||
                         vdssByName[0].status == VDSStatus.PendingApproval || vdssByName[0].status == VDSStatus.NonResponsive ||
-                        vdssByName[0].status == VDSStatus.Pending)
+                        vdssByName[0].status == VDSStatus.PendingApproval)
                     {
                         // now see if the new name is found in the system.   Create new names until you'll find one that is free
                         bool gotNewFreeName = false;
@@ -772,9 +772,9 @@ namespace VdcBLL
             isPending = true;
 
             // An empty setting means no auto-approval, so every new host is added as pending.
-            if (Config.GetValue<string>(ConfigValues.PowerClientAutoRegistrationAutoApprovePatterns) != string.Empty)
+            if (Config.GetValue<string>(ConfigValues.PowerClientAutoApprovePatterns) != string.Empty)
             {
-                string[] patterns = Config.GetValue<string>(ConfigValues.PowerClientAutoRegistrationAutoApprovePatterns)
+                string[] patterns = Config.GetValue<string>(ConfigValues.PowerClientAutoApprovePatterns)
                                                            .Split(new char[] { ',' });
 
                 foreach (string pattern in patterns)

@@ -66,7 +66,7 @@ namespace VdcBLL
             foreach (Guid imageId in RemoveParameters.ImageIds)
             {
                 RemoveImageParameters p =
-                    new RemoveImageParameters(imageId, null, VmId) { ParentCommand = VdcActionType.RemoveDiskFromVm, EntityId = Parameters.EntityId };
+                    new RemoveImageParameters(imageId, null, VmId) { ParentCommand = VdcActionType.RemoveDisksFromVm, EntityId = Parameters.EntityId };
                 VdcReturnValueBase rvb = Backend.Instance.RunAction(VdcActionType.RemoveImage, p);
                 // Parameters are recorded even for a failed child so ending the action covers
                 // every started task.

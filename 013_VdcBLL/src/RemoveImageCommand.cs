@@ -95,7 +95,7 @@ namespace VdcBLL
                         new async_tasks(parentCommand, AsyncTaskResultEnum.success, AsyncTaskStatusEnum.init,
                             asyncTaskCreationInfo.TaskID, Parameters));
             p.EntityId = Parameters.EntityId;
-            Guid taskID = AsyncTaskManager.Instance.CreateTask(AsyncTaskType.removeImage, p, false);
+            Guid taskID = AsyncTaskManager.Instance.CreateTask(AsyncTaskType.deleteImage, p, false);
 
             return taskID;
         }

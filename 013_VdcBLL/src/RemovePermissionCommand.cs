@@ -49,7 +49,7 @@ namespace VdcBLL
 
                 // is this permission user is admin/tag
                 // check if the user user is admin/system                
-                if (DbFacade.Instance.GetTagsByPermissionId(PermissionsOperationsParameters.Permission.id).FirstOrDefault(t => t.type == TagsType.User) != null)
+                if (DbFacade.Instance.GetTagsByPermissionId(PermissionsOperationsParameters.Permission.id).FirstOrDefault(t => t.type == TagsType.AdElementTag) != null)
                 {
                     // A super user permission that carries a user tag cannot be removed.
                     ReturnValue.CanDoActionMessages.Add(VdcBllMessages.USER_PERMISSION_CANT_REMOVE_USER_SYSTEM_ADMIN.ToString());
@@ -69,7 +69,7 @@ namespace VdcBLL
             // removed permission. These inner detaches are not logged on their own.
             foreach (tags_permissions_map tagPermissionMapping in DbFacade.Instance.GetTagsAttachedToPermissionByPermissionId(PermissionsOperationsParametesValue.Permission.id))
             {
-                Backend.Instance.RunAction(VdcCommon.VdcAction.VdcActionType.DetachEntityFromTag, new VdcCommon.VdcAction.AttachEntityToTagParameters(tagPermissionMapping.tag_id, new System.Collections.Generic.List<Guid>() { tagPermissionMapping.permission_id }) { ShouldBeLogged = false });
+                Backend.Instance.RunAction(VdcCommon.VdcAction.VdcActionType.DetachTagFromPermissions, new VdcCommon.VdcAction.AttachEntityToTagParameters(tagPermissionMapping.tag_id, new System.Collections.Generic.List<Guid>() { tagPermissionMapping.permission_id }) { ShouldBeLogged = false });
             }
 
             DbFacade.Instance.RemovePermission(PermissionsOperationsParametesValue.Permission.id);

@@ -82,7 +82,7 @@ namespace VdcBLL
         {
             get
             {
-                return Succeeded ? AuditLogType.USER_REMOVED_STORAGE_DOMAIN : AuditLogType.USER_DELETE_STORAGE_DOMAIN_FAILED;
+                return Succeeded ? AuditLogType.USER_REMOVE_STORAGE_DOMAIN : AuditLogType.USER_DELETE_STORAGE_DOMAIN_FAILED;
             }
         }
 

@@ -63,7 +63,7 @@ namespace VdcBLL
             // On failure Succeeded stays false and no task is created.
             if (TSOpRetVal.Succeeded)
             {
-                ReturnValue.InternalTaskIdList.Add(CreateTask(TSOpRetVal.CreationInfo, VdcActionType.RemoveDiskImage));
+                ReturnValue.InternalTaskIdList.Add(CreateTask(TSOpRetVal.CreationInfo, VdcActionType.RemoveTemplateSnapshot));
                 Succeeded = true;
             }
         }
@@ -75,7 +75,7 @@ namespace VdcBLL
                         new async_tasks(parentCommand, AsyncTaskResultEnum.success, AsyncTaskStatusEnum.init,
                             asyncTaskCreationInfo.TaskID, Parameters));
             p.EntityId = Parameters.EntityId;
-            Guid taskID = AsyncTaskManager.Instance.CreateTask(AsyncTaskType.removeImage, p, false);
+            Guid taskID = AsyncTaskManager.Instance.CreateTask(AsyncTaskType.deleteImage, p, false);
 
             return taskID;
         }

@@ -4,7 +4,6 @@ using VdcCommon.VdcAction;
 using VdcDAL;
 using VdcDAL.DbBroker;
 using VdcUtils;
-using VdcBLL.Resource.Manager;
 using VdcCommon.VDSCommands;
 
 namespace VdcBLL
@@ -52,9 +51,9 @@ namespace VdcBLL
             {
                 if (!Succeeded)
                 {
-                    return AuditLogType.USER_FAILED_TO_REMOVE_VDS;
+                    return AuditLogType.USER_FAILED_REMOVE_VDS;
                 }
-                return AuditLogType.USER_REMOVED_VDS;
+                return AuditLogType.USER_REMOVE_VDS;
             }
         }
 

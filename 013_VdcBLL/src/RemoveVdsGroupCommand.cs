@@ -1,12 +1,9 @@
 using System.Collections.Generic;
-using VdcBLL.DataClasses;
-using VdcBLL.Interfaces;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcDAL.DbBroker;
 using VdcDAL.DbBroker.AuditLogHandling;
-using VdcDAL.Interfaces;
 using VdcUtils;
 
 namespace VdcBLL

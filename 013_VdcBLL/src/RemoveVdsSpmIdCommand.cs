@@ -6,8 +6,6 @@ using VdcDAL;
 using VdcDAL.DbBroker;
 using VdcCommon.VDSCommands;
 using System.Transactions;
-using VdcBLL.Resource.Manager;
-using VdcCommon.Search;
 using VdcDAL.DbBroker.AuditLogHandling;
 
 

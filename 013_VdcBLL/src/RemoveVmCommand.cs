@@ -1,18 +1,11 @@
 using System;
 using System.Collections.Generic;
-using VdcBLL.VmHandling;
 using VdcCommon.VdcAction;
 using VdcDAL;
 using VdcDAL.DbBroker;
 using VdcCommon.VDSCommands;
-using VdcBLL.Providers;
-using VdcCommon.Interface.SB.Model.v1;
-using VdcCommon.Interface.SB.Model.v2;
-using VdcCommon.Interface.FailOvered.Handlers;
-using VdcCommon.Interface.Quota;
 using VdcCommon;
 using VdcUtils;
-using VdcCommon.Interface.Cinder;
 using VdcCommon.Errors;
 
 

@@ -1,17 +1,11 @@
 using System;
 using System.Collections.Generic;
-using VdcBLL.Common;
-using VdcBLL.Common.Exceptions;
-using VdcBLL.ResourceManager;
-using VdcBLL.Utils;
 using VdcCommon.VDSCommands;
 using VdcDAL;
 using VdcDAL.DbBroker;
 using VdcDAL.DbBroker.AuditLogHandling;
-using VdcDAL.Transaction;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
-using VdcQueryCommands;
 
 namespace VdcBLL
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Transactions;
 
-using VdcBLL.Interfaces;
 
 using VdcCommon.VdcAction;
 using VdcDAL;

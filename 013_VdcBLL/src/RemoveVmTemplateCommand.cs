@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
-using VdcBLL.Validators;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcCommon.VDSCommands;
 using VdcCommon.Errors;
-using VdcBLL.Interface;
 using VdcDAL;
 using VdcDAL.DbBroker;
 using VdcCommon;
-using VdcDAL.DbBridge;
 
 namespace VdcBLL
 {
@@ -97,7 +94,7 @@ namespace VdcBLL
                 {
                     if (vmt.storage_pool_id != null)
                     {
-                        object isSpmAlive = Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.IsSPMAlive,
+                        object isSpmAlive = Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.IsValid,
                                                                                         new IrsBaseVDSCommandParameters(
                                                                                             vmt.storage_pool_id.Value)).ReturnValue;
                         // The cast throws if the result is not a boolean.
@@ -134,7 +131,7 @@ namespace VdcBLL
             else
             {
                 returnValue = false;
-                errors.Add(VdcBllMessages.ACTION_TYPE_FAILED_VM_TEMPLATE_NOT_EXIST.ToString());
+                errors.Add(VdcBllMessages.ACTION_TYPE_FAILED_TEMPLATE_DOES_NOT_EXIST.ToString());
             }
             // The action and type markers are always appended, even on success.
             errors.Add(VdcBllMessages.VAR__ACTION__REMOVE.ToString());
@@ -151,7 +148,7 @@ namespace VdcBLL
         protected void RemoveVmTemplateImages()
         {
             VmTemplateParameterData.EntityId = Parameters.EntityId;
-            VdcReturnValueBase retVal = Backend.Instance.RunAction(VdcActionType.RemoveVmTemplateImages,
+            VdcReturnValueBase retVal = Backend.Instance.RunAction(VdcActionType.RemoveAllVmTemplateImageTemplates,
                                                                    VmTemplateParameterData);
             ReturnValue.TaskIdList.AddRange(retVal.InternalTaskIdList);
         }

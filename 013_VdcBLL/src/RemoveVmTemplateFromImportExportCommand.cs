@@ -33,7 +33,7 @@ namespace VdcBLL
 
             if (returnValue)
             {
-                VdcQueryReturnValue queryReturnValue = Backend.Instance.RunQuery(VdcQueryType.GetAllTemplatesFromExportDomain, new GetAllFromExportDomainQueryParamenters(VmTemplateImportExportParameters.StoragePoolId, VmTemplateImportExportParameters.StorageDomainId) { GetAll = true });
+                VdcQueryReturnValue queryReturnValue = Backend.Instance.RunQuery(VdcQueryType.GetTemplatesFromExportDomain, new GetAllFromExportDomainQueryParamenters(VmTemplateImportExportParameters.StoragePoolId, VmTemplateImportExportParameters.StorageDomainId) { GetAll = true });
                 // The assignment makes a failed query fail the check while still letting later
                 // steps add messages.
                 if (returnValue = queryReturnValue.Succeeded)
@@ -58,7 +58,7 @@ namespace VdcBLL
             if (VmTemplate == null)
             {
                 returnValue = false;
-                ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_TEMPLATE_NOT_EXISTS.ToString());
+                ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_TEMPLATE_DOES_NOT_EXIST.ToString());
             }
             // This runs even when the template is missing, so both reasons can be reported
             // together.

@@ -1,9 +1,7 @@
 using VdcCommon.VdcAction;
 using VdcDAL;
 using VdcDAL.DbBroker;
-using VdcDAL.DbFacadeFiles;
 using VdcCommon.VDSCommands;
-using VdcCommon.VdcEvents;
 
 namespace VdcBLL
 {

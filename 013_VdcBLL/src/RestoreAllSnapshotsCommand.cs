@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using VdcBLL.Job;
 using VdcCommon.VdcAction;
 using VdcDAL;
 using VdcDAL.DbBroker;
@@ -42,7 +41,7 @@ namespace VdcBLL
                                                                                             VmId);
                     parameters.EntityId = Parameters.EntityId;
                     VdcReturnValueBase result =
-                        Backend.Instance.RunAction(VdcActionType.RestoreAllSnapshotsFromImage, parameters);
+                        Backend.Instance.RunAction(VdcActionType.RestoreFromSnapshot, parameters);
                     Parameters.ImagesParameters.Add(parameters);
                     if (result.Succeeded)
                     {
@@ -62,7 +61,7 @@ namespace VdcBLL
 
         protected override VdcActionType ChildActionType
         {
-            get { return VdcActionType.RestoreAllSnapshotsFromImage; }
+            get { return VdcActionType.RestoreFromSnapshot; }
         }
 
         private List<DiskImage> ImagesList

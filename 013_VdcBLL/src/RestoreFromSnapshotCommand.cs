@@ -119,7 +119,7 @@ namespace VdcBLL
 
                 if (TSOpRetVal.Succeeded)
                 {
-                    ReturnValue.InternalTaskIdList.Add(CreateTask(TSOpRetVal.CreationInfo, VdcActionType.DestroyImage));
+                    ReturnValue.InternalTaskIdList.Add(CreateTask(TSOpRetVal.CreationInfo, VdcActionType.RestoreFromSnapshot));
                 }
                 else
                     return false;
@@ -140,7 +140,7 @@ namespace VdcBLL
                         new VdcDAL.async_tasks(parentCommand, AsyncTaskResultEnum.success, AsyncTaskStatusEnum.init,
                             asyncTaskCreationInfo.TaskID, Parameters));
             p.EntityId = Parameters.EntityId;
-            Guid taskID = AsyncTaskManager.Instance.CreateTask(AsyncTaskType.restoreFromSnapshot, p, false);
+            Guid taskID = AsyncTaskManager.Instance.CreateTask(AsyncTaskType.deleteVolume, p, false);
 
             return taskID;
         }

@@ -1,7 +1,6 @@
 #region
 
 using System.Collections.Generic;
-using VdcBLL.Utils;
 using VdcCommon;
 using VdcCommon.VdcAction;
 using VdcDAL;

@@ -42,7 +42,7 @@ namespace VdcBLL
 
             if (returnValue)
             {
-                string customActionsFolder = Config.GetValue<string>(ConfigValues.CustomActionsPath);
+                string customActionsFolder = Config.GetValue<string>(ConfigValues.CustomActionsDirectoryPath);
                 // Path.Combine returns the second path unchanged when it is rooted, so an absolute
                 // stored path ignores the folder; the check below handles that.
                 _customActionPath = Path.Combine(customActionsFolder, CustomAction.path);
@@ -50,7 +50,7 @@ namespace VdcBLL
                 // is refused.
                 if (!IsInsideFolder(customActionsFolder, _customActionPath) || !File.Exists(_customActionPath))
                 {
-                    ReturnValue.CanDoActionMessages.Add(VdcBllMessages.CUSTOM_ACTION_MISSING_FILE.ToString());
+                    ReturnValue.CanDoActionMessages.Add(VdcBllMessages.CUSTOM_ACTION_FILE_NOT_EXISTS.ToString());
                     returnValue = false;
                 }
             }
@@ -193,19 +193,19 @@ namespace VdcBLL
                 {
                     switch (mState)
                     {
-                        case PipelineState.Completed: return AuditLogType.CUSTOM_ACTION_EXECUTED;
-                        case PipelineState.Failed: return AuditLogType.CUSTOM_ACTION_EXECUTION_FAILED;
-                        case PipelineState.Stopped: return AuditLogType.CUSTOM_ACTION_EXECUTION_STOPPED;
-                        default: return AuditLogType.CUSTOM_ACTION_CMD_EXECUTES;
+                        case PipelineState.Completed: return AuditLogType.USER_RUN_CUSTOM_ACTION_COMPLETED;
+                        case PipelineState.Failed: return AuditLogType.USER_RUN_CUSTOM_ACTION_FAILED;
+                        case PipelineState.Stopped: return AuditLogType.USER_RUN_CUSTOM_ACTION_STOPPED;
+                        default: return AuditLogType.USER_RUN_CUSTOM_ACTION;
                     }
                 }
                 else
                 {
                     if (!Succeeded)
                     {
-                        return AuditLogType.CUSTOM_ACTION_EXECUTION_FAILED;
+                        return AuditLogType.USER_RUN_CUSTOM_ACTION_FAILED;
                     }
-                    return AuditLogType.CUSTOM_ACTION_CMD_EXECUTES;
+                    return AuditLogType.USER_RUN_CUSTOM_ACTION;
                 }
             }
             

@@ -283,7 +283,7 @@ namespace VdcBLL
         protected virtual VMStatus CreateVm()
         {
             return (VMStatus)Backend.Instance.ResourceManager.RunAsyncVdsCommand
-                    (VDSCommandType.Create, new CreateVmVDSCommandParameters(VdsId, Vm), this).ReturnValue;
+                    (VDSCommandType.CreateVm, new CreateVmVDSCommandParameters(VdsId, Vm), this).ReturnValue;
         }
 
         public override AuditLogType AuditLogTypeValue
@@ -528,7 +528,7 @@ namespace VdcBLL
 
                 string isoDirValue =
                     (string)
-                    Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.IsoDir,
+                    Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.IsoDirectory,
                                                                    new IrsBaseVDSCommandParameters(Vm.storage_pool_id))
                            .ReturnValue;
 
@@ -603,7 +603,7 @@ namespace VdcBLL
 
                         // A VM still being created by an earlier run counts as already running,
                         // which prevents a second start.
-                        if (vm.isStatusUp() || vm.status == VMStatus.Powering_Up || isVmDuringInitiating)
+                        if (vm.isStatusUp() || vm.status == VMStatus.PoweringUp || isVmDuringInitiating)
                         {
                             returnValue = false;
                             if (message != null)

@@ -27,7 +27,7 @@ namespace VdcBLL
                 // Free default. A parse failure is swallowed and Free is kept.
                 _defaultSelectionAlgorithm =
                     ((VdsSelectionAlgorithm)
-                     Enum.Parse(typeof(VdsSelectionAlgorithm), Config.GetValue<string>(ConfigValues.GeneralSelectionAlgorithm)
+                     Enum.Parse(typeof(VdsSelectionAlgorithm), Config.GetValue<string>(ConfigValues.VdsSelectionAlgorithm)
                      ));
             }
             catch
@@ -40,7 +40,7 @@ namespace VdcBLL
         /// </summary>
         protected static Dictionary<int, int> _vds_pending_vm_count = new Dictionary<int, int>();
 
-        private static readonly VdsSelectionAlgorithm _defaultSelectionAlgorithm = VdsSelectionAlgorithm.Free;
+        private static readonly VdsSelectionAlgorithm _defaultSelectionAlgorithm = VdsSelectionAlgorithm.None;
 
         protected bool _isRerun;
 

@@ -89,7 +89,7 @@ namespace VdcBLL
             // unchanged.
             int vdsVmUsableMemory = -1;
 
-            if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryBasedOnAvailableMemory))
+            if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryBaseOnAvailableMemory))
             {
                 if (vds.mem_available != null)
                 {
@@ -108,16 +108,16 @@ namespace VdcBLL
             if (vdsVmUsableMemory == -1)
             {
                 QLogger.Instance.ErrorFormat("VdcBll.RunVmCommand.AutoMemoryAdjust - {0} memory is null, Auto Adjust Memory",
-                   Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryBasedOnAvailableMemory) ? "available" : "physical");
+                   Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryBaseOnAvailableMemory) ? "available" : "physical");
                 return;
             }
 
             // Log the base on which the memory will be calculated
-            if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryDebugLogEnabled))
+            if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryLog))
             {
                 QLogger.Instance.DebugFormat(
                     "VdcBll.RunVmCommand.AutoMemoryAdjust - Basing on VDS {0} - {1}MB",
-                    Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryBasedOnAvailableMemory) ? "available" : "physical",
+                    Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryBaseOnAvailableMemory) ? "available" : "physical",
                     vdsVmUsableMemory);
             }
 
@@ -127,7 +127,7 @@ namespace VdcBLL
             vdsVmUsableMemory -= Config.GetValue<int>(ConfigValues.PowerClientAutoAdjustMemoryGeneralReserve);
 
             // First we reserve the general reserve
-            if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryDebugLogEnabled))
+            if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryLog))
             {
                 QLogger.Instance.DebugFormat(
                      "VdcBll.RunVmCommand.AutoMemoryAdjust - After reducing general reserve {0} - {1}MB", Config.GetValue<int>(ConfigValues.PowerClientAutoAdjustMemoryGeneralReserve), vdsVmUsableMemory);
@@ -139,7 +139,7 @@ namespace VdcBLL
                 // Now, we calculate the spice per session reserve
                 // First, lets see how many sessions are going to be run on this machine:
                 // All the current's user's VMs + All the User's started pools:
-                if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryDebugLogEnabled))
+                if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryLog))
                 {
                     QLogger.Instance.DebugFormat(
                         "VdcBll.RunVmCommand.AutoMemoryAdjust - Checking Spice per session reserve of {0}MB per session", Config.GetValue<int>(ConfigValues.PowerClientAutoAdjustMemorySpicePerSessionReserve));
@@ -173,7 +173,7 @@ namespace VdcBLL
                     // Now, subtract from the available memory this value:
                     vdsVmUsableMemory -= (userVms.Count + userPools.Count) * Config.GetValue<int>(ConfigValues.PowerClientAutoAdjustMemorySpicePerSessionReserve);
 
-                    if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryDebugLogEnabled))
+                    if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryLog))
                     {
                         QLogger.Instance.DebugFormat(
                              "VdcBll.RunVmCommand.AutoMemoryAdjust - Reducing {0}MB for {1} VMs and {2} Pools",
@@ -185,7 +185,7 @@ namespace VdcBLL
             if (Config.GetValue<int>(ConfigValues.PowerClientAutoAdjustMemorySpicePerMonitorReserve) != 0)
             {
                 // Now, take into account the monitor count:
-                if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryDebugLogEnabled))
+                if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryLog))
                 {
                     QLogger.Instance.DebugFormat(
                          "VdcBll.RunVmCommand.AutoMemoryAdjust - Reducing Spice per monitor reserve of {0}MB per monitor. {1} monitors", Config.GetValue<int>(ConfigValues.PowerClientAutoAdjustMemorySpicePerMonitorReserve), vm.num_of_monitors);
@@ -197,12 +197,12 @@ namespace VdcBLL
 
 
             // Before modulus, we now need to ensure the result is lower than the maximum allowed memory size for VM
-            int maxAllowedMemory = Config.GetValue<int>(ConfigValues.PowerClientAutoAdjustMemoryMaxVmMemoryGB);
+            int maxAllowedMemory = Config.GetValue<int>(ConfigValues.PowerClientAutoAdjustMemoryMaxMemory);
             // The cap is compared directly to the MB total, so the configured value is used as MB
             // here despite its GB name.
             if (vdsVmUsableMemory > maxAllowedMemory)
             {
-                if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryDebugLogEnabled))
+                if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryLog))
                 {
                     QLogger.Instance.DebugFormat(
                          "VdcBll.RunVmCommand.AutoMemoryAdjust - VM memory fixed to max allowed memory: {0}", maxAllowedMemory);
@@ -210,14 +210,14 @@ namespace VdcBLL
                 vdsVmUsableMemory = maxAllowedMemory;
             }
 
-            // Before setting the value we need to verify the labile is dividable by Config.GetValue<int>(ConfigValues.PowerClientAutoAdjustMemoryModulusMB):   
-            int modulusValue = Config.GetValue<int>(ConfigValues.PowerClientAutoAdjustMemoryModulusMB);
+            // Before setting the value we need to verify the labile is dividable by Config.GetValue<int>(ConfigValues.PowerClientAutoAdjustMemoryModulus):   
+            int modulusValue = Config.GetValue<int>(ConfigValues.PowerClientAutoAdjustMemoryModulus);
             // Integer division rounds down, e.g. 7520 with modulus 256 becomes 7424. A zero
             // modulus throws DivideByZeroException.
             int adjustedVdsVmUsableMemory = (vdsVmUsableMemory / modulusValue) * modulusValue;
             if (adjustedVdsVmUsableMemory != vdsVmUsableMemory)
             {
-                if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryDebugLogEnabled))
+                if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryLog))
                 {
                     QLogger.Instance.DebugFormat(
                          "VdcBll.RunVmCommand.AutoMemoryAdjust - VM memory adjusted to modulus {0}: {1}",
@@ -229,7 +229,7 @@ namespace VdcBLL
             // Never go below the original VM template memory
             if (vdsVmUsableMemory < vm.StaticData.mem_size_mb)
             {
-                if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryDebugLogEnabled))
+                if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryLog))
                 {
                     QLogger.Instance.DebugFormat(
                          "VdcBll.RunVmCommand.AutoMemoryAdjust - VM memory adjusted to oriignal value as the result was lower than predefined value: {0}",
@@ -239,7 +239,7 @@ namespace VdcBLL
             }
 
 
-            if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryDebugLogEnabled))
+            if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryLog))
             {
                 QLogger.Instance.DebugFormat(
                      "VdcBll.RunVmCommand.AutoMemoryAdjust - VM memory will be: {0}", vdsVmUsableMemory);

@@ -1,5 +1,4 @@
 using System;
-using VdcBLL.AsyncTasks;
 using VdcCommon.AsyncTasks;
 using VdcCommon.VDSCommands;
 using VdcDAL.DbBroker;
@@ -17,7 +16,7 @@ namespace VdcBLL
         /// <summary>
         /// Starts as working so a new task is not treated as finished before its first poll.
         /// </summary>
-        protected AsyncTaskStatus _lastTaskStatus = new AsyncTaskStatus(AsyncTaskStatusEnum.working);
+        protected AsyncTaskStatus _lastTaskStatus = new AsyncTaskStatus(AsyncTaskStatusEnum.running);
         /// <summary>
         /// MinValue means the application has not read the status since the task ended.
         /// </summary>
@@ -301,7 +300,7 @@ namespace VdcBLL
                     TaskID,
                     Parameters.DbAsyncTask.action_type,
                     Parameters.GetType().Name);
-                retVal = new AsyncTaskStatus { Status = AsyncTaskStatusEnum.working };
+                retVal = new AsyncTaskStatus { Status = AsyncTaskStatusEnum.running };
             }
 
             {

@@ -69,18 +69,18 @@ namespace VdcBLL {
                 case SearchType.VM:
                     returnValue = searchVmsFromDb();
                     break;
-                case SearchType.Group:
+                case SearchType.AdGroup:
                     // Directory results are cast item by item to IVdcQueryable so every branch
                     // returns the same list type.
                     returnValue = searchAdGroups().Select(p=>p as IVdcQueryable).ToList();
                     break;
-                case SearchType.User:
+                case SearchType.AdUser:
                     returnValue = searchAdUsers().Select(p=>p as IVdcQueryable).ToList();
                     break;
-                case SearchType.AuditLogEvents:
+                case SearchType.AuditLog:
                     returnValue = searchAuditLogEvents();
                     break;
-                case SearchType.DbUsers:
+                case SearchType.DBUser:
                     returnValue = searchDbUsers();
                     break;
                 case SearchType.VDS:
@@ -89,7 +89,7 @@ namespace VdcBLL {
                 case SearchType.VmTemplate:
                     returnValue = searchVMTemplates();
                     break;
-                case SearchType.VmPool:
+                case SearchType.VmPools:
                     returnValue = searchVmPools();
                     break;
                 case SearchType.Cluster:
@@ -178,7 +178,7 @@ namespace VdcBLL {
 
             // Directory searches run outside any transaction and use the domain and directory
             // query string from the parsed data, not the SQL query.
-            var retval = ADFactory.Instance.RunAdAction(AdActionType.SearchUsersByQuery, new AdSearchByQueryParameters(string.Empty, data.Domain, data.QueryForAdBroker));
+            var retval = ADFactory.Instance.RunAdAction(AdActionType.SearchUserByQuery, new AdSearchByQueryParameters(string.Empty, data.Domain, data.QueryForAdBroker));
             // A null directory result becomes an empty list, so callers never receive null.
             return (List<AdUser>)retval.ReturnValue ?? new List<AdUser>();
         }
@@ -401,7 +401,7 @@ namespace VdcBLL {
                     SyntaxContainer sc = localSyntaxChecker.analyzeSyntaxState(searchPattern, true);
                     // A MaxCount of -1 means "use the configured search results limit".
                     sc.MaxCount = (SearchParameters.MaxCount == -1) ? (int)Config.GetValue<int>(ConfigValues.SearchResultsLimit) : SearchParameters.MaxCount;
-                    if (sc.Error != SyntaxError.NoError) {
+                    if (sc.Error != SyntaxError.NO_ERROR) {
                         SearchReturnValue.IsSearchValid = false;
                         QLogger.Instance.WarnFormat("ResourceManager::searchBusinessObjects - erroneous search text - '{0}'", searchPattern);
                         int start = sc.ErrorStartPos;

@@ -1,4 +1,3 @@
-using VdcBLL.Utils;
 using VdcCommon;
 using VdcCommon.VdcAction;
 using VdcDAL;

@@ -1,8 +1,8 @@
 namespace VdcBLL
 {
     using System.Collections.Generic;
+    using DbBroker = VdcDAL.DbBroker;
     using System.Linq;
-    using VdcBLL.Interface;
     using VdcCommon.VdcAction;
     using VdcCommon.VDSCommands;
     using VdcDAL;
@@ -50,7 +50,7 @@ namespace VdcBLL
 
             // For an unreachable network, every cluster network with no host interface is added to
             // the Networks custom value, separated by ", ".
-            if (_setParams.Type == VdsMovedToNonOperationalType.NETWORK_UNREACHABLE)
+            if (_setParams.Type == VdsMovedToNonOperationalType.Network)
             {
                 List<network> networks = DbBroker.DbFacade.Instance.getNetworksByClusterId(Vds.vds_group_id);
                 List<VdcDAL.Interface> hostInterface = DbBroker.DbFacade.Instance.getInterfacesByVdsId(this.VdsId);
@@ -82,12 +82,12 @@ namespace VdcBLL
             {
                 switch (_setParams.Type)
                 {
-                    case VdsMovedToNonOperationalType.NETWORK_UNREACHABLE:
+                    case VdsMovedToNonOperationalType.Network:
                         if (!Succeeded)
                         {
                             return AuditLogType.VDS_SET_NONOPERATIONAL_FAILED;
                         }
-                        return AuditLogType.VDS_SET_NONOPERATIONAL_NETWORK_UNREACHABLE;
+                        return AuditLogType.VDS_SET_NONOPERATIONAL_NETWORK;
 
                     case VdsMovedToNonOperationalType.ERRNET_DEGRADED:
                         if (!Succeeded)

@@ -5,7 +5,6 @@ using VdcCommon.VdcAction;
 using VdcCommon.VDSCommands;
 using VdcDAL;
 using VdcDAL.DbBroker.AuditLogHandling;
-using VdcDAL.Common;
 using VdcDAL.DbBroker;
 
 namespace VdcBLL

@@ -1,6 +1,5 @@
 #region
 
-using VdcBLL.Utils;
 using VdcCommon;
 using VdcCommon.VdcAction;
 using VdcCommon.VDSCommands;

@@ -1,6 +1,5 @@
 namespace VdcBLL
 {
-    using VdcBLL.Interface;
     using VdcCommon.Errors;
     using VdcCommon.VDSCommands;
     using VdcCommon.VdcAction;
@@ -28,7 +27,7 @@ namespace VdcBLL
             // so Succeeded stays false.
             if (status == null || (VDSStatus)status.ReturnValue != VDSStatus.Down)
             {
-                throw new VdcBLLException(VdcBllErrors.ENGINE);
+                throw new VdcBLLException(VdcBllErrors.VDC);
             }
 
             // The local copy of the host takes the status that was returned, which at this point

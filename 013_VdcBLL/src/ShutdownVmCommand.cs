@@ -1,7 +1,6 @@
 #region
 
 using System.Collections.Generic;
-using VdcBLL.Utils;
 using VdcCommon.VDSCommands;
 using VdcDAL;
 using VdsBroker;
@@ -77,10 +76,10 @@ namespace VdcBLL
                     Vm.vm_name);
                 // With WaitBeforeShutdown set, the configured WaitForShutdown delay in seconds is
                 // passed; otherwise the shutdown is requested with no delay.
-                int secondsToWaitBeforeShutdown = ShutdownVmParamsData.WaitBeforeShutdown ? Config.GetValue<int>(ConfigValues.WaitForShutdown): 0;
+                int secondsToWaitBeforeShutdown = ShutdownVmParamsData.WaitBeforeShutdown ? Config.GetValue<int>(ConfigValues.VmGracefulShutdownTimeout): 0;
 
                 ActionReturnValue =
-                    Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.GracefulStopVm,
+                    Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.DestroyVm,
                                                                    new DestroyVmVDSCommandParameters
                                                                        (VdsId,
                                                                         VmId,

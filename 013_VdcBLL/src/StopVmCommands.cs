@@ -103,14 +103,14 @@ namespace VdcBLL
             {
                 if (Vm.migrating_to_vds != null)
                 {
-                    Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.Destroy,
+                    Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.DestroyVm,
                                      new DestroyVmVDSCommandParameters(Vm.migrating_to_vds.Value, VmId, true, false, 0));
                 }
             }
 
             ActionReturnValue = Backend.Instance.ResourceManager.RunVdsCommand
             (
-                VDSCommandType.Destroy,
+                VDSCommandType.DestroyVm,
                 new DestroyVmVDSCommandParameters(VdsId, VmId, false, false, 0)
             ).ReturnValue;
         }
@@ -197,8 +197,8 @@ namespace VdcBLL
                 {
                     case StopVmTypeEnum.NORMAL:
                         return Succeeded ? AuditLogType.USER_STOP_VM : AuditLogType.USER_FAILED_STOP_VM;
-                    case StopVmTypeEnum.NEGATIVE:
-                        return Succeeded ? AuditLogType.USER_SHUT_DOWN_VM : AuditLogType.USER_FAILED_SHUT_DOWN_VM;
+                    case StopVmTypeEnum.CANNOT_SHUTDOWN:
+                        return Succeeded ? AuditLogType.USER_SHUT_DOWN_VM : AuditLogType.USER_FAILED_SHUTDOWN_VM;
                 }
                 // A stop type other than NORMAL or NEGATIVE has no audit type.
                 return AuditLogType.UNASSIGNED;

@@ -103,7 +103,7 @@ namespace VdcBLL
         {
             bool returnValue = true;
 
-            if (StorageDomain.storage_name.Length > Config.GetValue<int>(ConfigValues.MaxStorageDomainNameLength))
+            if (StorageDomain.storage_name.Length > Config.GetValue<int>(ConfigValues.StorageDomainNameSizeLimit))
             {
                 ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_NAME_LENGTH_ILLEGAL.ToString());
                 returnValue = false;
@@ -251,7 +251,7 @@ namespace VdcBLL
             var masterDomainList = DbFacade.Instance.GetStorageDomainsByStoragePoolId(StoragePool.id).Where(a => a.storage_domain_type == StorageDomainType.Master && a.status == StorageDomainStatus.Active);
             if (masterDomainList.Count() == 0)
             {
-                ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_MASTER_STORAGE_DOMAIN_IS_NOT_ACTIVE.ToString());
+                ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_MASTER_STORAGE_DOMAIN_NOT_ACTIVE.ToString());
                 result = false;
             }
             return result;
@@ -305,7 +305,7 @@ namespace VdcBLL
             foreach (int hostId in problematicHosts)
             {
                 //problematic host - host that could not access the storage domain on refresh
-                Backend.Instance.RunAction(VdcActionType.SetNonOperationalVds, new SetNonOperationalVdsParameters(hostId, VdcDAL.VdsMovedToNonOperationalType.StorageDomainNotAccessibleByHost) { SaveToDb = true, StorageDomainId = StorageDomain.id });
+                Backend.Instance.RunAction(VdcActionType.SetNonOperationalVds, new SetNonOperationalVdsParameters(hostId, VdcDAL.VdsMovedToNonOperationalType.Domain) { SaveToDb = true, StorageDomainId = StorageDomain.id });
             }
         }
 

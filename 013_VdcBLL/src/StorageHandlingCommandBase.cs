@@ -188,7 +188,7 @@ namespace VdcBLL
 
             storage_domains masterStorageDomain = storageDomains.Where(a => a.storage_domain_type == StorageDomainType.Master).FirstOrDefault();
 
-            StoragePoolStatus newStoragePoolStatus = masterStorageDomain != null ? masterStorageDomain.status == StorageDomainStatus.Inactive ? StoragePoolStatus.Contend : masterStorageDomain.status == StorageDomainStatus.Active ? StoragePoolStatus.Up : StoragePoolStatus.NotOperational : StoragePoolStatus.Uninitialized;
+            StoragePoolStatus newStoragePoolStatus = masterStorageDomain != null ? masterStorageDomain.status == StorageDomainStatus.InActive ? StoragePoolStatus.Contend : masterStorageDomain.status == StorageDomainStatus.Active ? StoragePoolStatus.Up : StoragePoolStatus.NotOperational : StoragePoolStatus.Uninitialized;
 
             if (newStoragePoolStatus != StoragePool.status)
             {

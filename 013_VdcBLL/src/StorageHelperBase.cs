@@ -25,7 +25,7 @@ namespace VdcBLL
         /// <returns>True if succeeded</returns>
         public virtual bool ConnectStorageToDomainByStoragePoolId(storage_domains storageDomain, Guid storagePoolId)
         {
-            return RunForSingleConnectionInHost(storageDomain, storagePoolId, (int)VdcActionType.ConnectActiveStorageDomain);
+            return RunForSingleConnectionInHost(storageDomain, storagePoolId, (int)VdcActionType.AddStorageServerConnection);
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace VdcBLL
         /// <returns>True if succeeded</returns>
         public virtual bool DisconnectStorageFromDomainByStoragePoolId(storage_domains storageDomain, Guid storagePoolId)
         {
-            return RunForSingleConnectionInHost(storageDomain, storagePoolId, (int)VdcActionType.DisconnectActiveStorageDomain);
+            return RunForSingleConnectionInHost(storageDomain, storagePoolId, (int)VdcActionType.RemoveStorageServerConnection);
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace VdcBLL
         /// <returns>True if succeeded</returns>
         public virtual bool ConnectStorageToDomainByVdsId(storage_domains storageDomain, int vdsId)
         {
-            return RunConnectionStorageToDomain(storageDomain, vdsId, (int)VdcActionType.ConnectActiveStorageDomain);
+            return RunConnectionStorageToDomain(storageDomain, vdsId, (int)VdcActionType.AddStorageServerConnection);
         }
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace VdcBLL
         /// <returns>True if succeeded</returns>
         public virtual bool DisconnectStorageFromDomainByVdsId(storage_domains storageDomain, int vdsId)
         {
-            return RunConnectionStorageToDomain(storageDomain, vdsId, (int)VdcActionType.DisconnectActiveStorageDomain);
+            return RunConnectionStorageToDomain(storageDomain, vdsId, (int)VdcActionType.RemoveStorageServerConnection);
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace VdcBLL
         /// <returns>True if succeeded</returns>
         public virtual bool ConnectStorageToLunByVdsId(storage_domains storageDomain, int vdsId, LUNs lun)
         {
-            return RunConnectionStorageToDomain(storageDomain, vdsId, (int)VdcActionType.ConnectActiveStorageDomain, lun);
+            return RunConnectionStorageToDomain(storageDomain, vdsId, (int)VdcActionType.AddStorageServerConnection, lun);
         }
 
         /// <summary>
@@ -135,7 +135,7 @@ namespace VdcBLL
         /// <returns>True if succeeded</returns>
         public virtual bool DisconnectStorageFromLunByVdsId(storage_domains storageDomain, int vdsId, LUNs lun)
         {
-            return RunConnectionStorageToDomain(storageDomain, vdsId, (int)VdcActionType.DisconnectActiveStorageDomain, lun);
+            return RunConnectionStorageToDomain(storageDomain, vdsId, (int)VdcActionType.RemoveStorageServerConnection, lun);
         }
 
         /// <summary>

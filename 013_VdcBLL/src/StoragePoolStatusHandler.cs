@@ -32,7 +32,7 @@ namespace VdcBLL
             // A pool leaves monitoring only when it reports a status other than NonOperational; a
             // repeated NonOperational report falls through to the next branch and replaces the
             // timer.
-            if (_nonOperationalPools.ContainsKey(poolId) && status != StoragePoolStatus.NonOperational)
+            if (_nonOperationalPools.ContainsKey(poolId) && status != StoragePoolStatus.NotOperational)
             {
                 System.Timers.Timer timer = _nonOperationalPools[poolId];
                 if (timer!=null)
@@ -49,7 +49,7 @@ namespace VdcBLL
                     _nonOperationalPools.Remove(poolId);    
                 }
             }
-            else if (status == StoragePoolStatus.NonOperational)
+            else if (status == StoragePoolStatus.NotOperational)
             {
                 lock (_nonOperationalPools)
                 {
@@ -66,7 +66,7 @@ namespace VdcBLL
                             if (_nonOperationalPools.ContainsKey(poolId))
                             {
                                 storage_pool p = DbFacade.Instance.GetStoragePoolById(poolId);
-                                if (p != null && p.status == StoragePoolStatus.NonOperational)
+                                if (p != null && p.status == StoragePoolStatus.NotOperational)
                                 {
                                     NonOperationalPoolTreatment(p, timer);
                                 }
@@ -153,9 +153,9 @@ namespace VdcBLL
             List<storage_pool> pools = DbFacade.Instance.GetAllFromStoragePool();
             foreach (storage_pool spool in pools)
             {
-                if (spool.status == StoragePoolStatus.NonOperational)
+                if (spool.status == StoragePoolStatus.NotOperational)
                 {
-                    PoolStatusChanged(spool.id, StoragePoolStatus.NonOperational);
+                    PoolStatusChanged(spool.id, StoragePoolStatus.NotOperational);
                 }
             }
         }

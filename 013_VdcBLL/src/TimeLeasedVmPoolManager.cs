@@ -193,7 +193,7 @@ namespace VdcBLL
                     // second attach.
                     if (DbFacade.Instance.GetVmPoolTagsByVmPoolIdAndAdElementId(map.vm_pool_id, map.id).Count == 0)
                     {
-                        cb = CommandsFactory.CreateCommand(VdcActionType.AttachUserToVmFromPoolAndRunSysPrep,
+                        cb = CommandsFactory.CreateCommand(VdcActionType.AttachUserToVmFromPoolAndRun,
                             new VmPoolUserParameters(map.vm_pool_id, new VdcUser(map.id, string.Empty, string.Empty), true) { ShouldBeLogged = true });
                     }
                 }
@@ -209,7 +209,7 @@ namespace VdcBLL
                             ad_groups group = retValue.ReturnValue as ad_groups;
                             if (group != null)
                             {
-                                cb = CommandsFactory.CreateCommand(VdcActionType.AttachAdGroupToVmFromPoolAndRunSysPrep,
+                                cb = CommandsFactory.CreateCommand(VdcActionType.AttachVmPoolToAdGroup,
                                     new VmPoolToAdGroupParameters(map.vm_pool_id, group, true) { ShouldBeLogged = true });
                             }
                         }

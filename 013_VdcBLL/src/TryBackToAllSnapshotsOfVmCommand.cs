@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 
-using VdcBLL.Job;
 using VdcCommon.VdcAction;
 using VdcDAL;
 using VdcDAL.DbBroker;
@@ -102,9 +101,9 @@ namespace VdcBLL
                     case CommandActionState.EXECUTE:
                         {
                             if (!Succeeded)
-                                return AuditLogType.USER_FAILED_TRY_BACK_VM_TO_SNAPSHOT;
+                                return AuditLogType.USER_FAILED_TRY_BACK_TO_SNAPSHOT;
                             else
-                                return AuditLogType.USER_TRY_BACK_VM_TO_SNAPSHOT;
+                                return AuditLogType.USER_TRY_BACK_TO_SNAPSHOT;
                         }
                     // END_SUCCESS reports either completion or failure depending on Succeeded; any
                     // other state is reported as a failed completion.

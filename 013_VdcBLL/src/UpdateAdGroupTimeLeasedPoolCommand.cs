@@ -32,9 +32,9 @@ namespace VdcBLL
             {
                 if (!Succeeded)
                 {
-                    return VdcDAL.AuditLogType.USER_UPDATE_AD_GROUP_FROM_TIME_LEASED_VM_POOL_FAILURE;
+                    return VdcDAL.AuditLogType.USER_UPDATE_AD_GROUP_TO_TIME_LEASED_POOL_FAILED;
                 }
-                return VdcDAL.AuditLogType.USER_UPDATE_AD_GROUP_FROM_TIME_LEASED_VM_POOL;
+                return VdcDAL.AuditLogType.USER_UPDATE_AD_GROUP_TO_TIME_LEASED_POOL;
             }
         }
     }

@@ -5,7 +5,6 @@ using VdcDAL;
 using VdcDAL.DbBroker;
 using VdcDAL.DbBroker.AuditLogHandling;
 using VdcUtils;
-using VdcBLL.Attributes;
 
 namespace VdcBLL
 {

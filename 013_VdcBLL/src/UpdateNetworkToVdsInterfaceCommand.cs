@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VdcBLL.ClientWrapper;
 using VdcCommon.VDSCommands;
 using VdcCommon.VdcAction;
 using VdcDAL;
@@ -155,7 +154,7 @@ namespace VdcBLL
                 // _retVal is replaced here, so Succeeded reflects the capability refresh, not the
                 // EditNetwork result.
                 _retVal = Backend.Instance.ResourceManager.RunVdsCommand
-                   (VDSCommandType.RefreshCapabilities, new VdsIdAndVdsVDSCommandParametersBase(UpdateNetworkToVdsParameters.VdsId));
+                   (VDSCommandType.CollectVdsNetworkData, new VdsIdAndVdsVDSCommandParametersBase(UpdateNetworkToVdsParameters.VdsId));
                 if (_retVal.Succeeded)
                 {
                     // Set the network status on the cluster
@@ -199,7 +198,7 @@ namespace VdcBLL
                 try
                 {
                     Backend.Instance.ResourceManager.RunVdsCommand
-                        (VDSCommandType.RefreshCapabilities, new VdsIdAndVdsVDSCommandParametersBase(vdsId));
+                        (VDSCommandType.CollectVdsNetworkData, new VdsIdAndVdsVDSCommandParametersBase(vdsId));
                 }
                 catch { }
             }

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
+using VdcDAL.DbBroker;
 using VdcCommon.VdcAction;
 using VdcDAL;
 using VdcCommon.VDSCommands;
-using VdcBLL.CommandsFactory;
 
 
 namespace VdcBLL
@@ -40,7 +40,7 @@ namespace VdcBLL
             _storageDomainNameChanged = oldStorageDomain.storage_name != StorageDomain.storage_name;
             // A rename in a pool has to be pushed to the storage through the SPM, so it is refused
             // when no host can take the SPM role.
-            if (returnValue && _storageDomainNameChanged && StoragePool != null && !(bool)Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.IsSpmRolePossible, new IrsBaseVDSCommandParameters(StoragePool.id)).ReturnValue)
+            if (returnValue && _storageDomainNameChanged && StoragePool != null && !(bool)Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.IsValid, new IrsBaseVDSCommandParameters(StoragePool.id)).ReturnValue)
             {
                 ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_STORAGE_DOMAIN_SPM_NONRESPONSIVE.ToString());
                 returnValue = false;

@@ -1,6 +1,5 @@
 using VdcDAL;
 using VdcDAL.DbBroker;
-using VdcBLL.Commands;
 using VdcCommon.VdcAction;
 
 namespace VdcBLL

@@ -5,8 +5,6 @@ using VdcCommon.VdcAction;
 using VdcDAL;
 using VdcDAL.DbBroker;
 using VdcCommon.VDSCommands;
-using VdcBLL.Resource.Manager;
-using VdcBLL.Connectivity;
 using VdcCommon.VdcQueries;
 using VdcUtils;
 
@@ -149,7 +147,7 @@ namespace VdcBLL
 
             if (UpdateVdsParameters.InstallVds)
             {
-                Backend.Instance.RunMultipleActions(VdcActionType.InstallVdsInternal,
+                Backend.Instance.RunMultipleActions(VdcActionType.InstallVds,
                     new List<VdcActionParametersBase>()
                     {
                         new InstallVdsParameters(VdsId, UpdateVdsParameters.RootPassword)
@@ -187,9 +185,9 @@ namespace VdcBLL
             {
                 if (!Succeeded)
                 {
-                    return AuditLogType.USER_FAILED_TO_UPDATE_VDS;
+                    return AuditLogType.USER_FAILED_UPDATE_VDS;
                 }
-                return AuditLogType.USER_UPDATED_VDS;
+                return AuditLogType.USER_UPDATE_VDS;
             }
         }
 

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
-using VdcBLL.DataClasses;
-using VdcBLL.Interfaces;
 using VdcCommon.Interfaces;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcDAL.DbBroker;
 using VdcDAL.DbBroker.AuditLogHandling;
-using VdcDAL.Interfaces;
 
 namespace VdcBLL
 {
@@ -47,11 +44,11 @@ namespace VdcBLL
                     VdsActionParameters parameter = new VdsActionParameters(vds.vds_id);
                     if (oldVDSGroup.storage_pool_id != null)
                     {
-                        Backend.Instance.RunAction(VdcActionType.RemoteviewerInfoUnBind, parameter);
+                        Backend.Instance.RunAction(VdcActionType.RemoveVdsSpmId, parameter);
                     }
                     if (VdsGroup.storage_pool_id != null)
                     {
-                        Backend.Instance.RunAction(VdcActionType.RemoteviewerInfoBind, parameter);
+                        Backend.Instance.RunAction(VdcActionType.AddVdsSpmId, parameter);
                     }
                 }
             }

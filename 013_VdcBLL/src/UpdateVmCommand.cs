@@ -1,16 +1,9 @@
 using System;
-using VdcBLL.VmHandling;
 using VdcCommon.VdcAction;
 using VdcCommon.VDSCommands;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcDAL.DbBroker;
-using VdcBLL.Providers;
-using VdcCommon.Interface.SB.Model.v1;
-using VdcCommon.Interface.SB.Model.v2;
-using VdcCommon.Interface.FailOvered.Handlers;
-using VdcCommon.Interface.Quota;
-using VdcCommon.Interface.Cinder;
 using VdcUtils;
 using VdcCommon;
 using System.Collections.Generic;
@@ -62,7 +55,7 @@ namespace VdcBLL
 
                     // Refresh the vm in vdsm   
                     if ((bool)Backend.Instance.ResourceManager.RunVdsCommand(
-                        VDSCommandType.Cluster_Heartbeat_GE_36,
+                        VDSCommandType.IsValid,
                         new IrsBaseVDSCommandParameters(Vm.storage_pool_id)).ReturnValue)
                     {
                         UpdateVmInSpm(Vm.storage_pool_id, new List<VM>(){Vm});

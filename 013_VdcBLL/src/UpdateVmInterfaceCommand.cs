@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Transactions;
 
-using VdcBLL.Interfaces;
 
 using VdcCommon.VdcAction;
 using VdcDAL;
@@ -97,7 +96,7 @@ namespace VdcBLL
             // The interface being updated is skipped, so only its new type is counted, once.
             vmInterfaces.ForEach(a => { if (a.type != null && a.id != AddVmInterfaceParameters.Interface.id) vmInterfacesWeights += a.type.Value != (int)VmInterfaceType.rtl8139_pv ? 1 : 2; });
 
-            if (vmInterfacesWeights > VdcBLL.NetworkUtils.MaxVmInterfaces)
+            if (vmInterfacesWeights > NetworkUtils.MaxVmInterfaces)
             {
                 ReturnValue.CanDoActionMessages.Add(VdcBllMessages.VM_CANNOT_ADD_MAX_NUM_OF_NICS.ToString());
                 return false;

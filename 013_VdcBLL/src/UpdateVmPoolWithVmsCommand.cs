@@ -57,7 +57,7 @@ namespace VdcBLL
             {
                 if (!AddVmsSucceded)
                 {
-                    return AuditLogType.USER_UPDATE_VM_POOL_WITH_VMS_FAILURE;
+                    return AuditLogType.USER_UPDATE_VM_POOL_WITH_VMS_FAILED;
                 }
                 return AuditLogType.USER_UPDATE_VM_POOL_WITH_VMS;
             }

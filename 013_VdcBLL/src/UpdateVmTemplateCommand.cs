@@ -4,8 +4,6 @@ using VdcCommon.VdcAction;
 using VdcDAL.DbBroker;
 using VdcCommon.VDSCommands;
 using VdcCommon.Errors;
-using VdcBLL.Interface;
-using VdcBLL.Validators;
 using VdcCommon;
 
 namespace VdcBLL

@@ -7,7 +7,6 @@ using VdcDAL;
 using VdcCommon.Interfaces;
 using VdcCommon.VdcQueries;
 using VdcDAL.AdBroker;
-using VdcCommon.VdcExceptions;
 using VdcDAL.DbBroker;
 using VdcDAL.DbBroker.AuditLogHandling;
 using VdcCommon.Users;
@@ -84,12 +83,12 @@ namespace VdcBLL
             DbUser user = DbFacade.Instance.GetUserByUserId(vdcUser.UserId);
             if (user == null)
             {
-                AdUser adUser = (AdUser)ADFactory.Instance.RunAdAction(AdActionType.SearchById, new AdSearchByIdParameters(sessionId, vdcUser.DomainControler, vdcUser.UserId)).ReturnValue;
+                AdUser adUser = (AdUser)ADFactory.Instance.RunAdAction(AdActionType.GetAdUserByUserId, new AdSearchByIdParameters(sessionId, vdcUser.DomainControler, vdcUser.UserId)).ReturnValue;
                 if (adUser == null)
                 {
                     throw new VdcBLLException(VdcBllErrors.ENTITY_NOT_FOUND);
                 }
-                user = AddDbUser(adUser, VdcRole.NonePermitted, useSelfPermission, sessionId);
+                user = AddDbUser(adUser, VdcRole.None, useSelfPermission, sessionId);
             }
 
             return user;
@@ -119,7 +118,7 @@ namespace VdcBLL
         internal static void RemoveDefaultUserTag(Guid adUserId)
         {
             List<tags> tagsList = DbFacade.Instance.GetTagsByAdElementId(adUserId.ToString());
-            tags defaultTag = tagsList.FirstOrDefault(t => t.type == TagsType.User);
+            tags defaultTag = tagsList.FirstOrDefault(t => t.type == TagsType.AdElementTag);
             if (defaultTag != null)
             {
                 DbFacade.Instance.RemoveTag(defaultTag.tag_id);
@@ -136,7 +135,7 @@ namespace VdcBLL
             newTag.IsReadonly = false;
             // A parent_id of -1 makes the user tag a top-level tag.
             newTag.parent_id = -1;
-            newTag.type = TagsType.User;
+            newTag.type = TagsType.AdElementTag;
 
             Guid userRoleId = new Guid("00000000-0000-0000-0001-000000000003");
 
@@ -147,7 +146,7 @@ namespace VdcBLL
             permissionOp.ShouldBeLogged = false;
             // ParentCommand doubles as the action that is run, so the self-permission path is
             // chosen here by the caller's flag.
-            permissionOp.ParentCommand = useSelfPermission ? VdcActionType.AddUserSelfPermissionToSystem : VdcActionType.AddUserPermissionToSystem;
+            permissionOp.ParentCommand = useSelfPermission ? VdcActionType.AddSelfPermission : VdcActionType.AddPermission;
 
             TagsOperationParameters tagParam = new TagsOperationParameters(newTag);
             tagParam.ShouldBeLogged = false;
@@ -184,7 +183,7 @@ namespace VdcBLL
                 List<permissions> perms = DbFacade.Instance.GetPermissionsByAdElementId(adElementId);
                 foreach (permissions p in perms)
                 {
-                    Backend.Instance.RunAction(VdcActionType.RemoveUserPermission, new PermissionsOperationsParametes(p));
+                    Backend.Instance.RunAction(VdcActionType.RemovePermission, new PermissionsOperationsParametes(p));
                 }
             }
         }

@@ -6,7 +6,6 @@ using VdcCommon;
 using VdcCommon.Interfaces;
 using VdcCommon.Users;
 using VdcCommon.VdcAction;
-using VdcCommon.VdcExceptions;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcDAL.AdBroker;
@@ -34,7 +33,7 @@ namespace VdcBLL
         {
             isLocalBackend = false;
             isAdmin = false;
-            AdReturnValueBase ret = ADFactory.Instance.RunAdAction(AdActionType.Auth, new AdUserPasswordBaseParameters(LoginUserParametersData.SessionId, Domain, LoginUserParametersData.UserName, UserPassword));
+            AdReturnValueBase ret = ADFactory.Instance.RunAdAction(AdActionType.AuthenticateUser, new AdUserPasswordBaseParameters(LoginUserParametersData.SessionId, Domain, LoginUserParametersData.UserName, UserPassword));
             adUser = (AdUser)ret.ReturnValue;
             return ret.Succeeded;
         }
@@ -134,7 +133,7 @@ namespace VdcBLL
             {
                 //try to login using user name and password
                 domain = domain != string.Empty ? domain : Domain;
-                AdReturnValueBase ret = ADFactory.Instance.RunAdAction(AdActionType.Auth, new AdUserPasswordBaseParameters(LoginUserParametersData.SessionId, domain, LoginUserParametersData.UserName, UserPassword));
+                AdReturnValueBase ret = ADFactory.Instance.RunAdAction(AdActionType.AuthenticateUser, new AdUserPasswordBaseParameters(LoginUserParametersData.SessionId, domain, LoginUserParametersData.UserName, UserPassword));
                 adUser = (AdUser)ret.ReturnValue;
                 ok = ret.Succeeded;
             }
@@ -175,16 +174,16 @@ namespace VdcBLL
         {
             // Looks the user up again only to tell an expired password apart from any other
             // failure.
-            AdUser user = ADFactory.Instance.RunAdAction(AdActionType.SearchByUserName, new AdSearchByUserNameParameters(LoginUserParametersData.SessionId, Domain, LoginUserParametersData.UserName)).ReturnValue as AdUser;
+            AdUser user = ADFactory.Instance.RunAdAction(AdActionType.GetAdUserByUserName, new AdSearchByUserNameParameters(LoginUserParametersData.SessionId, Domain, LoginUserParametersData.UserName)).ReturnValue as AdUser;
             if (user != null && user.PasswordExpired)
             {
                 ReturnValue.CanDoActionMessages.Add(VdcBllMessages.AD_USER_PASSWORD_EXPIRED.ToString());
-                ((VdcLoginReturnValueBase)ReturnValue).LoginResult = LoginResult.CANT_LOGIN_WITH_EXPIRED_PASSWORD;
+                ((VdcLoginReturnValueBase)ReturnValue).LoginResult = LoginResult.PasswordExpired;
             }
             else
             {
                 ReturnValue.CanDoActionMessages.Add(VdcBllMessages.USER_FAILED_TO_AUTHENTICATE.ToString());
-                ((VdcLoginReturnValueBase)ReturnValue).LoginResult = LoginResult.CANT_DO_LOGIN;
+                ((VdcLoginReturnValueBase)ReturnValue).LoginResult = LoginResult.CantAuthenticate;
             }
             // Logs the first message, which is the one added just above only when no earlier
             // message was queued.
@@ -251,7 +250,7 @@ namespace VdcBLL
         {
             HandleUserSession(_adUser);            
             ActionReturnValue = CurrentUser;
-            ((VdcLoginReturnValueBase)ReturnValue).LoginResult = LoginResult.SUCCESS;
+            ((VdcLoginReturnValueBase)ReturnValue).LoginResult = LoginResult.Autheticated;
             Succeeded = true;
         }
 
@@ -267,15 +266,15 @@ namespace VdcBLL
                 if (LicenseManager.LicenseManager.Instance == null || LicenseManager.LicenseManager.Instance.LicenseSettings == null)
                 {
                     QLogger.Instance.Error("User Login: License manager illegal");
-                    ReturnValue.CanDoActionMessages.Add(VdcBllMessages.LICENSE_MANAGER_ILLEGAL.ToString());
-                    ((VdcLoginReturnValueBase)ReturnValue).LoginResult = LoginResult.CANT_DO_LOGIN;
+                    ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ERROR_LICENSE_ILLEGAL.ToString());
+                    ((VdcLoginReturnValueBase)ReturnValue).LoginResult = LoginResult.CantAuthenticate;
                     return false;
                 }
                 if (LicenseManager.LicenseManager.Instance.LicenseSettings.IsInNoLicenseState)
                 {
                     QLogger.Instance.Error("Licence Manager is in 'No-License' state");
-                    ReturnValue.CanDoActionMessages.Add(VdcBllMessages.NO_LICENSE_EXIST.ToString());
-                    ((VdcLoginReturnValueBase)ReturnValue).LoginResult = LoginResult.CANT_DO_LOGIN;
+                    ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ERROR_LICENSE_NO_LICENSE.ToString());
+                    ((VdcLoginReturnValueBase)ReturnValue).LoginResult = LoginResult.CantAuthenticate;
                     return false;
                 }
                 
@@ -283,7 +282,7 @@ namespace VdcBLL
                 bool validDomain = false;
                 // Domain is a comma-separated config list, matched case-insensitively after
                 // trimming. For example, " Corp,lab" accepts "corp" and "LAB".
-                string[] supportedDomains = VdcUtils.Config.GetValue<string>(VdcUtils.ConfigValues.Domain).Split(',');
+                string[] supportedDomains = VdcUtils.Config.GetValue<string>(VdcUtils.ConfigValues.DomainName).Split(',');
                 foreach (string sdomain in supportedDomains)
                 {
                     if (sdomain.ToLower().Trim() == Domain.ToLower())
@@ -335,7 +334,7 @@ namespace VdcBLL
                         permissions permission = new permissions() { ad_element_id = _adUser.UserId, role_id = _adminUserRoleId };
                         VdcUser user = new VdcUser(_adUser.UserId, _adUser.UserName, _adUser.DomainControler);
                         PermissionsOperationsParametes cmd = new PermissionsOperationsParametes(permission, user) { SessionId = Parameters.SessionId };
-                        updateRet = Backend.Instance.RunAction(VdcActionType.AddUserSelfPermissionToSystem, cmd);
+                        updateRet = Backend.Instance.RunAction(VdcActionType.AddSelfPermission, cmd);
                         returnValue =(updateRet!=null && updateRet.Succeeded && IsUserAutorizedToRunAction()); 
                     }
                     else

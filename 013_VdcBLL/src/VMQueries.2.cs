@@ -1,17 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VdcBLL.DataClasses;
-using VdcBLL.Interfaces;
-using VdcBLL.StorageDBUtils;
 using VdcCommon.VdcQueries;
-using VdcCore;
 using VdcDAL;
 using VdcDAL.DbBroker;
-using VdcDAL.DbBroker.UserPortal;
 using VdcUtils;
 using System.Data;
-using VdcDAL.DbBroker.SearchEngine;
 using VdcCommon;
 using VdcCommon.VDSCommands;
 using VdcCommon.Interfaces;
@@ -95,7 +89,7 @@ namespace VdcBLL
 
             // Runs even when value is already null, so a missing Desktop also logs this second
             // warning.
-            if (!(value is VmCandidateInfo) && CandidateInfoParameters.CandidateType == ImportCandidateTypeEnum.Desktop)
+            if (!(value is VmCandidateInfo) && CandidateInfoParameters.CandidateType == ImportCandidateTypeEnum.VM)
             {
                 string warningMessage =
                     "GetCandidateInfoQuery: Info was request for a Desktop, but a non-Desktop identifier was supplied.";
@@ -106,7 +100,7 @@ namespace VdcBLL
 
             // A null value with Type set to Template also logs this warning. For any other
             // candidate type, both type checks are skipped.
-            if (!(value is TemplateCandidateInfo) && CandidateInfoParameters.CandidateType == ImportCandidateTypeEnum.Template)
+            if (!(value is TemplateCandidateInfo) && CandidateInfoParameters.CandidateType == ImportCandidateTypeEnum.TEMPLATE)
             {
                 string warningMessage =
                     "GetCandidateInfoQuery: Info was requested for a Template, but a non-Template identifier was supplied.";
@@ -276,7 +270,7 @@ namespace VdcBLL
             vms.Reverse();
 
             // returning only the top Config 
-            QueryReturnValue.ReturnValue = vms.GetRange(0, Math.Min(vms.Count, Config.GetValue<int>(ConfigValues.TopListSize)));
+            QueryReturnValue.ReturnValue = vms.GetRange(0, Math.Min(vms.Count, Config.GetValue<int>(ConfigValues.NumberOfVmsForTopSizeVms)));
         }
     }
 

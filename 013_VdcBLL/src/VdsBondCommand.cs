@@ -1,6 +1,6 @@
 using System.Collections.Generic;
+using VdcCommon.Interfaces;
 using System.Linq;
-using VdcBLL.ClientWrapper;
 using VdcCommon.VDSCommands;
 using VdcCommon.VdcAction;
 using VdcDAL;
@@ -105,13 +105,13 @@ namespace VdcBLL
                 AddBondParameters.BootProtocol);
 
             VDSReturnValue retVal = Backend.Instance.ResourceManager.RunVdsCommand(
-                            VDSCommandType.CreateBond, vdsmParameters);
+                            VDSCommandType.AddNetwork, vdsmParameters);
             // The bond is counted as added only if both the create and the capability refresh
             // succeed.
             if (retVal.Succeeded)
             {
                 retVal = Backend.Instance.ResourceManager.RunVdsCommand
-                   (VDSCommandType.RefreshCapabilities, new VdsIdAndVdsVDSCommandParametersBase(AddBondParameters.VdsId));
+                   (VDSCommandType.CollectVdsNetworkData, new VdsIdAndVdsVDSCommandParametersBase(AddBondParameters.VdsId));
                 if (retVal.Succeeded)
                 {
                     // Cluster status is updated only after the refresh succeeds.
@@ -288,7 +288,7 @@ namespace VdcBLL
             if (retVal.Succeeded)
             {
                 retVal = Backend.Instance.ResourceManager.RunVdsCommand
-                    (VDSCommandType.RefreshCapabilities, new VdsIdAndVdsVDSCommandParametersBase(RemoveBondParameters.VdsId));
+                    (VDSCommandType.CollectVdsNetworkData, new VdsIdAndVdsVDSCommandParametersBase(RemoveBondParameters.VdsId));
                 if (retVal.Succeeded)
                 {
                     Succeeded = true;

@@ -24,7 +24,7 @@ namespace VdcBLL
         {
             // Configuration decides between a pooled, dynamic resource manager and one that is
             // created for this frontend alone.
-            if (Config.GetValue<bool>(ConfigValues.VdsBrokerAcquireFromPool))
+            if (Config.GetValue<bool>(ConfigValues.UseVdsBrokerInProc))
             {
                 _resourceManager = VdsBrokerFactory.GetDynamicResourceManager(listener);
             }

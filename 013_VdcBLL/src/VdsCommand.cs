@@ -8,8 +8,6 @@ using VdcCommon.VdcAction;
 using VdcDAL.DbBroker.AuditLogHandling;
 using System.Threading;
 using VdcCommon;
-using VdcCommon.Search;
-using VdcBLL.Resource.Manager;
 using VdcCommon.VdcQueries;
 using VdcCommon;
 using System.Text.RegularExpressions;
@@ -95,7 +93,7 @@ namespace VdcBLL
             // management is on.
             if (vdsStatic.pm_enabled)
             {
-                Backend.Instance.RunQuery(VdcQueryType.GetVdsStatus, new VdsIdParametersBase(vdsStatic.vds_id));
+                Backend.Instance.RunQuery(VdcQueryType.GetVdsFenceStatus, new VdsIdParametersBase(vdsStatic.vds_id));
             }
         }
 
@@ -130,7 +128,7 @@ namespace VdcBLL
                     ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_POWER_MANAGEMENT_TYPE_CANNOT_BE_EMPTY.ToString());
                     returnValue = false;
                 }
-                else if (!Regex.IsMatch(Config.GetValue<string>(ConfigValues.SupportedVdsFenceTypes, clsuterCompatibilityVersion),
+                else if (!Regex.IsMatch(Config.GetValue<string>(ConfigValues.VdsFenceType, clsuterCompatibilityVersion),
                     string.Format("(,|^){0}(,|$)", vdsStatic.pm_type)))
                 {
                     ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_POWER_MANAGEMENT_TYPE_INVALID.ToString());

@@ -1,5 +1,4 @@
 using System;
-using VdcBLL.Interface;
 using VdcCommon;
 using VdcCommon.VdcAction;
 using VdcDAL;

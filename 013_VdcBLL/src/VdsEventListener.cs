@@ -31,7 +31,7 @@ namespace VdcBLL
 
         public void StorageDomainNotOperational(Guid storageDomainId, Guid storagePoolId)
         {
-            Backend.Instance.RunAction(VdcActionType.ProcessDownStorage, new StorageDomainPoolParametersBase(storageDomainId, storagePoolId));
+            Backend.Instance.RunAction(VdcActionType.HandleFailedStorageDomain, new StorageDomainPoolParametersBase(storageDomainId, storagePoolId));
         }
 
         public void MasterDomainNotOperational(Guid storageDomainId, Guid storagePoolId)
@@ -60,7 +60,7 @@ namespace VdcBLL
             ThreadPool.QueueUserWorkItem(delegate // fencing will query the power client so we can't wait
             {
                 QLogger.Instance.Debug("ResourceManager::vdsNotResponding entered");
-                Backend.Instance.RunAction(VdcActionType.FenceVds, new FenceVdsActionParameters(vds.vds_id, FenceActionType.Restart));
+                Backend.Instance.RunAction(VdcActionType.RestartVds, new FenceVdsActionParameters(vds.vds_id, FenceActionType.Restart));
             });
         }
 
@@ -70,7 +70,7 @@ namespace VdcBLL
         public void VdsUpEvent(int vdsId)
         {
             // setVdsStatus every time a Vds gets up
-            if (Backend.Instance.RunAction(VdcActionType.SetVdsStatus, new StoragePoolParametersBase(Guid.Empty) { VdsId = vdsId }).Succeeded)
+            if (Backend.Instance.RunAction(VdcActionType.InitVdsOnUp, new StoragePoolParametersBase(Guid.Empty) { VdsId = vdsId }).Succeeded)
             {
                 // Failback, reboot and resume run off the callback thread; any exception is only
                 // logged, so a failure here does not undo the status already set.
@@ -93,14 +93,14 @@ namespace VdcBLL
                             {
                                 // Only the first dedicated vm is used, relying on at most one vm
                                 // being dedicated to a host.
-                                Backend.Instance.RunAction(VdcActionType.RebootVm, new RunVmParams(vms[0].vm_guid, vdsId));
+                                Backend.Instance.RunAction(VdcActionType.RunVm, new RunVmParams(vms[0].vm_guid, vdsId));
                             }
                             else
                             {
                                 //we must wait here for a bit while the service will reconnect to the power client and add the new cpu info
                                 //to the UM1 Service and only then it'll be able to find a matching cpu and resume this VM. otherwise it will fail
                                 Thread.Sleep(10000);
-                                Backend.Instance.RunAction(VdcActionType.ResumeVm, new RunVmParams(vms[0].vm_guid, vdsId));
+                                Backend.Instance.RunAction(VdcActionType.RunVm, new RunVmParams(vms[0].vm_guid, vdsId));
                             }
                         }
                     }
@@ -130,7 +130,7 @@ namespace VdcBLL
 
         public void ProcessOnCpuFlagsChange(int vdsId)
         {
-            Backend.Instance.RunAction(VdcActionType.ClearVdsMigrationDestinationCache, new VdsActionParameters(vdsId));
+            Backend.Instance.RunAction(VdcActionType.HandleVdsCpuFlagsOrClusterChanged, new VdsActionParameters(vdsId));
             Backend.Instance.RunAction(VdcActionType.VdsRefreshHostDevices, new VdsActionParameters(vdsId));
         }
 
@@ -183,7 +183,7 @@ namespace VdcBLL
 
         public void VdsFenced(int vdsId, bool succeeded)
         {
-            Backend.Instance.RunAction(VdcActionType.FenceVdsResultTreatment, new FenceVdsResultTreatmentParameters(vdsId, succeeded));
+            Backend.Instance.RunAction(VdcActionType.FencingResultTreatment, new FenceVdsResultTreatmentParameters(vdsId, succeeded));
         }
 
         public void StoragePoolStatusChange(Guid storagePoolId, StoragePoolStatus status, AuditLogType auditLogType, VdcCommon.Errors.VdcBllErrors error)

@@ -1,11 +1,8 @@
-using VdcBLL.DataClasses;
-using VdcBLL.Interfaces;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcDAL.DbBroker;
 using VdcDAL.DbBroker.AuditLogHandling;
-using VdcDAL.Interfaces;
 using VdcUtils;
 using System.Transactions;
 

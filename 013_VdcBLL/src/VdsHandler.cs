@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using VdcUtils;
-using VdcBLL.Converter;
 
 using VdcDAL;
 using VdcDAL.DbBroker;
-using VdcBLL.Resource.Manager;
 using VdcCommon.VdcAction;
 
 namespace VdcBLL

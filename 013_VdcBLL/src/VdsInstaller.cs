@@ -35,7 +35,7 @@ namespace VdcBLL
         private readonly string _rootPassword;
 
         private readonly string _remoteBootstrapRunningScriptPath;
-        private readonly string _bootstrapRunningScript = Config.GetValue<string>(ConfigValues.BootstrapRunningScriptName);
+        private readonly string _bootstrapRunningScript = Config.GetValue<string>(ConfigValues.BootstrapInstallerFileName);
 
         /// <summary>
         /// Output is the dmidecode UUID followed by '_' and the lowest-sorted eth* MAC address;
@@ -112,7 +112,7 @@ namespace VdcBLL
             _bootStrapInitialCommand = _bootStrapInitialCommand.Replace("{RunFlag}", "False");
             _finishCommand = _finishCommand.Replace("{RunFlag}", "True");
 
-            _bootStrapInitialCommand = _bootStrapInitialCommand.Replace("{UseTELVATIXRepository}", string.Format("-u {0}", Config.GetValue<bool>(ConfigValues.UseTELVATIXRepository) ? "True" : "False"));
+            _bootStrapInitialCommand = _bootStrapInitialCommand.Replace("{UseTELVATIXRepository}", string.Format("-u {0}", Config.GetValue<bool>(ConfigValues.UseTELVATIXRepositoryRPMs) ? "True" : "False"));
             // Only the first command carries the -u repository option; the finish command gets an
             // empty string in its place.
             _finishCommand = _finishCommand.Replace("{UseTELVATIXRepository}", string.Empty);
@@ -138,7 +138,7 @@ namespace VdcBLL
             initialCommand = initialCommand.Replace("{URL2}", Config.GetValue<string>(ConfigValues.VDSProxyEntrypoint));
             initialCommand = initialCommand.Replace("{GUID}", _fileGuid.ToString());
             initialCommand = initialCommand.Replace("{server_SSL_enabled}", Config.GetValue<bool>(ConfigValues.SSLEnabled).ToString());
-            initialCommand = initialCommand.Replace("{OrganizationName}", HandleOrganizationNameString(Config.GetValue<string>(ConfigValues.VdsOrganizationName)));
+            initialCommand = initialCommand.Replace("{OrganizationName}", HandleOrganizationNameString(Config.GetValue<string>(ConfigValues.OrganizationName)));
             // Seconds precision, no zone suffix; the value is UTC.
             initialCommand = initialCommand.Replace("{utc_time}", DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss"));
             initialCommand = initialCommand.Replace("{management_port}", vds.port.ToString());
@@ -246,7 +246,7 @@ namespace VdcBLL
                     break;
                 case VdsInstallStages.UploadScript:
                     // Uploads the unrenamed local script to the GUID-suffixed remote path.
-                    _executionSucceded = _wrapper.UploadFile(Path.Combine(Config.GetValue<string>(ConfigValues.VdsInstalationFilesLocation), Config.GetValue<string>(ConfigValues.BootstrapRunningScriptName)), _remoteBootstrapRunningScriptPath);
+                    _executionSucceded = _wrapper.UploadFile(Path.Combine(Config.GetValue<string>(ConfigValues.VdsInstalationFilesLocation), Config.GetValue<string>(ConfigValues.BootstrapInstallerFileName)), _remoteBootstrapRunningScriptPath);
                     break;
                 case VdsInstallStages.RunScript:
                     QLogger.Instance.InfoFormat("Installation of {0}. Sending SSH Command {1}. (Stage: {2})", _serverName, _bootStrapInitialCommand, CurrentInstallStage);
@@ -256,16 +256,16 @@ namespace VdcBLL
                     {
                         // Backslash-separated local path, unlike the forward slashes used for the
                         // signed certificate path.
-                        string target = String.Format(@"{0}\{1}\{2}", Config.GetValue<string>(ConfigValues.CaDirectory1), _requestsDirectory, _certRequestFileName);
+                        string target = String.Format(@"{0}\{1}\{2}", Config.GetValue<string>(ConfigValues.CABaseDirectory), _requestsDirectory, _certRequestFileName);
                         _wrapper.DownloadFile(String.Format("{0}/{1}", _remoteDirectory, _certRequestFileName), target);
                         break;
                     }
                 case VdsInstallStages.SignCertificateRequest:
                     // Validity in days assumes 365-day years, e.g. 5 years gives 1825 days.
-                    _executionSucceded = _caWrapper.SignCertificateRequest(_certRequestFileName, Config.GetValue<int>(ConfigValues.CertificateExpirationInYears) * 365, _certFileNameLocal);
+                    _executionSucceded = _caWrapper.SignCertificateRequest(_certRequestFileName, Config.GetValue<int>(ConfigValues.VdsCertificateValidityInYears) * 365, _certFileNameLocal);
                     if (_executionSucceded)
                     {
-                        string src = String.Format(@"{0}\{1}\{2}", Config.GetValue<string>(ConfigValues.CaDirectory1), _requestsDirectory, _certRequestFileName);
+                        string src = String.Format(@"{0}\{1}\{2}", Config.GetValue<string>(ConfigValues.CABaseDirectory), _requestsDirectory, _certRequestFileName);
                         try
                         {
                             // Leftover request files are logged but do not fail the install.
@@ -283,11 +283,11 @@ namespace VdcBLL
 
                     break;
                 case VdsInstallStages.UploadSignedCertificate:
-                    string path = String.Format("{0}/{1}/{2}", Config.GetValue<string>(ConfigValues.CaDirectory1), _certificatesDirectory, _certFileNameLocal);
+                    string path = String.Format("{0}/{1}/{2}", Config.GetValue<string>(ConfigValues.CABaseDirectory), _certificatesDirectory, _certFileNameLocal);
                     _wrapper.UploadFile(path, String.Format("{0}/{1}", _remoteDirectory, _certFileName));
                     break;
                 case VdsInstallStages.UploadCA:
-                    string cerPath = Config.GetValue<string>(ConfigValues.CaCertificatePath);
+                    string cerPath = Config.GetValue<string>(ConfigValues.CACertificatePath);
                     _wrapper.UploadFile(cerPath, String.Format("{0}/{1}", _remoteDirectory, _caFileName));
                     break;
                 case VdsInstallStages.FinishCommand:

@@ -14,7 +14,7 @@ namespace VdcBLL
         {
             // The setting is in minutes; 5 becomes 300000 ms. The timer starts disabled until
             // EnableLoadBalancer(true) is called.
-            _timer = new Timer(Config.GetValue<int>(ConfigValues.LoadBalanceInMinutes) * 1000 * 60);
+            _timer = new Timer(Config.GetValue<int>(ConfigValues.VdsLoadBalancingeIntervalInMinutes) * 1000 * 60);
             _timer.Elapsed += new ElapsedEventHandler(PerformLoadBalancing);
         }
 

@@ -100,7 +100,7 @@ namespace VdcBLL
                 VmHandler.UpdateVmGuestAgentVersion(Vm);
                 // A PowerClient destination is skipped for a VM without guest tools unless running
                 // without tools is allowed by configuration.
-                if (destinationVds.vds_type == VDSType.PowerClient && !Config.GetValue<bool>(ConfigValues.PowerClientAllowRunningWithoutTools) && Vm != null && Vm.GuestAgentVersion == null)
+                if (destinationVds.vds_type == VDSType.PowerClient && !Config.GetValue<bool>(ConfigValues.PowerClientAllowRunningGuestsWithoutTools) && Vm != null && Vm.GuestAgentVersion == null)
                 {
                     QLogger.Instance.DebugFormat(
                         "VdcBLL.RunVmCommandBase.getVdsToRunOn - VM {0} has no tools - skipping power client check",
@@ -116,7 +116,7 @@ namespace VdcBLL
 
         private int GetAnyVdsToRunOn()
         {
-            return getVdsToRunOn(DbFacade.Instance.GetVdsByType(VDSType.VdsServer, VDSType.RHEV_H));
+            return getVdsToRunOn(DbFacade.Instance.GetVdsByType(new[] { VDSType.VDS, VDSType.oVirtNode }));
         }
 
         private bool CanRunOnDestinationVds(List<string> messages, bool isMigrate)
@@ -136,7 +136,7 @@ namespace VdcBLL
 
         private bool CanFindAnyVds(List<string> messages, bool isMigrate)
         {
-            return CanFindVdsToRun(messages, isMigrate, DbFacade.Instance.GetVdsByType(VDSType.VdsServer, VDSType.RHEV_H));
+            return CanFindVdsToRun(messages, isMigrate, DbFacade.Instance.GetVdsByType(new[] { VDSType.VDS, VDSType.oVirtNode }));
         }
 
         private bool CanFindVdsToRun(List<string> messages, bool isMigrate, IEnumerable<VDS> vdss)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using VdcDAL;
 using VdcDAL.DbBroker;
-using VdcBLL.Commands;
 using VdcCommon.VdcAction;
 
 namespace VdcBLL

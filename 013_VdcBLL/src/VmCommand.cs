@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VdcBLL.Interfaces;
 
 using VdcCommon.AsyncTasks;
 using VdcCommon.VDSCommands;
@@ -156,7 +155,7 @@ namespace VdcBLL
         protected bool RemoveVmInSpm(Guid storagePoolId, Guid vmID, Guid storageDomainId)
         {
             return Backend.Instance.ResourceManager.RunVdsCommand(
-                VDSCommandType.DestroyVM, new RemoveVMVDSCommandParameters(storagePoolId, vmID, storageDomainId)).Succeeded;
+                VDSCommandType.RemoveVM, new RemoveVMVDSCommandParameters(storagePoolId, vmID, storageDomainId)).Succeeded;
         }
 
         protected void RemoveVmStatic()
@@ -243,7 +242,7 @@ namespace VdcBLL
 
         protected virtual VdcActionType ChildActionType
         {
-            get { return VdcActionType.VmNull; }
+            get { return VdcActionType.Unknown; }
         }
 
         /// <summary>

@@ -57,7 +57,7 @@ namespace VdcBLL
                 // The storage pool must have its SPM up before priority and template images are
                 // checked; otherwise the check fails with a storage pool message.
                 bool isSPMUpAndReady = (bool)Backend.Instance.ResourceManager.RunVdsCommand(
-                                                VdcCommon.VDSCommands.VDSCommandType.IsSpmUp,
+                                                VdcCommon.VDSCommands.VDSCommandType.IsValid,
                                                 new VdcCommon.VDSCommands.IrsBaseVDSCommandParameters(storagePoolId)).ReturnValue;
 
                 if (isSPMUpAndReady)
@@ -139,7 +139,7 @@ namespace VdcBLL
         {
             Backend.Instance.ResourceManager.RunVdsCommand(
                 VdcCommon.VDSCommands.VDSCommandType.SetVmStatus,
-                new VdcCommon.VDSCommands.SetVmStatusVDSCommandParameters(vmId, VMStatus.Illegal));
+                new VdcCommon.VDSCommands.SetVmStatusVDSCommandParameters(vmId, VMStatus.ImageIllegal));
         }
 
         /// <summary>
@@ -208,14 +208,14 @@ namespace VdcBLL
                     // When a name occurs more than once in the list, the last matching entry wins.
                     foreach (string part in appList)
                     {
-                        if (part.Contains(Config.GetValue<string>(ConfigValues.GuestTools)))
+                        if (part.Contains(Config.GetValue<string>(ConfigValues.AgentAppName)))
                         {
-                            tmpGuestAgentVersion = GetApplicationVersion(part, Config.GetValue<string>(ConfigValues.GuestTools));
+                            tmpGuestAgentVersion = GetApplicationVersion(part, Config.GetValue<string>(ConfigValues.AgentAppName));
                         }
 
-                        if (part.Contains(Config.GetValue<string>(ConfigValues.SpiceAgent)))
+                        if (part.Contains(Config.GetValue<string>(ConfigValues.SpiceDriverNameInGuest)))
                         {
-                            tmpSpiceAgentVersion = GetApplicationVersion(part, Config.GetValue<string>(ConfigValues.SpiceAgent));
+                            tmpSpiceAgentVersion = GetApplicationVersion(part, Config.GetValue<string>(ConfigValues.SpiceDriverNameInGuest));
                         }
                     }
                 }

@@ -1,6 +1,5 @@
 #region
 
-using VdcBLL.Utils;
 using VdcCommon;
 using VdcCommon.VdcAction;
 using VdcCommon.VDSCommands;
@@ -26,7 +25,7 @@ namespace VdcBLL
         protected override void Perform()
         {
             Succeeded =
-                Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.LockVm, new VmLockVDSCommandParameters
+                Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.VmLock, new VmLockVDSCommandParameters
                                                                                           (VdsId,
                                                                                            Vm.vm_guid)).Succeeded;
         }

@@ -1,6 +1,5 @@
 #region
 
-using VdcBLL.Utils;
 using VdcCommon;
 using VdcCommon.VdcAction;
 using VdcCommon.VDSCommands;
@@ -29,7 +28,7 @@ namespace VdcBLL
         protected override void Perform()
         {
             // Succeeded simply reflects the host call. The command has no status check of its own.
-            Succeeded = Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.LogoffVm
+            Succeeded = Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.VmLogoff
                                                                        ,
                                                                        new VmLogoffVDSCommandParameters
                                                                            (VdsId, Vm.vm_guid, mForce)).Succeeded;

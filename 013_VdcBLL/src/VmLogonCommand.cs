@@ -1,6 +1,5 @@
 #region
 
-using VdcBLL.Utils;
 
 using VdcCommon.VDSCommands;
 using VdcDAL;
@@ -32,7 +31,7 @@ namespace VdcBLL
 
             // Succeeded simply reflects the host call; this command adds no validation of its own.
             Succeeded =
-                Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.LogonVm, new VmLogonVDSCommandParameters
+                Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.VmLogon, new VmLogonVDSCommandParameters
                                                                                            (VdsId,
                                                                                             Vm.vm_guid, domain,
                                                                                             UserName,

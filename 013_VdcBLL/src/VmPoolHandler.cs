@@ -34,7 +34,7 @@ namespace VdcBLL
                     List<DbUser> prevUsers = DbFacade.Instance.GetUsersByVmGuid(vmId);
                     foreach (DbUser user in prevUsers)
                     {
-                        Backend.Instance.RunAction(VdcActionType.RemoveVmPoolSimpleUserPermission,
+                        Backend.Instance.RunAction(VdcActionType.DetachUserFromVmFromPool,
                             new VmPoolSimpleUserParameters(mapVmToPool.vm_pool_id.Value, user.user_id));
                     }
                 }
@@ -45,7 +45,7 @@ namespace VdcBLL
             if (DbFacade.Instance.GetStatelessVmImageMapByVmId(vmId).Count > 0)
             {
                 QLogger.Instance.DebugFormat("VdcBll.VmPoolHandler.ProcessVmPoolOnStopVm - Deleting snapshot for stateless vm {0}", vmId);
-                Backend.Instance.RunAction(VdcActionType.DeleteVmStatelessImage, new VmOperationParameterBase(vmId));
+                Backend.Instance.RunAction(VdcActionType.RestoreStatelessVm, new VmOperationParameterBase(vmId));
             }
         }
     }

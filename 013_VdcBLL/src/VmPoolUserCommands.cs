@@ -277,7 +277,7 @@ namespace VdcBLL
             if (VmId == Guid.Empty)
             {
                 VdcUtils.QLogger.Instance.DebugFormat("No free Vms in pool. Cannot allocate for user {0} ", AdUserId);
-                throw new VdcBLLException(VdcBllErrors.NotFreeVmsInPool);
+                throw new VdcBLLException(VdcBllErrors.NO_FREE_VM_IN_POOL);
             }
 
             // create snaphots for the Vm
@@ -358,7 +358,7 @@ namespace VdcBLL
         {
             // Marks the snapshot as started by a run-from-pool, so the base uses this instead of
             // its default parent.
-            Parameters.ParentCommand = VdcActionType.RunVmFromPool;
+            Parameters.ParentCommand = VdcActionType.AttachUserToVmFromPoolAndRun;
             Vm = DbFacade.Instance.GetvmsBy_vm_guid(VmId);
             base.ExecuteCommand();
             // Internal snapshot tasks are promoted to the visible task list so callers can follow

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VdcBLL.Commands;
-using VdcBLL.Data;
-using VdcBLL.Search;
 using VdcCommon.VdcQueries;
 using VdcDAL.DbBroker;
 using VdcCommon.Interfaces;

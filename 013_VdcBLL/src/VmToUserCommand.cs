@@ -6,7 +6,6 @@ using VdcDAL.DbBroker;
 using VdcBackendUtils;
 using VdcCommon.Interfaces;
 using VdcCommon.VdcQueries;
-using VdcCommon.VdcExceptions;
 
 namespace VdcBLL
 {
@@ -104,7 +103,7 @@ namespace VdcBLL
             if (_isNewUser)
             {
                 Guid userRoleId = new Guid("00000000-0000-0000-0001-000000000001");
-                Backend.Instance.RunAction(VdcActionType.AddUserPermissionToSystem, new PermissionsOperationsParametes(new permissions() { ad_element_id = AttachUserToVmParameters.User.UserId, role_id = userRoleId }));
+                Backend.Instance.RunAction(VdcActionType.AddPermission, new PermissionsOperationsParametes(new permissions() { ad_element_id = AttachUserToVmParameters.User.UserId, role_id = userRoleId }));
             }
 
             // The attachment is stored as a tag-to-VM map row on the user's tag.
@@ -219,7 +218,7 @@ namespace VdcBLL
             foreach (permissions p in perms)
             {
                 //Log only once for the user
-                Backend.Instance.RunAction(VdcActionType.RemoveUserPermission, new PermissionsOperationsParametes(p) { ShouldBeLogged = false });
+                Backend.Instance.RunAction(VdcActionType.RemovePermission, new PermissionsOperationsParametes(p) { ShouldBeLogged = false });
             }
             DbFacade.Instance.RemoveDbUser(AdUserId);
             Succeeded = true;
@@ -260,7 +259,7 @@ namespace VdcBLL
             //make sure not to remove ourself
             if (CurrentUser.UserId == UserCommandParameters.AdElementId)
             {
-                ReturnValue.CanDoActionMessages.Add(VdcBllMessages.USER_CANNOT_REMOVE_SELF.ToString());
+                ReturnValue.CanDoActionMessages.Add(VdcBllMessages.USER_CANNOT_REMOVE_HIMSELF.ToString());
                 returnValue = false;
             }
             else

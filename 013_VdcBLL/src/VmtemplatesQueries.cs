@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VdcBLL.Commands;
-using VdcBLL.Common.Services;
-using VdcBLL.Interfaces;
-using VdcBLL.Search;
-using VdcBLL.Search.VmTemplates;
 using VdcCommon;
 using VdcCommon.Interfaces;
 using VdcCommon.VdcQueries;

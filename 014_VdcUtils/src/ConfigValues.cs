@@ -1334,6 +1334,31 @@ namespace VdcUtils
         VmPoolDefaultMaximumMaximumLeasePeriod,
 
         /// <summary>
+        /// When true the command line does not ask the service control manager whether the
+        /// backend service runs (a host without one).
+        /// </summary>
+        [DefaultValue(false), TypeConverter(typeof(bool))]
+        IsInCLITest,
+
+        /// <summary>
+        /// Seconds the management system may be unreachable before the statistics call it down.
+        /// </summary>
+        [DefaultValue(120), TypeConverter(typeof(int))]
+        MaxTimeForManagementSystemDownInSeconds,
+
+        /// <summary>
+        /// Memory in MB of a pool VM made with no template.
+        /// </summary>
+        [DefaultValue(256), TypeConverter(typeof(int))]
+        SysPrepWindowsXpDefaultMem,
+
+        /// <summary>
+        /// The version the public services give to clients that are not signed in.
+        /// </summary>
+        [DefaultValue("1.0.0.0"), TypeConverter(typeof(string))]
+        ApplicationUserVersion,
+
+        /// <summary>
         /// Read by RunVmCommandBase.cs.
         /// </summary>
         [DefaultValue(false), TypeConverter(typeof(bool))]

@@ -29,6 +29,15 @@ namespace VdcUtils
                 QLogger.Instance.Error("File: " + errorFileName + " not exists");
                 return;
             }
+            LoadMessages(errorFileName);
+        }
+
+        /// <summary>
+        /// Kept apart from the constructor so that a missing file never loads the resx reader's
+        /// assembly (which a PowerShell 7 host does not have).
+        /// </summary>
+        private void LoadMessages(string errorFileName)
+        {
             ResXResourceReader resxFile = new ResXResourceReader(errorFileName);
             foreach (System.Collections.DictionaryEntry entry in resxFile)
             {

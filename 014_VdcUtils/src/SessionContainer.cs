@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 
@@ -31,8 +32,27 @@ namespace VdcUtils
             }
         }
 
+        /// <summary>
+        /// The ASP.NET session of the current web request, or null outside one. Reached by
+        /// reflection, so that hosts without System.Web (PowerShell 7) never load it.
+        /// </summary>
+        static object CurrentWebSession
+        {
+            get
+            {
+                Type contextType = Type.GetType("System.Web.HttpContext, System.Web, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a", false);
+                object context = contextType == null ? null : contextType.GetProperty("Current").GetValue(null, null);
+                return context == null ? null : context.GetType().GetProperty("Session").GetValue(context, null);
+            }
+        }
+
         public object GetData(string key)
         {
+            object webSession = CurrentWebSession;
+            if (webSession != null)
+            {
+                return webSession.GetType().GetProperty("Item", new Type[] { typeof(string) }).GetValue(webSession, new object[] { key });
+            }
             return GetData(CurrentSessionId, key);
         }
 
@@ -52,6 +72,12 @@ namespace VdcUtils
 
         public void SetData(string key, object value)
         {
+            object webSession = CurrentWebSession;
+            if (webSession != null)
+            {
+                webSession.GetType().GetProperty("Item", new Type[] { typeof(string) }).SetValue(webSession, value, new object[] { key });
+                return;
+            }
             SetData(CurrentSessionId, key, value);
         }
 

@@ -64,7 +64,7 @@ namespace VdcService
                 brokerHost = new ServiceHost(typeof(ResourceManagerProxy));
                 brokerHost.Open();
 
-                AuditLogDirector.log(null, AuditLogType.SERVICE_OPEN);
+                AuditLogDirector.log(null, AuditLogType.VDC_START);
 
             }
             catch (Exception exception)
@@ -103,7 +103,7 @@ namespace VdcService
                 selfHost.Close();
                 brokerHost.Close();
                 QLogger.Instance.Info("TELVATIX Service stoped");
-                AuditLogDirector.log(null, AuditLogType.SERVICE_CLOSE);
+                AuditLogDirector.log(null, AuditLogType.VDC_STOP);
             }
             catch
             {

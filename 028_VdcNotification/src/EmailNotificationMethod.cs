@@ -19,21 +19,21 @@ namespace VdcNotification
             try
             {
                 _client = new SmtpClient();
-                _client.EnableSsl = Config.GetValue<bool>(ConfigValues.EmailEnableSsl);
-                _client.Host = Config.GetValue<string>(ConfigValues.EmailServerAddress);
-                _client.Port = Config.GetValue<int>(ConfigValues.EmailPort);
+                _client.EnableSsl = Config.GetValue<bool>(ConfigValues.ENMailEnableSsl);
+                _client.Host = Config.GetValue<string>(ConfigValues.ENMailHost);
+                _client.Port = Config.GetValue<int>(ConfigValues.ENMailPort);
                 _client.DeliveryMethod = SmtpDeliveryMethod.Network;
-                _client.UseDefaultCredentials = Config.GetValue<bool>(ConfigValues.EmailUseDefaultCredentials);
+                _client.UseDefaultCredentials = Config.GetValue<bool>(ConfigValues.ENMailUseDefaultCredentials);
                 // A non-empty domain selects domain credentials. Otherwise a non-empty password
                 // selects address and password, and with neither an empty NetworkCredential is
                 // used.
-                if (Config.GetValue<string>(ConfigValues.EmailDomain) != String.Empty)
+                if (Config.GetValue<string>(ConfigValues.ENMailDomain) != String.Empty)
                 {
-                    _client.Credentials = new NetworkCredential(Config.GetValue<string>(ConfigValues.EmailAddress), Config.GetValue<string>(ConfigValues.EmailPassword), Config.GetValue<string>(ConfigValues.EmailDomain));
+                    _client.Credentials = new NetworkCredential(Config.GetValue<string>(ConfigValues.ENMailUser), Config.GetValue<string>(ConfigValues.ENMailPassword), Config.GetValue<string>(ConfigValues.ENMailDomain));
                 }
                 else
                 {
-                    _client.Credentials = (Config.GetValue<string>(ConfigValues.EmailPassword) != String.Empty) ? new NetworkCredential(Config.GetValue<string>(ConfigValues.EmailAddress), Config.GetValue<string>(ConfigValues.EmailPassword)) : new NetworkCredential();
+                    _client.Credentials = (Config.GetValue<string>(ConfigValues.ENMailPassword) != String.Empty) ? new NetworkCredential(Config.GetValue<string>(ConfigValues.ENMailUser), Config.GetValue<string>(ConfigValues.ENMailPassword)) : new NetworkCredential();
                 }
             }
             catch (Exception ex)
@@ -59,10 +59,10 @@ namespace VdcNotification
             {
                 var mailMessage = new MailMessage
                 {
-                    From = new MailAddress(Config.GetValue<string>(ConfigValues.EmailAddress)),
+                    From = new MailAddress(Config.GetValue<string>(ConfigValues.ENMailUser)),
                     Subject = subject,
                     Body = body,
-                    IsBodyHtml = Config.GetValue<bool> (ConfigValues.EmailIsBodyHtml)
+                    IsBodyHtml = Config.GetValue<bool> (ConfigValues.ENMailIsBodyHtml)
                 };
                 // The subscriber's own address wins when set. A null or empty one falls back to
                 // the user's email.

@@ -23,7 +23,7 @@ namespace VdcNotification
                 EventNotificationMethods method_type = (EventNotificationMethods)method.method_type;
                 switch (method_type)
                 {
-                    case EventNotificationMethods.Email:
+                    case EventNotificationMethods.EMAIL:
                         {
                             // Dictionary.Add throws on a duplicate key, so the list must not hold
                             // the same method twice. Types other than Email are skipped without

@@ -25,7 +25,8 @@ namespace VdcCommon
         MultiLevelAdministration = 9,
         Storage = 10,
         EventNotification = 11,
-        ImportExport = 12
+        ImportExport = 12,
+        System,
     }
 
     /// <summary>

@@ -46,7 +46,7 @@ namespace SearchBackend
             {
                 if (!syntaxCheckers.ContainsKey(BackendSyntaxChecker))
                 {
-                    SyntaxChecker UICsyntaxChecker = new SyntaxChecker(Config.GetValue<int>(ConfigValues.MaxConnection), true);
+                    SyntaxChecker UICsyntaxChecker = new SyntaxChecker(Config.GetValue<int>(ConfigValues.SearchResultsLimit), true);
                     syntaxCheckers.Add(BackendSyntaxChecker, UICsyntaxChecker);
                 }
                 return syntaxCheckers[BackendSyntaxChecker];
@@ -59,7 +59,7 @@ namespace SearchBackend
             {
                 if (!syntaxCheckers.ContainsKey(BackendSyntaxChecker))
                 {
-                    SyntaxChecker UICsyntaxChecker = new SyntaxChecker(Config.GetValue<int>(ConfigValues.MaxConnection), false);
+                    SyntaxChecker UICsyntaxChecker = new SyntaxChecker(Config.GetValue<int>(ConfigValues.SearchResultsLimit), false);
                     syntaxCheckers.Add(BackendSyntaxChecker, UICsyntaxChecker);
                 }
                 return syntaxCheckers[BackendSyntaxChecker];

@@ -32,7 +32,9 @@ namespace VdcCommon.AsyncTasks
         aborting = 4,
 
         [EnumMember]
-        cleaning = 5
+        cleaning = 5,
+        [EnumMember]
+        failed_with_error,
     }
 
 

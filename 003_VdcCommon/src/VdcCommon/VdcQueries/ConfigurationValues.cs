@@ -33,7 +33,7 @@ namespace VdcCommon.VdcQueries
         HighUtilizationForEvenlyDistribute,
         RDPLoginWithFQN,
         SpiceUsbAutoShare,
-        ExportDefaultPath,
+        ExportVmDefaultPath,
         ImportDefaultPath,
         ComputerADPaths,
         PowerClientGUI,
@@ -66,5 +66,8 @@ namespace VdcCommon.VdcQueries
         VmPoolDefaultMaximumMaximumLeasePeriod,
         // members 013 (VdcBLL) uses, appended
         ApplicationUserVersion,
+        SpiceUsesSsl,
+        UseSecureConnectionWithServers,
+        SysPrepWindowsXpDefaultMem,
     }
 }

@@ -213,5 +213,7 @@ namespace VdcCommon.VdcQueries
         GetPermittedAdElements,
         GetPowerClientByClientInfo,
         GetTopLevelPermittedAdElements,
+        GetNetworkConfigStatus,
+        GetVdsBondingOptions,
     }
 }

@@ -312,7 +312,7 @@ namespace VdcBLL.SearchBackend
                     //try to parse the value
                     if( !DateTime.TryParse(value.Trim('\''), out recordedValue))
                     {
-                        recordedValue = DealWithDateEnum(value);
+                        recordedValue = DealWithDateEnum(value).Date;
                     }
 
                     if (relations == "=")
@@ -379,10 +379,10 @@ namespace VdcBLL.SearchBackend
                 DateEnumForSearch dateEnum = (DateEnumForSearch)Enum.ToObject(typeof(DateEnumForSearch), dateEnumNumber);
                 switch (dateEnum)
                 {
-                    case DateEnumForSearch.TODAY:
+                    case DateEnumForSearch.Today:
                         recordedValue = DateTime.Now;
                         break;
-                    case DateEnumForSearch.YESTERDAY:
+                    case DateEnumForSearch.Yesterday:
                         DateTime now = DateTime.Now;
                         recordedValue = now.AddDays(-1);
                         break;

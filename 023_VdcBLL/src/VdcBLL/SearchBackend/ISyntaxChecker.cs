@@ -25,6 +25,7 @@ namespace VdcBLL.SearchBackend{
         string generateQueryFromSyntaxContainer(SyntaxContainer syntax);
     }
 
+#if false // one copy is built: PagingType, SearchObjects, SyntaxObjectType and valueValidationFunction stand in 005_SearchBackend (Enums.cs, IConditionValueAutoCompleter.cs)
     /// <summary>
     /// Range and Offset are the two paging modes a generated query may use.
     /// </summary>
@@ -97,4 +98,5 @@ namespace VdcBLL.SearchBackend{
     /// </summary>
     public delegate bool valueValidationFunction(string field,string  value);
 
+#endif
 }

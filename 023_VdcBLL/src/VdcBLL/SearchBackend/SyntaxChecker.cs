@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using VdcUtils;
-using VdcBLL.DAL;
-using VdcBLL.Services;
-using VmTasks;
 using System.Text.RegularExpressions;
 
 namespace VdcBLL.SearchBackend
@@ -520,7 +517,7 @@ namespace VdcBLL.SearchBackend
                         }
                             pageStr += text;
                         syntax.addSyntaxObject(SyntaxObjectType.PAGE_VALUE, pageStr, lastHandledIndex, i + pageStr.Length);
-                        i = pageIndex + 1;
+                        i = pageIndex;
                         syntax.valid = true;
                         break;
 
@@ -918,7 +915,7 @@ namespace VdcBLL.SearchBackend
                 string crossRefQuery = string.Format("SELECT * FROM {0} WHERE ( {1} IN ({2})",
                     mSearchObjectAC.getRelatedTableNameWithOutTags(searchObjStr), mainObjectPK, sqlSelectBody);
 
-                sqlQuery = string.Format(Config.GetValue<string>(ConfigValues.SearchQueryTemplate), sortStatment, crossRefQuery, page);
+                sqlQuery = string.Format(Config.GetValue<string>(ConfigValues.DBSearchTemplate), sortStatment, crossRefQuery, page);
 
                 QLogger.Instance.DebugFormat("Search: {0}", sqlQuery);
             }
@@ -932,11 +929,11 @@ namespace VdcBLL.SearchBackend
             int page;
             if (!int.TryParse(pageNumber, out page))
                 page = 1;            
-            string pagingTypeCS = Config.GetValue<string>(ConfigValues.PagingType);
+            string pagingTypeCS = Config.GetValue<string>(ConfigValues.DBPagingType);
             if (Enum.IsDefined(typeof(PagingType), pagingTypeCS)) 
             {
                 PagingType type = (PagingType)Enum.Parse(typeof(PagingType), pagingTypeCS, true);
-                string logic = Config.GetValue<string>(ConfigValues.PagingLogic);
+                string logic = Config.GetValue<string>(ConfigValues.DBPagingSyntax);
 
                 switch (type)
                 {
@@ -944,7 +941,7 @@ namespace VdcBLL.SearchBackend
                         pagePhrase = string.Format(logic, (page - 1) * syntax.MaxCount + 1, page * syntax.MaxCount);
                         break;
                     case PagingType.Offset:
-                        pagePhrase = string.Format(logic, (page - 1) * syntax.MaxCount + 1, syntax.MaxCount);
+                        pagePhrase = string.Format(logic, (page - 1) * syntax.MaxCount, syntax.MaxCount);
                         break;
                 }
             }
