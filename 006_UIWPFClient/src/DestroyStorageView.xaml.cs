@@ -1,4 +1,4 @@
-using org.belraro.engine.ui.uicommon.models.storage;
+using UI.Common;
 
 namespace UI.WPFClient
 {

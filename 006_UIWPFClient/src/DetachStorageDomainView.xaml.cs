@@ -1,4 +1,4 @@
-using org.belraro.engine.ui.uicommon.models.datacenters;
+using UI.Common;
 
 namespace UI.WPFClient
 {

@@ -3,81 +3,102 @@ using System;
 using System.Windows.Data;
 using System.Globalization;
 
-using UICommon = org.belraro.engine.ui.uicommon.Extensions;
+using UICommon = Unity.UnityContainerExtensions;
 
-using org.belraro.engine.ui.uicommon;
-using UIActionPanelModel=org.belraro.engine.ui.uicommon.models.ActionPanelModel;
-using UIClusterHostListModel=org.belraro.engine.ui.uicommon.models.clusters.ClusterHostListModel;
-using UIClusterListModel=org.belraro.engine.ui.uicommon.models.clusters.ClusterListModel;
-using UIClusterNetworkListModel=org.belraro.engine.ui.uicommon.models.clusters.ClusterNetworkListModel;
-using UIClusterPolicyModel=org.belraro.engine.ui.uicommon.models.clusters.ClusterPolicyModel;
-using UIClusterVmListModel=org.belraro.engine.ui.uicommon.models.clusters.ClusterVmListModel;
-using UIDataCenterClusterListModel=org.belraro.engine.ui.uicommon.models.datacenters.DataCenterClusterListModel;
-using UIDataCenterEventListModel=org.belraro.engine.ui.uicommon.models.datacenters.DataCenterEventListModel;
-using UIDataCenterListModel=org.belraro.engine.ui.uicommon.models.datacenters.DataCenterListModel;
-using UIDataCenterNetworkListModel=org.belraro.engine.ui.uicommon.models.datacenters.DataCenterNetworkListModel;
-using UIDataCenterStorageListModel=org.belraro.engine.ui.uicommon.models.datacenters.DataCenterStorageListModel;
-using UIEventListModel=org.belraro.engine.ui.uicommon.models.events.EventListModel;
-using UIHostEventListModel=org.belraro.engine.ui.uicommon.models.hosts.HostEventListModel;
-using UIHostGeneralModel=org.belraro.engine.ui.uicommon.models.hosts.HostGeneralModel;
-using UIHostInterfaceListModel=org.belraro.engine.ui.uicommon.models.hosts.HostInterfaceListModel;
-using UIHostListModel=org.belraro.engine.ui.uicommon.models.hosts.HostListModel;
-using UIHostVmListModel=org.belraro.engine.ui.uicommon.models.hosts.HostVmListModel;
-using UILoginModel=org.belraro.engine.ui.uicommon.models.LoginModel;
-using UICommonModel=org.belraro.engine.ui.uicommon.models.CommonModel;
-using UIMonitorModel=org.belraro.engine.ui.uicommon.models.monitor.MonitorModel;
-using UIPoolGeneralModel=org.belraro.engine.ui.uicommon.models.pools.PoolGeneralModel;
-using UIPoolListModel=org.belraro.engine.ui.uicommon.models.pools.PoolListModel;
-using UIPoolVmListModel=org.belraro.engine.ui.uicommon.models.pools.PoolVmListModel;
-using UIStorageBackupModel=org.belraro.engine.ui.uicommon.models.storage.VmBackupModel;
-using UITemplateBackupModel=org.belraro.engine.ui.uicommon.models.storage.TemplateBackupModel;
-using UIFcpImportStorageModel=org.belraro.engine.ui.uicommon.models.storage.FcpImportStorageModel;
-using UIFcpStorageModel=org.belraro.engine.ui.uicommon.models.storage.FcpStorageModel;
-using UIIscsiImportStorageModel=org.belraro.engine.ui.uicommon.models.storage.IscsiImportStorageModel;
-using UIIscsiStorageModel=org.belraro.engine.ui.uicommon.models.storage.IscsiStorageModel;
-using UILocalStorageModel=org.belraro.engine.ui.uicommon.models.storage.LocalStorageModel;
-using UINfsStorageModel=org.belraro.engine.ui.uicommon.models.storage.NfsStorageModel;
-using UIStorageDataCenterListModel=org.belraro.engine.ui.uicommon.models.storage.StorageDataCenterListModel;
-using UIStorageEventListModel=org.belraro.engine.ui.uicommon.models.storage.StorageEventListModel;
-using UIStorageGeneralModel=org.belraro.engine.ui.uicommon.models.storage.StorageGeneralModel;
-using UIStorageIsoListModel=org.belraro.engine.ui.uicommon.models.storage.StorageIsoListModel;
-using UIStorageListModel=org.belraro.engine.ui.uicommon.models.storage.StorageListModel;
-using UIStorageModel=org.belraro.engine.ui.uicommon.models.storage.StorageModel;
-using UIStorageTemplateListModel=org.belraro.engine.ui.uicommon.models.storage.StorageTemplateListModel;
-using UIStorageVmListModel=org.belraro.engine.ui.uicommon.models.storage.StorageVmListModel;
-using UITemplateDiskListModel=org.belraro.engine.ui.uicommon.models.templates.TemplateDiskListModel;
-using UITemplateEventListModel=org.belraro.engine.ui.uicommon.models.templates.TemplateEventListModel;
-using UITemplateGeneralModel=org.belraro.engine.ui.uicommon.models.templates.TemplateGeneralModel;
-using UITemplateInterfaceListModel=org.belraro.engine.ui.uicommon.models.templates.TemplateInterfaceListModel;
-using UITemplateListModel=org.belraro.engine.ui.uicommon.models.templates.TemplateListModel;
-using UITemplateStorageListModel=org.belraro.engine.ui.uicommon.models.templates.TemplateStorageListModel;
-using UITemplateVmListModel=org.belraro.engine.ui.uicommon.models.templates.TemplateVmListModel;
-using UITemplateImportInterfaceListModel=org.belraro.engine.ui.uicommon.models.templates.TemplateImportInterfaceListModel;
-using UITemplateImportDiskListModel=org.belraro.engine.ui.uicommon.models.templates.TemplateImportDiskListModel;
-using UIRoleListModel=org.belraro.engine.ui.uicommon.models.configure.roles_ui.RoleListModel;
-using UIBookmarkListModel=org.belraro.engine.ui.uicommon.models.bookmarks.BookmarkListModel;
-using UITagListModel=org.belraro.engine.ui.uicommon.models.tags.TagListModel;
-using UISystemTreeModel=org.belraro.engine.ui.uicommon.models.SystemTreeModel;
-using UIUserEventListModel=org.belraro.engine.ui.uicommon.models.users.UserEventListModel;
-using UIUserGeneralModel=org.belraro.engine.ui.uicommon.models.users.UserGeneralModel;
-using UIUserGroupListModel=org.belraro.engine.ui.uicommon.models.users.UserGroupListModel;
-using UIUserListModel=org.belraro.engine.ui.uicommon.models.users.UserListModel;
-using UIUserPermissionListModel=org.belraro.engine.ui.uicommon.models.users.UserPermissionListModel;
-using UIUserVmListModel=org.belraro.engine.ui.uicommon.models.users.UserVmListModel;
-using UIUserEventNotifierListModel=org.belraro.engine.ui.uicommon.models.users.UserEventNotifierListModel;
-using UIPermissionListModel=org.belraro.engine.ui.uicommon.models.configure.PermissionListModel;
-using UIRolePermissionListModel=org.belraro.engine.ui.uicommon.models.configure.roles_ui.RolePermissionListModel;
-using UISystemPermissionListModel=org.belraro.engine.ui.uicommon.models.configure.SystemPermissionListModel;
-using UIHostHooksListModel=org.belraro.engine.ui.uicommon.models.hosts.HostHooksListModel;
-using UIVmDiskListModel=org.belraro.engine.ui.uicommon.models.vms.VmDiskListModel;
-using UIVmEventListModel=org.belraro.engine.ui.uicommon.models.vms.VmEventListModel;
-using UIVmGeneralModel=org.belraro.engine.ui.uicommon.models.vms.VmGeneralModel;
-using UIVmInterfaceListModel=org.belraro.engine.ui.uicommon.models.vms.VmInterfaceListModel;
-using UIVmListModel=org.belraro.engine.ui.uicommon.models.vms.VmListModel;
-using UIVmImportInterfaceListModel=org.belraro.engine.ui.uicommon.models.vms.VmImportInterfaceListModel;
-using UIVmImportDiskListModel=org.belraro.engine.ui.uicommon.models.vms.VmImportDiskListModel;
-using UIVmSnapshotListModel=org.belraro.engine.ui.uicommon.models.vms.VmSnapshotListModel;
-using UIVmAppListModel=org.belraro.engine.ui.uicommon.models.vms.VmAppListModel;
+using UI.Common;
+using UI.WPFClient.Views.Bookmarks;
+using UIClusterHostListModel=UI.Common.ClusterHostListModel;
+using UIClusterListModel=UI.Common.ClusterListModel;
+using UIClusterNetworkListModel=UI.Common.ClusterNetworkListModel;
+using UIClusterPolicyModel=UI.Common.ClusterPolicyModel;
+using UIClusterVmListModel=UI.Common.ClusterVmListModel;
+using UIDataCenterClusterListModel=UI.Common.DataCenterClusterListModel;
+using UIDataCenterEventListModel=UI.Common.DataCenterEventListModel;
+using UIDataCenterListModel=UI.Common.DataCenterListModel;
+using UIDataCenterNetworkListModel=UI.Common.DataCenterNetworkListModel;
+using UIDataCenterStorageListModel=UI.Common.DataCenterStorageListModel;
+using UIEventListModel=UI.Common.EventListModel;
+using UIHostEventListModel=UI.Common.HostEventListModel;
+using UIHostGeneralModel=UI.Common.HostGeneralModel;
+using UIHostInterfaceListModel=UI.Common.HostInterfaceListModel;
+using UIHostListModel=UI.Common.HostListModel;
+using UIHostVmListModel=UI.Common.HostVmListModel;
+using UILoginModel=UI.Common.LoginModel;
+using UICommonModel=UI.Common.CommonModel;
+using UIMonitorModel=UI.Common.MonitorModel;
+using UIPoolGeneralModel=UI.Common.PoolGeneralModel;
+using UIPoolListModel=UI.Common.PoolListModel;
+using UIPoolVmListModel=UI.Common.PoolVmListModel;
+using UIStorageBackupModel=UI.Common.VmBackupModel;
+using UITemplateBackupModel=UI.Common.TemplateBackupModel;
+// (build) UICOMMON_MODELS_OF_006: the models of these branches (FcpImportStorageModel, IscsiImportStorageModel, LocalStorageModel, StorageIsoListModel, TemplateStorageListModel, SystemTreeModel, PermissionListModel, RolePermissionListModel, SystemPermissionListModel, HostHooksListModel) stand in no part (024 holds none of them), nor do their views; the branches are kept and compiled only with that symbol.
+#if UICOMMON_MODELS_OF_006
+using UIFcpImportStorageModel=UI.Common.FcpImportStorageModel;
+#endif
+using UIFcpStorageModel=UI.Common.FcpStorageModel;
+#if UICOMMON_MODELS_OF_006
+using UIIscsiImportStorageModel=UI.Common.IscsiImportStorageModel;
+#endif
+using UIIscsiStorageModel=UI.Common.IscsiStorageModel;
+#if UICOMMON_MODELS_OF_006
+using UILocalStorageModel=UI.Common.LocalStorageModel;
+#endif
+using UINfsStorageModel=UI.Common.NfsStorageModel;
+using UIStorageDataCenterListModel=UI.Common.StorageDataCenterListModel;
+using UIStorageEventListModel=UI.Common.StorageEventListModel;
+using UIStorageGeneralModel=UI.Common.StorageGeneralModel;
+#if UICOMMON_MODELS_OF_006
+using UIStorageIsoListModel=UI.Common.StorageIsoListModel;
+#endif
+using UIStorageListModel=UI.Common.StorageListModel;
+using UIStorageModel=UI.Common.StorageModel;
+using UIStorageTemplateListModel=UI.Common.StorageTemplateListModel;
+using UIStorageVmListModel=UI.Common.StorageVmListModel;
+using UITemplateDiskListModel=UI.Common.TemplateDiskListModel;
+using UITemplateEventListModel=UI.Common.TemplateEventListModel;
+using UITemplateGeneralModel=UI.Common.TemplateGeneralModel;
+using UITemplateInterfaceListModel=UI.Common.TemplateInterfaceListModel;
+using UITemplateListModel=UI.Common.TemplateListModel;
+#if UICOMMON_MODELS_OF_006
+using UITemplateStorageListModel=UI.Common.TemplateStorageListModel;
+#endif
+using UITemplateVmListModel=UI.Common.TemplateVmListModel;
+using UITemplateImportInterfaceListModel=UI.Common.TemplateImportInterfaceListModel;
+using UITemplateImportDiskListModel=UI.Common.TemplateImportDiskListModel;
+using UIRoleListModel=UI.Common.RoleListModel;
+using UIBookmarkListModel=UI.Common.BookmarkListModel;
+using UITagListModel=UI.Common.TagListModel;
+#if UICOMMON_MODELS_OF_006
+using UISystemTreeModel=UI.Common.SystemTreeModel;
+#endif
+using UIUserEventListModel=UI.Common.UserEventListModel;
+using UIUserGeneralModel=UI.Common.UserGeneralModel;
+using UIUserGroupListModel=UI.Common.UserGroupListModel;
+using UIUserListModel=UI.Common.UserListModel;
+using UIUserPermissionListModel=UI.Common.UserPermissionListModel;
+using UIUserVmListModel=UI.Common.UserVmListModel;
+using UIUserEventNotifierListModel=UI.Common.UserEventNotifierListModel;
+#if UICOMMON_MODELS_OF_006
+using UIPermissionListModel=UI.Common.PermissionListModel;
+#endif
+#if UICOMMON_MODELS_OF_006
+using UIRolePermissionListModel=UI.Common.RolePermissionListModel;
+#endif
+#if UICOMMON_MODELS_OF_006
+using UISystemPermissionListModel=UI.Common.SystemPermissionListModel;
+#endif
+#if UICOMMON_MODELS_OF_006
+using UIHostHooksListModel=UI.Common.HostHooksListModel;
+#endif
+using UIVmDiskListModel=UI.Common.VmDiskListModel;
+using UIVmEventListModel=UI.Common.VmEventListModel;
+using UIVmGeneralModel=UI.Common.VmGeneralModel;
+using UIVmInterfaceListModel=UI.Common.VmInterfaceListModel;
+using UIVmListModel=UI.Common.VmListModel;
+using UIVmImportInterfaceListModel=UI.Common.VmImportInterfaceListModel;
+using UIVmImportDiskListModel=UI.Common.VmImportDiskListModel;
+using UIVmSnapshotListModel=UI.Common.VmSnapshotListModel;
+using UIVmAppListModel=UI.Common.VmAppListModel;
 
 namespace UI.WPFClient
 {
@@ -87,6 +108,9 @@ namespace UI.WPFClient
 	/// </summary>
 	public class ModelToViewConverter : IValueConverter
 	{
+		/// <summary>The application's container; Shell sets it (the views resolve through TypeResolver.Instance).</summary>
+		public static Unity.IUnityContainer Container { get { return TypeResolver.Instance; } set { TypeResolver.Instance = value; } }
+
 		/// <summary>
 		/// Every match is resolved through TypeResolver.Instance, so each view type listed here
 		/// must be resolvable there.
@@ -226,10 +250,12 @@ namespace UI.WPFClient
 			{
 				return UICommon.Resolve<TemplateInterfaceListView>(TypeResolver.Instance);
 			}
+#if UICOMMON_MODELS_OF_006
 			else if (objectType == typeof(UITemplateStorageListModel))
 			{
 				return UICommon.Resolve<TemplateStorageListView>(TypeResolver.Instance);
 			}
+#endif
 			else if (objectType == typeof(UIUserListModel))
 			{
 				return UICommon.Resolve<UserListView>(TypeResolver.Instance);
@@ -282,10 +308,12 @@ namespace UI.WPFClient
 			{
 				return UICommon.Resolve<StorageDataCenterListView>(TypeResolver.Instance);
 			}
+#if UICOMMON_MODELS_OF_006
 			else if (objectType == typeof(UIStorageIsoListModel))
 			{
 				return UICommon.Resolve<StorageIsoListView>(TypeResolver.Instance);
 			}
+#endif
 			else if (objectType == typeof(UIStorageModel))
 			{
 				// StorageModel and each storage-type model, including the two import models, need
@@ -304,18 +332,24 @@ namespace UI.WPFClient
 			{
 				return UICommon.Resolve<IscsiStorageView>(TypeResolver.Instance);
 			}
+#if UICOMMON_MODELS_OF_006
 			else if (objectType == typeof(UILocalStorageModel))
 			{
 				return UICommon.Resolve<LocalStorageView>(TypeResolver.Instance);
 			}
+#endif
+#if UICOMMON_MODELS_OF_006
 			else if (objectType == typeof(UIIscsiImportStorageModel))
 			{
 				return UICommon.Resolve<IscsiImportStorageView>(TypeResolver.Instance);
 			}
+#endif
+#if UICOMMON_MODELS_OF_006
 			else if (objectType == typeof(UIFcpImportStorageModel))
 			{
 				return UICommon.Resolve<FcpImportStorageView>(TypeResolver.Instance);
 			}
+#endif
 			else if (objectType == typeof(UIStorageBackupModel))
 			{
 				// The alias UIStorageBackupModel names VmBackupModel, which maps to VmBackupView.
@@ -357,26 +391,36 @@ namespace UI.WPFClient
 			{
 				return UICommon.Resolve<TagListView>(TypeResolver.Instance);
 			}
+#if UICOMMON_MODELS_OF_006
 			else if (objectType == typeof(UISystemTreeModel))
 			{
 				return UICommon.Resolve<SystemTreeView>(TypeResolver.Instance);
 			}
+#endif
+#if UICOMMON_MODELS_OF_006
 			else if (objectType == typeof(UIPermissionListModel))
 			{
 				return UICommon.Resolve<PermissionListView>(TypeResolver.Instance);
 			}
+#endif
+#if UICOMMON_MODELS_OF_006
 			else if (objectType == typeof(UIRolePermissionListModel))
 			{
 				return UICommon.Resolve<RolePermissionListView>(TypeResolver.Instance);
 			}
+#endif
+#if UICOMMON_MODELS_OF_006
 			else if (objectType == typeof(UISystemPermissionListModel))
 			{
 				return UICommon.Resolve<SystemPermissionListView>(TypeResolver.Instance);
 			}
+#endif
+#if UICOMMON_MODELS_OF_006
 			else if (objectType == typeof(UIHostHooksListModel))
 			{
 				return UICommon.Resolve<HostHooksListView>(TypeResolver.Instance);
 			}
+#endif
 
 			else if (objectType == typeof(UIVmImportInterfaceListModel))
 			{

@@ -3,16 +3,16 @@ using System;
 using System.Windows.Data;
 using System.Globalization;
 
-using UICommon = org.belraro.engine.ui.uicommon.Extensions;
+using UICommon = Unity.UnityContainerExtensions;
 
-using org.belraro.engine.ui.uicommon;
-using UIVmGeneralModel = org.belraro.engine.ui.uicommon.models.vms.VmGeneralModel;
-using UIVmImportDiskListModel = org.belraro.engine.ui.uicommon.models.vms.VmImportDiskListModel;
-using UIVmAppListModel = org.belraro.engine.ui.uicommon.models.vms.VmAppListModel;
-using UIVmImportInterfaceListModel = org.belraro.engine.ui.uicommon.models.vms.VmImportInterfaceListModel;
-using UITemplateGeneralModel = org.belraro.engine.ui.uicommon.models.templates.TemplateGeneralModel;
-using UITemplateImportInterfaceListModel = org.belraro.engine.ui.uicommon.models.templates.TemplateImportInterfaceListModel;
-using UITemplateImportDiskListModel = org.belraro.engine.ui.uicommon.models.templates.TemplateImportDiskListModel;
+using UI.Common;
+using UIVmGeneralModel = UI.Common.VmGeneralModel;
+using UIVmImportDiskListModel = UI.Common.VmImportDiskListModel;
+using UIVmAppListModel = UI.Common.VmAppListModel;
+using UIVmImportInterfaceListModel = UI.Common.VmImportInterfaceListModel;
+using UITemplateGeneralModel = UI.Common.TemplateGeneralModel;
+using UITemplateImportInterfaceListModel = UI.Common.TemplateImportInterfaceListModel;
+using UITemplateImportDiskListModel = UI.Common.TemplateImportDiskListModel;
 
 namespace UI.WPFClient
 {
@@ -24,6 +24,9 @@ namespace UI.WPFClient
     /// </summary>
     public class ModelToViewImportConverter : IValueConverter
     {
+        /// <summary>The application's container; Shell sets it (the views resolve through TypeResolver.Instance).</summary>
+        public static Unity.IUnityContainer Container { get { return TypeResolver.Instance; } set { TypeResolver.Instance = value; } }
+
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             if (value == null)

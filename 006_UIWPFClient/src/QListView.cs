@@ -12,7 +12,7 @@ namespace UI.WPFClient
     /// ListView whose rows are QListViewItem containers. Clicking a QGridViewColumn header sorts
     /// the rows. Setting GroupPropertyName groups the rows and hides the column used for grouping.
     /// </summary>
-    public class QListView : ListView
+    public class QListView : System.Windows.Controls.ListView
     {
         /// <summary>
         /// Raised instead of sorting the view when UseExternalSort is true. The args carry the

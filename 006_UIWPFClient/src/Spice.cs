@@ -1,12 +1,11 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Web;
 using System.Windows;
-using Microsoft.Practices.Unity;
-using org.belraro.engine.ui.uicommon;
-using org.belraro.engine.ui.uicommon.models.vms;
-using org.belraro.engine.ui.uicompat;
-using Event = org.belraro.engine.ui.uicompat.Event;
+using Unity;
+using UI.Common;
+using VdcUtils;
 
 namespace UI.WPFClient
 {
@@ -17,7 +16,7 @@ namespace UI.WPFClient
     public class Spice : DependencyObject, ISpice
     {
         private readonly ActiveXContainer activeXContainer;
-        public ILogger logger;
+        public QLogger logger;
 
         private readonly Assembly spiceAssembly;
         private readonly Type spiceType;
@@ -35,8 +34,8 @@ namespace UI.WPFClient
         private object delegation;
 
         #region Properties
-        public Event DisconnectedEvent { get; private set; }
-        public Event MenuItemSelectedEvent { get; private set; }
+        public event EventHandler<ErrorCodeEventArgs> Disconnected;
+        public event EventHandler<SpiceMenuItemEventArgs> MenuItemSelected;
 
         public Version CurrentVersion
         {
@@ -106,9 +105,7 @@ namespace UI.WPFClient
 
         public Spice(IUnityContainer container)
         {
-            DisconnectedEvent = new Event(SpiceConsoleModel.SpiceDisconnectedEventDefinition);
-            MenuItemSelectedEvent = new Event(SpiceConsoleModel.SpiceMenuItemSelectedEventDefinition);
-            logger = (ILogger)TypeResolver.Instance.Resolve(typeof(ILogger));
+            logger = QLogger.Instance;
 
             activeXContainer = container.Resolve<ActiveXContainer>();
 
@@ -245,7 +242,7 @@ namespace UI.WPFClient
 
         private void spiceX_OnMenuItemSelected(object sender, int itemId)
         {
-            MenuItemSelectedEvent.raise(this, new SpiceMenuItemEventArgs(itemId));
+            if (MenuItemSelected != null) MenuItemSelected(this, new SpiceMenuItemEventArgs(itemId));
         }
 
         /// <summary>
@@ -261,7 +258,7 @@ namespace UI.WPFClient
 
             activeXContainer.Remove(sender);
 
-            DisconnectedEvent.raise(this, new ErrorCodeEventArgs(errCode));
+            if (Disconnected != null) Disconnected(this, new ErrorCodeEventArgs(errCode));
         }
 
         #endregion // Events

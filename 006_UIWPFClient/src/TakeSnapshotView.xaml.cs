@@ -1,4 +1,4 @@
-using org.belraro.engine.ui.uicommon.models.vms;
+using UI.Common;
 
 namespace UI.WPFClient
 {

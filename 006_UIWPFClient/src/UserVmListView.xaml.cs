@@ -1,8 +1,8 @@
 using System;
 using System.ComponentModel;
 using System.Windows;
-using org.belraro.engine.ui.uicommon;
-using org.belraro.engine.ui.uicommon.models.users;
+using UI.Common;
+using Unity;
 using UI.WPFClient;
 
 namespace UI.WPFClient

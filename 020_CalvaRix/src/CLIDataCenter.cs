@@ -1,5 +1,5 @@
 using System;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 using CalvaRix.Extentions.Validation.General;
 
 namespace CalvaRix

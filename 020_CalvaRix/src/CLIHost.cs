@@ -7,7 +7,7 @@ using VdcDAL;
 using VdcFrontend;
 using VdcCommon.VdcQueries;
 
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 
 namespace CalvaRix
 {
@@ -102,7 +102,7 @@ namespace CalvaRix
             _vdsStatic.vds_name = vds_name;
             _vdsStatic.ManagmentIp = managmentHostName;
             _vdsStatic.host_name = host_name;
-            _vdsStatic.vds_type = vds_type;
+            _vdsStatic.vds_type = (VDSType)vds_type;
             _vdsStatic.port = port;
             _vdsStatic.server_SSL_enabled = serverIsSSLEnabled;
             _vdsStatic.vds_strength = vdsStrength;
@@ -164,7 +164,7 @@ namespace CalvaRix
         public String HostType
         {
             get { return EnumTranslatoinProvider.Translate(_vdsStatic.vds_type); }
-            set { _vdsStatic.vds_type = EnumManipulationProvider.ValidateAndRevertTranslation<HostType>(value, "HostType", "PowerClient"); }
+            set { _vdsStatic.vds_type = (VDSType)EnumManipulationProvider.ValidateAndRevertTranslation<HostType>(value, "HostType", "PowerClient"); }
         }
 
         /// <summary>

@@ -1,9 +1,8 @@
 #region Using Directives
 
 using System;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 using VdcCommon.VdcQueries;
-using VdcCommon.VdcQueries.QueriesParameters;
 using VdcCommon;
 using VdcDAL;
 #endregion
@@ -94,7 +93,7 @@ namespace CalvaRix
         {
             // The multiplication is done in long because BYTES_IN_GB is long, so large sizes do
             // not overflow int. For example, 10 GB gives 10737418240 bytes.
-            _diskImage = new DiskImage {SizeInGigabytes = diskSize, actual_size = (double)(diskSize * BYTES_IN_GB)};
+            _diskImage = new DiskImage {SizeInGigabytes = diskSize, actual_size = (diskSize * BYTES_IN_GB)};
             // This sets size, while the initializer above sets actual_size; the two byte counts
             // start out equal.
             SizeInGB = diskSize;

@@ -2,10 +2,8 @@ using System;
 using VdcCommon.VdcAction;
 using VdcDAL;
 using VdcCommon.VdcQueries;
-using VdcCommon.VdcQueries.QueriesParameters;
 using VdcFrontend;
 using VdcCommon;
-using VdcCommon.Extentions;
 
 namespace CalvaRix
 {

@@ -82,7 +82,7 @@ namespace CalvaRix
             get
             {
                 string name = string.Empty;
-                VdcQueryReturnValue queryRetVal = Frontend.RunQuery(VdcQueryType.GetRoleByRoleId, new MultilevelAdministrationByRoleIdParameters(new Guid(roleId)));
+                VdcQueryReturnValue queryRetVal = Frontend.RunQuery(VdcQueryType.GetRoleById, new MultilevelAdministrationByRoleIdParameters(new Guid(roleId)));
                 if (queryRetVal != null && queryRetVal.ReturnValue != null &&
                     queryRetVal.Succeeded)
                 {

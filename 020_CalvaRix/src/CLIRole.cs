@@ -61,7 +61,7 @@ namespace CalvaRix
                 {
                     // The role name is fetched once, using the role id of the first action, and
                     // applied to every action in the list.
-                    queryRetVal = Frontend.RunQuery(VdcQueryType.GetRoleByRoleId, new MultilevelAdministrationByRoleIdParameters(list[0].role_id));
+                    queryRetVal = Frontend.RunQuery(VdcQueryType.GetRoleById, new MultilevelAdministrationByRoleIdParameters(list[0].role_id));
                     if (queryRetVal != null && queryRetVal.ReturnValue != null)
                     {
                         roles role = (roles)queryRetVal.ReturnValue;
@@ -81,7 +81,7 @@ namespace CalvaRix
         public List<CLIPermission> GetAttachedPermissions()
         {
             List<CLIPermission> Permissions = new List<CLIPermission>();
-            VdcQueryReturnValue queryRetVal = Frontend.RunQuery(VdcQueryType.GetPermissionsByRoleId, new MultilevelAdministrationByRoleIdParameters(new Guid(Id)));
+            VdcQueryReturnValue queryRetVal = Frontend.RunQuery(VdcQueryType.GetPermissionByRoleId, new MultilevelAdministrationByRoleIdParameters(new Guid(Id)));
             if (queryRetVal != null && queryRetVal.ReturnValue != null)
             {
                 List<permissions> list = (List<permissions>)queryRetVal.ReturnValue;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 
 namespace CalvaRix
 {    

@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Management.Automation;
-using CalvaRix.CustomExceptions;
 using CalvaRix.Extentions.Validation.General;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 using VdcAction = VdcCommon.VdcAction;
 using VdcActions = VdcFrontend.Frontend;
-using VdcCommonConstants = VdcCommon.Constants;
 using VdcAsyncTasks = VdcCommon.AsyncTasks;
 using VdcQueries = VdcCommon.VdcQueries;
 namespace CalvaRix

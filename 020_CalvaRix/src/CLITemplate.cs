@@ -5,7 +5,7 @@ using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcFrontend;
 using CalvaRix.Extentions.Validation.General;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 
 namespace CalvaRix
 {
@@ -165,7 +165,7 @@ namespace CalvaRix
         public IEnumerable<CLIVmNetworkAdapter> getNetworkAdapters()
         {
             List<CLIVmNetworkAdapter> adapters = new List<CLIVmNetworkAdapter>();
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetVmNetworkInterfacesByTemplateId, new GetVmTemplateParameters(vmTemplate.vmt_guid));
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetTemplateInterfacesByTemplateId, new GetVmTemplateParameters(vmTemplate.vmt_guid));
 
             if (retVal != null && retVal.Succeeded)
             {

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Management.Automation;
 using CalvaRix.Extentions.Validation.General;
-using CalvaRix.Infrastructure.Factory;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Factory;
+using static CalvaRix.Infrastructure.Providers;
 using UI.Common;
 using VdcCommon;
 using VdcCommon.VdcAction;
@@ -17,6 +17,7 @@ namespace CalvaRix
 
     public abstract class CLIVmCmdlet : PSCmdlet
     {
+        protected const string CMDLET_NOUN = "Vm";
         /// <summary>
         /// Writes nothing when the machine cannot be found and lookup errors are not thrown.
         /// </summary>
@@ -84,7 +85,7 @@ namespace CalvaRix
 
         protected List<storage_domain_static> GetStorageDomainsByVmStoragePoolId(Guid storage_pool_id)
         {
-            List<storage_domains> returnValue = (List<storage_domains>)Frontend.RunQuery(VdcQueryType.GetStorageDomainsByVmStoragePoolId, new StoragePoolQueryParametersBase(storage_pool_id)).ReturnValue;
+            List<storage_domains> returnValue = (List<storage_domains>)Frontend.RunQuery(VdcQueryType.GetStorageDomainsByStoragePoolId, new StoragePoolQueryParametersBase(storage_pool_id)).ReturnValue;
 
             // The query result is cast without a success check, so a failed query throws here.
             return returnValue.Select(a => a.StorageStaticData).ToList();
@@ -121,7 +122,7 @@ namespace CalvaRix
         private int _numOfMonitors = 1;
         private int _numOfCpus = 1;
         private Guid _storageDomainId = Guid.Empty;
-        private VmType? _vmType = VmType.Desktop;
+        private VmType? _vmType = VdcDAL.VmType.Desktop;
         private Guid _vmId = Guid.Empty;
         private CLIVm _vmObject = null;
         private CLITemplate _templateObject;
@@ -249,7 +250,7 @@ namespace CalvaRix
                     // Setting the property also marks the type as explicitly set, so a later
                     // VmType binding still overrides it but the setter does not run twice with
                     // different effect.
-                    VmType = VmType.Server;
+                    VmType = VdcDAL.VmType.Server;
                 }
             }
         }
@@ -444,7 +445,7 @@ namespace CalvaRix
             if (vm.mVmStatic.vmt_guid == Guid.Empty)
             {
                 returnValue = RunAction(VdcActionType.AddVmFromScratch,
-                    new AddVmFromScratchParameters(vm.mVmStatic, System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(DiskInfoList, a => a.DiskImage)), StorageDomainId));
+                    new AddVmFromScratchParameters(vm.mVmStatic, System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(DiskInfoList, a => (DiskImageBase)a.DiskImage)), StorageDomainId));
             }
             else
             {
@@ -606,7 +607,7 @@ namespace CalvaRix
         }
     }
 
-    [Cmdlet(VerbsCommon.Detach, "Vm", DefaultParameterSetName = "object")]
+    [Cmdlet("Detach", "Vm", DefaultParameterSetName = "object")]
     public class PSCmdlet_Detach_Vm : CLIVmCmdlet
     {
         private CLIVm _vmObject;

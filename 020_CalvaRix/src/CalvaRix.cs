@@ -10,10 +10,7 @@ using VdcFrontend;
 using VdcCommon;
 using VdcCommon.VdcQueries;
 using System.Runtime.Serialization.Json;
-using CalvaRix.Extentions.Validation.Element;
-using VdcCommon.Commands;
 using System.Security.Cryptography;
-using UICommon;
 using System.ServiceProcess;
 using VdcCommon.Interfaces;
 
@@ -192,8 +189,8 @@ namespace CalvaRix
 
         public HostSelectionAlgorithm SelectionAlgorithm
         {
-            get { return _vdsGroup.selection_algorithm; }
-            set { _vdsGroup.selection_algorithm = value; }
+            get { return (HostSelectionAlgorithm)_vdsGroup.selection_algorithm; }
+            set { _vdsGroup.selection_algorithm = (VdsSelectionAlgorithm)value; }
         }
 
         public int HighUtilization
@@ -1030,7 +1027,7 @@ namespace CalvaRix
             // ThrowErrorOnFailure is true.
             if (CalvaRix.Extentions.Validation.General.Validator.ValidateStorageDomainId(StorageDomainId))
             {
-                VdcQueryReturnValue returnValue = Frontend.RunQuery(VdcQueryType.GetVmTemplatesOnStorageDomain, new StorageDomainQueryParametersBase(StorageDomainId));
+                VdcQueryReturnValue returnValue = Frontend.RunQuery(VdcQueryType.GetVmTemplatesFromStorageDomain, new StorageDomainQueryParametersBase(StorageDomainId));
 
                 // An empty result counts as a failure, so it throws when ThrowErrorOnFailure is
                 // true.

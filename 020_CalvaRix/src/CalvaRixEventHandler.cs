@@ -12,7 +12,7 @@ using VdcCommon.Errors;
 using System.ServiceModel;
 using VdcDAL;
 using VdcCommon;
-using CalvaRix.Infrastructure.Factory;
+using static CalvaRix.Infrastructure.Factory;
 
 
 namespace CalvaRix

@@ -15,7 +15,7 @@ using CalvaRix.Extentions.Validation.General;
 using UI.Common;
 using VdcCommon;
 using CalvaRix.Infrastructure;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 
 namespace CalvaRix
 {
@@ -428,7 +428,7 @@ namespace CalvaRix
             if (!(firstword == "template" || firstword == "templates"))
                 this.SearchText = "templates: " + this.SearchText;
 
-            Search(SearchType.Template);
+            Search(SearchType.VmTemplate);
         }
 
         protected override void WriteConcreteObject(SearchType searchType, IVdcQueryable res)
@@ -484,7 +484,7 @@ namespace CalvaRix
        
         private void WriteGetAllTemplates()
         {
-            VdcQueryReturnValue queryValue = PSCmdlet.RunSearch(SearchType.Template, "templates:");
+            VdcQueryReturnValue queryValue = PSCmdlet.RunSearch(SearchType.VmTemplate, "templates:");
             if (queryValue != null && queryValue.Succeeded && 
                 queryValue.ReturnValue !=null && ((List<IVdcQueryable>)queryValue.ReturnValue).Count > 0)
             {

@@ -6,12 +6,11 @@ using VdcDAL;
 using VdcCommon.VdcAction;
 using UI.Common;
 using VdcCommon;
-using UI.Backend;
 using System.ServiceProcess;
 using VdcCommon.VdcQueries;
 using VdcCommon.VDSCommands;
 using VdcCommon.Interfaces;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 using CalvaRix.Extentions.Validation.General;
 
 namespace CalvaRix
@@ -41,7 +40,7 @@ namespace CalvaRix
 
         [ValidateNotNullOrEmpty]
         [ValidateHostAddress]
-        [Parameter(Position = 1, Mandatory = true, ParameterSetName = "details", ValueFromPipelineByPropertyName = true), ValidateNotNullOrEmpty]
+        [Parameter(Position = 1, Mandatory = true, ParameterSetName = "details", ValueFromPipelineByPropertyName = true)]
         public string Address { get { return _address; } set { _address = value; } }
 
         [Parameter(Position = 2, ParameterSetName = "details",Mandatory = true, ValueFromPipelineByPropertyName = true)]
@@ -61,8 +60,8 @@ namespace CalvaRix
         }
 
         [Parameter(Mandatory = false, ParameterSetName = "details", ValueFromPipelineByPropertyName = true)]
-        public string HostType { get { return EnumTranslatoinProvider.Translate<VdcDAL.HostType>(_hostType); }
-            set { _hostType = EnumManipulationProvider.ValidateAndRevertTranslation<VdcDAL.HostType>(value, "HostType", ENUM_EXCEPTIONS_HOST_TYPE); }
+        public string HostType { get { return EnumTranslatoinProvider.Translate<HostType>(_hostType); }
+            set { _hostType = EnumManipulationProvider.ValidateAndRevertTranslation<HostType>(value, "HostType", ENUM_EXCEPTIONS_HOST_TYPE); }
         }
 
         [ValidateHostAddress]
@@ -250,7 +249,7 @@ namespace CalvaRix
                     return;
                 }
 
-                retVal = VdcFrontend.Frontend.RunQuery(VdcQueryType.IsVdsWithSameIpExistsInDb,
+                retVal = VdcFrontend.Frontend.RunQuery(VdcQueryType.IsVdsWithSameIpExists,
                                                        new IsVdsWithSameIpExistsParameters(host.PowerManagement.Address));
                 if (retVal != null && retVal.ReturnValue != null && (bool)retVal.ReturnValue)
                 {
@@ -476,7 +475,7 @@ namespace CalvaRix
 
         private void resumeHost()
         {
-            RunAction(VdcActionType.ResumeMaintenanceVdsesPolicy,
+            RunAction(VdcActionType.ActivateVds,
                                        new VdsActionParameters(HostId));
         }
     }
@@ -528,7 +527,7 @@ namespace CalvaRix
             {
                 // The maintenance action takes a list of hosts. Only this one id is sent, with the
                 // flag set to false.
-                VdcReturnValueBase retVal = RunAction(VdcActionType.MaintananceVdsesPolicy,
+                VdcReturnValueBase retVal = RunAction(VdcActionType.MaintananceNumberOfVdss,
                                                       new MaintananceNumberOfVdssParameters(new List<int>() { HostId }, false));
                 if (retVal != null && retVal.Succeeded)
                 {

@@ -5,7 +5,6 @@ using VdcFrontend;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 using UI.Common;
-using VdcFrontend.AppParams;
 
 namespace CalvaRix
 {

@@ -21,7 +21,7 @@ using VdcCommon.Errors;
 using VdcFrontend;
 using VdcUtils;
 using UI.Common;
-using CalvaRix.Infrastructure.Factory;
+using static CalvaRix.Infrastructure.Factory;
 
 namespace CalvaRix {
     /// <summary>
@@ -37,7 +37,7 @@ namespace CalvaRix {
         private static int _AsyncTaskPollingRate;
 
         // Time to wait for async action completion. After this time end of polling for finish
-        private TimeSpan _asyncTimeOut = new TimeSpan(0, Config.GetValue<int>(ConfigValues.AsyncOperationTimeoutInMinutes), 0);
+        private TimeSpan _asyncTimeOut = new TimeSpan(0, Config.GetValue<int>(ConfigValues.PSAsyncActionTimeOutInMinutes), 0);
         //remember start time so we can capture and compare with polling
         private DateTime _asyncActionStartTime = DateTime.UtcNow;
 
@@ -117,7 +117,7 @@ namespace CalvaRix {
         public static string CertificateFingerPrint {
             get {
                 if (string.IsNullOrEmpty(_certificateFingerPrint)) {
-                    VdcQueryReturnValue ret = Frontend.RunQuery(VdcQueryType.GetConfigValuePreConvert,
+                    VdcQueryReturnValue ret = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
                         new GetConfigurationValueParameters(ConfigurationValues.CertificateFingerPrint));
                     _certificateFingerPrint = (string)ret.ReturnValue;
                 }
@@ -147,7 +147,7 @@ namespace CalvaRix {
         /// Takes the first configured domain; returns null if the query fails or the list is empty.
         /// </summary>
         internal string GetDeafultDomain() {
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetAllConfiguredDomainNames, new VdcQueryParametersBase());
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetDomainList, new VdcQueryParametersBase());
             if (retVal != null && retVal.Succeeded) {
                 List<string> domainsList = (List<string>)retVal.ReturnValue;
                 if (domainsList.Count > 0) {
@@ -220,7 +220,7 @@ namespace CalvaRix {
         private static void SetRefreshRate() {
             if (_AsyncTaskPollingRate == 0) {
                 VdcQueryReturnValue retVal =
-                Frontend.RunQuery(VdcQueryType.GetConfigValuePreConvert,
+                Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
                 new GetConfigurationValueParameters(ConfigurationValues.AsyncTaskPollingRate));
                 if(retVal != null && retVal.ReturnValue != null){
                     // TryParse writes 0 into the field on failure before the fallback is assigned,
@@ -330,7 +330,7 @@ namespace CalvaRix {
 
         public static void SetDomain(VmTemplate template) {
             VdcQueryReturnValue retVal =
-                Frontend.RunQuery(VdcQueryType.GetConfigValuePreConvert, new GetConfigurationValueParameters(ConfigurationValues.UserDomain));
+                Frontend.RunQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(ConfigurationValues.VirtualMachineDomainName));
 
             if (retVal != null && retVal.ReturnValue != null) {
                 template.domain = retVal.ReturnValue.ToString();
@@ -349,8 +349,8 @@ namespace CalvaRix {
             foreach (KeyValuePair<string, object> entry in dictionary) {
                 cmd.Parameters.Add(entry.Key, entry.Value);
             }
-            Pipeline pipeline = runSpace.CreatePipeline();
-            pipeline.Commands.Add(cmd);
+            PowerShell pipeline = PowerShell.Create(); pipeline.Runspace = runSpace;
+            pipeline.Commands.AddCommand(cmd);
             Collection<PSObject> results = pipeline.Invoke();
             runSpace.Close();
             StringBuilder sb = new StringBuilder();

@@ -48,7 +48,7 @@ namespace CalvaRix
         {
             string supportedVersion = string.Empty;
             VdcQueryReturnValue returnValue = Frontend.RunQuery(
-                VdcQueryType.GetSupportedCliSchemeVersion, new VdcQueryParametersBase());
+                VdcQueryType.GetLicenseProductType, new VdcQueryParametersBase());
 
             // returnValue is dereferenced without a null check. If the version query gives no
             // value, supportedVersion stays empty and pool search is refused.
@@ -117,7 +117,7 @@ namespace CalvaRix
         protected void SelectADUsers(string searchExpression, string Domain)
         {
             SearchText = string.Format("ADUSER@{0}: allnames={1}", Domain, string.IsNullOrEmpty(searchExpression) ? "*" : searchExpression);
-            Search(SearchType.ADUser);
+            Search(SearchType.AdUser);
         }
 
         /// <summary>
@@ -136,13 +136,13 @@ namespace CalvaRix
             // Max of 0 (unset) or above the configured page size switches to fixed paging, which
             // requests full pages one after another. Otherwise a single query with MaxCount = Max
             // is run.
-            bool fixedPaging = (Max == 0 || Max > Config.GetValue<int>(ConfigValues.AutoPageSearchMax));
+            bool fixedPaging = (Max == 0 || Max > Config.GetValue<int>(ConfigValues.MaxResultsPageSize));
             List<IVdcQueryable> res = new List<IVdcQueryable>();
 
             VerifySearch(searchType);
 
             // By-pass paging for ad queries
-            if (isAd && (searchType == SearchType.ADUser || searchType == SearchType.AdGroup))
+            if (isAd && (searchType == SearchType.AdUser || searchType == SearchType.AdGroup))
             {
                 if (isPaging)
                 {
@@ -180,7 +180,7 @@ namespace CalvaRix
     
                     SearchParameters p = new SearchParameters(searchText, searchType)
                     {
-                        MaxCount = fixedPaging ? Config.GetValue<int>(ConfigValues.AutoPageSearchMax) : Max
+                        MaxCount = fixedPaging ? Config.GetValue<int>(ConfigValues.MaxResultsPageSize) : Max
                     };
     
                     VdcQueryReturnValue returnValue = Query(VdcQueryType.Search, p);
@@ -194,7 +194,7 @@ namespace CalvaRix
                                 res.AddRange(newRecords);
                             }
                             // No more pages - no reason sending more queries
-                            if (newRecords.Count < Config.GetValue<int>(ConfigValues.AutoPageSearchMax))
+                            if (newRecords.Count < Config.GetValue<int>(ConfigValues.MaxResultsPageSize))
                             {
                                 continueSearch = false;
                             }

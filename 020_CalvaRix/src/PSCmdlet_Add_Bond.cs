@@ -5,7 +5,6 @@ using System.Management.Automation;
 using System.Diagnostics.Contracts;
 
 using VdcBll = VdcFrontend.Frontend;
-using VdcDAL = VdcCommon.VdcObjects;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcCommon;
@@ -110,7 +109,7 @@ namespace CalvaRix
             // cmdlets.
             if ((_bootProtocol == VdcDAL.NetworkBootProtocol.None) && !string.IsNullOrEmpty(_address))
             {
-                _bootProtocol = VdcDAL.NetworkBootProtocol.StaticProtocol;
+                _bootProtocol = VdcDAL.NetworkBootProtocol.StaticIp;
             }
 
             AddBondParameters bondParameters = new AddBondParameters(hostObject.HostId, _bond, _network.ToVdcDALNetworkObject(), ifaces.ToArray())

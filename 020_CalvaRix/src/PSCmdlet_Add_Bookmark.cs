@@ -43,7 +43,7 @@ namespace CalvaRix
                 // -1 is passed as the id; the server-assigned id is obtained by reading the
                 // bookmark back by name.
                 bookmarks bkmrk = new bookmarks(_Name, _value, -1);
-                RunAction(VdcActionType.AddBookmarks, new BookmarksOperationParameters(bkmrk));
+                RunAction(VdcActionType.AddBookmark, new BookmarksOperationParameters(bkmrk));
                 // The bookmark is written only if this re-read finds it, so a failed add produces
                 // no output.
                 retValue = Frontend.RunQuery(VdcQueryType.GetBookmarkByName, new GetBookmarkByNameParameters(_Name));

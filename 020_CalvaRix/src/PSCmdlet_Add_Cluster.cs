@@ -5,7 +5,7 @@ using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcCommon.VdcAction;
 using CalvaRix.Extentions.Validation.General;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 
 namespace CalvaRix
 {
@@ -107,7 +107,7 @@ namespace CalvaRix
                 VDSGroup newVdsGroup = new VDSGroup(
                        _vdsGroupName, _vdsGroupDescription, _cpuName)
                 {
-                    selection_algorithm = SelectionAlgorithm,
+                    selection_algorithm = (VdsSelectionAlgorithm)SelectionAlgorithm,
                     high_utilization = HighUtilization,
                     low_utilization = LowUtilization,
                     cpu_over_commit_duration_minutes = CpuOverCommitDurationInMinutes,

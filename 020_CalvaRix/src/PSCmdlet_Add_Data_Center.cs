@@ -1,8 +1,8 @@
 using System;
 using System.Management.Automation;
 using CalvaRix.Extentions.Validation.General;
-using CalvaRix.Infrastructure.Providers;
-using vdcUtils;
+using static CalvaRix.Infrastructure.Providers;
+using VdcUtils;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;
@@ -64,7 +64,7 @@ namespace CalvaRix
 
             // id is Guid.Empty because the backend assigns the id and returns it in
             // ActionReturnValue.
-            var result = RunAction(VdcActionType.AddStoragePool, new StoragePoolManagementParameter(new storage_pool()
+            var result = RunAction(VdcActionType.AddEmptyStoragePool, new StoragePoolManagementParameter(new storage_pool()
             {
                 id = Guid.Empty,
                 description = Description,

@@ -102,7 +102,7 @@ namespace CalvaRix
                     // Only the first matching method row is used.
                     int methodId = method[0].method_id;
                     event_subscriber item = new event_subscriber(EventName, methodId, SubscriberAddress, SubscriberId, string.Empty);
-                    VdcReturnValueBase returnVal = RunAction(VdcActionType.AddSubscription, new EventSubscriptionParametesBase(item, Domain));
+                    VdcReturnValueBase returnVal = RunAction(VdcActionType.AddEventSubscription, new EventSubscriptionParametesBase(item, Domain));
                     if (returnVal.Succeeded)
                     {
                         // The subscription is saved either way; this only warns when the

@@ -107,7 +107,7 @@ namespace CalvaRix
         private void AddNetwork(CLINetwork net)
         {
             VdcCommon.VdcAction.VdcReturnValueBase returnVal =
-                RunAction(VdcCommon.VdcAction.VdcActionType.AddNetworkStoragePool,
+                RunAction(VdcCommon.VdcAction.VdcActionType.AddNetwork,
                     new VdcCommon.VdcAction.AddNetworkStoragePoolParameters(_dataCenterId,
                         net.ToVdcDALNetworkObject()));
 

@@ -1,6 +1,5 @@
 namespace CalvaRix
 {
-    using ConvertionHelpers;
     using System;
     using System.Management.Automation;
 

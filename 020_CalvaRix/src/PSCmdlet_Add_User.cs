@@ -7,8 +7,8 @@ using VdcCommon.VdcQueries;
 using VdcFrontend;
 using VdcUtils;
 
-using CalvaRix.Infrastructure.Factory;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Factory;
+using static CalvaRix.Infrastructure.Providers;
 
 namespace CalvaRix
 {
@@ -89,7 +89,7 @@ namespace CalvaRix
                     return;
             }
 
-            VdcReturnValueBase returnValue = RunAction(VdcActionType.AddSystemPermission, new PermissionsOperationsParametes(
+            VdcReturnValueBase returnValue = RunAction(VdcActionType.AddPermission, new PermissionsOperationsParametes(
                 new permissions() { ad_element_id = UserId, role_id = UserRoleId }, 
                 new VdcUser(UserId, UserObject.UserName, UserObject.Domain)));
 
@@ -105,7 +105,7 @@ namespace CalvaRix
         {
             Guid user_role_id = Guid.Empty;
             // Returns Guid.Empty when the role named "VdcUser" cannot be found.
-            VdcQueryReturnValue ret = Frontend.RunQuery(VdcQueryType.MultilevelAdministrationByRoleName, new MultilevelAdministrationByRoleNameParameters("VdcUser"));
+            VdcQueryReturnValue ret = Frontend.RunQuery(VdcQueryType.GetRoleByName, new MultilevelAdministrationByRoleNameParameters("VdcUser"));
             if (ret != null && ret.ReturnValue != null)
             {
                 user_role_id = ((roles)ret.ReturnValue).id;

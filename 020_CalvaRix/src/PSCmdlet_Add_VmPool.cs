@@ -1,19 +1,14 @@
 using System;
 using Microsoft.Win32;
 using System.Management.Automation;
-using CalvaRix.Infrastructure.Providers;
-using CalvaRix.Extentions.Providers;
+using static CalvaRix.Infrastructure.Providers;
 using CalvaRix.Extentions.Validation;
-using CalvaRix.Extentions;
 using CalvaRix.Extentions.Validation.General;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcCommon.VdcAction;
 using VdcFrontend;
 using VdcCommon;
-using UICommon;
-using UICommon.Proxy;
-using UICommon.DAL;
 
 namespace CalvaRix
 {
@@ -314,7 +309,7 @@ namespace CalvaRix
                 // explicitly.
                 if (_templateId != Guid.Empty)
                 {
-                    VdcQueryReturnValue rt = Frontend.RunQuery(VdcQueryType.GetVmTemplatesById, 
+                    VdcQueryReturnValue rt = Frontend.RunQuery(VdcQueryType.GetVmTemplate, 
                         new GetVmTemplateParameters(TemplateId));
                     if (rt != null && rt.ReturnValue != null)
                     {

@@ -112,7 +112,7 @@ namespace CalvaRix
                 // A non-empty action list creates the role together with its action groups in one
                 // action; otherwise a bare role is added.
                 var result = ActionIdList != null && ActionIdList.Count > 0
-                                 ? RunAction(VdcActionType.AddRoleWithActionGroup,
+                                 ? RunAction(VdcActionType.AddRoleWithActions,
                                              new RoleWithMultipleActionsParameters(roleObj, ActionIdList))
                                  : RunAction(VdcActionType.AddRole, new RolesOperationsParameters(roleObj));
                 // ActionReturnValue is cast to Guid, so a successful action must return the new

@@ -96,7 +96,7 @@ namespace CalvaRix
             // portal initializers.
             storage_server_connections ssc = new storage_server_connections(Connection, _id, Iqn, Password, (int)StorageType, UserName, String.Empty, String.Empty) {port=Port,portal=Portal };
             StorageServerConnectionParametersBase ssxp = new StorageServerConnectionParametersBase(ssc, HostId);
-            VdcReturnValueBase res = RunAction<StorageServerConnectionParametersBase>(VdcActionType.ConnectStorageToVds, ssxp);
+            VdcReturnValueBase res = RunAction(VdcActionType.ConnectStorageToVds, ssxp);
             // Writes only the success flag, not the connection, so a pipeline gets a boolean here.
             WriteObject(res.Succeeded);
         }

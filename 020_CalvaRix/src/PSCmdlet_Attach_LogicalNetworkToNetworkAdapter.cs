@@ -3,7 +3,6 @@ using System.Management.Automation;
 using System.Diagnostics.Contracts;
 
 using VdcBll = VdcFrontend.Frontend;
-using VdcDAL = VdcCommon.VdcObjects;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcCommon;
@@ -15,7 +14,7 @@ namespace CalvaRix
     /// Cmdlet that attaches one logical network to one host adapter and, on success, writes the
     /// same host object it received back to the pipeline.
     /// </summary>
-    [Cmdlet(VerbsCommon.Attach, "LogicalNetworkToNetworkAdapter", DefaultParameterSetName = "object")]
+    [Cmdlet("Attach", "LogicalNetworkToNetworkAdapter", DefaultParameterSetName = "object")]
     public class PSCmdlet_Attach_LogicalNetworkToNetworkAdapter : PSHostCmdlet
     {
         private CLIHostNetworkAdapter _networkAdapterObject;
@@ -87,10 +86,10 @@ namespace CalvaRix
             // switched to StaticProtocol. An explicit protocol is never overridden.
             if ((_bootProtocol == VdcDAL.NetworkBootProtocol.None) && !string.IsNullOrEmpty(_address))
             {
-                _bootProtocol = VdcDAL.NetworkBootProtocol.StaticProtocol;
+                _bootProtocol = VdcDAL.NetworkBootProtocol.StaticIp;
             }
 
-            VdcReturnValueBase vdcReturnValueBase = RunAction(VdcActionType.AttachNetworkToVds, new AttachNetworkToVdsParameters(hostObject.HostId, _network.ToVdcDALNetworkObject(), _networkAdapterObject.Interface){
+            VdcReturnValueBase vdcReturnValueBase = RunAction(VdcActionType.AttachNetworkToVdsInterface, new AttachNetworkToVdsParameters(hostObject.HostId, _network.ToVdcDALNetworkObject(), _networkAdapterObject.Interface){
                 Address = _address,
                  Subnet = _subnet,
                  Gateway = _gateway,

@@ -16,7 +16,7 @@ namespace CalvaRix
     /// Attaches a role to a directory group or user identified by ElementId, optionally scoped by
     /// tags, and writes the new permission on success.
     /// </summary>
-    [Cmdlet(VerbsCommon.Attach, "Role", DefaultParameterSetName = "details")]
+    [Cmdlet("Attach", "Role", DefaultParameterSetName = "details")]
     public class PSCmdlet_Attach_Role : PSMultiLevelAdmin
     {
         private System.Guid _roleId = Guid.Empty;
@@ -73,9 +73,9 @@ namespace CalvaRix
                             // caller.
                             var p = new permissions(ElementId, System.Guid.Empty, false, RoleId);
                             var result = vdcUser != null
-                                             ? RunAction(VdcActionType.AttachUserToRoleToPermissions,
+                                             ? RunAction(VdcActionType.AddPermission,
                                                          new PermissionsOperationsParametes(p, vdcUser))
-                                             : RunAction(VdcActionType.AttachUserToRoleToPermissions,
+                                             : RunAction(VdcActionType.AddPermission,
                                                          new PermissionsOperationsParametes(p, adGroup));
                             // A null or failed result writes nothing; ActionReturnValue is cast to
                             // Guid, so a successful action must return the new permission id.
@@ -99,9 +99,9 @@ namespace CalvaRix
                             // The tag ids are sent twice, once inside the permission and once as
                             // the Tags list on the parameters object.
                             var result = vdcUser != null
-                                             ? RunAction(VdcActionType.AttachUserToRoleToPermissions,
+                                             ? RunAction(VdcActionType.AddPermission,
                                                          new PermissionsOperationsParametes(p, vdcUser) { Tags = p.Tags.Select<tags, int>(t => t.tag_id).ToList() })
-                                             : RunAction(VdcActionType.AttachUserToRoleToPermissions,
+                                             : RunAction(VdcActionType.AddPermission,
                                                          new PermissionsOperationsParametes(p, adGroup) { Tags = p.Tags.Select<tags, int>(t => t.tag_id).ToList() });
                             if (result != null && result.Succeeded)
                                 WritePermission((Guid)result.ActionReturnValue);

@@ -12,7 +12,7 @@ namespace CalvaRix
     /// Attaches a tag to one entity, or reparents an existing tag under another tag. The "Object"
     /// set writes the tag back only when the action succeeds.
     /// </summary>
-    [Cmdlet(VerbsCommon.Attach, "Tag", DefaultParameterSetName = "Object")]
+    [Cmdlet("Attach", "Tag", DefaultParameterSetName = "Object")]
     public class PSCmdlet_Attach_Tag : PSTagCmdlet
     {
         private String _name;
@@ -137,7 +137,7 @@ namespace CalvaRix
         {
             List<Guid> vmList = new List<Guid>() {_vmId};
             AttachEntityToTagParameters vmParams = new AttachEntityToTagParameters(_tagObjectObject.TagID, vmList);
-            return RunAction(VdcActionType.AttachVmToTag, vmParams);
+            return RunAction(VdcActionType.AttachVmsToTag, vmParams);
         }
 
         private VdcReturnValueBase attachUser()

@@ -114,7 +114,7 @@ namespace CalvaRix
                                 // writes that VM instead of the user object, then returns early.
                                 if (_poolVm)
                                 {
-                                    VdcAction.VdcReturnValueBase vrb = RunAction(VdcAction.VdcActionType.AddUserToTimeLeasedPoolAndGetVm, new VdcAction.VmPoolUserParameters(PoolId, new VdcUsers.VdcUser(new Guid(UserObject.UserId), UserObject.UserName, UserObject.Domain), false));
+                                    VdcAction.VdcReturnValueBase vrb = RunAction(VdcAction.VdcActionType.AttachUserToVmFromPool, new VdcAction.VmPoolUserParameters(PoolId, new VdcUsers.VdcUser(new Guid(UserObject.UserId), UserObject.UserName, UserObject.Domain), false));
                                     if (vrb != null && vrb.Succeeded && vrb.ActionReturnValue != null)
                                     {
                                         // ActionReturnValue is expected to hold the id of the VM
@@ -154,11 +154,11 @@ namespace CalvaRix
                 if (UserObject != null && UserObject.IsGroup()) // adgroup (query already executed for existence)
                 {
                     VdcDatabase.ad_groups adGroup = new VdcDatabase.ad_groups(_userId, _name);
-                    returnVal = RunAction(VdcAction.VdcActionType.AttachAdGroupToVm, new VdcAction.VmToAdGroupParameters(VmId, adGroup));
+                    returnVal = RunAction(VdcAction.VdcActionType.AttachVmToAdGroup, new VdcAction.VmToAdGroupParameters(VmId, adGroup));
                 }
                 else
                 {
-                    returnVal = RunAction(VdcAction.VdcActionType.AttachUserToVm, new VdcAction.VmToUserParameters( new VdcUsers.VdcUser(_userId, _name, _domain), VmId));
+                    returnVal = RunAction(VdcAction.VdcActionType.AttachVmToUser, new VdcAction.VmToUserParameters( new VdcUsers.VdcUser(_userId, _name, _domain), VmId));
                 }
             }
             return returnVal;
@@ -172,7 +172,7 @@ namespace CalvaRix
         {
             var vm = CLIVmCmdlet.GetVmById(VmId,true);
 
-            if (vm.vm_type == VdcDatabase.VmType.Pool)
+            if (vm.vm_type == VdcDatabase.VmType.Desktop)
             {
                 ThrowError(string.Format("\"Attach-User\" supported only for Vm(s) of type \"{0}\".", VdcDatabase.VmType.Server), ErrorCategory.InvalidOperation);
             }
@@ -183,7 +183,7 @@ namespace CalvaRix
         /// </summary>
         VdcAction.VdcReturnValueBase attachPool()
         {
-            VdcQuery.VdcQueryReturnValue getPoolQVRV = VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetVmPoolByVmPoolId, new VdcQuery.GetVmPoolByIdParameters(PoolId));
+            VdcQuery.VdcQueryReturnValue getPoolQVRV = VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetVmPoolById, new VdcQuery.GetVmPoolByIdParameters(PoolId));
             VdcDatabase.vm_pools vmPool = null;
             if (getPoolQVRV != null)
             {                
@@ -198,7 +198,7 @@ namespace CalvaRix
             {
                 VdcDatabase.ad_groups adGroup = new VdcDatabase.ad_groups(_userId, _name,_domain);
 
-                if (vmPool.vm_pool_type == VdcDatabase.VmPoolType.TimeLeasedWithVm)
+                if (vmPool.vm_pool_type == VdcDatabase.VmPoolType.TimeLease)
                 {
                     DateTime endTime;
                     // For example, with DefaultTimeInDays 3 and DefaultEndTime 18:00, the lease
@@ -224,17 +224,17 @@ namespace CalvaRix
                     // The fourth argument is 1 for a group lease; the user branch below passes 0
                     // for the same map.
                     VdcDatabase.time_lease_vm_pool_map timeLease = new VdcDatabase.time_lease_vm_pool_map(endTime, _userId, startTime, 1, PoolId);
-                    return RunAction(VdcAction.VdcActionType.AttachAdGroupToTimeLeasedPool, new VdcAction.AttachAdGroupTimeLeasedPoolCommandParameters
+                    return RunAction(VdcAction.VdcActionType.AttachAdGroupTimeLeasedPool, new VdcAction.AttachAdGroupTimeLeasedPoolCommandParameters
                                                                    (adGroup, timeLease));
                 }
                 else
                 {
-                    return RunAction(VdcAction.VdcActionType.AttachAdGroupToVmPool, new VdcAction.VmPoolToAdGroupParameters(PoolId, adGroup, false));
+                    return RunAction(VdcAction.VdcActionType.AttachVmPoolToAdGroup, new VdcAction.VmPoolToAdGroupParameters(PoolId, adGroup, false));
                 }
             }
             else
             {
-                if (vmPool.vm_pool_type == VdcDatabase.VmPoolType.TimeLeasedWithVm)
+                if (vmPool.vm_pool_type == VdcDatabase.VmPoolType.TimeLease)
                 {
                     DateTime endTime;
                     if (_endTime == new DateTime(0))
@@ -261,7 +261,7 @@ namespace CalvaRix
                 }
                 else
                 {
-                    return RunAction(VdcAction.VdcActionType.AttachUserToVmPool, new VdcAction.VmPoolUserParameters(PoolId, new VdcUsers.VdcUser(_userId, _name, _domain), false));
+                    return RunAction(VdcAction.VdcActionType.AttachVmPoolToUser, new VdcAction.VmPoolUserParameters(PoolId, new VdcUsers.VdcUser(_userId, _name, _domain), false));
                 }
             }
         }

@@ -8,7 +8,7 @@ using VdcFrontend;
 namespace CalvaRix
 {
     // Cmdlet to Attach action to a role
-    [Cmdlet(VerbsCommon.Attach, "Actions", DefaultParameterSetName = "details")]
+    [Cmdlet("Attach", "Actions", DefaultParameterSetName = "details")]
     public class PSCmdlet_Attach_actions : PSMultiLevelAdmin
     {
         // Cmdlet Parameters
@@ -91,7 +91,7 @@ namespace CalvaRix
                 // set, the first action was not already attached.
                 if (ValidateIfRoleActionsChangeable(RoleId) && !ActionAttachedToRole)
                 {
-                    var result = RunAction(VdcActionType.AttachActionGroupToRole,
+                    var result = RunAction(VdcActionType.AttachMultipleActionsToRole,
                                                    new RoleWithMultipleActionsParameters(new roles(string.Empty, RoleId,
                                                                                                    string.Empty),
                                                                                          ActionIdList));

@@ -1,9 +1,9 @@
 using System;
 using System.Management.Automation;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 using CalvaRix.Extentions.Validation.General;
 using CalvaRix.Extentions.Linq;
-using vdcUtils;
+using VdcUtils;
 using VdcCommon.VdcAction;
 using VdcDAL;
 
@@ -13,7 +13,7 @@ namespace CalvaRix
     /// Attaches a storage domain to a data center, then writes the domain as seen in that data
     /// center.
     /// </summary>
-    [Cmdlet(VerbsData.Attach, "StorageDomain", DefaultParameterSetName = "details")]
+    [Cmdlet("Attach", "StorageDomain", DefaultParameterSetName = "details")]
     public class PSCmdlet_Attach_storage_domain : PSStorage
     {
         #region Parameters

@@ -8,7 +8,7 @@ namespace CalvaRix
     /// Connects an existing connection object to a host and writes the object back on success, so
     /// it can be chained.
     /// </summary>
-    [Cmdlet(VerbsCommon.Connect,"StorageToHost",DefaultParameterSetName="details")]
+    [Cmdlet("Connect","StorageToHost",DefaultParameterSetName="details")]
     public class PSCmdlet_Connect_Storage_To_Host : PSStorage
     {
         [Parameter(Position = 0, ParameterSetName = "details", Mandatory = true, ValueFromPipelineByPropertyName = true, HelpMessage = "Connection")]

@@ -1,9 +1,9 @@
 using System;
 using System.Management.Automation;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 using CalvaRix.Extentions.Validation.General;
 using CalvaRix.Extentions.Linq;
-using vdcUtils;
+using VdcUtils;
 using VdcCommon.VdcAction;
 using VdcDAL;
 
@@ -12,7 +12,7 @@ namespace CalvaRix
     /// <summary>
     /// Deactivates a storage domain in a data center, given ids or a piped domain object.
     /// </summary>
-    [Cmdlet(VerbsLifecycle.Deactivate, "StorageDomain", DefaultParameterSetName = "details")]
+    [Cmdlet("Deactivate", "StorageDomain", DefaultParameterSetName = "details")]
     public class PSCmdlet_Dectivate_storage_domain : PSStorage
     {
         #region Parameters

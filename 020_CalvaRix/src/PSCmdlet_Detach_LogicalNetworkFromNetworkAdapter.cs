@@ -4,7 +4,6 @@ using System.Management.Automation;
 using System.Diagnostics.Contracts;
 
 using VdcBll = VdcFrontend.Frontend;
-using VdcDAL = VdcCommon.VdcObjects;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcCommon;
@@ -16,7 +15,7 @@ namespace CalvaRix
     /// Cmdlet that removes a logical network from a host adapter and reports failures as pipeline
     /// errors.
     /// </summary>
-    [Cmdlet(VerbsCommon.Detach, "LogicalNetworkFromNetworkAdapter", DefaultParameterSetName = "object")]
+    [Cmdlet("Detach", "LogicalNetworkFromNetworkAdapter", DefaultParameterSetName = "object")]
     public class PSCmdlet_Detach_LogicalNetworkFromNetworkAdapter : PSHostCmdlet
     {
         private CLIHostNetworkAdapter _networkAdapter;
@@ -61,7 +60,7 @@ namespace CalvaRix
         {
             // The attach parameter type is reused for the detach action; only the action type
             // differs.
-            VdcReturnValueBase vdcReturnValueBase = RunAction(VdcActionType.DetachNetworkToVds, new AttachNetworkToVdsParameters(hostObject.HostId, _network.ToVdcDALNetworkObject(), _networkAdapter.Interface));
+            VdcReturnValueBase vdcReturnValueBase = RunAction(VdcActionType.DetachNetworkFromVdsInterface, new AttachNetworkToVdsParameters(hostObject.HostId, _network.ToVdcDALNetworkObject(), _networkAdapter.Interface));
 
             // A null result and a failed result are both written as non-terminating errors, so the
             // pipeline continues with the next host.

@@ -15,7 +15,7 @@ namespace CalvaRix
     /// Detaches a role from a directory element by finding the first permission of that element
     /// that carries the given role.
     /// </summary>
-    [Cmdlet(VerbsCommon.Detach, "Role", DefaultParameterSetName = "details")]
+    [Cmdlet("Detach", "Role", DefaultParameterSetName = "details")]
     public class PSCmdlet_Detach_Role : PSMultiLevelAdmin
     {
         [Parameter(Position = 0, ParameterSetName = "details", Mandatory = true, ValueFromPipelineByPropertyName = true, HelpMessage = "Role Id")]
@@ -37,7 +37,7 @@ namespace CalvaRix
 
                 case "details":
                     {
-                        var queryRetValue = Frontend.RunQuery(VdcQueryType.GetPermissionsForAdElement,
+                        var queryRetValue = Frontend.RunQuery(VdcQueryType.GetPermissionsByAdElementId,
                                                    new MultilevelAdministrationByAdElementIdParameters(ElementId));
                         permissions permissionToDetach = null;
                         if (queryRetValue != null && queryRetValue.Succeeded)
@@ -59,7 +59,7 @@ namespace CalvaRix
                         // names the element rather than the role.
                         if (permissionToDetach != null)
                         {
-                            var result = RunAction(VdcActionType.DetachRoleFromPermissions,
+                            var result = RunAction(VdcActionType.RemovePermission,
                                                    new PermissionsOperationsParametes(permissionToDetach));
 
                             if (result != null && result.Succeeded)

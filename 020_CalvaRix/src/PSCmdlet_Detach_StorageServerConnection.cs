@@ -12,7 +12,7 @@ namespace CalvaRix
     /// Disconnects a storage server connection from a host. In the details set Connection is looked
     /// up as a connection id.
     /// </summary>
-    [Cmdlet(VerbsLifecycle.Detach, "StorageServerConnection", DefaultParameterSetName = "details")]
+    [Cmdlet("Detach", "StorageServerConnection", DefaultParameterSetName = "details")]
     public class PSCmdlet_Detach_StorageServerConnection : PSStorage
     {
         [Parameter(Position = 0, ParameterSetName = "details", Mandatory = true, ValueFromPipelineByPropertyName = true, HelpMessage = "Connection")]
@@ -86,7 +86,7 @@ namespace CalvaRix
             // and no action runs.
             if (StorageType == StorageType.NFS)
             {
-                VdcReturnValueBase ret = RunAction<StorageServerConnectionParametersBase>(VdcActionType.DisconnectStorageServerConnection, ssc_params);
+                VdcReturnValueBase ret = RunAction(VdcActionType.RemoveStorageServerConnection, ssc_params);
                 if (ret != null && ret.Succeeded)
                     WriteObject(cliStor);
             }

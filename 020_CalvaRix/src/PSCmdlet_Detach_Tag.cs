@@ -12,7 +12,7 @@ namespace CalvaRix
     /// Removes a tag from one entity. The tag can be named by id or by object; both paths fill in
     /// the other form before dispatch.
     /// </summary>
-    [Cmdlet(VerbsCommon.Detach, "Tag", DefaultParameterSetName = "details")]
+    [Cmdlet("Detach", "Tag", DefaultParameterSetName = "details")]
     public class PSCmdlet_Detach_Tag : PSTagCmdlet
     {
         /// <summary>

@@ -9,7 +9,7 @@ using VdcFrontend;
 namespace CalvaRix
 {
     // Cmdlet for detaching an action from a role
-    [Cmdlet(VerbsCommon.Detach, "Actions", DefaultParameterSetName = "details")]
+    [Cmdlet("Detach", "Actions", DefaultParameterSetName = "details")]
     public class PSCmdlet_Detach_actions : PSMultiLevelAdmin
     {
         // Cmdlet Parameters
@@ -85,7 +85,7 @@ namespace CalvaRix
             {
                 if (ValidateIfRoleActionsChangeable(RoleId))
                 {
-                    var result = RunAction(VdcActionType.DetachActionGroupFromRole,
+                    var result = RunAction(VdcActionType.DetachMultipleActionsFromRole,
                                            new RoleWithMultipleActionsParameters(new roles(string.Empty, RoleId,
                                                                                            string.Empty), ActionIdList));
                     if (result != null && result.Succeeded)

@@ -1,9 +1,9 @@
 using System;
 using System.Management.Automation;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 using CalvaRix.Extentions.Validation.General;
 using CalvaRix.Extentions.Linq;
-using vdcUtils;
+using VdcUtils;
 using VdcCommon.VdcAction;
 using VdcDAL;
 
@@ -12,7 +12,7 @@ namespace CalvaRix
     /// <summary>
     /// Detaches a storage domain from a data center, then writes it by id alone.
     /// </summary>
-    [Cmdlet(VerbsData.Detach, "StorageDomain", DefaultParameterSetName = "details")]
+    [Cmdlet("Detach", "StorageDomain", DefaultParameterSetName = "details")]
     public class PSCmdlet_Detach_storage_domain : PSStorage
     {
         #region Parameters

@@ -39,7 +39,7 @@ namespace CalvaRix
         {
         
             // Templates reuse MoveVmParameters, with the template id in the VM id position.
-            VdcReturnValueBase vmEx = this.RunAction(VdcActionType.MoveTemplate, new MoveVmParameters(TemplateId, StorageDomainId) 
+            VdcReturnValueBase vmEx = this.RunAction(VdcActionType.MoveOrCopyTemplate, new MoveVmParameters(TemplateId, StorageDomainId) 
                                                                                     {
                                                                                         ForceOverride = ForceOverride
                                                                                     

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Management.Automation;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 using CalvaRix.Extentions.Validation.General;
 using CalvaRix.Extentions.Linq;
-using vdcUtils;
+using VdcUtils;
 using VdcCommon.VdcAction;
 using VdcDAL;
 
@@ -13,7 +13,7 @@ namespace CalvaRix
     /// <summary>
     /// Adds the given LUNs to an existing SAN storage domain and then writes the refreshed domain.
     /// </summary>
-    [Cmdlet(VerbsData.Extend, "StorageDomain", DefaultParameterSetName = "details1")]
+    [Cmdlet("Extend", "StorageDomain", DefaultParameterSetName = "details1")]
     public class PSCmdlet_Extend_storage_domain : PSStorage
     {
         #region Parameters

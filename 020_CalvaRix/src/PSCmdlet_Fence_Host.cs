@@ -3,7 +3,6 @@ using System.Management.Automation;
 using System.Diagnostics.Contracts;
 
 using VdcBll = VdcFrontend.Frontend;
-using VdcDAL = VdcCommon.VdcObjects;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcCommon;
@@ -16,7 +15,7 @@ namespace CalvaRix
     /// Cmdlet that fences a host by id or host object: either a power action (Start, Stop or
     /// Restart), or a manual fence confirmation with -Manual.
     /// </summary>
-    [Cmdlet(VerbsCommon.Fence, "Host", DefaultParameterSetName = "details")]
+    [Cmdlet("Fence", "Host", DefaultParameterSetName = "details")]
     public class PSCmdlet_Fence_Host : PSHostCmdlet
     {
         /// <summary>
@@ -84,7 +83,7 @@ namespace CalvaRix
                     {
                         VdcDAL.VDS asd = (VdcDAL.VDS)vdcQueryReturnValue.ReturnValue;
 
-                        vdcReturnValue = RunAction(VdcActionType.ManualFenceStatus, new FenceVdsManualyParameters(true)
+                        vdcReturnValue = RunAction(VdcActionType.FenceVdsManualy, new FenceVdsManualyParameters(true)
                         {
                             StoragePoolId = asd.storage_pool_id,
                             VdsId = HostId

@@ -38,7 +38,7 @@ namespace CalvaRix
                     // lists only the actions that can be managed on that type.
                     if (_objectType == VdcObjectType.System)
                     {
-                        VdcQueryReturnValue qRetInfo = Frontend.RunQuery(VdcQueryType.MultilevelActions,
+                        VdcQueryReturnValue qRetInfo = Frontend.RunQuery(VdcQueryType.GetAllActions,
                             new MultilevelAdministrationsQueriesParameters());
 
                         if (qRetInfo != null && qRetInfo.ReturnValue != null)

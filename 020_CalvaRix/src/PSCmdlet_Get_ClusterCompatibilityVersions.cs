@@ -5,9 +5,8 @@ using System.Management.Automation;
 using VdcCommon.VdcQueries;
 using VdcFrontend;
 using UI.Common;
-using UI.Common.Auxiliary;
 using CalvaRix.Extentions.Validation.General;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 
 namespace CalvaRix
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Management.Automation;
 using CalvaRix.Extentions.Validation.General;
-using vdcUtils;
+using VdcUtils;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 

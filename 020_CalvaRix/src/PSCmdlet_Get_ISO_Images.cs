@@ -40,7 +40,7 @@ namespace CalvaRix
         /// </summary>
         protected override void QProcessRecord()
         {
-            VdcCommon.VdcQueries.VdcQueryReturnValue res = Frontend.RunQuery(VdcCommon.VdcQueries.VdcQueryType.GetIsoImagesList, new VdcCommon.VdcQueries.GetAllIsoImagesListParameters(DataCenterId)
+            VdcCommon.VdcQueries.VdcQueryReturnValue res = Frontend.RunQuery(VdcCommon.VdcQueries.VdcQueryType.GetAllIsoImagesList, new VdcCommon.VdcQueries.GetAllIsoImagesListParameters(DataCenterId)
                                                                                 {
                                                                                     BestEffort = BestEffort,
                                                                                     VdsId = HostId

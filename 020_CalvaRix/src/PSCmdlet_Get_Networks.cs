@@ -29,7 +29,7 @@ namespace CalvaRix
         internal List<VdcDAL.network> GetAllNetworks(bool ThrowErrorOnFailure)
         {
             VdcQuery.VdcQueryReturnValue QVRV = VdcFrontend.Frontend.RunQuery(
-                    VdcQuery.VdcQueryType.GetAllNetworkByStoragePoolId,
+                    VdcQuery.VdcQueryType.GetAllNetworks,
                     new VdcQuery.GetAllNetworkQueryParamenters(Guid.Empty));
 
             if (QVRV != null && QVRV.Succeeded && QVRV.ReturnValue != null)
@@ -144,7 +144,7 @@ namespace CalvaRix
         void GetNetworksByDataCenter()
         {
             VdcQuery.VdcQueryReturnValue QVRV = VdcFrontend.Frontend.RunQuery(
-                VdcQuery.VdcQueryType.GetAllNetworkByStoragePoolId, 
+                VdcQuery.VdcQueryType.GetAllNetworks, 
                 new VdcQuery.GetAllNetworkQueryParamenters(_dataCenterId));
 
             // A failed query writes no output and raises no error.
@@ -174,7 +174,7 @@ namespace CalvaRix
         void GetNetworksByCluster()
         {
             VdcQuery.VdcQueryReturnValue QVRV = VdcFrontend.Frontend.RunQuery(
-                VdcQuery.VdcQueryType.GetAllNetworksByVdsGroupId,
+                VdcQuery.VdcQueryType.GetAllNetworksByClusterId,
                 new VdcQuery.VdsGroupQueryParamenters(_clusterId));
 
             // Same handling as by data center, except that the query is keyed by cluster id.

@@ -50,10 +50,9 @@ namespace CalvaRix
             // default branch, the full list.
             switch (_EventNotificationEntity)
             {
-                case VdcCommon.EventNotificationEntity.STORAGE:
-                case VdcCommon.EventNotificationEntity.USER:
-                case VdcCommon.EventNotificationEntity.VDS:
-                case VdcCommon.EventNotificationEntity.VM:
+                case VdcCommon.EventNotificationEntity.Storage:
+                case VdcCommon.EventNotificationEntity.Host:
+                case VdcCommon.EventNotificationEntity.Vm:
                     retVal = VdcEventNotificationUtils.GetNotificationEventsByType(_EventNotificationEntity);
                     break;
                 default:
@@ -86,7 +85,7 @@ namespace CalvaRix
         private Dictionary<string, string> GetEventMap()
         {
             Dictionary<string, string> map = new Dictionary<string, string>();
-            VdcQueryReturnValue queryRetVal = Frontend.RunQuery(VdcQueryType.GetEventMap, new VdcQueryParametersBase());
+            VdcQueryReturnValue queryRetVal = Frontend.RunQuery(VdcQueryType.GetNotificationEventMap, new VdcQueryParametersBase());
             if (queryRetVal != null && queryRetVal.ReturnValue != null)
             {
                 foreach (event_map eventMap in (List<event_map>)queryRetVal.ReturnValue)

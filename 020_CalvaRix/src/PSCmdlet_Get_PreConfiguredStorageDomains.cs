@@ -7,7 +7,7 @@ using VdcDAL;
 using VdcCommon.VdcQueries;
 using VdcFrontend;
 using CalvaRix.Extentions.Validation.General;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 
 namespace CalvaRix
 {

@@ -1,6 +1,5 @@
 namespace CalvaRix
 {
-    using ConvertionHelpers;
     using System;
     using System.Collections.Generic;
     using System.Linq;
@@ -10,7 +9,6 @@ namespace CalvaRix
     using VdcCommon.VdcAction;
     using VdcCommon.VdcQueries;
     using VdcDAL;
-    using VdcDAL.Common.Interfaces;
     using CalvaRix.Extentions.Validation.General;
 
 

@@ -4,7 +4,6 @@ using System.Management.Automation;
 using CalvaRix.Extentions.Validation.General;
 using VdcDAL;
 using VdcCommon.VdcQueries;
-using VdcCommon.Search;
 using VdcCommon.Interfaces;
 using VdcFrontend;
 

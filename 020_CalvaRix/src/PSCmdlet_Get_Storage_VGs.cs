@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Management.Automation;
 using VdcDAL;
 using VdcCommon.VdcQueries;
-using VdcCommon.Search;
 using VdcCommon.Interfaces;
 using VdcFrontend;
 using CalvaRix.Extentions.Validation.General;
@@ -46,7 +45,7 @@ namespace CalvaRix
         #region Private Methods
         private void SearchVgs()
         {
-            VdcQueryReturnValue search_result = Frontend.RunQuery(VdcQueryType.GetVGList, new VdsIdParametersBase(HostId));
+            VdcQueryReturnValue search_result = Frontend.RunQuery(VdcQueryType.GetVgList, new VdsIdParametersBase(HostId));
             // Succeeded is not checked here: any non-null return value is assumed to be a list of
             // storage domains.
             if ((search_result != null) && (search_result.ReturnValue != null))

@@ -5,7 +5,6 @@ using VdcCommon.VdcQueries;
 using VdcCommon;
 using VdcDAL;
 using System.Collections.Generic;
-using CalvaRix.Extentions;
 using CalvaRix.Extentions.Validation.General;
 #endregion
 namespace CalvaRix

@@ -10,7 +10,6 @@ namespace CalvaRix
     using VdcCommon;
     using VdcCommon.VdcQueries;
     using VdcDAL;
-    using VdcDAL.Common.Interfaces;
 
     /// <summary>
     /// Cmdlet that fetches one machine by id, all machines in a pool, or the largest machines on a
@@ -75,7 +74,7 @@ namespace CalvaRix
         {
             if (Validator.ValidateStorageDomainId(StorageDomainId))
             {
-                VdcQueryReturnValue retVal = VdcBLL.RunQuery(VdcQueryType.GetVmByTopSizeVmsForStorageDomain, new StorageDomainQueryParametersBase(StorageDomainId));
+                VdcQueryReturnValue retVal = VdcBLL.RunQuery(VdcQueryType.GetTopSizeVmsFromStorageDomain, new StorageDomainQueryParametersBase(StorageDomainId));
                 // Machines from this query are wrapped with their DiskMap so their disk details
                 // come along.
                 if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null && ((List<VM>)retVal.ReturnValue).Count > 0)

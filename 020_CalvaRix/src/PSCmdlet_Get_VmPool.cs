@@ -2,6 +2,7 @@ using System;
 using System.Management.Automation;
 using Microsoft.Win32;
 using CalvaRix.Extentions.Validation;
+using CalvaRix.Extentions.Validation.General;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 

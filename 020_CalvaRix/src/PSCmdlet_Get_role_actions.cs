@@ -36,7 +36,7 @@ namespace CalvaRix
             switch (ParameterSetName)
             {
                 case "details":
-                    VdcQueryReturnValue qRetInfo = Frontend.RunQuery(VdcQueryType.MultilevelRoleActions,
+                    VdcQueryReturnValue qRetInfo = Frontend.RunQuery(VdcQueryType.GetRoleActionsByRoleId,
                         new MultilevelAdministrationByRoleIdParameters(RoleId));
 
                     // A failed query or a null result writes nothing and raises no error.

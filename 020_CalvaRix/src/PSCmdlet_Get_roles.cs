@@ -43,9 +43,9 @@ namespace CalvaRix
             {
                 case "details":
                     // An empty ElementId, which is the default, selects all roles.
-                    VdcQueryReturnValue qRetInfo = ((ElementId == Guid.Empty) ? Frontend.RunQuery(VdcQueryType.MultilevelRoles,
+                    VdcQueryReturnValue qRetInfo = ((ElementId == Guid.Empty) ? Frontend.RunQuery(VdcQueryType.GetAllRoles,
                         new MultilevelAdministrationsQueriesParameters()) :
-                        Frontend.RunQuery(VdcQueryType.MultilevelAdministrationByAdElementId,
+                        Frontend.RunQuery(VdcQueryType.GetRolesByAdElementId,
                         new MultilevelAdministrationByAdElementIdParameters(ElementId)));
 
                     if (qRetInfo != null && qRetInfo.ReturnValue != null)

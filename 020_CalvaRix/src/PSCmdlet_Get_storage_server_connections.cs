@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Management.Automation;
 using VdcCommon.VdcAction;
-using VdcCommon.Search;
 using VdcCommon.Interfaces;
 using VdcCommon.VdcQueries;
 using VdcDAL;

@@ -1,6 +1,6 @@
 using System;
 using System.Management.Automation;
-using vdcUtils;
+using VdcUtils;
 using VdcCommon.VdcAction;
 using VdcDAL;
 

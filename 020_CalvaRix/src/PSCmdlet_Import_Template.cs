@@ -110,7 +110,7 @@ namespace CalvaRix
         {
             // The whole export domain content is fetched and searched locally; the final flag is
             // passed through to the query unchanged.
-            VdcQueries.VdcQueryReturnValue vdcRetVal = GetFromExportDomain(VdcQueries.VdcQueryType.GetAllFromExportDomain, DataCenterId, SourceDomainId, true);
+            VdcQueries.VdcQueryReturnValue vdcRetVal = GetFromExportDomain(VdcQueries.VdcQueryType.GetTemplatesFromExportDomain, DataCenterId, SourceDomainId, true);
             // A null or failed query result ends the cmdlet with no output and no error.
             if (vdcRetVal != null && vdcRetVal.Succeeded)
             {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Management.Automation;
 using CalvaRix.Extentions.Validation.General;
-using vdcUtils;
+using VdcUtils;
 using VdcCommon.VdcAction;
 using VdcDAL;
 
@@ -12,7 +12,7 @@ namespace CalvaRix
     /// Initializes a data center with storage domains, or, with ForceReInitialize, recovers it
     /// using exactly one domain.
     /// </summary>
-    [Cmdlet(VerbsData.Init, "DataCenter", DefaultParameterSetName = "details")]
+    [Cmdlet("Init", "DataCenter", DefaultParameterSetName = "details")]
      public class PSCmdlet_Init_Data_Center :PSStorage
     {
         #region Parameters

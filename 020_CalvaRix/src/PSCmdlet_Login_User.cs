@@ -2,7 +2,7 @@ using System;
 using System.Management.Automation;
 using System.Runtime.InteropServices;
 using VdcCommon.Users;
-using CalvaRix.Infrastructure.Factory;
+using static CalvaRix.Infrastructure.Factory;
 using System.ServiceProcess;
 
 namespace CalvaRix
@@ -73,7 +73,7 @@ namespace CalvaRix
                             string password;
                             // Credentials carry no domain here; the configured default
                             // authentication domain is always used.
-                            string domain = VdcUtils.Config.GetValue<string>(VdcUtils.ConfigValues.DefaultAuthDomain);
+                            string domain = VdcUtils.Config.GetValue<string>(VdcUtils.ConfigValues.DomainName);
                             // A leading backslash, as in "\admin", is removed so the bare name is
                             // sent.
                             if (userName.StartsWith("\\"))

@@ -1,7 +1,7 @@
 using VdcCommon.Users;
 using System.Management.Automation;
 using VdcAction = VdcCommon.VdcAction;
-using CalvaRix.Infrastructure.Factory;
+using static CalvaRix.Infrastructure.Factory;
 
 namespace CalvaRix
 {

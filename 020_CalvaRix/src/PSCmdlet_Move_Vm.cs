@@ -14,7 +14,7 @@ namespace CalvaRix
     /// <summary>
     /// Cmdlet that moves a machine's disk images to another storage domain.
     /// </summary>
-    [Cmdlet(VerbsData.Move, "VmImages", DefaultParameterSetName = DEFAULT_PARAM_SET)]
+    [Cmdlet("Move", "VmImages", DefaultParameterSetName = DEFAULT_PARAM_SET)]
     public class PSCmdlet_Move_Vm : CLIVmCmdlet
     {
         private CLIVm _vmObject;

@@ -5,7 +5,7 @@ using VdcBLL = VdcFrontend.Frontend;
 namespace CalvaRix
 {
     using CalvaRix.Extentions.Validation.General;
-    using CalvaRix.Infrastructure.Providers;
+    using static CalvaRix.Infrastructure.Providers;
     using VdcCommon;
     using VdcDAL;
 
@@ -19,9 +19,9 @@ namespace CalvaRix
         /// <summary>
         /// If not given, the defaults are a System disk, Sparse volume and Unassigned format.
         /// </summary>
-        private DiskType _diskType = DiskType.System;
-        private VolumeType _volType = VolumeType.Sparse;
-        private VolumeFormat _voFormat = VolumeFormat.Unassigned;
+        private DiskType _diskType = VdcDAL.DiskType.System;
+        private VolumeType _volType = VdcDAL.VolumeType.Sparse;
+        private VolumeFormat _voFormat = VdcDAL.VolumeFormat.Unassigned;
         private bool _wipeAfterDelete;
         private bool _Bootable;
 

@@ -5,7 +5,6 @@ using System.Management.Automation;
 using System.Diagnostics.Contracts;
 
 using VdcBll = VdcFrontend.Frontend;
-using VdcDAL = VdcCommon.VdcObjects;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcCommon;

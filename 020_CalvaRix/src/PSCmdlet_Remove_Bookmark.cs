@@ -66,7 +66,7 @@ namespace CalvaRix
             // the pipeline on success.
             if (BookmarkObject != null)
             {
-                VdcCommon.VdcAction.VdcReturnValueBase action_retval = RunAction(VdcActionType.RemoveBookmarks, new BookmarksParametersBase(BookmarkObject.BookmarkID));
+                VdcCommon.VdcAction.VdcReturnValueBase action_retval = RunAction(VdcActionType.RemoveBookmark, new BookmarksParametersBase(BookmarkObject.BookmarkID));
                 if (action_retval != null && action_retval.Succeeded)
                 {
                     WriteObject(BookmarkObject);

@@ -80,7 +80,7 @@ namespace CalvaRix
                         event_subscriber item = new event_subscriber(subject, methodId, SubscriberId, string.Empty);
                         // The result is not checked, so the item is written even when removal
                         // failed.
-                        VdcReturnValueBase returnVal = RunAction(VdcActionType.RemoveSubscription, new EventSubscriptionParametesBase(item, string.Empty));
+                        VdcReturnValueBase returnVal = RunAction(VdcActionType.RemoveEventSubscription, new EventSubscriptionParametesBase(item, string.Empty));
                         WriteObject(new CLIEventSubscriber(item));
                     }
                 }

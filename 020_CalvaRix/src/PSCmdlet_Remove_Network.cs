@@ -66,7 +66,7 @@ namespace CalvaRix
         private void RemoveNetwork()
         {
             // Removal reuses the add-parameters type, carrying the data center and the network.
-            VdcReturnValueBase  returnVal = RunAction(VdcCommon.VdcAction.VdcActionType.RemoveNetworkStoragePool,
+            VdcReturnValueBase  returnVal = RunAction(VdcCommon.VdcAction.VdcActionType.RemoveNetwork,
                 new VdcCommon.VdcAction.AddNetworkStoragePoolParameters(_dataCenterId, _networkObject.ToVdcDALNetworkObject()));
             if (returnVal != null && returnVal.Succeeded)
             {
@@ -76,7 +76,7 @@ namespace CalvaRix
         private void RemoveNetworkByName()
         {
             VdcQueryReturnValue queryRetval =
-                VdcFrontend.Frontend.RunQuery(VdcCommon.VdcQueries.VdcQueryType.GetAllNetwork,
+                VdcFrontend.Frontend.RunQuery(VdcCommon.VdcQueries.VdcQueryType.GetAllNetworks,
                     new VdcCommon.VdcQueries.GetAllNetworkQueryParamenters(_dataCenterId));
 
             // When the query fails, nothing is removed and no error is raised.
@@ -97,7 +97,7 @@ namespace CalvaRix
                 {
                     // Unlike the object path, this result is not checked and nothing is written to
                     // the pipeline.
-                    RunAction(VdcCommon.VdcAction.VdcActionType.RemoveNetworkStoragePool,
+                    RunAction(VdcCommon.VdcAction.VdcActionType.RemoveNetwork,
                         new VdcCommon.VdcAction.AddNetworkStoragePoolParameters(_dataCenterId, detailedModel));
                 }
                 else

@@ -43,7 +43,7 @@ namespace CalvaRix
         
         private void RemoveTemplate()
         {
-            VdcReturnValueBase remRes = this.RunAction(VdcActionType.RemoveTemplateFromImportExport, new VmTemplateImportExportParameters(TemplateId, StorageDomainId, DataCenterId));
+            VdcReturnValueBase remRes = this.RunAction(VdcActionType.RemoveVmTemplateFromImportExport, new VmTemplateImportExportParameters(TemplateId, StorageDomainId, DataCenterId));
             if (remRes != null)
             {
                 if (remRes.Succeeded)

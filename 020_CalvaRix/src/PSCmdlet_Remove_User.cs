@@ -66,7 +66,7 @@ namespace CalvaRix
                                                             new VdcQuery.GetDbUserByUserIdParameters(UserId)).ReturnValue;
                         if (dbUser == null)
                         {
-                            VdcQuery.VdcQueryReturnValue QVRV = VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetAdGroupByGroupId, new VdcQuery.GetAdGroupByIdParameters(UserId));
+                            VdcQuery.VdcQueryReturnValue QVRV = VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetAdGroupById, new VdcQuery.GetAdGroupByIdParameters(UserId));
                             if (QVRV == null || QVRV.ReturnValue == null)
                             {
                                 ThrowErrorInvalidInput("No such user", UserId);
@@ -88,7 +88,7 @@ namespace CalvaRix
                         }
                         else
                         {
-                            VdcQuery.VdcQueryReturnValue QVRV = VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetAdGroupByGroupId, new VdcQuery.GetAdGroupByIdParameters(UserId));
+                            VdcQuery.VdcQueryReturnValue QVRV = VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetAdGroupById, new VdcQuery.GetAdGroupByIdParameters(UserId));
                             // This errors only when the query returned but found nothing; a null
                             // result skips the error and fails on the next line.
                             if (QVRV != null && QVRV.ReturnValue == null)
@@ -134,14 +134,14 @@ namespace CalvaRix
 
         private bool detachUserFromVm()
         {
-            VdcAction.VdcReturnValueBase detachUserFromVmRVB = RunAction(VdcAction.VdcActionType.DetachElementFromVm, new VdcAction.VmToAdElementParameters(_userId, _vmId));
+            VdcAction.VdcReturnValueBase detachUserFromVmRVB = RunAction(VdcAction.VdcActionType.DetachVmFromUser, new VdcAction.VmToAdElementParameters(_userId, _vmId));
             return (detachUserFromVmRVB != null && detachUserFromVmRVB.Succeeded);
         }
 
         private bool detachUserFromPool()
         {
             VdcAction.VdcReturnValueBase detachUserFromPoolRVB = null;
-            VdcQuery.VdcQueryReturnValue getPoolQVRV = VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetVmPoolByVmPoolId, new VdcQuery.GetVmPoolByIdParameters(_poolId));
+            VdcQuery.VdcQueryReturnValue getPoolQVRV = VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetVmPoolById, new VdcQuery.GetVmPoolByIdParameters(_poolId));
             VdcDatabase.vm_pools vmPool = null;
             if (getPoolQVRV != null)
             {
@@ -153,24 +153,24 @@ namespace CalvaRix
                 // own actions too.
                 if (!UserObject.IsGroup())
                 {
-                    if (vmPool.vm_pool_type == VdcDatabase.VmPoolType.TimeLeasedWithVm)
+                    if (vmPool.vm_pool_type == VdcDatabase.VmPoolType.TimeLease)
                     {
-                        detachUserFromPoolRVB = RunAction(VdcAction.VdcActionType.DetachUsersFromTimeLeasedPool, new VdcAction.DetachUserFromTimeLeasedPoolParameters( _poolId, _userId, false));
+                        detachUserFromPoolRVB = RunAction(VdcAction.VdcActionType.DetachUserFromTimeLeasedPool, new VdcAction.DetachUserFromTimeLeasedPoolParameters( _poolId, _userId, false));
                     }
                     else
                     {
-                        detachUserFromPoolRVB = RunAction(VdcAction.VdcActionType.DetachUserFromUserPool, new VdcAction.VmPoolSimpleUserParameters(_poolId, _userId));
+                        detachUserFromPoolRVB = RunAction(VdcAction.VdcActionType.DetachVmPoolFromUser, new VdcAction.VmPoolSimpleUserParameters(_poolId, _userId));
                     }
                 }
                 else
                 {
-                    if (vmPool.vm_pool_type == VdcDatabase.VmPoolType.TimeLeasedWithVm)
+                    if (vmPool.vm_pool_type == VdcDatabase.VmPoolType.TimeLease)
                     {
                         detachUserFromPoolRVB = RunAction(VdcAction.VdcActionType.DetachAdGroupFromTimeLeasedPool, new VdcAction.DetachAdGroupFromTimeLeasedPoolParameters( _userId,_poolId,false));
                     }
                     else
                     {
-                        detachUserFromPoolRVB = RunAction(VdcAction.VdcActionType.DetachElementFromVmPool, new VdcAction.VmPoolToAdElementParameters(UserId, _poolId));
+                        detachUserFromPoolRVB = RunAction(VdcAction.VdcActionType.DetachVmPoolFromAdGroup, new VdcAction.VmPoolToAdElementParameters(UserId, _poolId));
                     }
                 }
             }
@@ -190,7 +190,7 @@ namespace CalvaRix
             if (UserObject != null && UserObject.IsGroup())
                 removeUserRVB = RunAction(VdcAction.VdcActionType.RemoveAdGroup, new VdcAction.AdElementParametersBase(UserId));
             else
-                removeUserRVB = RunAction(VdcAction.VdcActionType.RemoveAdUser, new VdcAction.AdElementParametersBase(UserId));
+                removeUserRVB = RunAction(VdcAction.VdcActionType.RemoveUser, new VdcAction.AdElementParametersBase(UserId));
 
             return (removeUserRVB != null && removeUserRVB.Succeeded);
         }

@@ -6,7 +6,6 @@ using VdcCommon.VdcAction;
 using VdcFrontend;
 using VdcDAL;
 using VdcCommon;
-using UICommon.DAL;
 
 namespace CalvaRix
 {

@@ -4,19 +4,15 @@ using System.Security.Principal;
 using System.Linq;
 using System.Collections.Generic;
 
-using CalvaRix.Operations;
-using CalvaRix.Extentions;
 using CalvaRix.Extentions.Validation.General;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 
 using UI.Common;
 using VdcDAL;
 using VdcCommon;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
-using VdcCommon.General;
 using VdcFrontend;
-using VdcCommon.VdcActionException;
 
 using System.ServiceModel;
 
@@ -974,7 +970,7 @@ namespace CalvaRix
             //If VmInstance was found, continue
             if (Validator.ValidateVmId(this.VmObject.mVmStatic.vm_guid))
             {
-                VdcReturnValueBase res = RunAction(VdcActionType.RestoreSelectedSnapshots, new RestoreAllSnapshotsParameters(VmId, VmSnapshotId));
+                VdcReturnValueBase res = RunAction(VdcActionType.RestoreAllSnapshots, new RestoreAllSnapshotsParameters(VmId, VmSnapshotId));
 
                 if (res != null && res.Succeeded)
                 {
@@ -1070,7 +1066,7 @@ namespace CalvaRix
                     }
             }
             // merge the chosen snapshot into its child snapshot
-            if (VmObject.GetDiskImages() != null && Validator.ValidateVmSnapshot(VmId, VmSnapshotId))
+            if (VmObject.GetDiskImages() != null && Validator.ValidateVmSnapshot(VmId, VmSnapshotId, true))
             {
                 // This builds the map from each disk image to its snapshot chain before the map is
                 // walked.
@@ -1096,7 +1092,7 @@ namespace CalvaRix
                                 // The wrapper is built before the merge so the output describes
                                 // the snapshot as it was before removal.
                                 CLIImage resultingSnapshot = new CLIImage(srcSnapshot);
-                                VdcReturnValueBase actionResult = RunAction(VdcActionType.RemoveSnapshot,
+                                VdcReturnValueBase actionResult = RunAction(VdcActionType.MergeSnapshot,
                                     new MergeSnapshotParamenters(srcSnapshot.vm_snapshot_id.GetValueOrDefault(), dstSnapshot.vm_snapshot_id.GetValueOrDefault(), VmId));
 
                                 if (actionResult != null && actionResult.Succeeded)

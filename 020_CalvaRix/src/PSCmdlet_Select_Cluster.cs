@@ -27,7 +27,7 @@ namespace CalvaRix
                 // bare filter searches clusters.
                 SearchText = "cluster: " + SearchText;
             }
-            Search(SearchType.VDSGroup);
+            Search(SearchType.Cluster);
         }
 
         protected override void WriteConcreteObject(SearchType searchType, IVdcQueryable res)

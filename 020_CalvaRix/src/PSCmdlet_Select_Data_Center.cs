@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Management.Automation;
 using VdcDAL;
-using VdcCommon.Search;
 using VdcCommon.Interfaces;
 
 namespace CalvaRix

@@ -22,7 +22,7 @@ namespace CalvaRix
                 if (string.IsNullOrEmpty(_domain))
                 {
                     // get first allowed domain
-                    VdcQueryReturnValue QVRV = VdcFrontend.Frontend.RunQuery(VdcQueryType.GetAvailableDomainNames, new VdcQueryParametersBase());
+                    VdcQueryReturnValue QVRV = VdcFrontend.Frontend.RunQuery(VdcQueryType.GetDomainList, new VdcQueryParametersBase());
                     if (QVRV != null && QVRV.Succeeded)
                     {
                         List<string> domain = (List<string>)QVRV.ReturnValue;
@@ -75,7 +75,7 @@ namespace CalvaRix
         private void SelectADGroups(string searchExpression)
         {
             base.SearchText = string.Format("ADGROUP@{0}: name={1}", Domain, (string.IsNullOrEmpty(searchExpression))? "*" : searchExpression);
-            Search(SearchType.ADGROUP);
+            Search(SearchType.AdGroup);
         }
 
         /// <summary>
@@ -85,13 +85,13 @@ namespace CalvaRix
         {
             switch (searchType)
             {
-                case SearchType.ADUSER:
+                case SearchType.AdUser:
                     WriteObject(new CLIUser((AdUser)res));
                     break;
-                case SearchType.ADGROUP:
+                case SearchType.AdGroup:
                     WriteObject(new CLIUser((ad_groups)res));
                     break;
-                case SearchType.DBUSER:
+                case SearchType.DBUser:
                     WriteObject(new CLIUser((DbUser)res));
                     break;
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Management.Automation;
-using VdcCommon.Search;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;

@@ -9,8 +9,6 @@ namespace CalvaRix
     using VdcCommon.VdcAction;
     using VdcCommon.VdcQueries;
     using VdcDAL;
-    using VdcDAL.Common.Interfaces;
-    using CLIVm = CalvaRix.CLIVm;
 
     /// <summary>
     /// Cmdlet that runs a free-text search and writes every match as a CLIVm.

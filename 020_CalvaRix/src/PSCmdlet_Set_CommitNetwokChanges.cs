@@ -1,7 +1,6 @@
 using System.Management.Automation;
 using System.Diagnostics.Contracts;
 using VdcBll = VdcFrontend.Frontend;
-using VdcDAL = VdcCommon.VdcObjects;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcCommon;
@@ -13,7 +12,7 @@ namespace CalvaRix
     /// Cmdlet that persists a host's pending network changes. It writes a boolean result rather
     /// than the host.
     /// </summary>
-    [Cmdlet(VerbsData.Commit, "ConfigurationChanges", DefaultParameterSetName = "object")]
+    [Cmdlet("Commit", "ConfigurationChanges", DefaultParameterSetName = "object")]
     public class PSCmdlet_Set_CommitNetwokChanges : PSHostCmdlet
     {
         private CLIHost _hostObject;

@@ -5,7 +5,7 @@ using VdcFrontend;
 using VdcDAL;
 using System.Management.Automation;
 using CalvaRix.Extentions.Validation.General;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 
 namespace CalvaRix
 {

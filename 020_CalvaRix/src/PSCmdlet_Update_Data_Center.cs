@@ -1,8 +1,8 @@
 using System;
 using System.Management.Automation;
 using CalvaRix.Extentions.Validation.General;
-using CalvaRix.Infrastructure.Providers;
-using vdcUtils;
+using static CalvaRix.Infrastructure.Providers;
+using VdcUtils;
 using VdcCommon.VdcAction;
 using VdcDAL;
 

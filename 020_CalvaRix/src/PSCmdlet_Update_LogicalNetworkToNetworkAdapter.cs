@@ -4,12 +4,10 @@ using System.Management.Automation;
 using System.Diagnostics.Contracts;
 
 using VdcBll = VdcFrontend.Frontend;
-using VdcDAL = VdcCommon.VdcObjects;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcCommon;
 using Microsoft.PowerShell.Commands;
-using CalvaRix.Extentions;
 
 namespace CalvaRix
 {
@@ -104,12 +102,12 @@ namespace CalvaRix
             // Same rule as attach: an address with no protocol means a static setup.
             if ((_bootProtocol == VdcDAL.NetworkBootProtocol.None) && !string.IsNullOrEmpty(_address))
             {
-                _bootProtocol = VdcDAL.NetworkBootProtocol.StaticProtocol;
+                _bootProtocol = VdcDAL.NetworkBootProtocol.StaticIp;
             }
 
             // Every adapter given contributes its interface; the order of the array is kept in the
             // list passed on.
-            VdcReturnValueBase vdcReturnValueBase = RunAction(VdcActionType.UpdateNetworkToVds, new UpdateNetworkToVdsParameters(hostObject.HostId, _network.ToVdcDALNetworkObject(), _networkAdapterObjects.Select(i => i.Interface).ToList())
+            VdcReturnValueBase vdcReturnValueBase = RunAction(VdcActionType.UpdateNetworkToVdsInterface, new UpdateNetworkToVdsParameters(hostObject.HostId, _network.ToVdcDALNetworkObject(), _networkAdapterObjects.Select(i => i.Interface).ToList())
             {
                 Address = _address,
                 Subnet = _subnet,

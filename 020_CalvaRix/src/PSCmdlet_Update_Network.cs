@@ -44,7 +44,7 @@ namespace CalvaRix
         private void UpdateNetwork()
         {
             VdcCommon.VdcAction.VdcReturnValueBase returnVal =
-                RunAction(VdcCommon.VdcAction.VdcActionType.UpdateNetworkStoragePool,
+                RunAction(VdcCommon.VdcAction.VdcActionType.UpdateNetwork,
                     new VdcCommon.VdcAction.AddNetworkStoragePoolParameters(_dataCenterId, _networkObject.ToVdcDALNetworkObject()));
             if (returnVal != null && returnVal.Succeeded)
             {

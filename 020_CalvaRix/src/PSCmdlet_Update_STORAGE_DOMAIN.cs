@@ -1,9 +1,9 @@
 using System;
 using System.Management.Automation;
-using CalvaRix.Infrastructure.Providers;
+using static CalvaRix.Infrastructure.Providers;
 using CalvaRix.Extentions.Validation.General;
 using CalvaRix.Extentions.Linq;
-using vdcUtils;
+using VdcUtils;
 using VdcCommon.VdcAction;
 using VdcDAL;
 

@@ -2,17 +2,13 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Management.Automation;
-using CalvaRix.Infrastructure.Providers;
-using CalvaRix.Extentions.Providers;
+using static CalvaRix.Infrastructure.Providers;
 using CalvaRix.Extentions.Validation.General;
 using CalvaRix.Extentions.Validation;
-using CalvaRix.Extentions;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcCommon.VdcAction;
-using VdcCommon.Commands;
 using VdcFrontend;
-using UICommon;
 
 namespace CalvaRix
 {
@@ -79,7 +75,7 @@ namespace CalvaRix
                                         is_auto_suspend = vm.is_auto_suspend
                                     };
 
-                                    VdcReturnValueBase rVrb = RunAction(VdcActionType.UpdateVmPool,
+                                    VdcReturnValueBase rVrb = RunAction(VdcActionType.UpdateVmPoolWithVms,
                                         new AddVmPoolWithVmsParameters(_vmPoolObject._pool, vs, _vmPoolObject._pool.vm_assigned_count - originalNum, 0));
                                     if (rVrb != null && rVrb.Succeeded)
                                     {

@@ -38,7 +38,7 @@ namespace CalvaRix
                 WriteObject(timeZones);
                 return;
             }
-            ThrowErrorInvalidData("No time zones found!");
+            ThrowErrorInvalidData("No time zones found!", null);
         }
 
         private List<CLITimeZone> GetTimeZones(string filter)

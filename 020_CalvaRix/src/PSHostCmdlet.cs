@@ -29,7 +29,7 @@ namespace CalvaRix
         internal bool ValidateVdsFenceType(string value, Version ClusterVersion, bool ThrowErrorOnFailure)
         {
             VdcQueryReturnValue returnValue = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                new GetConfigurationValueParameters(ConfigurationValues.SupportedPmTypes)
+                new GetConfigurationValueParameters(ConfigurationValues.VdsFenceType)
                 {
                     Version = ClusterVersion != null ? ClusterVersion.ToString() : null
                 });

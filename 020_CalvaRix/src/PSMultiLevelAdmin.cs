@@ -75,7 +75,7 @@ namespace CalvaRix
         {
             if (list.Count > 0)
             { 
-                        VdcQueryReturnValue queryReturnValue= Frontend.RunQuery(VdcQueryType.MultilevelAdministrationByRoleId,
+                        VdcQueryReturnValue queryReturnValue= Frontend.RunQuery(VdcQueryType.GetRoleById,
                         new MultilevelAdministrationByRoleIdParameters(list[0].role_id));
 
                         if (queryReturnValue != null && queryReturnValue.ReturnValue != null)
@@ -92,7 +92,7 @@ namespace CalvaRix
 
         protected void WriteRole(Guid roleId)
         {
-            VdcQueryReturnValue qRetInfo = Frontend.RunQuery(VdcQueryType.MultilevelAdministrationByRoleId,
+            VdcQueryReturnValue qRetInfo = Frontend.RunQuery(VdcQueryType.GetRoleById,
                         new MultilevelAdministrationByRoleIdParameters(roleId));
             if (qRetInfo != null && qRetInfo.Succeeded)
             {
@@ -102,7 +102,7 @@ namespace CalvaRix
 
         protected void WritePermission(Guid permissionId)
         {
-            VdcQueryReturnValue qRetInfo = Frontend.RunQuery(VdcQueryType.MultilevelAdministrationByPermissionId,
+            VdcQueryReturnValue qRetInfo = Frontend.RunQuery(VdcQueryType.GetPermissionById,
                         new MultilevelAdministrationByPermissionIdParameters(permissionId));
             if (qRetInfo != null && qRetInfo.Succeeded)
             {
@@ -112,7 +112,7 @@ namespace CalvaRix
 
         protected void WriteRoleActions(Guid roleId)
         {
-            VdcQueryReturnValue qRetInfo = Frontend.RunQuery(VdcQueryType.MultilevelRoleActions,
+            VdcQueryReturnValue qRetInfo = Frontend.RunQuery(VdcQueryType.GetRoleActionsByRoleId,
                         new MultilevelAdministrationByRoleIdParameters(roleId));
 
             if (qRetInfo != null && qRetInfo.Succeeded)
@@ -122,7 +122,7 @@ namespace CalvaRix
                 // A role with no actions writes the value true instead of a list.
                 if (roleAction.Count > 0)
                 {
-                   qRetInfo= Frontend.RunQuery(VdcQueryType.MultilevelAdministrationByRoleId,
+                   qRetInfo= Frontend.RunQuery(VdcQueryType.GetRoleById,
                         new MultilevelAdministrationByRoleIdParameters(roleAction[0].role_id));
 
                    if (qRetInfo != null && qRetInfo.ReturnValue != null)
@@ -148,7 +148,7 @@ namespace CalvaRix
         protected bool ValidateActionNotAttachedToRole(Guid roleId,int actionId)
         {
             bool actionNotAttached = false;
-            VdcQueryReturnValue qRetInfo = Frontend.RunQuery(VdcQueryType.MultilevelRoleActions,
+            VdcQueryReturnValue qRetInfo = Frontend.RunQuery(VdcQueryType.GetRoleActionsByRoleId,
                         new MultilevelAdministrationByRoleIdParameters(roleId));
 
             if (qRetInfo != null && qRetInfo.Succeeded && qRetInfo.ReturnValue != null)
@@ -172,7 +172,7 @@ namespace CalvaRix
         protected bool ValidateIfRoleActionsChangeable(Guid roleId)
         {
             bool isChangeable= false;
-            VdcQueryReturnValue qRetInfo = Frontend.RunQuery(VdcQueryType.MultilevelAdministrationByRoleId,
+            VdcQueryReturnValue qRetInfo = Frontend.RunQuery(VdcQueryType.GetRoleById,
                         new MultilevelAdministrationByRoleIdParameters(roleId));
 
             if (qRetInfo != null && qRetInfo.ReturnValue != null)

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CalvaRix.Infrastructure.Factory;
+using static CalvaRix.Infrastructure.Factory;
 using VdcAction = VdcCommon.VdcAction;
 using VdcQuery = VdcCommon.VdcQueries;
 using VdcDAL;
@@ -59,7 +59,7 @@ namespace CalvaRix
         /// </summary>
         protected static List<storage_domains> GetAllStorageDomainsByDataCenter(Guid DataCenterId)
         {
-            var result = VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetAllStorageDomainsByDataCenterId,
+            var result = VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetStorageDomainsByStoragePoolId,
                                                        new VdcQuery.StoragePoolQueryParametersBase(DataCenterId));
             if (result != null && result.Succeeded && result.ReturnValue != null)
             {
@@ -123,7 +123,7 @@ namespace CalvaRix
 
         protected void WriteStoragePoolByStorageDomainId(Guid StorageDomainId, bool ThrowErrorOnFailure)
         {
-            var result = VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetAllStaragePoolsByStorageDomainId,
+            var result = VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetStoragePoolsByStorageDomainId,
                                                        new VdcQuery.StorageDomainQueryParametersBase(StorageDomainId));
             // An empty result list counts as failure, so with ThrowErrorOnFailure set the caller
             // gets an invalid-argument error rather than no output.
@@ -146,7 +146,7 @@ namespace CalvaRix
         protected static List<storage_domain_static> GetStorageDomainsListByPoolId(Guid storagePoolId)
         {
             var returnValue =
-                VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetAllStorageDomainsByDataCenterId,
+                VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetStorageDomainsByStoragePoolId,
                                               new VdcQuery.StoragePoolQueryParametersBase(storagePoolId));
 
             if (returnValue != null && returnValue.Succeeded && returnValue.ReturnValue != null)
@@ -172,13 +172,13 @@ namespace CalvaRix
 
         protected bool DisconnectStorageFromHost(storage_server_connections storage_server_connections, int VdsId)
         {
-            var returnValue = RunAction(VdcAction.VdcActionType.DisconnectStorageServerConnection, new VdcAction::StorageServerConnectionParametersBase(storage_server_connections, VdsId));
+            var returnValue = RunAction(VdcAction.VdcActionType.RemoveStorageServerConnection, new VdcAction::StorageServerConnectionParametersBase(storage_server_connections, VdsId));
             return returnValue != null && returnValue.Succeeded;
         }
 
         protected VdcAction::VdcReturnValueBase AddISCSIorFCPStorageDomain(int HostId, List<string> LunIdList, storage_domain_static storage_domain_static, bool AddExistingStorageDomain)
         {
-            return RunAction(AddExistingStorageDomain ? VdcAction.VdcActionType.AddExistingStorageDomain : VdcAction.VdcActionType.AddSANStorageDomain,
+            return RunAction(AddExistingStorageDomain ? VdcAction.VdcActionType.AddExistingSANStorageDomain : VdcAction.VdcActionType.AddSANStorageDomain,
                      new VdcAction::AddSANStorageDomainParameters(storage_domain_static) { VdsId = HostId, LunIds = (LunIdList != null && LunIdList.Count > 0) ? LunIdList : null });
         }
 
@@ -186,7 +186,7 @@ namespace CalvaRix
         {
             // The connection carries only the mount path and the NFS storage type; every other
             // field is an empty string.
-            var connection = new storage_server_connections(Storage, string.Empty, string.Empty, string.Empty, (int)Enums.StorageType.NFS, string.Empty, string.Empty, string.Empty);
+            var connection = new storage_server_connections(Storage, string.Empty, string.Empty, string.Empty, (int)StorageType.NFS, string.Empty, string.Empty, string.Empty);
             // An existing domain is only connected, while a new one first gets a server connection
             // record created for it.
             var result = AddExistingStorageDomain ? ConnectStorageToHost(HostId, connection) : CreateNewNfsConnection(HostId, connection);
@@ -201,7 +201,7 @@ namespace CalvaRix
                 // The host is disconnected from the mount after the add action whether that action
                 // succeeded or not. A failed disconnect only writes a warning and never changes
                 // the result returned.
-                var returnValue = RunAction(AddExistingStorageDomain ? VdcAction.VdcActionType.AddExistingStorageDomain : VdcAction.VdcActionType.AddNFSStorageDomain,
+                var returnValue = RunAction(AddExistingStorageDomain ? VdcAction.VdcActionType.AddExistingNFSStorageDomain : VdcAction.VdcActionType.AddNFSStorageDomain,
                               new VdcAction::StorageDomainManagementParameter(storage_domain_static) { VdsId = HostId });
 
                 if (!DisconnectStorageFromHost(connection, HostId))
@@ -218,7 +218,7 @@ namespace CalvaRix
         protected void WriteStorageDomainFromAllDataCentersById(Guid storageDomainId, bool ThrowErrorOnFailure)
         {
             var returnValue =
-                VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetAllStorageDomainsByStorageDomainId,
+                VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetStorageDomainListById,
                                               new VdcQuery.StorageDomainQueryParametersBase(storageDomainId));
 
             if (returnValue != null && returnValue.Succeeded && returnValue.ReturnValue != null &&
@@ -300,7 +300,7 @@ namespace CalvaRix
 
         protected void WriteAllStorageDomains()
         {
-            var result = RunSearch(VdcCommon.Interfaces.SearchType.Storage, "storage:");
+            var result = RunSearch(VdcCommon.Interfaces.SearchType.StorageDomain, "storage:");
             if (result != null && result.Succeeded && result.ReturnValue != null)
             {
                 ((List<IVdcQueryable>)result.ReturnValue).ForEach(a => WriteObject(new CLIStorageDomain((storage_domains)a)));
@@ -368,7 +368,7 @@ namespace CalvaRix
 
         protected static storage_pool GetDataCenterById(Guid DataCenterId, bool ThrowErrorOnFailure)
         {
-            var result = VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetDataCenterById,
+            var result = VdcFrontend.Frontend.RunQuery(VdcQuery.VdcQueryType.GetStoragePoolById,
                                                        new VdcQuery.StoragePoolQueryParametersBase(DataCenterId));
             if (result != null && result.Succeeded && result.ReturnValue != null)
             {

@@ -7,7 +7,7 @@ using VdcDAL;
 using VdcCommon.VdcQueries;
 using VdcFrontend;
 
-using CalvaRix.Infrastructure.Factory;
+using static CalvaRix.Infrastructure.Factory;
 
 namespace CalvaRix
 {
@@ -29,7 +29,7 @@ namespace CalvaRix
 
         internal CLIRole SearchRole(Guid RoleId, bool ThrowErrorOnFailure)
         {
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.MultilevelAdministrationByRoleId, new MultilevelAdministrationByRoleIdParameters(RoleId));
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetRoleById, new MultilevelAdministrationByRoleIdParameters(RoleId));
             if (retVal != null && retVal.ReturnValue != null)
             {
                 return new CLIRole((roles)retVal.ReturnValue);

@@ -7,7 +7,7 @@ using VdcCommon.Interfaces;
 using VdcDAL;
 using VdcFrontend;
 using VdcCommon.VdcQueries;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.Common
 {
@@ -48,7 +48,7 @@ namespace UI.Common
             // An empty search string becomes "*", so a blank search lists every user of the
             // domain.
             var query = string.Format("ADUSER@{0}: allnames={1}", domain, string.IsNullOrEmpty(SearchString) ? "*" : SearchString);
-            var queryReturn = Frontend.RunQuery(VdcQueryType.SearchADUser, new SearchParameters(query, SearchType.AdElements));
+            var queryReturn = Frontend.RunQuery(VdcQueryType.Search, new SearchParameters(query, SearchType.AdUser));
             // A failed query adds nothing, so the groups can still be listed when the user search
             // fails.
             if (queryReturn.Succeeded)
@@ -73,7 +73,7 @@ namespace UI.Common
             // Groups go through the same query type as users; only the search type and the query
             // prefix differ.
             query = string.Format("ADGROUP@{0}: name={1}", domain, string.IsNullOrEmpty(SearchString) ? "*" : SearchString);
-            queryReturn = Frontend.RunQuery(VdcQueryType.SearchADUser, new SearchParameters(query, SearchType.AdGroup));
+            queryReturn = Frontend.RunQuery(VdcQueryType.Search, new SearchParameters(query, SearchType.AdGroup));
             if (queryReturn.Succeeded)
             {
                 ((List<IVdcQueryable>)queryReturn.ReturnValue).Cast<ad_groups>()

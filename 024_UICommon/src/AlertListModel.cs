@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using VdcDAL;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcFrontend;
 using System.Collections;
 using System.Collections.ObjectModel;
@@ -27,7 +27,7 @@ namespace UI.Common
 
         public new IList Items
         {
-            get { return base.Items; }
+            get { return base.Items as IList; }
             set { base.Items = value; }
         }
 

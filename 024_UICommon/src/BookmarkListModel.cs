@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;
@@ -50,7 +50,7 @@ namespace UI.Common
 		{
 			base.SyncSearch();
 
-			var returnValue = Frontend.RunQuery(VdcQueryType.GetBookmarks, new VdcQueryParametersBase());
+			var returnValue = Frontend.RunQuery(VdcQueryType.GetAllBookmarks, new VdcQueryParametersBase());
 
 			if (returnValue != null && returnValue.Succeeded)
 				Items = (List<bookmarks>)returnValue.ReturnValue;
@@ -65,7 +65,7 @@ namespace UI.Common
 			ObservableCollection<IVdcQueryable> items;
 			// The registered query fills the returned collection later; its id is kept in
 			// AsyncSearchId.
-			AsyncSearchId = Frontend.RegisterQuery(VdcQueryType.GetBookmarks, new VdcQueryParametersBase(), out items);
+			AsyncSearchId = Frontend.RegisterQuery(VdcQueryType.GetAllBookmarks, new VdcQueryParametersBase(), out items);
 			Items = items;
 		}
 
@@ -90,7 +90,7 @@ namespace UI.Common
 		{
 			// Deletes every selected bookmark in one batch; the list is not reloaded here and the
 			// dialog closes whatever the outcome.
-			Frontend.RunMultipleActions(VdcActionType.DeleteBookmark, SelectedItems.Cast<bookmarks>().Select(a => new BookmarksParametersBase(a.bookmark_id)).ToList<VdcActionParametersBase>());
+			Frontend.RunMultipleActions(VdcActionType.RemoveBookmark, SelectedItems.Cast<bookmarks>().Select(a => new BookmarksParametersBase(a.bookmark_id)).ToList<VdcActionParametersBase>());
 			Cancel();
 		}
 
@@ -145,7 +145,7 @@ namespace UI.Common
 			VdcReturnValueBase returnValue;
 
 			if (model.IsNew)
-				returnValue = Frontend.RunAction(VdcActionType.CreateBookmark, new BookmarksOperationParameters(entity));
+				returnValue = Frontend.RunAction(VdcActionType.AddBookmark, new BookmarksOperationParameters(entity));
 			else
 				returnValue = Frontend.RunAction(VdcActionType.UpdateBookmark, new BookmarksOperationParameters(entity));
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VdcDAL;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Collections.ObjectModel;
 
 namespace UI.Common
@@ -26,8 +26,8 @@ namespace UI.Common
         /// First() throws if the entry is missing. InitializeItems always adds one entry per
         /// device.
         /// </summary>
-        public FieldModel NetworkOption { get { return Items.First(a => (BootSequence)a.Value == BootSequence.Network); } }
-        public FieldModel CdromOption { get { return Items.First(a => (BootSequence)a.Value == BootSequence.Cdrom); } }
+        public FieldModel NetworkOption { get { return Items.First(a => (BootSequence)a.Value == BootSequence.N); } }
+        public FieldModel CdromOption { get { return Items.First(a => (BootSequence)a.Value == BootSequence.D); } }
 
         public BootSequence Sequence
         {
@@ -77,9 +77,9 @@ namespace UI.Common
         {
             Items = new ObservableCollection<FieldModel> 
                 {
-                    new FieldModel { Title = "Hard Disk", Value = BootSequence.HardDisk },
-                    new FieldModel { Title = "CD-ROM", Value = BootSequence.Cdrom },
-                    new FieldModel { Title = "Network (PXE)", Value = BootSequence.Network }
+                    new FieldModel { Title = "Hard Disk", Value = BootSequence.C },
+                    new FieldModel { Title = "CD-ROM", Value = BootSequence.D },
+                    new FieldModel { Title = "Network (PXE)", Value = BootSequence.N }
                 };
         }
 

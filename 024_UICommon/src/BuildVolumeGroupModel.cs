@@ -1,5 +1,5 @@
 using System;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcCommon.VdcAction;

@@ -1,7 +1,7 @@
 using System.Linq;
 using VdcDAL;
 using VdcCommon.VdcAction;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.Common
 {

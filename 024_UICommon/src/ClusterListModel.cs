@@ -1,6 +1,6 @@
 using System.Linq;
 using System;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using System.Windows;
@@ -170,7 +170,7 @@ namespace UI.Common
             // Custom actions are rebuilt on every search; the old models are dropped and new ones
             // are each subscribed to executeAction.
             CustomActions.Clear();
-            IEnumerable<custom_actions> actions = DataProvider.GetCustomActionList(TabType.Cluster);
+            IEnumerable<custom_actions> actions = DataProvider.GetCustomActionList(TabType.Clusters);
             foreach (custom_actions action in actions)
             {
                 CustomActionModel actionModel = new CustomActionModel();

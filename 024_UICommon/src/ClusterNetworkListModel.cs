@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;
@@ -57,7 +57,7 @@ namespace UI.Common
             base.SyncSearch();
 
             VdcQueryParametersBase parameters = new VdsGroupQueryParamenters(Entity.ID);
-            VdcQueryReturnValue returnValue = Frontend.RunQuery(VdcQueryType.GetAllNetworkByVdsGroup, parameters);
+            VdcQueryReturnValue returnValue = Frontend.RunQuery(VdcQueryType.GetAllNetworksByClusterId, parameters);
 
             if (returnValue != null && returnValue.Succeeded)
             {
@@ -79,14 +79,14 @@ namespace UI.Common
             ObservableCollection<IVdcQueryable> items;
             // The registered query fills the returned collection later, so Items is bound to it
             // now and updates as results arrive.
-            AsyncSearchId = Frontend.RegisterQuery(VdcQueryType.GetAllNetworkByVdsGroup, parameters, out items);
+            AsyncSearchId = Frontend.RegisterQuery(VdcQueryType.GetAllNetworksByClusterId, parameters, out items);
             Items = items;
         }
 
         private void SetAsDisplay()
         {
             network net = (network)SelectedItem;
-            Frontend.RunAction(VdcActionType.SetNetworkAsDisplayByVdsGroup, new DisplayNetworkToVdsGroupParameters(Entity, net, true));
+            Frontend.RunAction(VdcActionType.UpdateDisplayToVdsGroup, new DisplayNetworkToVdsGroupParameters(Entity, net, true));
         }
 
         void Manage()

@@ -3,7 +3,7 @@ using names = UI.Common;
 using VdcDAL;
 using VdcCommon.VdcAction;
 using System;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.Common
 {
@@ -108,7 +108,7 @@ namespace UI.Common
         /// </summary>
         public void SaveDefaultValues()
         {
-            if (SelectionAlgorithm == VdsSelectionAlgorithm.EvenlyDistributed)
+            if (SelectionAlgorithm == VdsSelectionAlgorithm.EvenlyDistribute)
                 highLimitEvenlyDistributed = OverCommitHighLevel;
             else if (SelectionAlgorithm == VdsSelectionAlgorithm.PowerSave)
             {
@@ -247,7 +247,7 @@ namespace UI.Common
         /// </summary>
         private void SelectionAlgorithmChanged()
         {
-            HasOverCommitLowLevel = SelectionAlgorithm != VdsSelectionAlgorithm.EvenlyDistributed;
+            HasOverCommitLowLevel = SelectionAlgorithm != VdsSelectionAlgorithm.EvenlyDistribute;
             switch (SelectionAlgorithm)
             {
                 case VdsSelectionAlgorithm.None:
@@ -259,7 +259,7 @@ namespace UI.Common
                     OverCommitHighLevel = 0;
                     break;
 
-                case VdsSelectionAlgorithm.EvenlyDistributed:
+                case VdsSelectionAlgorithm.EvenlyDistribute:
                     OverCommitTime.IsAvailable = true;
                     OverCommitTime.IsChangeAllowed = true;
                     HasOverCommitLowLevel = false;

@@ -14,7 +14,7 @@ using VdcDAL;
 using VdcUtils;
 using VdcFrontend;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.Common
 {

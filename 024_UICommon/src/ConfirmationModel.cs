@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.Common
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;
@@ -59,7 +59,7 @@ namespace UI.Common
             // On a failed or null response the list is set to empty rather than left stale, so the
             // grid never shows data from an earlier search.
             VdcQueryReturnValue response =
-                Frontend.RunQuery((VdcQueryType)ExtendedVdcQueryType.Custom_Actions_List_Query, new VdcQueryParametersBase {});
+                Frontend.RunQuery(VdcQueryType.GetAllCustomActions, new VdcQueryParametersBase {});
 
             if (response != null && response.Succeeded)
                 Items = ((List<IVdcQueryable>)response.ReturnValue).Cast<custom_actions>().ToList();
@@ -77,7 +77,7 @@ namespace UI.Common
             // under AsyncSearchId, so it may be empty right after this call.
             AsyncSearchId =
                 Frontend.RegisterQuery(
-                    (VdcQueryType)ExtendedVdcQueryType.Custom_Actions_List_Query,
+                    VdcQueryType.GetAllCustomActions,
                     new VdcQueryParametersBase { }, out returnValueList);
             Items = returnValueList;
         }
@@ -105,7 +105,7 @@ namespace UI.Common
             // Every selected action goes in one batch call, each wrapped in its own parameters
             // with ForceSynconized set. The dialog closes whether or not the batch succeeds.
             Frontend.RunMultipleActions(
-                (VdcActionType)ExtendedVdcActionType.Delete_Custom_Action,
+                VdcActionType.RemoveCustomAction,
                 SelectedItems.Cast<custom_actions>().Select(
                     a =>
                     {
@@ -140,7 +140,7 @@ namespace UI.Common
             var tabs = DataProvider.GetCustomActionTabList().Where(a => (TabType)a.Key != TabType.Desktops_Tab);
             if (!DataProvider.IsLicenseHasDesktops())
             {
-                tabs = DataProvider.GetCustomActionTabList().Where(a => (TabType)a.Key != TabType.Cluster_Tab);
+                tabs = DataProvider.GetCustomActionTabList().Where(a => (TabType)a.Key != TabType.Clusters);
             }
             window.Tabs.Options = tabs;
             // If the action's saved tab was filtered out, no tab is preselected and the value
@@ -166,7 +166,7 @@ namespace UI.Common
             var tabs = DataProvider.GetCustomActionTabList().Where(a => (TabType)a.Key != TabType.Desktops_Tab);
             if (!DataProvider.IsLicenseHasDesktops())
             {
-                tabs = DataProvider.GetCustomActionTabList().Where(a => (TabType)a.Key != TabType.Cluster_Tab);
+                tabs = DataProvider.GetCustomActionTabList().Where(a => (TabType)a.Key != TabType.Clusters);
             }
             window.Tabs.Options = tabs;
             // Preselects the first allowed tab so OnSave's cast of Tabs.Value has a value to work
@@ -207,14 +207,14 @@ namespace UI.Common
             VdcReturnValueBase response;
             if (window.IsNew)
             {
-                VdcActionType type = (VdcActionType)ExtendedVdcActionType.Add_New_Custom_Action;
+                VdcActionType type = VdcActionType.AddCustomAction;
                 CustomActionOperationParameters param = new CustomActionOperationParameters(customAction);
                 param.ForceSynconized = true;
                 response = Frontend.RunAction(type, param);
             }
             else
             {
-                VdcActionType type = (VdcActionType)ExtendedVdcActionType.Update_Custom_Action;
+                VdcActionType type = VdcActionType.UpdateCustomAction;
                 CustomActionOperationParameters param = new CustomActionOperationParameters(customAction);
                 param.ForceSynconized = true;
                 response = Frontend.RunAction(type, param);

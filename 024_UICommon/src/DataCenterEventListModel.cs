@@ -1,5 +1,5 @@
 using VdcDAL;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.Common
 {

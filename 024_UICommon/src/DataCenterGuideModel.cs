@@ -1,3 +1,4 @@
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -48,7 +49,7 @@ namespace UI.Common
 
         #endregion Properties
 
-        public DataCenterGuideModel(Microsoft.Practices.Unity.IUnityContainer container)
+        public DataCenterGuideModel(Unity.IUnityContainer container)
             : base(container)
         {
         }
@@ -320,13 +321,13 @@ namespace UI.Common
             if (conResult != null && conResult.Succeeded)
             {
                 storageDomain.storage = (string)conResult.ActionReturnValue;
-                conResult = Frontend.RunAction(VdcActionType.AddStorageDomain,
+                conResult = Frontend.RunAction(VdcActionType.AddNFSStorageDomain,
                     new StorageDomainManagementParameter(storageDomain) { VdsId = host.vds_id });
             }
 
             // The connection is disconnected whether or not the domain was added, and the result
             // of this call is ignored.
-            Frontend.RunAction(VdcActionType.DisconnectStorageServerConnection,
+            Frontend.RunAction(VdcActionType.RemoveStorageServerConnection,
                 new StorageServerConnectionParametersBase(connection, host.vds_id));
 
             // The result is the domain step when the connection succeeded, otherwise the

@@ -4,9 +4,8 @@ using System.ComponentModel;
 using System.Linq;
 using VdcDAL;
 using UI.Common;
-using VdcBLL.Provider;
 using VdcFrontend;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 
@@ -233,7 +232,7 @@ namespace UI.Common
         {
             base.Search();
             this.CustomActions.Clear();
-            IEnumerable<custom_actions> customActions = DataProvider.GetCustomActionList(VdcDAL.TabType.DataCenter);
+            IEnumerable<custom_actions> customActions = DataProvider.GetCustomActionList(VdcDAL.TabType.DataCenters);
             foreach (custom_actions action in customActions)
             {
                 CustomActionModel model = new CustomActionModel();
@@ -504,7 +503,7 @@ namespace UI.Common
             VdcReturnValueBase ret;
             if (model.IsNew)
             {
-                ret = Frontend.RunAction(VdcActionType.AddStoragePool, new StoragePoolManagementParameter(spool));
+                ret = Frontend.RunAction(VdcActionType.AddEmptyStoragePool, new StoragePoolManagementParameter(spool));
             }
             else
             {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
@@ -56,7 +56,7 @@ namespace UI.Common
 
             VdcQueryReturnValue ret =
                 VdcFrontend.Frontend.RunQuery(
-                    VdcQueryType.GetAllNetowrksByStoragePoolId,
+                    VdcQueryType.GetAllNetworks,
                     new GetAllNetworkQueryParamenters(Entity.id));
 
             if (ret != null && ret.Succeeded)
@@ -80,7 +80,7 @@ namespace UI.Common
             // The registered query fills observableCollection later, and Items is bound to it
             // straight away.
             AsyncSearchId = VdcFrontend.Frontend.RegisterQuery(
-                   VdcQueryType.GetAllNetowrksByStoragePoolId,
+                   VdcQueryType.GetAllNetworks,
                    new GetAllNetworkQueryParamenters(Entity.id), out observableCollection);
 
             Items = observableCollection;

@@ -11,7 +11,7 @@ namespace UI.Common
     using VdcFrontend;
     using VdcDAL;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
 
 	/// <summary>
 	/// Lists the storage domains attached to the data center held in Entity, and holds the attach,
@@ -38,7 +38,7 @@ namespace UI.Common
 
 		public new Model Window { get; protected set; }
 
-		public DataCenterStorageListModel(Microsoft.Practices.Unity.IUnityContainer container)
+		public DataCenterStorageListModel(Unity.IUnityContainer container)
 			: base(container)
 		{
 			Title = "Storage";
@@ -99,7 +99,7 @@ namespace UI.Common
 
         void AttachBackup()
         {
-            AttachInternal(StorageDomainType.ExportDomain, "Attach Export Domain");
+            AttachInternal(StorageDomainType.ImportExport, "Attach Export Domain");
         }
 
         void AttachISO()
@@ -143,7 +143,7 @@ namespace UI.Common
                         a =>
                         a.storage_domain_type == storageType &&
                         (storageType == StorageDomainType.Data && a.storage_type == Entity.storage_pool_type && a.storage_domain_shared_status == StorageDomainSharedStatus.Unattached ||
-                         storageType == StorageDomainType.ExportDomain && a.storage_domain_shared_status == StorageDomainSharedStatus.Unattached) &&
+                         storageType == StorageDomainType.ImportExport && a.storage_domain_shared_status == StorageDomainSharedStatus.Unattached) &&
                         items.All(b => b.id != a.id))
                         .Select(a => new EntityModel(Container) { Entity = a })
                         .ToList();
@@ -290,7 +290,7 @@ namespace UI.Common
             AttachBackupCommand.IsExecutionAllowed =
                 items.Count() > 0 &&
                 items.Any(a => a.storage_domain_type == StorageDomainType.Master && a.status == StorageDomainStatus.Active) &&
-                items.All(a => a.storage_domain_type != StorageDomainType.ExportDomain);
+                items.All(a => a.storage_domain_type != StorageDomainType.ImportExport);
 
             // An empty selection disables these three commands before the per-item check runs.
             DetachCommand.IsExecutionAllowed = selectedItems.Count > 0 && VdcActionUtils.CanExecute(selectedItems, typeof(storage_domains), VdcActionType.DetachStorageDomainFromPool);

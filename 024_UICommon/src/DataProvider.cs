@@ -47,7 +47,7 @@ namespace UI.Common
             // reflects the role list at that moment.
             Dictionary<Guid, roles> roles = GetRoleList().ToDictionary(a => a.id);
 
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.MultilevelAdministrationByAdElementId,
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetPermissionsByAdElementId,
                 new MultilevelAdministrationByAdElementIdParameters(userId));
 
             if (retVal == null || !retVal.Succeeded)
@@ -92,7 +92,7 @@ namespace UI.Common
 
         public static List<network> GetNetworkList(Guid storagePoolId)
         {
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetAllNetwork, new GetAllNetworkQueryParamenters(storagePoolId));
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetAllNetworks, new GetAllNetworkQueryParamenters(storagePoolId));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -104,7 +104,7 @@ namespace UI.Common
 
         public static List<network> GetNetworkList(int clusterId)
         {
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetAllNetworkByCluster, new VdsGroupQueryParamenters(clusterId));
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetAllNetworksByClusterId, new VdsGroupQueryParamenters(clusterId));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -116,7 +116,7 @@ namespace UI.Common
 
         public static List<roles> GetRoleList()
         {
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetAllAdminRoles,
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetAllRoles,
                 new MultilevelAdministrationsQueriesParameters());
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
@@ -138,7 +138,7 @@ namespace UI.Common
             // string, so it is not retried later.
             if (cachedDefaultTimeZone == null)
             {
-                VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetDefaultTimeZone, new VdcQueryParametersBase());
+                VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetDefualtTimeZone, new VdcQueryParametersBase());
 
                 if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
                 {
@@ -159,7 +159,7 @@ namespace UI.Common
             // permanently.
             if (cachedTimeZones == null)
             {
-                VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetSupportedTimeZonesList, new VdcQueryParametersBase());
+                VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetTimeZones, new VdcQueryParametersBase());
 
                 if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
                 {
@@ -252,7 +252,7 @@ namespace UI.Common
         public static int GetMinimalVmMemSize()
         {
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                                                           new GetConfigurationValueParameters(ConfigurationValues.VmMinMemorySizeInMB));
+                                                           new GetConfigurationValueParameters(ConfigurationValues.VMMinMemorySizeInMB));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -265,7 +265,7 @@ namespace UI.Common
         public static int GetMaximalVmMemSize32OS(Version clusterVersion)
         {
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                                                           new GetConfigurationValueParameters(ConfigurationValues.MaxVmMemorySizeInMBOnx32)
+                                                           new GetConfigurationValueParameters(ConfigurationValues.VM32BitMaxMemorySizeInMB)
                                                            { Version = clusterVersion.ToString() });
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
@@ -280,7 +280,7 @@ namespace UI.Common
         public static int GetMaximalVmMemSize64OS(Version clusterVersion)
         {
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                                                           new GetConfigurationValueParameters(ConfigurationValues.MaxVmMemorySizeInMBOnx64)
+                                                           new GetConfigurationValueParameters(ConfigurationValues.VM64BitMaxMemorySizeInMB)
                                                            { Version = clusterVersion.ToString() });
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
@@ -352,7 +352,7 @@ namespace UI.Common
         public static string GetDefaultExportPath()
         {
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                                                           new GetConfigurationValueParameters(ConfigurationValues.DefaultExportPath));
+                                                           new GetConfigurationValueParameters(ConfigurationValues.ExportVmDefaultPath));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -365,7 +365,7 @@ namespace UI.Common
         public static string GetDefaultImportPath()
         {
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                                                           new GetConfigurationValueParameters(ConfigurationValues.DefaultImportPath));
+                                                           new GetConfigurationValueParameters(ConfigurationValues.ImportDefaultPath));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -424,7 +424,7 @@ namespace UI.Common
 
         public static List<tags> GetAttachedTagsToHost(int id)
         {
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetTagsByHostId,
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetTagsByVdsId,
                                                            new GetTagsByVdsIdParameters(id.ToString()));
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -465,7 +465,7 @@ namespace UI.Common
 
         public static List<string> GetCustomActionFileNameList()
         {
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetCustomActionFileNames, new VdcQueryParametersBase());
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetAllCustomActionFileNames, new VdcQueryParametersBase());
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -504,7 +504,7 @@ namespace UI.Common
             foreach (EventNotificationEntity entity in Enum.GetValues(typeof(EventNotificationEntity)))
             {
                 // Unavailable is the only entity never offered.
-                if (entity == EventNotificationEntity.Unavailable)
+                if (entity == EventNotificationEntity.UNKNOWN)
                 {
                     continue;
                 }
@@ -586,7 +586,7 @@ namespace UI.Common
             if (cachedNumOfMonitors == null)
             {
                 VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                                                               new GetConfigurationValueParameters(ConfigurationValues.VmNumOfMonitorsList));
+                                                               new GetConfigurationValueParameters(ConfigurationValues.ValidNumOfMonitors));
 
                 if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
                 {
@@ -606,7 +606,7 @@ namespace UI.Common
         public static int GetMaxNumOfVmCpus(string version)
         {
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                                                           new GetConfigurationValueParameters(ConfigurationValues.VM32BitMaxVCpus)
+                                                           new GetConfigurationValueParameters(ConfigurationValues.MaxNumOfVmCpus)
                                                            { Version = version });
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
@@ -620,7 +620,7 @@ namespace UI.Common
         public static int GetNumOfVmSockets(string version)
         {
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                                                           new GetConfigurationValueParameters(ConfigurationValues.VM32BitMaxSockets)
+                                                           new GetConfigurationValueParameters(ConfigurationValues.MaxNumOfVmSockets)
                                                            { Version = version });
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
@@ -633,7 +633,7 @@ namespace UI.Common
         public static int GetNumOfCPUsPerSocket(string version)
         {
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                                                           new GetConfigurationValueParameters(ConfigurationValues.VM32BitMaxCoresPerSocket)
+                                                           new GetConfigurationValueParameters(ConfigurationValues.MaxNumOfCpuPerSocket)
                                                            { Version = version });
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
@@ -805,14 +805,14 @@ namespace UI.Common
             // returns.
             results.Add("None", 100);
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                                                           new GetConfigurationValueParameters(ConfigurationValues.ClientModeHostOverCommitMemoryHigh));
+                                                           new GetConfigurationValueParameters(ConfigurationValues.MaxVdsMemOverCommit));
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
                 results.Add("Desktop Load", (int)retVal.ReturnValue);
             }
 
             retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                                       new GetConfigurationValueParameters(ConfigurationValues.ServerModeHostOverCommitMemoryHigh));
+                                       new GetConfigurationValueParameters(ConfigurationValues.MaxVdsMemOverCommitForServers));
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
                 results.Add("Server Load", (int)retVal.ReturnValue);
@@ -862,12 +862,12 @@ namespace UI.Common
             _osList.Clear();
             _osList.Add(VmOsType.Unassigned, _temp[VmOsType.Unassigned]);
             _osList.Add(VmOsType.Windows7, _temp[VmOsType.Windows7]);
-            _osList.Add(VmOsType.Windows7X64, _temp[VmOsType.Windows7X64]);
+            _osList.Add(VmOsType.Windows7x64, _temp[VmOsType.Windows7x64]);
             _osList.Add(VmOsType.Windows8, _temp[VmOsType.Windows8]);
             _osList.Add(VmOsType.Windows8X64, _temp[VmOsType.Windows8X64]);
             _osList.Add(VmOsType.Windows2012x64, _temp[VmOsType.Windows2012x64]);
             _osList.Add(VmOsType.Windows2012X64_plus, _temp[VmOsType.Windows2012X64_plus]);
-            _osList.Add(VmOsType.WindowsServer2003, _temp[VmOsType.WindowsServer2003]);
+            _osList.Add(VmOsType.Windows2003, _temp[VmOsType.Windows2003]);
             _osList.Add(VmOsType.WindowsXP, _temp[VmOsType.WindowsXP]);
             _osList.Add(VmOsType.Windows2003x64, _temp[VmOsType.Windows2003x64]);
             _osList.Add(VmOsType.Windows10, _temp[VmOsType.Windows10]);
@@ -904,7 +904,7 @@ namespace UI.Common
         {
             //get the storage domain data
             List<storage_domains> sdList = null;
-            VdcQueryReturnValue tempRetVal = Frontend.RunQuery(VdcQueryType.GetStorageDomainWithInfoById,
+            VdcQueryReturnValue tempRetVal = Frontend.RunQuery(VdcQueryType.GetStorageDomainById,
                 new StorageDomainQueryParametersBase(storageDomainId));
             if (tempRetVal != null && tempRetVal.Succeeded && tempRetVal.ReturnValue != null)
             {
@@ -1117,7 +1117,7 @@ namespace UI.Common
         public static List<storage_domains> GetStorageDomainList()
         {
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.Search,
-                new SearchParameters("Storage:", SearchType.StorageServerConnection));
+                new SearchParameters("Storage:", SearchType.StorageDomain));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -1129,7 +1129,7 @@ namespace UI.Common
 
         public static List<storage_domains> GetISOStorageDomainList(Guid id)
         {
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetStorageDomainsByConnectedStoragePoolId,
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetStorageDomainsByStoragePoolId,
                                                            new StoragePoolQueryParametersBase(id));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
@@ -1142,7 +1142,7 @@ namespace UI.Common
 
         public static bool IsSSLEnabled()
         {
-            VdcQueryReturnValue ret = Frontend.RunQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(ConfigurationValues.UseSecureConnectionWithServers));
+            VdcQueryReturnValue ret = Frontend.RunQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(ConfigurationValues.SSLEnabled));
 
             // False unless the backend explicitly returns true. The other boolean flags below
             // follow the same rule.
@@ -1160,7 +1160,7 @@ namespace UI.Common
 
         public static string GetHostCertSubjectByHostID(int hostID)
         {
-            VdcQueryReturnValue ret = Frontend.RunQuery(VdcQueryType.GetVdsHostCertSubjectByVdsId, new GetVdsByVdsIdParameters(hostID));
+            VdcQueryReturnValue ret = Frontend.RunQuery(VdcQueryType.GetVdsCertificateSubjectByVdsId, new GetVdsByVdsIdParameters(hostID));
 
             if (ret != null && ret.Succeeded && ret.ReturnValue != null)
             {
@@ -1212,7 +1212,7 @@ namespace UI.Common
         /// </summary>
         public static bool IsUSBEnabledByDefault()
         {
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(ConfigurationValues.SpiceUsbAutoShareServer));
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(ConfigurationValues.SpiceUsbAutoShare));
 
             return retVal != null && retVal.Succeeded && retVal.ReturnValue != null && (bool)retVal.ReturnValue;
         }
@@ -1222,7 +1222,7 @@ namespace UI.Common
         /// </summary>
         public static string GetSpiceToggleFullScreenKeys()
         {
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(ConfigurationValues.SpiceToggleFullScreenKey));
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(ConfigurationValues.SpiceToggleFullScreenKeys));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -1237,7 +1237,7 @@ namespace UI.Common
         /// </summary>
         public static string GetSpiceReleaseCursorKeys()
         {
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(ConfigurationValues.SpiceReleaseCursorKey));
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(ConfigurationValues.SpiceReleaseCursorKeys));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -1251,7 +1251,7 @@ namespace UI.Common
         public static List<VdcActionType> GetRoleActionList(Guid roleId)
         {
 
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetRoleByRoleIdWithActions,
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetRoleActionsByRoleId,
                 new MultilevelAdministrationByRoleIdParameters(roleId));
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -1336,13 +1336,13 @@ namespace UI.Common
                 // Enum.Parse throws if the configured name is not a VdsSelectionAlgorithm member.
                 return (VdsSelectionAlgorithm)Enum.Parse(typeof(VdsSelectionAlgorithm), (string)retVal.ReturnValue);
             }
-            return VdsSelectionAlgorithm.EvenDistribution;
+            return VdsSelectionAlgorithm.EvenlyDistribute;
         }
 
         public static int GetHighUtilizationForEvenDistribution()
         {
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                new GetConfigurationValueParameters(ConfigurationValues.HighUtilizationForEvenDistribution));
+                new GetConfigurationValueParameters(ConfigurationValues.HighUtilizationForEvenlyDistribute));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -1394,7 +1394,7 @@ namespace UI.Common
 
         public static List<DiskImageBase> GetDiskPresetList(VmType vmType, StorageType storageType)
         {
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetAllDiskPresetNames, new VdcQueryParametersBase());
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetDiskConfigurationList, new VdcQueryParametersBase());
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -1427,7 +1427,7 @@ namespace UI.Common
             {
                 //file
                 case StorageType.NFS:
-                    return VolumeFormat.Raw;
+                    return VolumeFormat.RAW;
 
                 //block
                 case StorageType.FCP:
@@ -1436,7 +1436,7 @@ namespace UI.Common
                     switch (volumeType)
                     {
                         case VolumeType.Sparse: return VolumeFormat.COW;
-                        case VolumeType.Preallocated: return VolumeFormat.Raw;
+                        case VolumeType.Preallocated: return VolumeFormat.RAW;
                         default: return VolumeFormat.Unassigned;
                     }
 
@@ -1472,7 +1472,7 @@ namespace UI.Common
         public static IEnumerable GetVolumeFormatList()
         {
             //Network
-            return new[] { VolumeFormat.COW, VolumeFormat.Raw };
+            return new[] { VolumeFormat.COW, VolumeFormat.RAW };
         }
 
         public static List<Interface> GetFreeBondList(int hostId)
@@ -1543,7 +1543,7 @@ namespace UI.Common
 
         public static bool IsRoleNameUnique(string name)
         {
-            VdcQueryReturnValue ret = Frontend.RunQuery(VdcQueryType.GetAllAdminRoles, new MultilevelAdministrationsQueriesParameters());
+            VdcQueryReturnValue ret = Frontend.RunQuery(VdcQueryType.GetAllRoles, new MultilevelAdministrationsQueriesParameters());
 
             if (ret != null && ret.Succeeded && ret.ReturnValue != null && ret.ReturnValue is List<roles>)
             {
@@ -1636,7 +1636,7 @@ namespace UI.Common
 
         public static List<string> GetFloppyImageList(Guid storagePoolId)
         {
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetAllFloppiesList,
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetAllFloppyImagesList,
                 new GetAllIsoImagesListParameters(storagePoolId));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
@@ -1650,7 +1650,7 @@ namespace UI.Common
         public static bool IsPowerClientGUI()
         {
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                                                           new GetConfigurationValueParameters(ConfigurationValues.PowerClientMode));
+                                                           new GetConfigurationValueParameters(ConfigurationValues.PowerClientGUI));
 
             return retVal != null && retVal.Succeeded && retVal.ReturnValue != null && (bool)retVal.ReturnValue;
         }
@@ -1710,7 +1710,7 @@ namespace UI.Common
         public static List<DbUser> GetUserList()
         {
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.Search,
-                new SearchParameters("User:", SearchType.Admin));
+                new SearchParameters("User:", SearchType.DBUser));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -1779,7 +1779,7 @@ namespace UI.Common
         public static int GetSearchResultsLimit()
         {
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                                                           new GetConfigurationValueParameters(ConfigurationValues.MaxSearchResults));
+                                                           new GetConfigurationValueParameters(ConfigurationValues.SearchResultsLimit));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -1872,7 +1872,7 @@ namespace UI.Common
 
         private static Interface GetVlanParentInterface(int vdsID, Interface iface)
         {
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetVlanParentInterface, new GetAllChildVlanInterfacesQueryParameters(vdsID, iface));
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetVlanParanet, new GetAllChildVlanInterfacesQueryParameters(vdsID, iface));
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
                 return (Interface)retVal.ReturnValue;
@@ -1883,7 +1883,7 @@ namespace UI.Common
         private static bool InterfaceHasChildVlanInterfaces(int vdsID, Interface iface)
         {
             List<Interface> interfaces = new List<Interface>();
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetAllChildrenVlans, new GetAllChildVlanInterfacesQueryParameters(vdsID, iface));
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetAllChildVlanInterfaces, new GetAllChildVlanInterfacesQueryParameters(vdsID, iface));
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
                 interfaces = (List<Interface>)retVal.ReturnValue;
@@ -1898,7 +1898,7 @@ namespace UI.Common
         private static bool InterfaceHasSiblingVlanInterfaces(int vdsID, Interface iface)
         {
             List<Interface> interfaces = new List<Interface>();
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetAllSiblingVlans, new GetAllChildVlanInterfacesQueryParameters(vdsID, iface));
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetAllSiblingVlanInterfaces, new GetAllChildVlanInterfacesQueryParameters(vdsID, iface));
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
                 interfaces = (List<Interface>)retVal.ReturnValue;
@@ -1936,7 +1936,7 @@ namespace UI.Common
         public static int GetDiskMaxSize()
         {
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                                                           new GetConfigurationValueParameters(ConfigurationValues.MaxImageSizeGB));
+                                                           new GetConfigurationValueParameters(ConfigurationValues.MaxDiskSize));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -2059,7 +2059,7 @@ namespace UI.Common
         public static int GetMaxVmPriority()
         {
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                new GetConfigurationValueParameters(ConfigurationValues.MaxVmPriority));
+                new GetConfigurationValueParameters(ConfigurationValues.VmPriorityMaxValue));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -2119,7 +2119,7 @@ namespace UI.Common
             if (cacheDataCenterMaxNameLength == -1)
             {
                 VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue,
-                    new GetConfigurationValueParameters(ConfigurationValues.DataCenterNameMaxLength));
+                    new GetConfigurationValueParameters(ConfigurationValues.StoragePoolNameSizeLimit));
 
                 if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
                 {

@@ -6,7 +6,7 @@ using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcFrontend;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.Common
 {
@@ -122,7 +122,7 @@ namespace UI.Common
 
                 Task.Create(() =>
                 {
-                    VdcQueryReturnValue vdcQueryReturnValue = Frontend.RunQuery(VdcQueryType.DiscoverSendTargetsQuery,
+                    VdcQueryReturnValue vdcQueryReturnValue = Frontend.RunQuery(VdcQueryType.DiscoverSendTargets,
                         new DiscoverSendTargetsQueryParameters(Host.vds_id, new storage_server_connections()
                         {
                             connection = Address.ValueAs<string>().Trim(),
@@ -224,7 +224,7 @@ namespace UI.Common
 
             // Runs in the same call as the login event, and a failed login leaves the target
             // unchanged.
-            VdcReturnValueBase vdcReturnValue = Frontend.RunAction(VdcActionType.ISCSILogin, new StorageServerConnectionParametersBase(connection, Host.vds_id));
+            VdcReturnValueBase vdcReturnValue = Frontend.RunAction(VdcActionType.ConnectStorageToVds, new StorageServerConnectionParametersBase(connection, Host.vds_id));
 
             if (vdcReturnValue != null && vdcReturnValue.Succeeded)
             {

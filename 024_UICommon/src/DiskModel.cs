@@ -13,7 +13,7 @@ namespace UI.Common
             get { return Entity as VmTemplate; }
         }
 
-        public TemplateDiskListModel(Microsoft.Practices.Unity.IUnityContainer container)
+        public TemplateDiskListModel(Unity.IUnityContainer container)
             : base(container)
         {
             Title = "Virtual Disks";
@@ -80,7 +80,7 @@ namespace UI.Common
             get { return Entity as System.Collections.Generic.KeyValuePair<VmTemplate, System.Collections.Generic.List<DiskImage>>?; }
         }
 
-        public TemplateImportDiskListModel(Microsoft.Practices.Unity.IUnityContainer container)
+        public TemplateImportDiskListModel(Unity.IUnityContainer container)
             : base(container)
         {
         }

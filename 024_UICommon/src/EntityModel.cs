@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.Common
 {

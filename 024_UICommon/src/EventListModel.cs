@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using System.ComponentModel;
 using VdcCommon.Interfaces;
 using VdcCommon.VdcQueries;

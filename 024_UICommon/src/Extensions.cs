@@ -173,6 +173,36 @@ namespace UI.Common
 			AvailabilityDecorator.SetIsAvailable(source, value);
 		}
 
+		public static void SetIsOpen(this Model source, bool value)
+		{
+			WindowDecorator.SetIsOpen(source, value);
+		}
+
+		public static void SetCommands(this Model source, IEnumerable<UICommand> value)
+		{
+			WindowDecorator.SetCommands(source, value);
+		}
+
+		public static void SetMessage(this Model source, string value)
+		{
+			MessageDecorator.SetMessage(source, value);
+		}
+
+		public static void SetHasMessage(this Model source, bool value)
+		{
+			MessageDecorator.SetHasMessage(source, value);
+		}
+
+		public static bool GetIsSelected(this Model source)
+		{
+			return Selector.GetIsSelected(source);
+		}
+
+		public static void SetIsSelected(this Model source, bool value)
+		{
+			Selector.SetIsSelected(source, value);
+		}
+
 		#endregion
 
 		public static void Sort<TSource, TValue>(this List<TSource> source, Func<TSource, TValue> selector)

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using SearchBackend;
 using VdcDAL;
 using System.Linq;

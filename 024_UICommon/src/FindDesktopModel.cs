@@ -4,7 +4,7 @@ using VdcCommon.Interfaces;
 using VdcCommon.VdcQueries;
 using VdcFrontend;
 using VdcDAL;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Collections;
 
 namespace UI.Common

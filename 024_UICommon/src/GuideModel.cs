@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcDAL;
 using VdcCommon.VdcAction;
 using VdcFrontend;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using VdcDAL;
 using VdcFrontend;
@@ -165,7 +165,7 @@ namespace UI.Common
         {
             // Applies the host's pending network configuration. Here the list always holds one
             // host.
-            Frontend.RunMultipleActions(VdcActionType.ApplyNetworkConfig, new List<VdcActionParametersBase> { new VdsActionParameters(Entity.vds_id) });
+            Frontend.RunMultipleActions(VdcActionType.CommitNetworkChanges, new List<VdcActionParametersBase> { new VdsActionParameters(Entity.vds_id) });
         }
 
         /// <summary>
@@ -182,7 +182,7 @@ namespace UI.Common
             // Both inputs start hidden, and exactly one is shown below according to the host type.
             installModel.oVirtISO.IsAvailable = false;
             installModel.RootPassword.IsAvailable = false;
-            if (Entity.vds_type == VDSType.oVirt)
+            if (Entity.vds_type == VDSType.oVirtNode)
             {
                 List<string> oVirtISOsList = DataProvider.GetoVirtISOsList();
                 installModel.oVirtISO.Options = oVirtISOsList;
@@ -224,7 +224,7 @@ namespace UI.Common
         private void OnInstall()
         {
             InstallModel model = (InstallModel)Window;
-            bool oVirt = Entity.vds_type == VDSType.oVirt;
+            bool oVirt = Entity.vds_type == VDSType.oVirtNode;
 
             if (!model.Validate(oVirt))
                 return;
@@ -351,7 +351,7 @@ namespace UI.Common
             {
                 HasReinstallAlertMaintenance = true;
             }
-            else if (Entity.vds_type == VDSType.oVirt
+            else if (Entity.vds_type == VDSType.oVirtNode
                 && hostVer.FullVersion != null
                 && hostVer.FullVersion < vdcVer
                 && DataProvider.GetoVirtISOsList().Count > 0)

@@ -1,3 +1,4 @@
+using Unity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -48,7 +49,7 @@ namespace UI.Common
         /// </summary>
         private HostInterfaceModel _editInterfaceModelBeforeConfirm;
 
-        public HostInterfaceListModel(Microsoft.Practices.Unity.IUnityContainer container)
+        public HostInterfaceListModel(Unity.IUnityContainer container)
             : base(container)
         {
             Title = "Network Interfaces";
@@ -252,7 +253,7 @@ namespace UI.Common
             Interface iface = (Interface)window.Interface.ValueAs<Interface>();
             network curNetwork = window.Entity;
 
-            VdcActionType action = VdcActionType.UpdateNetworkToVds;
+            VdcActionType action = VdcActionType.UpdateNetworkToVdsInterface;
             UpdateNetworkToVdsParameters param = new UpdateNetworkToVdsParameters(Entity.vds_id,
                 curNetwork, new List<Interface> { iface });
             // The old name equals the new network's name because only the interface and addressing
@@ -385,7 +386,7 @@ namespace UI.Common
                     param.Subnet = (string)window.Subnet.ValueAs<string>();
                     param.Gateway = (string)window.Gateway.ValueAs<string>();
                 }
-                retVal = Frontend.RunAction(VdcActionType.UpdateNetworkToVds, param);
+                retVal = Frontend.RunAction(VdcActionType.UpdateNetworkToVdsInterface, param);
             }
             else
             {
@@ -442,7 +443,7 @@ namespace UI.Common
             // name is sent so the detach can still go ahead.
             network removeNetwork = networks.FirstOrDefault(n => n.name == nic.network_name) ??
                                     new network { name = nic.network_name };
-            VdcReturnValueBase retVal = Frontend.RunAction(VdcActionType.DetachNetworkFromVds, new AttachNetworkToVdsParameters(Entity.vds_id, removeNetwork, nic));
+            VdcReturnValueBase retVal = Frontend.RunAction(VdcActionType.DetachNetworkFromVdsInterface, new AttachNetworkToVdsParameters(Entity.vds_id, removeNetwork, nic));
             return retVal;
         }
 
@@ -503,14 +504,14 @@ namespace UI.Common
                 if (string.IsNullOrEmpty(nic.network_name))
                 {
                     param = new AttachNetworkToVdsParameters(Entity.vds_id, network, nic);
-                    action = VdcActionType.AttachNetworkToVds;
+                    action = VdcActionType.AttachNetworkToVdsInterface;
                 }
                 else
                 {
                     param = new UpdateNetworkToVdsParameters(Entity.vds_id, network, new List<Interface> { nic });
                     param.OldNetworkName = nic.network_name;
                     param.CheckConnectivity = (bool)window.CheckConnectivity.Value;
-                    action = VdcActionType.UpdateNetworkToVds;
+                    action = VdcActionType.UpdateNetworkToVdsInterface;
                 }
                 param.BootProtocol = window.BootProtocol;
                 if (window.IsStaticAddress)
@@ -531,7 +532,7 @@ namespace UI.Common
         {
             // Saves the host's current network configuration. Availability is tied to
             // net_config_dirty.
-            Frontend.RunMultipleActions(VdcActionType.CommitNetConfig,
+            Frontend.RunMultipleActions(VdcActionType.CommitNetworkChanges,
                 new List<VdcActionParametersBase> { new VdsActionParameters(Entity.vds_id) });
         }
 

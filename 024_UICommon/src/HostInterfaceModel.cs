@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.Common
 {

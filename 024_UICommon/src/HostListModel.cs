@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using VdcDAL;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Collections.ObjectModel;
 using VdcFrontend;
 using VdcCommon.VdcQueries;
@@ -406,7 +406,7 @@ namespace UI.Common
         {
             VDS host = (VDS)SelectedItem;
 
-            Frontend.RunMultipleActions(VdcActionType.ApproveUpgradeVds, new List<VdcActionParametersBase>() { new ApproveVdsParameters(host.vds_id) });
+            Frontend.RunMultipleActions(VdcActionType.ApproveVds, new List<VdcActionParametersBase>() { new ApproveVdsParameters(host.vds_id) });
         }
 
         // Prepares remove host model and shows confirmation window to user
@@ -634,7 +634,7 @@ namespace UI.Common
             // The list is cleared first so repeated searches do not duplicate actions. Each new
             // model gets its own Executed handler.
             CustomActions.Clear();
-            IEnumerable<custom_actions> actions = DataProvider.GetCustomActionList(VdcDAL.TabType.Host);
+            IEnumerable<custom_actions> actions = DataProvider.GetCustomActionList(VdcDAL.TabType.Hosts);
             foreach (custom_actions custom_action in actions)
             {
                 CustomActionModel model = new CustomActionModel();
@@ -737,7 +737,7 @@ namespace UI.Common
             // Approve requires exactly one host. It is also allowed for an installing oVirtNode
             // host even when the generic check refuses ApproveUpgradeVds.
             ApproveCommand.IsExecutionAllowed = selection.Count == 1 &&
-                (VdcActionUtils.CanExecute(selection, typeof(VDS), VdcActionType.ApproveUpgradeVds) ||
+                (VdcActionUtils.CanExecute(selection, typeof(VDS), VdcActionType.ApproveVds) ||
                 selection[0].status == VDSStatus.Installing && selection[0].vds_type == VDSType.oVirtNode);
             MaintenanceCommand.IsExecutionAllowed = selection.Count > 0 && VdcActionUtils.CanExecute(selection, typeof(VDS), VdcActionType.MaintananceVds);
             // Restart, start and stop additionally require power management on every selected

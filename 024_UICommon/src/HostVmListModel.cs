@@ -1,5 +1,5 @@
 using System;
-using Microsoft.Practices.Unity;using System.ComponentModel;
+using Unity;using System.ComponentModel;
 using VdcDAL;
 
 namespace UI.Common

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 
 using VdcCommon.VdcQueries;
 using VdcFrontend;
@@ -150,7 +150,7 @@ namespace UI.Common
             Task.Create(() =>
             {
                 var returnValue =
-                    Frontend.RunQuery(VdcQueryType.GetUnregisteredStorageDomain,
+                    Frontend.RunQuery(VdcQueryType.GetExistingStorageDomainList,
                                       new GetExistingStorageDomainListParameters(
                                           Host.vds_id, StorageType, DomainType, string.Empty));
 

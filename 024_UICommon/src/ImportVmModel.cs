@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcDAL;
 using System.Collections.Generic;
 using System.ComponentModel;

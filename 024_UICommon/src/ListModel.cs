@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Collections.Specialized;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.Common
 {

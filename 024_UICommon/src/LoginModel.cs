@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon.Users;
 using VdcFrontend;
 using VdcDAL;

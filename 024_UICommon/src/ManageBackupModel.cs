@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using VdcCommon.VdcAction;
 using VdcDAL;
@@ -108,13 +108,13 @@ namespace UI.Common
             if (Entity != null)
             {
                 // Locked gets the same inactive message as Inactive.
-                if (Entity.storage_domain_shared_status == StorageDomainSharedStatus.Inactive 
+                if (Entity.storage_domain_shared_status == StorageDomainSharedStatus.InActive 
                     || Entity.storage_domain_shared_status == VdcDAL.StorageDomainSharedStatus.Locked)
                 {
                     MessageDecorator.SetHasMessage(this, true);
                     MessageDecorator.SetMessage(this, "The Export Domain is inactive. Data can be retrieved only when the Domain is activated");
                 }
-                else if (Entity.storage_domain_shared_status == StorageDomainSharedStatus.Detached)
+                else if (Entity.storage_domain_shared_status == StorageDomainSharedStatus.Unattached)
                 {
                     MessageDecorator.SetHasMessage(this, true);
                     MessageDecorator.SetMessage(this, "Export Domain is not attached to any Data Center. Data can be retrieved only when the Domain is attached to a Data Center and is active");

@@ -20,6 +20,12 @@ namespace UI.Common
         #region Properties
 
         /// <summary>
+        /// The command of this model that ran last; UICommand.Execute sets it before the command's
+        /// action runs, so a view that watches Window can tell which command opened it.
+        /// </summary>
+        public UICommand LastExecutedCommand { get; internal set; }
+
+        /// <summary>
         /// Gets or sets model title.
         /// </summary>
         public string Title

@@ -5,7 +5,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcDAL;
 using VdcFrontend;
 
@@ -761,7 +761,7 @@ namespace UI.Common
             ObservableCollection<IVdcQueryable> result;
             // The alert list is the live collection returned by the registered events search. Its
             // id is kept in AsyncSearchId so the base class can stop that search.
-            AsyncSearchId = Frontend.RegisterSearch("Events: severity=error", VdcCommon.Interfaces.SearchType.EventsSearch, -1, out result);
+            AsyncSearchId = Frontend.RegisterSearch("Events: severity=error", VdcCommon.Interfaces.SearchType.AuditLog, -1, out result);
             Alerts = result;
         }
 

@@ -6,7 +6,7 @@ using System.Globalization;
 using System.Linq;
 using VdcCommon;
 using VdcFrontend;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon.Interfaces;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
@@ -142,7 +142,7 @@ namespace UI.Common
         {
             base.SyncSearch();
 
-            VdcQueryReturnValue returnValue = Frontend.RunQuery(VdcQueryType.Search, new SearchParameters(SearchString, SearchType.VmPool) { MaxCount = SearchPageSize });
+            VdcQueryReturnValue returnValue = Frontend.RunQuery(VdcQueryType.Search, new SearchParameters(SearchString, SearchType.VmPools) { MaxCount = SearchPageSize });
 
             if (returnValue != null && returnValue.Succeeded)
             {
@@ -163,7 +163,7 @@ namespace UI.Common
             ObservableCollection<IVdcQueryable> asyncResult;
             // The registered result collection is bound directly as Items, so the frontend fills
             // it as results arrive.
-            AsyncSearchId = Frontend.RegisterSearch(SearchString, SearchType.VmPool, SearchPageSize, out asyncResult);
+            AsyncSearchId = Frontend.RegisterSearch(SearchString, SearchType.VmPools, SearchPageSize, out asyncResult);
             Items = asyncResult;
         }
 
@@ -175,7 +175,7 @@ namespace UI.Common
             // its own Executed handler.
             CustomActions.Clear();
             
-            IEnumerable<custom_actions> actions = DataProvider.GetCustomActionList(TabType.VmPool);
+            IEnumerable<custom_actions> actions = DataProvider.GetCustomActionList(TabType.Pools);
             foreach (custom_actions action in actions)
             {
                 CustomActionModel customAction = new CustomActionModel();
@@ -229,7 +229,7 @@ namespace UI.Common
             
             poolModel.PoolType.Value = poolModel.PoolType.Options.Cast<EntityModel>().FirstOrDefault(a => (VmPoolType)a.Entity == pool.vm_pool_type);
             
-            if(pool.vm_pool_type == VmPoolType.LeasedPool)
+            if(pool.vm_pool_type == VmPoolType.TimeLease)
             {
                 poolModel.LeaseTimePeriod.Value = pool.DefaultTimeInDays;
                 // Lease times are stored as TimeSpan and shown as short time strings in the
@@ -406,7 +406,7 @@ namespace UI.Common
             // Maps the host entry with vds_id -1 back to null, meaning no dedicated host.
             int? dedicatedHost = (poolModel.DefaultHost.ValueAs<VDS>().vds_id == -1) ? (int?)null : poolModel.DefaultHost.ValueAs<VDS>().vds_id;
             pool.vm_pool_type = (VmPoolType)((EntityModel)poolModel.PoolType.Value).Entity;
-            if (pool.vm_pool_type == VmPoolType.LeasedPool)
+            if (pool.vm_pool_type == VmPoolType.TimeLease)
             {
                 pool.DefaultTimeInDays = poolModel.LeaseTimePeriod.ValueAsInt32();
                 // Has to parse the same short time format that Edit writes; text in another format
@@ -450,7 +450,7 @@ namespace UI.Common
             }
             else
             {
-                Frontend.RunMultipleActions(VdcActionType.UpdateVmPool, new List<VdcActionParametersBase> { parameters });
+                Frontend.RunMultipleActions(VdcActionType.UpdateVmPoolWithVms, new List<VdcActionParametersBase> { parameters });
             }
 
             Cancel();

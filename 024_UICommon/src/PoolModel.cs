@@ -1,6 +1,6 @@
 using System.Linq;
 using VdcDAL;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.Common
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon.VdcAction;
 using VdcDAL;
 using VdcFrontend;
@@ -87,16 +87,16 @@ namespace UI.Common
             List<VdcDAL.DbUser> adGroups = SelectedItems.Cast<VdcDAL.DbUser>().Where(a => a.IsGroup).ToList();
             if(Entity.vm_pool_type != VmPoolType.TimeLease)
             {
-                Frontend.RunMultipleActions(VdcActionType.DeleteUserFromVmPool,
+                Frontend.RunMultipleActions(VdcActionType.DetachVmPoolFromUser,
                     users.Select(a => new VmPoolSimpleUserParameters(Entity.vm_pool_id, a.user_id)).Cast<VdcActionParametersBase>().ToList());
-                Frontend.RunMultipleActions(VdcActionType.RemoveAdUserFromVmPool,
+                Frontend.RunMultipleActions(VdcActionType.DetachVmPoolFromAdGroup,
                     adGroups.Select(a => new VmPoolToAdElementParameters(a.user_id, Entity.vm_pool_id)).Cast<VdcActionParametersBase>().ToList());
             }
             else
             {
-                Frontend.RunMultipleActions(VdcActionType.DetachUserFromTimeLeasedVmPool,
+                Frontend.RunMultipleActions(VdcActionType.DetachUserFromTimeLeasedPool,
                     users.Select(a => new DetachUserFromTimeLeasedPoolParameters(Entity.vm_pool_id, a.user_id, false)).Cast<VdcActionParametersBase>().ToList());
-                Frontend.RunMultipleActions(VdcActionType.RemoveAdUserFromTimeLeasedVmPool,
+                Frontend.RunMultipleActions(VdcActionType.DetachAdGroupFromTimeLeasedPool,
                     adGroups.Select(a => new DetachAdGroupFromTimeLeasedPoolParameters(a.user_id, Entity.vm_pool_id, false)).Cast<VdcActionParametersBase>().ToList());
             }
             Cancel();
@@ -136,9 +136,9 @@ namespace UI.Common
 
             if(Entity.vm_pool_type != VmPoolType.TimeLease)
             {
-                Frontend.RunMultipleActions(VdcActionType.AddAdUserToVmPool,
+                Frontend.RunMultipleActions(VdcActionType.AttachVmPoolToAdGroup,
                     adGroups.Select(a => new VmPoolToAdGroupParameters(Entity.vm_pool_id, new ad_groups(a.user_id, a.name, a.domain), false)).Cast<VdcActionParametersBase>().ToList());
-                Frontend.RunMultipleActions(VdcActionType.AddUserToVmPool,
+                Frontend.RunMultipleActions(VdcActionType.AttachVmPoolToUser,
                     users.Select(a => new VmPoolUserParameters(Entity.vm_pool_id, new VdcCommon.Users.VdcUser(a.user_id, a.username, a.domain), false)).Cast<VdcActionParametersBase>().ToList());
             }
             else
@@ -149,7 +149,7 @@ namespace UI.Common
                 DateTime now = DateTime.Now;
                 DateTime startDate = now - now.TimeOfDay + Entity.DefaultStartTime;
                 DateTime endDate = now.AddDays(Entity.DefaultTimeInDays) -now.TimeOfDay + Entity.DefaultEndTime;
-                Frontend.RunMultipleActions(VdcActionType.AttachAdGroupToTimeLeasedVmPool,
+                Frontend.RunMultipleActions(VdcActionType.AttachAdGroupTimeLeasedPool,
                     adGroups.Select(a => new AttachAdGroupTimeLeasedPoolCommandParameters(
                         new ad_groups(a.user_id, a.name, a.domain), new time_lease_vm_pool_map()
                         {
@@ -158,7 +158,7 @@ namespace UI.Common
                             vm_pool_id = Entity.vm_pool_id,
                             id = a.user_id
                         })).Cast<VdcActionParametersBase>().ToList());
-                Frontend.RunMultipleActions(VdcActionType.AttachUserToTimeLeasedVmPool,
+                Frontend.RunMultipleActions(VdcActionType.AttachUserToTimeLeasedPool,
                     users.Select(a => new AttachUserToTimeLeasedPoolParameters(Entity.vm_pool_id, new VdcCommon.Users.VdcUser(a.user_id, a.username, a.domain),
                         new time_lease_vm_pool_map() { start_time = startDate, end_time = endDate, vm_pool_id = Entity.vm_pool_id, id = a.user_id })).Cast<VdcActionParametersBase>().ToList());
             }

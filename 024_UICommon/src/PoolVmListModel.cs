@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using VdcDAL;
 using VdcFrontend;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon.VdcAction;
 
 namespace UI.Common

@@ -4,7 +4,6 @@ using VdcCommon;
 using VdcCommon.VdcAction;
 using VdcFrontend;
 using VdcUtils;
-using VdcUtils.Patterns;
 
 namespace UI.Common
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using VdcCommon;
 using VdcCommon.VdcQueries;
@@ -46,7 +46,7 @@ namespace UI.Common
         {
             base.SyncSearch();
 
-            VdcQueryReturnValue reuslt = Frontend.RunQuery(VdcQueryType.GetRoleByUserId, new MultilevelAdministrationsQueriesParameters());
+            VdcQueryReturnValue reuslt = Frontend.RunQuery(VdcQueryType.GetAllRoles, new MultilevelAdministrationsQueriesParameters());
             if (reuslt != null && reuslt.Succeeded) Items = ((List<IVdcQueryable>)reuslt.ReturnValue).Cast<roles>().ToList();
             else Items = new List<roles>();
         }
@@ -57,7 +57,7 @@ namespace UI.Common
 
             ObservableCollection<IVdcQueryable> items;
             AsyncSearchId = Frontend.RegisterQuery(
-                        VdcQueryType.GetRoleByUserId
+                        VdcQueryType.GetAllRoles
                         , new MultilevelAdministrationsQueriesParameters()
                         , out items);
             Items = items;
@@ -205,7 +205,7 @@ namespace UI.Common
             VdcReturnValueBase res;
             if (window.IsNew)
             {
-                res = Frontend.RunAction(VdcActionType.AddRoleWithActionGroup
+                res = Frontend.RunAction(VdcActionType.AddRoleWithActions
                                     , new RoleWithMultipleActionsParameters(role, newSelectedActions));
             }
             else
@@ -216,11 +216,11 @@ namespace UI.Common
                 res = Frontend.RunAction(VdcActionType.UpdateRole, new RolesOperationsParameters(role));
 
                 var attachedActions = DataProvider.GetRoleActionList(role.id);
-                Frontend.RunMultipleActions(VdcActionType.DetachActionGroupFromRole, attachedActions.Except(newSelectedActions).Select(a => (VdcActionParametersBase)new RolesActionMapParameters(new roles_actions(a, role.id))).ToList());
+                Frontend.RunMultipleActions(VdcActionType.DetachActionFromRole, attachedActions.Except(newSelectedActions).Select(a => (VdcActionParametersBase)new RolesActionMapParameters(new roles_actions(a, role.id))).ToList());
 
                 // When nothing is ticked, the attach step is skipped and only detaching runs.
                 if (newSelectedActions.Count > 0)
-                    Frontend.RunMultipleActions(VdcActionType.AttachActionGroupToRole, newSelectedActions.Except(attachedActions).Select(a => (VdcActionParametersBase)new RolesActionMapParameters(new roles_actions(a, role.id))).ToList());
+                    Frontend.RunMultipleActions(VdcActionType.AttachActionToRole, newSelectedActions.Except(attachedActions).Select(a => (VdcActionParametersBase)new RolesActionMapParameters(new roles_actions(a, role.id))).ToList());
             }
 
             // The dialog closes only when the add or update itself succeeded. The attach and

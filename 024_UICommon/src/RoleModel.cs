@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using UI.Common.Models.Common;
 
 namespace UI.Common

@@ -1,5 +1,5 @@
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcDAL;
 using VdcFrontend;
 using VdcCommon;

@@ -2,9 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Threading;
 using System.Linq;
-using VdcBLL.Provider;
 using VdcBLL.SearchBackend;
-using Microsoft.Practices.Unity;
+using Unity;
 using System;
 
 namespace UI.Common {
@@ -70,7 +69,7 @@ namespace UI.Common {
 			string WrittenString = prefix.Substring(0, numToRemove);
 			string currentCmd = prefix.Substring(numToRemove);
 
-			if (syntCont.Error == SyntaxError.success) {
+			if (syntCont.Error == SyntaxError.NO_ERROR) {
 				string[] arr = syntCont.getCompletionArray();
 				foreach (string item in arr) {
 					string divider = "";

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcFrontend;
 
 namespace UI.Common
@@ -150,7 +150,7 @@ namespace UI.Common
         /// Initializes a new instance of the <see cref="SearchableListModel" /> class.
         /// </summary>
         /// <param name="container">The container.</param>
-        protected SearchableListModel(Microsoft.Practices.Unity.IUnityContainer container)
+        protected SearchableListModel(Unity.IUnityContainer container)
             : base(container)
         {
             // Configuration runs before the commands exist, so Configure must not use them.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcFrontend;
@@ -62,7 +62,7 @@ namespace UI.Common
         /// Targets starts as an observable collection so targets added later in OnConnect reach
         /// bound views without replacing the list.
         /// </summary>
-        public SelectVolumeGroupModel(Microsoft.Practices.Unity.IUnityContainer container) : base(container)
+        public SelectVolumeGroupModel(Unity.IUnityContainer container) : base(container)
         {
             Title = "Use Preconfigured Volume Group";
 
@@ -141,7 +141,7 @@ namespace UI.Common
             IsRefreshing = true;
             Task.Create(() =>
                 {
-                    var returnValue = Frontend.RunQuery(VdcQueryType.GetVolumeGroupsList, new VdsIdParametersBase(Host.vds_id));
+                    var returnValue = Frontend.RunQuery(VdcQueryType.GetVgList, new VdsIdParametersBase(Host.vds_id));
 
                     // Results are applied on the UI thread because Items and IsRefreshing are
                     // bound to the view.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcDAL;
 using VdcFrontend;
 using VdcCommon.VdcAction;
@@ -296,7 +296,7 @@ namespace UI.Common
                     switch (selected.CommandName)
                     {
                         case CommandChangeCD :
-                                Frontend.RunMultipleActions(VdcActionType.ChangeCD,
+                                Frontend.RunMultipleActions(VdcActionType.ChangeDisk,
                                                                 new List<VdcActionParametersBase>
                                                                 {
                                                                     new ChangeDiskCommandParameters(Entity.vm_guid,

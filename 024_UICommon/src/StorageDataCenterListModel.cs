@@ -5,7 +5,7 @@ using VdcCommon.VdcQueries;
 using VdcFrontend;
 using VdcDAL;
 using VdcCommon.VdcAction;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Collections.ObjectModel;
 
 namespace UI.Common
@@ -50,7 +50,7 @@ namespace UI.Common
             base.SyncSearch();
 
             VdcQueryReturnValue returnValue =
-                Frontend.RunQuery(VdcQueryType.GetStorageDomainsByStorageDomainId,
+                Frontend.RunQuery(VdcQueryType.GetStorageDomainListById,
                 new StorageDomainQueryParametersBase(Entity.id));
 
             if (returnValue != null && returnValue.Succeeded)
@@ -68,7 +68,7 @@ namespace UI.Common
             base.AsyncSearch();
             
             ObservableCollection<IVdcQueryable> list;
-            AsyncSearchId = Frontend.RegisterQuery(VdcQueryType.GetStorageDomainsByStorageDomainId,
+            AsyncSearchId = Frontend.RegisterQuery(VdcQueryType.GetStorageDomainListById,
                 new StorageDomainQueryParametersBase(Entity.id),
                 out list);
             Items = list;

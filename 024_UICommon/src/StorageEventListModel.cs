@@ -13,7 +13,7 @@ namespace UI.Common
             set { base.Entity = value; }
         }
 
-        public StorageEventListModel(Microsoft.Practices.Unity.IUnityContainer container)
+        public StorageEventListModel(Unity.IUnityContainer container)
             : base(container)
         {
         }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon;
 using VdcCommon.Interfaces;
 using VdcCommon.VdcAction;
@@ -444,7 +444,7 @@ namespace UI.Common
         {
             if (nfsConnection != null)
             {
-                VdcReturnValueBase returnValue = Frontend.RunAction(VdcActionType.DisconnectStorageServerConnection, new StorageServerConnectionParametersBase(nfsConnection, hostId));
+                VdcReturnValueBase returnValue = Frontend.RunAction(VdcActionType.RemoveStorageServerConnection, new StorageServerConnectionParametersBase(nfsConnection, hostId));
 
                 if (returnValue != null && returnValue.Succeeded)
                 {
@@ -477,7 +477,7 @@ namespace UI.Common
                 {
                     nfsConnection = new storage_server_connections { connection = path, storage_type = StorageType.NFS };
 
-                    VdcReturnValueBase connectReturnValue = Frontend.RunAction(VdcActionType.ConnectStorageServerConnection, new StorageServerConnectionParametersBase(nfsConnection, hostId));
+                    VdcReturnValueBase connectReturnValue = Frontend.RunAction(VdcActionType.AddStorageServerConnection, new StorageServerConnectionParametersBase(nfsConnection, hostId));
 
                     if (connectReturnValue == null || !connectReturnValue.Succeeded)
                     {
@@ -500,7 +500,7 @@ namespace UI.Common
                         throw new Exception("There is no Import Domain under the specified path. Check path.");
                     }
 
-                    VdcReturnValueBase reportReturnValue = Frontend.RunAction(VdcActionType.ReportDomain, new StorageDomainManagementParameter(list.FirstOrDefault()) { VdsId = hostId });
+                    VdcReturnValueBase reportReturnValue = Frontend.RunAction(VdcActionType.AddExistingNFSStorageDomain, new StorageDomainManagementParameter(list.FirstOrDefault()) { VdsId = hostId });
 
                     if (reportReturnValue == null || !reportReturnValue.Succeeded)
                     {
@@ -552,7 +552,7 @@ namespace UI.Common
             List<VDS> hosts = DataProvider.GetUpHostList();
             model.HostList.Items = hosts;
             model.HostList.SelectedItem = hosts.FirstOrDefault();
-            model.Format.IsAvailable = storage.storage_domain_type == StorageDomainType.Export || storage.storage_domain_type == StorageDomainType.ISO;
+            model.Format.IsAvailable = storage.storage_domain_type == StorageDomainType.ImportExport || storage.storage_domain_type == StorageDomainType.ISO;
 
             WindowDecorator.SetIsOpen(model, true);
 
@@ -625,7 +625,7 @@ namespace UI.Common
 
             // The call goes through RunMultipleActions with one parameter, and its result is not
             // checked. The dialog closes at once.
-            Frontend.RunMultipleActions(VdcActionType.DestroyStorageDomain,
+            Frontend.RunMultipleActions(VdcActionType.ForceRemoveStorageDomain,
                 new List<VdcActionParametersBase>
                 {
                     new StorageDomainParametersBase(storage.id)
@@ -691,7 +691,7 @@ namespace UI.Common
 
                 // The connection is dropped whether or not the add succeeded. The result of the
                 // disconnect is ignored, so returnValue still reflects the add steps.
-                Frontend.RunAction(VdcActionType.DisconnectStorageServerConnection, new StorageServerConnectionParametersBase(connection, host.vds_id));
+                Frontend.RunAction(VdcActionType.RemoveStorageServerConnection, new StorageServerConnectionParametersBase(connection, host.vds_id));
             }
             else
             {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using VdcDAL;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon;
 using VdcCommon.Interfaces;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using VdcFrontend;
 using VdcDAL;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon.VdcQueries;
 
 namespace UI.Common {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using VdcDAL;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcFrontend;
 using VdcCommon.VdcQueries;
 
@@ -41,7 +41,7 @@ namespace UI.Common {
             base.SyncSearch();
             // Entity is not null here only because Search calls the base search just when a domain
             // is set.
-            VdcQueryReturnValue result = Frontend.RunQuery(VdcQueryType.GetAllVmsOnStorageDomain, new StorageDomainQueryParametersBase(Entity.id));
+            VdcQueryReturnValue result = Frontend.RunQuery(VdcQueryType.GetTopSizeVmsFromStorageDomain, new StorageDomainQueryParametersBase(Entity.id));
             if (result != null && result.Succeeded) {
                 // A failed or null query result leaves an empty list rather than null, so bindings
                 // still see a collection.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;

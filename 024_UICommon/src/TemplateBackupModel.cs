@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;
@@ -131,7 +131,7 @@ namespace UI.Common
                 return;
             }
 
-            var ret = Frontend.RunMultipleActions(VdcActionType.RestoreVmTemplates,
+            var ret = Frontend.RunMultipleActions(VdcActionType.ImportVmTemplate,
                                                                 SelectedItems.Cast<KeyValuePair<VmTemplate, List<DiskImage>>>()
                                                                 .Select(a => (VdcActionParametersBase)new ImprotVmTemplateParameters(model.StoragePool.id,
                                                                                                                 model.SourceStorage.id,
@@ -208,7 +208,7 @@ namespace UI.Common
                     var storageDomainId = Entity.id;
                     var storagePool = DataProvider.GetFirstStoragePoolByStorageDomain(storageDomainId);
 
-                    var returnValue = Frontend.RunQuery(VdcQueryType.GetAllFromExportDomain,
+                    var returnValue = Frontend.RunQuery(VdcQueryType.GetVmsFromExportDomain,
                                         new GetAllFromExportDomainQueryParamenters(storagePool.id, storageDomainId) { GetAll = true });
 
                     TaskContext.InvokeUIThread(() =>

@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcDAL;
 
 namespace UI.Common

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Collections.Generic;
 using VdcDAL;
 

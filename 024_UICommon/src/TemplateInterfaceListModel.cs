@@ -6,7 +6,7 @@ using System.Collections.ObjectModel;
 using VdcFrontend;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.Common
 {
@@ -61,7 +61,7 @@ namespace UI.Common
             base.SyncSearch();
 
             VdcQueryReturnValue ret = Frontend.RunQuery(
-                        VdcQueryType.GetVmTemplateInterfaces,
+                        VdcQueryType.GetTemplateInterfacesByTemplateId,
                         new GetVmTemplateParameters(EntityStronglyTyped.vmt_guid));
 
             // A null or failed result gives an empty list rather than leaving the old template's
@@ -83,7 +83,7 @@ namespace UI.Common
 
             ObservableCollection<IVdcQueryable> collection;
             AsyncSearchId = Frontend.RegisterQuery(
-                    VdcQueryType.GetVmTemplateInterfaces,
+                    VdcQueryType.GetTemplateInterfacesByTemplateId,
                     new GetVmTemplateParameters(EntityStronglyTyped.vmt_guid),
                     out collection);
             // Items is the collection registered with the frontend, so it can change after this

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon;
 using VdcCommon.Interfaces;
 using VdcCommon.VdcAction;
@@ -176,7 +176,7 @@ namespace UI.Common
                 return;
 
             List<VdcActionParametersBase> parameters = domains.Select(a => (VdcActionParametersBase)new MoveOrCopyParameters(template.vmt_guid, a.id)).ToList();
-            Frontend.RunMultipleActions(VdcActionType.CopyVmTemplateToAnotherDomain, parameters);
+            Frontend.RunMultipleActions(VdcActionType.MoveOrCopyTemplate, parameters);
             Cancel();
         }
 
@@ -273,7 +273,7 @@ namespace UI.Common
             if (pool != null)
             {
                 VdcQueryReturnValue ret =
-                    Frontend.RunQuery(VdcQueryType.GetAllTemplatesFromExportDomain,
+                    Frontend.RunQuery(VdcQueryType.GetTemplatesFromExportDomain,
                                       new GetAllFromExportDomainQueryParamenters(pool.id, domain.id)
                                       {
                                           GetAll = true
@@ -356,7 +356,7 @@ namespace UI.Common
 
             // Items is the live collection from RegisterSearch, and AsyncSearchId lets later
             // results be tied to this search.
-            int nextId = Frontend.RegisterSearch(SearchString, SearchType.VmTemplate, SearchPageSize, out ObservableCollection<IVdcQueryable> ret);
+            var nextId = Frontend.RegisterSearch(SearchString, SearchType.VmTemplate, SearchPageSize, out ObservableCollection<IVdcQueryable> ret);
             AsyncSearchId = nextId;
             Items = ret;
         }
@@ -590,7 +590,7 @@ namespace UI.Common
             ExportCommand.IsExecutionAllowed = items.Count > 0 && template != null
                 && template.vmt_guid != Guid.Empty && VdcActionUtils.CanExecute(items, typeof(VmTemplate), VdcActionType.ExportVmTemplate);
             CopyCommand.IsExecutionAllowed = items.Count == 1 && template != null && template.vmt_guid != Guid.Empty 
-                && VdcActionUtils.CanExecute(items, typeof(VmTemplate), VdcActionType.CopyVmTemplateToAnotherDomain);
+                && VdcActionUtils.CanExecute(items, typeof(VmTemplate), VdcActionType.MoveOrCopyTemplate);
         }
     }
 }

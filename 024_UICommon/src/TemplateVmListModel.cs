@@ -1,6 +1,6 @@
 using System;
 using System.Linq.Expressions;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcDAL;
 
 namespace UI.Common

@@ -62,7 +62,13 @@ namespace UI.Common
         {
             // Calls made while the command is disabled do nothing and raise no error.
             if (IsAvailable && IsExecutionAllowed)
+            {
+                // The model whose method the command runs records it as its last executed command.
+                var owner = executeMethod.Target as Model;
+                if (owner != null)
+                    owner.LastExecutedCommand = this;
                 executeMethod();
+            }
         }
 
         public void Execute()

@@ -1,6 +1,6 @@
 using System;
 using VdcDAL;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.ComponentModel;
 
 namespace UI.Common

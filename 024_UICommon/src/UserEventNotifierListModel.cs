@@ -3,7 +3,7 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon;
 using VdcDAL;
 using VdcFrontend;

@@ -2,7 +2,7 @@ using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcFrontend;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.Common
 {

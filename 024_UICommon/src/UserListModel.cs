@@ -11,7 +11,7 @@ using VdcCommon.VdcQueries;
 using VdcCommon.Users;
 using VdcDAL;
 using VdcFrontend;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.Common
 {
@@ -165,11 +165,11 @@ namespace UI.Common
             });                        
 
             //Now attach and detach as needed                       
-            Frontend.RunMultipleActions(VdcActionType.AttachUsersToTag, 
+            Frontend.RunMultipleActions(VdcActionType.AttachUserToTag, 
                 tagsToAttach.Select(a => new AttachEntityToTagParameters(a, userIds)).ToList<VdcActionParametersBase>());
             // Detaching runs after attaching; the two lists never share a tag id, so the order of
             // the calls makes no difference to the outcome.
-            Frontend.RunMultipleActions(VdcActionType.DetachUsersFromTag, 
+            Frontend.RunMultipleActions(VdcActionType.DetachUserFromTag, 
                 tagsToDetach.Select(a => new AttachEntityToTagParameters(a, userIds)).ToList<VdcActionParametersBase>());
 
             // Closes the dialog straight away without waiting to see if the actions worked.
@@ -218,7 +218,7 @@ namespace UI.Common
         {
             base.SyncSearch();
             // The result is capped at one page of results.
-            VdcQueryReturnValue vdcQueryReturnValue = Frontend.RunQuery(VdcQueryType.Search, new SearchParameters(SearchString, SearchType.User) { MaxCount = SearchPageSize });
+            VdcQueryReturnValue vdcQueryReturnValue = Frontend.RunQuery(VdcQueryType.Search, new SearchParameters(SearchString, SearchType.DBUser) { MaxCount = SearchPageSize });
             if (vdcQueryReturnValue != null && vdcQueryReturnValue.Succeeded)
             {
                 Items = ((List<IVdcQueryable>)vdcQueryReturnValue.ReturnValue).Cast<DbUser>().ToList();
@@ -254,7 +254,7 @@ namespace UI.Common
         {
             base.AsyncSearch();
             ObservableCollection<IVdcQueryable> items;
-            AsyncSearchId = Frontend.RegisterSearch(SearchString, SearchType.User, SearchPageSize, out items);
+            AsyncSearchId = Frontend.RegisterSearch(SearchString, SearchType.DBUser, SearchPageSize, out items);
             Items = items;
         }
 
@@ -343,7 +343,7 @@ namespace UI.Common
             // actions, one for each item.
             foreach (var dbUser in users.Where(a => !a.IsGroup))
             {
-                Frontend.RunAction(VdcActionType.AttachUserToRole, new PermissionsOperationsParametes(new permissions()
+                Frontend.RunAction(VdcActionType.AddPermission, new PermissionsOperationsParametes(new permissions()
                 {
                     ad_element_id = dbUser.user_id,
                     role_id = role.id
@@ -352,7 +352,7 @@ namespace UI.Common
             
             foreach (var dbUser in users.Where(a => a.IsGroup))
             {
-                Frontend.RunAction(VdcActionType.AttachUserToRole, new PermissionsOperationsParametes(new permissions()
+                Frontend.RunAction(VdcActionType.AddPermission, new PermissionsOperationsParametes(new permissions()
                 {
                     ad_element_id = dbUser.user_id,
                     role_id = role.id
@@ -376,7 +376,7 @@ namespace UI.Common
             IEnumerable<DbUser> group = dbUser.Where(a => a.IsGroup);
             if (group.Count() > 0)
             {
-                Frontend.RunMultipleActions(VdcActionType.RemoveADGroup, group.Select(a => (VdcActionParametersBase)new AdElementParametersBase(a.user_id)).ToList());
+                Frontend.RunMultipleActions(VdcActionType.RemoveAdGroup, group.Select(a => (VdcActionParametersBase)new AdElementParametersBase(a.user_id)).ToList());
             }
 
             Cancel();

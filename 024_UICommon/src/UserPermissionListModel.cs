@@ -4,7 +4,7 @@ using System.Linq;
 using VdcCommon.VdcAction;
 using VdcDAL;
 using VdcFrontend;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.ComponentModel;
 
 namespace UI.Common
@@ -104,7 +104,7 @@ namespace UI.Common
                 return;
             }
 
-            var returnValue = Frontend.RunAction(VdcActionType.AddSystemPermission, new PermissionsOperationsParametes(new permissions
+            var returnValue = Frontend.RunAction(VdcActionType.AddPermission, new PermissionsOperationsParametes(new permissions
             {
                 ad_element_id = Entity.user_id,
                 role_id = model.Role.ValueAs<roles>().id,
@@ -153,7 +153,7 @@ namespace UI.Common
             bool successAction = false;
             foreach (var id in list)
             {
-                var returnValue = Frontend.RunAction(VdcActionType.RemoveSystemPermission, new PermissionsOperationsParametes(new permissions
+                var returnValue = Frontend.RunAction(VdcActionType.RemovePermission, new PermissionsOperationsParametes(new permissions
                 {
                     id = id, ad_element_id  = Entity.user_id
                 }));

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcDAL;
 using VdcCommon;
 using VdcCommon.VdcAction;
@@ -117,12 +117,12 @@ namespace UI.Common
             if (Entity.IsGroup)
             {
                 // Detach VMs from AD Group.
-                Frontend.RunMultipleActions(VdcActionType.RemoveVmFromAdGroup, paramenters);
+                Frontend.RunMultipleActions(VdcActionType.DetachVmFromAdGroup, paramenters);
             }
             else
             {
                 // Detach VMs from User.
-                Frontend.RunMultipleActions(VdcActionType.RemoveVmFromUser, paramenters);
+                Frontend.RunMultipleActions(VdcActionType.DetachVmFromUser, paramenters);
             }
 
             // The dialog closes after the batch is sent; the shown code does not check the result.
@@ -178,7 +178,7 @@ namespace UI.Common
             var items = SelectedItems != null && SelectedItem != null ? SelectedItems : new ArrayList();
 
             DetachCommand.IsExecutionAllowed = items.Count > 0 &&
-                VdcActionUtils.CanExecute(items, typeof(DbUser), VdcActionType.RemoveVmFromAdElement);
+                VdcActionUtils.CanExecute(items, typeof(DbUser), VdcActionType.DetachVmFromUser);
         }
     }
 }

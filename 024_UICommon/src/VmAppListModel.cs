@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcDAL;
 
 namespace UI.Common

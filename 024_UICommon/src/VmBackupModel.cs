@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;
@@ -212,7 +212,7 @@ namespace UI.Common
                 // area selected when it comes back.
                 var domainId = Entity.id;
                 var storage_pool = DataProvider.GetFirstStoragePoolByStorageDomain(domainId);
-                var returnValue = Frontend.RunQuery(VdcQueryType.GetAllFromExportDomain, new GetAllFromExportDomainQueryParamenters(storage_pool.id, domainId)
+                var returnValue = Frontend.RunQuery(VdcQueryType.GetVmsFromExportDomain, new GetAllFromExportDomainQueryParamenters(storage_pool.id, domainId)
                 {
                     GetAll = true
                 });

@@ -7,7 +7,7 @@ using VdcDAL;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcFrontend;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.Common {
     /// <summary>

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Collections.Generic;
 
-using Microsoft.Practices.Unity;
+using Unity;
 using VdcDAL;
 using VdcCommon.VdcAction;
 using VdcFrontend;

@@ -11,7 +11,7 @@ namespace UI.Common
     /// </summary>
     public class VmImportInterfaceListModel : VmInterfaceListModel
     {
-        public VmImportInterfaceListModel(Microsoft.Practices.Unity.IUnityContainer container)
+        public VmImportInterfaceListModel(Unity.IUnityContainer container)
             : base(container)
         {
         }

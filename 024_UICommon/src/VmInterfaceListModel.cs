@@ -1,3 +1,4 @@
+using Unity;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -23,7 +24,7 @@ namespace UI.Common {
 
         public Model Window { get; private set; }
 
-        public VmInterfaceListModel(Microsoft.Practices.Unity.IUnityContainer container)
+        public VmInterfaceListModel(Unity.IUnityContainer container)
             : base(container)
         {
             Title = "Network Interfaces";

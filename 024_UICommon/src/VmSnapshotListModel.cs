@@ -7,7 +7,7 @@ using VdcCommon;
 using VdcCommon.VdcAction;
 using VdcDAL;
 using VdcFrontend;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.Common
 {

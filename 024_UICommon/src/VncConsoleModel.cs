@@ -1,6 +1,6 @@
 using System;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using VdcDAL;
 using VdcFrontend;
@@ -82,7 +82,7 @@ namespace UI.Common
              // Connect is allowed only for VNC VMs in a state where a display can exist: powering
              // up, up, not responding, saving state or rebooting.
              ConnectCommand.IsExecutionAllowed = Entity != null
-                 && Entity.display_type == DisplayType.Vnc
+                 && Entity.display_type == DisplayType.vnc
                  && (Entity.status == VMStatus.PoweringUp
                  || Entity.status == VMStatus.NotResponding
                  || Entity.status == VMStatus.SavingState

@@ -84,7 +84,7 @@ namespace UI.Common
             {
                 // Storage is passed as the volume group id.
                 VdcQueryReturnValue ret = VdcFrontend.Frontend.RunQuery(
-                    VdcQueryType.GetLunsByVolumeGroupId,
+                    VdcQueryType.GetVGInfo,
                     new VGQueryParametersBase(Storage, Host.vds_id));
 
                 if (ret != null && ret.Succeeded)

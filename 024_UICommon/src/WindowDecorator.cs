@@ -129,6 +129,11 @@ namespace UI.Common
             GetInstance(model).Commands = value;
         }
 
+        public static void SetCommands(Model model, params UICommand[] value)
+        {
+            SetCommands(model, (IEnumerable<UICommand>)value);
+        }
+
         public static IEnumerable<UICommand> GetCommands(Model model)
         {
             return GetInstance(model).Commands;

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.ComponentModel;
 using UI.Common;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.WPFClient
 {

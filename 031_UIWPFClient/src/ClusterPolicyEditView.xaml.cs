@@ -18,17 +18,17 @@ namespace UI.WPFClient
 		/// </summary>
 		private void NoneButton_Click(object sender, RoutedEventArgs e)
 		{
-			(this.Model as ClusterPolicyModel).SelectionAlgorithm = VdsSelectionAlgorithm.VdsSelectionAlgorithm_None;
+			(this.Model as ClusterPolicyModel).SelectionAlgorithm = VdsSelectionAlgorithm.None;
 		}
 
 		private void EvenlyButton_Click(object sender, RoutedEventArgs e)
 		{
-			(this.Model as ClusterPolicyModel).SelectionAlgorithm = VdsSelectionAlgorithm.VdsSelectionAlgorithm_Evenly_distributed;
+			(this.Model as ClusterPolicyModel).SelectionAlgorithm = VdsSelectionAlgorithm.EvenlyDistribute;
 		}
 
 		private void PowerSaveButton_Click(object sender, RoutedEventArgs e)
 		{
-			(this.Model as ClusterPolicyModel).SelectionAlgorithm = VdsSelectionAlgorithm.VdsSelectionAlgorithm_Power_saving;
+			(this.Model as ClusterPolicyModel).SelectionAlgorithm = VdsSelectionAlgorithm.PowerSave;
 		}
 		
 	}

@@ -4,8 +4,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using Microsoft.Practices.Unity;
+using Unity;
 using UI.Common;
+using UI.WPFClient.Views.Bookmarks;
 
 namespace UI.WPFClient
 {   

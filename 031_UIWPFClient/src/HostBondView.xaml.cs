@@ -29,12 +29,12 @@ namespace UI.WPFClient
         /// </summary>
         void DHCP_Click(object sender, RoutedEventArgs e)
         {
-            ((HostBondInterfaceModel)Model).BootProtocol = NetworkBootProtocol.DHCP;
+            ((HostBondInterfaceModel)Model).BootProtocol = NetworkBootProtocol.Dhcp;
         }
 
         void StaticIp_Click(object sender, RoutedEventArgs e)
         {
-            ((HostBondInterfaceModel)Model).BootProtocol = NetworkBootProtocol.StaticIP;
+            ((HostBondInterfaceModel)Model).BootProtocol = NetworkBootProtocol.StaticIp;
         }
    }
 }

@@ -1,7 +1,7 @@
 using UI.Common;
 using System.Windows.Controls;
 using System.Windows;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace UI.WPFClient
 {

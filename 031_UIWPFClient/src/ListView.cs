@@ -4,6 +4,10 @@ namespace UI.WPFClient
 {
     public class ListView : ViewBase
     {
+        /// <summary>Where the list's dialogs open (the views of 006 use it; written).</summary>
+        [Unity.Dependency]
+        public WindowManager WindowManager { get; set; }
+
         /// <summary>
         /// Copies the ListBox selection into the list model; views whose model is not a ListModel
         /// ignore the event.

@@ -1,7 +1,6 @@
 using System.Windows;
-using Microsoft.Practices.Unity;
+using Unity;
 using UI.Common;
-using vdcUtils;
 
 namespace UI.WPFClient
 {

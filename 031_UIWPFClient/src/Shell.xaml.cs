@@ -4,7 +4,7 @@ using System.Configuration;
 using System.ServiceModel.Configuration;
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using UI.Common;
 using VdcFrontend;
 using System.Windows.Interop;
@@ -85,9 +85,9 @@ namespace UI.WPFClient
 			{
 				var clientCredentials = (ClientCredentialsElement) endpointBehaviorElement[0];
 
-				if(configurator.ValidateServerCertificate == ValidateServerCertificateEnum.UseDefault &&
+				if(configurator.ValidateServerCertificate == ValidateServerCertificateEnum.AUTO &&
 					BrowserInteropHelper.Source.Scheme == "https" ||
-				   configurator.ValidateServerCertificate == ValidateServerCertificateEnum.Yes)
+				   configurator.ValidateServerCertificate == ValidateServerCertificateEnum.TRUE)
 				{
 					clientCredentials.ServiceCertificate.Authentication.CertificateValidationMode = 
 						X509CertificateValidationMode.ChainTrust;

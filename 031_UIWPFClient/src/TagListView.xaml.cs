@@ -4,7 +4,7 @@ using System.Windows.Input;
 
 namespace UI.WPFClient
 {
-	using Microsoft.Practices.Unity;
+	using Unity;
 	using UI.Common;
 
 	public partial class TagListView : ViewBase

@@ -1,6 +1,6 @@
 namespace UI.WPFClient
 {
-    using Microsoft.Practices.Unity;
+    using Unity;
     using UI.Common;
 
     public partial class UserEventNotifierListView : ListView

@@ -27,6 +27,13 @@ namespace UI.WPFClient
         {
         }
 
+        /// <summary>
+        /// Runs on each PropertyChanged of the current model (the views of 006 override it; written).
+        /// </summary>
+        protected virtual void ModelPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+        }
+
         protected virtual void ModelChanged()
         {
         }
@@ -38,6 +45,10 @@ namespace UI.WPFClient
             {
                 // Both values are cast to Common.Model, so a DataContext of any other non-null
                 // type throws here.
+                if (e.OldValue != null)
+                    ((Common.Model)e.OldValue).PropertyChanged -= ModelPropertyChanged;
+                if (e.NewValue != null)
+                    ((Common.Model)e.NewValue).PropertyChanged += ModelPropertyChanged;
                 ModelChanging((Common.Model)e.NewValue, (Common.Model)e.OldValue);
                 ModelChanged();
             }

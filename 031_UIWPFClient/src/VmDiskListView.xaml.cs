@@ -1,5 +1,5 @@
 using System.Windows;
-using Microsoft.Practices.Unity;
+using Unity;
 using UI.Common;
 
 namespace UI.WPFClient

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using UI.Common;
 
 namespace UI.WPFClient
@@ -21,10 +21,10 @@ namespace UI.WPFClient
             set { base.Model = value; }
         }
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public IUnityContainer Container { get; set; }
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public WindowManager WindowManager { get; set; }
 
 

@@ -92,6 +92,16 @@ namespace UI.WPFClient
                 this.backSurface.HasOpenedWindow = false;
         }
 
+        /// <summary>
+        /// Closes a window added by AddWindow; Window_Closed then takes it off the surface (the views
+        /// of 006 call it; written).
+        /// </summary>
+        public void RemoveWindow(WindowView window)
+        {
+            if (window != null)
+                window.IsOpen = false;
+        }
+
         public void CloseAll()
         {
             // Copies the list first, because each close raises Closed, which removes from the list

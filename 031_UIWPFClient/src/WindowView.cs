@@ -29,7 +29,7 @@ namespace UI.WPFClient
             remove { m_Closed -= value; }
         }
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public WindowManager WindowManager { get; set; }
         public FrameworkElement DragHandle { get; private set; }
 

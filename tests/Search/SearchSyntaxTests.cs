@@ -39,6 +39,13 @@ namespace Tests.Search
     public class SearchSyntaxTests : IDisposable
     {
         const string ConnectionString = "Host=127.0.0.1;Port=5432;Database=vdc;Username=vdc;Password=vdc";
+
+        static SearchSyntaxTests()
+        {
+            // The program reaches Npgsql only through the data layer, which sets this first: so do the
+            // direct connections here, before Npgsql reads it.
+            AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+        }
         readonly IConfigUtilsInterface mPreviousConfig;
         readonly ISyntaxChecker mChecker;
 

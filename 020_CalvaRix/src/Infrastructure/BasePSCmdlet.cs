@@ -80,7 +80,7 @@ namespace CalvaRix.Infrastructure
                             // run on a thread that has a default runspace.
                             if (current.RunspaceStateInfo.State == RunspaceState.Opened)
                             {
-                                using (Pipeline pipeline = current.CreateNestedPipeline("$CurrentUserSessionId", true))
+                                using (PowerShell pipeline = PowerShell.Create(RunspaceMode.CurrentRunspace).AddScript("$CurrentUserSessionId", true))
                                 {
                                     // If the variable yields several values, the last one is used.
                                     foreach (PSObject result in pipeline.Invoke())

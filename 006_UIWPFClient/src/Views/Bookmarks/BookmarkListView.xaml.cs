@@ -3,7 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using org.belraro.engine.ui.uicommon.models.bookmarks;
+using UI.Common;
+using Unity;
 
 namespace UI.WPFClient.Views.Bookmarks
 {
@@ -43,11 +44,11 @@ namespace UI.WPFClient.Views.Bookmarks
                 // The dialog type is chosen from LastExecutedCommand. Any command other than New,
                 // Edit or Remove throws NotImplementedException.
                 if (Model.LastExecutedCommand == Model.NewCommand)
-                    view = org.belraro.engine.ui.uicommon.TypeResolver.Instance.Resolve<BookmarkView>();
+                    view = TypeResolver.Instance.Resolve<BookmarkView>();
                 else if (Model.LastExecutedCommand == Model.EditCommand)
-                    view = org.belraro.engine.ui.uicommon.TypeResolver.Instance.Resolve<BookmarkView>();
+                    view = TypeResolver.Instance.Resolve<BookmarkView>();
                 else if (Model.LastExecutedCommand == Model.RemoveCommand)
-                    view = org.belraro.engine.ui.uicommon.TypeResolver.Instance.Resolve<ConfirmationView>();
+                    view = TypeResolver.Instance.Resolve<ConfirmationView>();
                 else
                     throw new System.NotImplementedException();
 

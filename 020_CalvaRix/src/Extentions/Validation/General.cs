@@ -1,5 +1,4 @@
 using System;
-using System.Linq.Extension;
 
 using VdcUtils;
 using VdcDAL;

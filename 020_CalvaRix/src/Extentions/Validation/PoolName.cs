@@ -1,5 +1,4 @@
 using System;
-using System.Linq.Extension;
 
 using CalvaRix.Extentions.Validation.General;
 using VdcCommon.VdcQueries;
@@ -13,7 +12,7 @@ namespace CalvaRix.Extentions.Validation
         static bool ValidatePoolName(string VmPoolName, string parameterName, bool IsWindows)
         {
             int intLength = 0;
-            VdcQueryReturnValue queryReturnValue = Frontend.RunQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(VdcCommon.VdcQueries.ConfigurationValues.MaxVmNameLength));
+            VdcQueryReturnValue queryReturnValue = Frontend.RunQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(VdcCommon.VdcQueries.ConfigurationValues.MaxVmsInPool));
             if (queryReturnValue != null && queryReturnValue.Succeeded && queryReturnValue.ReturnValue != null)
             {
                 // intLength is the number of decimal digits in the configured value, for example

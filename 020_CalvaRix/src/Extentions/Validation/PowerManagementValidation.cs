@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using CalvaRix.Extentions.Validation.General;
-using CalvaRix.Infrastructure.Factory;
+using static CalvaRix.Infrastructure.Factory;
 using VdcCommon.VdcQueries;
 using System.Linq;
 using UI.Common;
@@ -326,7 +326,7 @@ namespace CalvaRix.Extentions.Validation
             int maxMemoryOverCommit = 120;
             var returnValue = VdcFrontend.Frontend.RunQuery(
                 VdcQueryType.GetConfigurationValue,
-                new GetConfigurationValueParameters(VdcCommon.VdcQueries.ConfigurationValues.MaxVmMemoryOverCommitForPercentage));
+                new GetConfigurationValueParameters(VdcCommon.VdcQueries.ConfigurationValues.MaxVdsMemOverCommit));
             if (returnValue != null && returnValue.Succeeded && returnValue.ReturnValue != null)
             {
                 maxMemoryOverCommit = (int)returnValue.ReturnValue;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Linq.Extension;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
@@ -16,7 +15,7 @@ namespace CalvaRix.Extentions.Validation
         /// interleaved across threads.
         /// </summary>
         [MethodImpl(MethodImplOptions.Synchronized)]
-        protected static bool ValidateBase<T>(object[] args)
+        protected static bool ValidateBase<T>(params object[] args)
         {
             try
             {
@@ -26,7 +25,7 @@ namespace CalvaRix.Extentions.Validation
                 // method silently makes validation return false.
                 MethodInfo validate = t.GetMethods(BindingFlags.NonPublic | BindingFlags.Static).FirstOrDefault(a => a.Name == ("Validate" + t.Name));
                 if (validate != null && (!IsUserLoggedInToBeValidated(validate) ||
-                    PSCmdlet.LogInUserIfNotLoggedIn()))
+                    PSCmdlet.LogInUserIfNotLoggedIn(null)))
                     return (Boolean)validate.Invoke(null, args);
                 return false;
             }

@@ -221,6 +221,11 @@ namespace CalvaRix.Extentions.Validation.General
             return MaxMemoryOverCommit.Validate(value);
         }
 
+        internal static bool ValidateMemorySizeForOSType(int memSizeMb, int osType, string parameterName)
+        {
+            return MemorySizeForOSType.Validate(memSizeMb, osType, parameterName);
+        }
+
         internal static bool ValidatePowerManagement(CLIHostPowerManagement value)
         {
             return PowerManagement.Validate(value);

@@ -1,0 +1,13 @@
+namespace UI.WPFClient
+{
+    /// <summary>
+    /// List (written: ModelToViewConverter shows it; no part held this view).
+    /// </summary>
+    public partial class StorageDataCenterListView : ListView
+    {
+        public StorageDataCenterListView()
+        {
+            InitializeComponent();
+        }
+    }
+}
