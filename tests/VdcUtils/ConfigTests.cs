@@ -5,8 +5,21 @@ using Xunit;
 
 namespace Tests.VdcUtils
 {
-    public class ConfigTests
+    public class ConfigTests : IDisposable
     {
+        // Other tests start the backend, which reads its options from the database from then on.
+        readonly IConfigUtilsInterface mPrevious = Config.ConfigUtils;
+
+        public ConfigTests()
+        {
+            Config.ConfigUtils = new AppConfigUtils();
+        }
+
+        public void Dispose()
+        {
+            Config.ConfigUtils = mPrevious;
+        }
+
         [Fact]
         public void MissingOptionGivesItsDeclaredDefault()
         {
