@@ -891,7 +891,7 @@ namespace Brironor.WebControls
 						}
 						else //remote pinned dedicated vm
 						{
-							VdcCommon.VdcQueries.VdcQueryReturnValue ret2 = global::WebUtils.ActionsGeneral.RunFrontendQuery(VdcCommon.VdcQueries.VdcQueryType.GetVDSByVdsId, new VdcCommon.VdcQueries.GetVdsByVdsIdParameters(((VdcDAL.VM)ret.ReturnValue).dedicated_vm_for_vds.Value));
+							VdcCommon.VdcQueries.VdcQueryReturnValue ret2 = global::WebUtils.ActionsGeneral.RunFrontendQuery(VdcCommon.VdcQueries.VdcQueryType.GetVdsByVdsId, new VdcCommon.VdcQueries.GetVdsByVdsIdParameters(((VdcDAL.VM)ret.ReturnValue).dedicated_vm_for_vds.Value));
 							// If the host lookup returns nothing, the tooltip ends without a host
 							// name instead of failing.
 							string vdsname = ret2 == null || ret2.ReturnValue == null ? string.Empty : ((VdcDAL.VDS)ret2.ReturnValue).vds_name;
@@ -905,11 +905,11 @@ namespace Brironor.WebControls
 					}
 					else //-> local client is not a powerclient
 					{
-						VdcCommon.VdcQueries.VdcQueryReturnValue ret2 = global::WebUtils.ActionsGeneral.RunFrontendQuery(VdcCommon.VdcQueries.VdcQueryType.GetVDSByVdsId, new VdcCommon.VdcQueries.GetVdsByVdsIdParameters(((VdcDAL.VM)ret.ReturnValue).dedicated_vm_for_vds.Value));
+						VdcCommon.VdcQueries.VdcQueryReturnValue ret2 = global::WebUtils.ActionsGeneral.RunFrontendQuery(VdcCommon.VdcQueries.VdcQueryType.GetVdsByVdsId, new VdcCommon.VdcQueries.GetVdsByVdsIdParameters(((VdcDAL.VM)ret.ReturnValue).dedicated_vm_for_vds.Value));
 						// Without a local power client, pinning is always disabled. Only the
 						// tooltip differs, naming the remote power client when the pinned host is
 						// of type RHEV_H.
-						if (ret2 != null && ret2.ReturnValue != null && ret2.ReturnValue is VdcDAL.VDS && ((VdcDAL.VDS)ret2.ReturnValue).vds_type == VdcDAL.VDSType.RHEV_H)
+						if (ret2 != null && ret2.ReturnValue != null && ret2.ReturnValue is VdcDAL.VDS && ((VdcDAL.VDS)ret2.ReturnValue).vds_type == VdcDAL.VDSType.PowerClient)
 						{
 							dedicatedVmIconPath = "~/App_Themes/Theme1/Images/User/btn_pin_onRemote.png";
 							dedicatedVmAlt = string.Format("The Desktop is pinned to auto startup on Power Client {0}.\nCannot pin to this Client, since you're not running on Powerclient", (ret2.ReturnValue as VdcDAL.VDS).vds_name);
@@ -963,8 +963,8 @@ namespace Brironor.WebControls
                         }
                     }
 
-                    ret = global::WebUtils.ActionsGeneral.RunFrontendQuery(VdcCommon.VdcQueries.VdcQueryType.GetVDSByVdsId, new VdcCommon.VdcQueries.GetVdsByVdsIdParameters(myVm.run_on_vds.Value));
-                    if (ret != null && ret.ReturnValue != null && ret.ReturnValue is VdcDAL.VDS && ((VdcDAL.VDS)ret.ReturnValue).vds_type.Equals(VdcDAL.VDSType.RHEV_H))
+                    ret = global::WebUtils.ActionsGeneral.RunFrontendQuery(VdcCommon.VdcQueries.VdcQueryType.GetVdsByVdsId, new VdcCommon.VdcQueries.GetVdsByVdsIdParameters(myVm.run_on_vds.Value));
+                    if (ret != null && ret.ReturnValue != null && ret.ReturnValue is VdcDAL.VDS && ((VdcDAL.VDS)ret.ReturnValue).vds_type.Equals(VdcDAL.VDSType.PowerClient))
                     {
                         //remote host
                         powerClientIconPath = "~/App_Themes/Theme1/Images/ico_power_client.png";

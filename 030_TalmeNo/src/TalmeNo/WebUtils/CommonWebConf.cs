@@ -1,5 +1,5 @@
 using System;
-using VdcUtils.Config;
+using static VdcUtils.Config;
 using VdcUtils;
 
 namespace TalmeNo.WebUtils

@@ -51,7 +51,7 @@ namespace TalmeNo.WebUtils
                 VdcLoginReturnValueBase vdcVm;
                 if(isAdminLogin)
                 {
-                    vdcVm = ActionsGeneral.RunAFrontendAction(VdcActionType.AdminLoginUser, parameters) as VdcLoginReturnValueBase;
+                    vdcVm = ActionsGeneral.RunAFrontendAction(VdcActionType.LoginAdminUser, parameters) as VdcLoginReturnValueBase;
                 }
                 else
                 {
@@ -71,7 +71,7 @@ namespace TalmeNo.WebUtils
                         string.Join("\n", FrontendErrorTranslatorForWeb.Instance.ResolveMessages((GlobalResourcesHandler.TranslateVdcBllMessages(vdcVm.CanDoActionMessages))).ToArray());
                     // With an expiring password, messages and changePassword are set, yet the user
                     // may still be returned and sign-in can succeed.
-                    if(vdcVm.LoginResult == LoginResult.PasswordIsAboutToExpire)
+                    if(vdcVm.LoginResult == LoginResult.PasswordExpired)
                     {
                     changePassword = true;
                     }

@@ -48,7 +48,7 @@ namespace TalmeNo.WebUtils.Consoles.RDP
                 if (ssoEnabled)
                 {                   
                     bool AdminPasswordPolicy = true;
-                    VdcQueryReturnValue returnVal = global::WebUtils.ActionsGeneral.RunFrontendQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(ConfigurationValues.AdminPasswordPolicy));
+                    VdcQueryReturnValue returnVal = global::WebUtils.ActionsGeneral.RunFrontendQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(ConfigurationValues.RDPLoginWithFQN));
                     if (returnVal != null && returnVal.ReturnValue != null && returnVal.ReturnValue is bool)
                     {
                         AdminPasswordPolicy = (bool)returnVal.ReturnValue;
@@ -92,7 +92,7 @@ namespace TalmeNo.WebUtils.Consoles.RDP
 					window.setTimeout(""create_console_" + legalVmId + @"();"", 500);
 ";
 
-            if (Config.GetValue<bool>(ConfigValues.AlertBackendOnConsoleMigration))
+            if (Config.GetValue<bool>(ConfigValues.PowerClientAutoMigrateCheckOnRDP))
             {
                 if (desktop.run_on_vds != null)
                   global::WebUtils.ActionsGeneral.RunAFrontendAction(VdcCommon.VdcAction.VdcActionType.PowerClientMigrateOnConnectCheck, new VdcCommon.VdcAction.PowerClientMigrateOnConnectCheckParameters(desktop.vm_guid, System.Web.HttpContext.Current.Request.UserHostAddress, desktop.run_on_vds.Value));

@@ -42,7 +42,7 @@ namespace TalmeNo.WebUtils.Consoles.Spice
                         "SpiceConsoleManager::Connect: Attempting to perform SSO on Desktop '{0}'.",
                         desktop.vm_name);
                     VdcReturnValueBase returnValue = ActionsGeneral.RunAFrontendAction(
-                      VdcActionType.LogonToGuestAgent, new VmOperationParameterBase(desktop.vm_guid));
+                      VdcActionType.VmLogon, new VmOperationParameterBase(desktop.vm_guid));
                     if (returnValue == null || !returnValue.Succeeded)
                     {
                         QLogger.Instance.ErrorFormat(
@@ -74,12 +74,12 @@ namespace TalmeNo.WebUtils.Consoles.Spice
             string sslChannels = null;
             VdcQueryReturnValue returnValue2 = ActionsGeneral.RunFrontendQuery(
                     VdcQueryType.GetConfigurationValue,
-                    new GetConfigurationValueParameters(ConfigurationValues.SpiceEncryptionEnabled));
+                    new GetConfigurationValueParameters(ConfigurationValues.SpiceUsesSsl));
             if (returnValue2 != null && (bool)returnValue2.ReturnValue)
             {
                 returnValue2 = ActionsGeneral.RunFrontendQuery(
                    VdcQueryType.GetConfigurationValue,
-                   new GetConfigurationValueParameters(ConfigurationValues.SpiceSecureCipherSuites));
+                   new GetConfigurationValueParameters(ConfigurationValues.CipherSuite));
                 if (returnValue2 != null)
                 {
                     cipherSuite = returnValue2.ReturnValue.ToString();
@@ -99,7 +99,7 @@ namespace TalmeNo.WebUtils.Consoles.Spice
             string spiceCtrlShiftFSecretCombination = "shift+f11";
             returnValue2 = ActionsGeneral.RunFrontendQuery(
                   VdcQueryType.GetConfigurationValue,
-                  new GetConfigurationValueParameters(ConfigurationValues.SpiceCtrlShiftFCharList));
+                  new GetConfigurationValueParameters(ConfigurationValues.SpiceToggleFullScreenKeys));
             if (returnValue2 != null && !string.IsNullOrEmpty((string)returnValue2.ReturnValue))
             {
                 spiceCtrlShiftFSecretCombination = (string)returnValue2.ReturnValue;
@@ -108,7 +108,7 @@ namespace TalmeNo.WebUtils.Consoles.Spice
             string spiceCtrlShiftGSecretCombination = "shift+f12";
             returnValue2 = ActionsGeneral.RunFrontendQuery(
                  VdcQueryType.GetConfigurationValue,
-                 new GetConfigurationValueParameters(ConfigurationValues.SpiceCtrlShiftGCharList));
+                 new GetConfigurationValueParameters(ConfigurationValues.SpiceReleaseCursorKeys));
             if (returnValue2 != null && !string.IsNullOrEmpty((string)returnValue2.ReturnValue))
             {
                 spiceCtrlShiftGSecretCombination = (string)returnValue2.ReturnValue;
@@ -126,7 +126,7 @@ namespace TalmeNo.WebUtils.Consoles.Spice
 
             returnValue2 = ActionsGeneral.RunFrontendQuery(
                 VdcQueryType.GetConfigurationValue,
-                new GetConfigurationValueParameters(ConfigurationValues.SpiceUsbEnabled));
+                new GetConfigurationValueParameters(ConfigurationValues.EnableUSBAsDefault));
             bool usbEnabled = false;
             if (returnValue2 != null)
             {
@@ -191,7 +191,7 @@ namespace TalmeNo.WebUtils.Consoles.Spice
             bool isTlsEnabled = true;
             returnValue2 = ActionsGeneral.RunFrontendQuery(
             VdcQueryType.GetConfigurationValue,
-            new GetConfigurationValueParameters(ConfigurationValues.SpiceTlsEnabled) { Version = desktop.vds_group_compatibility_version == null ? null : desktop.vds_group_compatibility_version.ToString() } );
+            new GetConfigurationValueParameters(ConfigurationValues.SpiceUsesSsl) { Version = desktop.vds_group_compatibility_version == null ? null : desktop.vds_group_compatibility_version.ToString() } );
             if (returnValue2 != null)
             {
                 isTlsEnabled = (bool) returnValue2.ReturnValue;
@@ -200,7 +200,7 @@ namespace TalmeNo.WebUtils.Consoles.Spice
             if(isTlsEnabled)
             {
     		    returnValue2 = ActionsGeneral.RunFrontendQuery(
-                    VdcQueryType.GetVdsCertificateSubject, 
+                    VdcQueryType.GetVdsCertificateSubjectByVdsId, 
                     new GetVdsByVdsIdParameters(host.vds_id));
                 if (returnValue2 != null)
                 {
@@ -208,7 +208,7 @@ namespace TalmeNo.WebUtils.Consoles.Spice
                 }
                 
                 returnValue2 = ActionsGeneral.RunFrontendQuery(
-                    VdcQueryType.GetCACertificateSubject, 
+                    VdcQueryType.GetCACertificate, 
                     new VdcQueryParametersBase());
 				if (returnValue2.Succeeded && returnValue2.ReturnValue != null)
                 {

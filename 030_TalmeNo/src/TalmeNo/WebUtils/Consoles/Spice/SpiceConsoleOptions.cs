@@ -1,10 +1,7 @@
 using Brironor.MetaPortal.Providers;
 using System.Web;
-using MetaConn = Brironor.MetaPortal.BLL.RDP;
 using System.Web.Security;
 using System.Web.UI;
-using Brironor.VDC.BLL.Common;
-using MetaPortal;
 using VdcDAL;
 using VdcCommon.VdcQueries;
 

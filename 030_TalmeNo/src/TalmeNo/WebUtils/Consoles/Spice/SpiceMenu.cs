@@ -5,10 +5,6 @@ using System.Text;
 using VdcCommon.VdcQueries;
 using System.Web;
 using Brironor.MetaPortal.Providers;
-using Brironor.VDC.BLL.VDCConnection;
-using Brironor.MetaPortal.BLL;
-using Brironor.MetaPortal.DAL;
-using Brironor.VDC.BLL.SearchResult;
 using VdcCommon.VdcAction;
 using System.IO;
 using System.Web.Caching;
@@ -39,7 +35,7 @@ namespace TalmeNo.WebUtils.Consoles.Spice
             string f11 = "shift+f11";
             VdcQueryReturnValue vdcValueF11 = ActionsGeneral.RunFrontendQuery(
                 VdcQueryType.GetConfigurationValue,
-                new GetConfigurationValueParameters(ConfigurationValues.ConsoleFullScreenShortcut));
+                new GetConfigurationValueParameters(ConfigurationValues.SpiceToggleFullScreenKeys));
             if (vdcValueF11 != null && !string.IsNullOrEmpty((string)vdcValueF11.ReturnValue))
                 f11 = (string)vdcValueF11.ReturnValue;
             string keyF11 = GlobalResourcesHandler.TranslateSpiceKeys(f11);
@@ -47,7 +43,7 @@ namespace TalmeNo.WebUtils.Consoles.Spice
             string f12 = "shift+f12";
             VdcQueryReturnValue vdcValueF12 = ActionsGeneral.RunFrontendQuery(
                 VdcQueryType.GetConfigurationValue,
-                new GetConfigurationValueParameters(ConfigurationValues.ConsoleReleaseInputGrabShortcut));
+                new GetConfigurationValueParameters(ConfigurationValues.SpiceReleaseCursorKeys));
             if (vdcValueF12 != null && !string.IsNullOrEmpty((string)vdcValueF12.ReturnValue))
                 f12 = (string)vdcValueF12.ReturnValue;
             string keyF12 = GlobalResourcesHandler.TranslateSpiceKeys(f12);
@@ -335,7 +331,7 @@ namespace TalmeNo.WebUtils.Consoles.Spice
                     menuItem = string.Empty;
 
                 ActionsGeneral.RunAFrontendAction(
-                    VdcActionType.ChangeDiskCommand,
+                    VdcActionType.ChangeDisk,
                     new ChangeDiskCommandParameters(
                         desktopGuid,
                         menuItem));

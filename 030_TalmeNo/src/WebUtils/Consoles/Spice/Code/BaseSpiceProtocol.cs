@@ -1,11 +1,8 @@
 using System;
 using Brironor.MetaPortal.Providers;
 using System.Web;
-using MetaConn = Brironor.MetaPortal.BLL.RDP;
 using System.Web.Security;
 using System.Web.UI;
-using Brironor.VDC.BLL.Common;
-using MetaPortal;
 using VdcDAL;
 using VdcCommon.VdcQueries;
 using VdcCommon.VdcAction;
@@ -61,7 +58,7 @@ namespace WebUtils.Consoles.Spice.Code
                 VdcQueryReturnValue isCtrlAltDelEnabledQuery = ActionsGeneral.RunFrontendQuery(
                     VdcQueryType.GetConfigurationValue,
                     new GetConfigurationValueParameters(
-                        VdcCommon.VdcQueries.ConfigurationValues.ConsoleCtrlAltDelSendEnabled));
+                        VdcCommon.VdcQueries.ConfigurationValues.SpiceUsbAutoShare));
                 if (isCtrlAltDelEnabledQuery != null && isCtrlAltDelEnabledQuery.ReturnValue != null && isCtrlAltDelEnabledQuery.ReturnValue is bool)
                     isCtrlAltDelEnabled = (bool)isCtrlAltDelEnabledQuery.ReturnValue;
 
