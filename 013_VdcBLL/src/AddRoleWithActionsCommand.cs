@@ -9,6 +9,7 @@ namespace VdcBLL
     ///
     /// Covers all basic operation of role and actions groups creation.
     /// </summary>
+    [NonTransactiveCommand]
     internal class AddRoleWithActionsCommand : AddRoleCommand
     {
         internal AddRoleWithActionsCommand(VdcCommon.VdcAction.RoleWithMultipleActionsParameters parameters)

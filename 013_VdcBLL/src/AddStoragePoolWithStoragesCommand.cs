@@ -78,6 +78,8 @@ namespace VdcBLL
                 // only if we succeeded to create and activate everything without an exception will complete the transaction
                 if (Succeeded)
                 {
+                    // the pool is made on the host: the domains locked for it are attached (InActive), as an attach leaves them
+                    StoragePoolWithStoragesParameterData.Storages.ForEach(id => { storage_pool_iso_map map = DbFacade.Instance.GetStoragePoolIsoMapByIsoIdAndStoragePoolId(id, StoragePool.id); map.status = StorageDomainStatus.InActive; DbFacade.Instance.UpdateStoragePoolIsoMap(map); });
                     scope.Complete();
                 }
             }

@@ -50,7 +50,7 @@ namespace VdcBLL
             // then.
             if (VdsGroup.storage_pool_id.HasValue)
             {
-                Backend.Instance.RunAction(VdcActionType.SPMStart, new VdsActionParameters(VdsIdRef.Value) { SessionId=Parameters.SessionId });
+                Backend.Instance.RunAction(VdcActionType.AddVdsSpmId, new VdsActionParameters(VdsIdRef.Value) { SessionId=Parameters.SessionId });
             }
 
             InitializeVds();

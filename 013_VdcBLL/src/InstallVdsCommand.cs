@@ -54,7 +54,7 @@ namespace VdcBLL
             // VDS_INSTALL_FAILED.
             if (Vds != null)
             {
-                if (Vds.vds_type == VDSType.VdsCBC)
+                if (Vds.vds_type == VDSType.VDS)
                 {
                     this._vdsInstaller = new VdsInstaller(Vds, InstallVdsParametersData.RootPassword);
                 }
@@ -106,7 +106,7 @@ namespace VdcBLL
 
                 // These hosts reboot after install, so the command waits out the reboot here and
                 // does not queue the NonResponsive update below.
-                if (Vds.vds_type == VDSType.VdsCBC
+                if (Vds.vds_type == VDSType.VDS
                     || (Vds.vds_type == VDSType.oVirtNode && InstallVdsParametersData.IsReinstallOrUpgrade))
                 {
                     this.RunSleepOnReboot();

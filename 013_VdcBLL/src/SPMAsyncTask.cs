@@ -281,7 +281,7 @@ namespace VdcBLL
 
             try
             {
-                retVal = Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.HSMGetTaskStatus,
+                retVal = Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.SPMGetTaskStatus,
                     new SPMTaskGuidBaseVDSCommandParameters(StoragePoolID, TaskID)).ReturnValue as AsyncTaskStatus;
             }
             catch (Exception e)
@@ -343,7 +343,7 @@ namespace VdcBLL
                         TaskID,
                         Parameters.DbAsyncTask.action_type,
                         Parameters.GetType().Name);
-                    Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.HSMStopTask,
+                    Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.SPMStopTask,
                         new SPMTaskGuidBaseVDSCommandParameters(StoragePoolID, TaskID));
                 }
                 catch (Exception e)
@@ -373,7 +373,7 @@ namespace VdcBLL
                 VdcUtils.QLogger.Instance.InfoFormat("SPMAsyncTask::ClearAsyncTask: Attempting to clear task '{0}'",
                     TaskID);
                 retVal = Backend.Instance.ResourceManager.RunVdsCommand(
-                    VDSCommandType.HSMClearTask,
+                    VDSCommandType.SPMClearTask,
                     new SPMTaskGuidBaseVDSCommandParameters(StoragePoolID, TaskID));
             }
             catch (Exception e)

@@ -130,11 +130,11 @@ namespace VdcBLL
 
                     if (oldGroup != null && oldGroup.storage_pool_id != null)
                     {
-                        Backend.Instance.RunAction(VdcActionType.SPMStop, UpdateVdsParameters);
+                        Backend.Instance.RunAction(VdcActionType.RemoveVdsSpmId, UpdateVdsParameters);
                     }
                     if (_newGroup.storage_pool_id != null)
                     {
-                        Backend.Instance.RunAction(VdcActionType.SPMStart, UpdateVdsParameters);
+                        Backend.Instance.RunAction(VdcActionType.AddVdsSpmId, UpdateVdsParameters);
                     }
                 }
                 Vds.vds_group_id = UpdateVdsParameters.VdsStaticData.vds_group_id;

@@ -35,6 +35,10 @@ namespace VdcBLL
         protected void InitializeVds()
         {
             Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.RemoveVds, new RemoveVdsVDSCommandParameters(VdsId));
+            // PostgreSQL reads no uncommitted row: inside the command's transaction the manager takes the host once it is committed
+            if (Transaction.Current != null)
+                Transaction.Current.TransactionCompleted += (s, e) => { if (e.Transaction.TransactionInformation.Status == TransactionStatus.Committed) Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.AddVds, new AddVdsVDSCommandParameters(VdsId)); };
+            else
             Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.AddVds, new AddVdsVDSCommandParameters(VdsId));
         }
 

@@ -52,8 +52,33 @@ namespace HostAgent
         private string _fencePower = "on";
         private int _maxHosts = 250;
 
-        public HostState()
+        public HostState() : this(null)
         {
+        }
+
+        /// <summary>
+        /// A host as its installation leaves it: with a management bridge (when named) on eth0, and the
+        /// free bonds bond0..bond4 a host offers for bonding its NICs.
+        /// </summary>
+        public HostState(string managementBridge)
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                XmlRpcStruct bond = new XmlRpcStruct();
+                bond["slaves"] = new string[0];
+                bond["addr"] = "";
+                bond["netmask"] = "";
+                _bondings["bond" + i] = bond;
+            }
+            if (!string.IsNullOrEmpty(managementBridge))
+            {
+                XmlRpcStruct cfg = new XmlRpcStruct();
+                cfg["IPADDR"] = "127.0.0.1";
+                cfg["NETMASK"] = "255.0.0.0";
+                AddNetwork(managementBridge, null, null, new[] { "eth0" }, cfg);
+                _netConfigDirty = false;
+            }
+
             // host and VMs
             On("create", Create);
             On("destroy", a => Done_(RemoveVm(S(a, 0)), "Machine destroyed"));
@@ -126,7 +151,7 @@ namespace HostAgent
 
             // SPM
             On("spmStart", SpmStart);
-            On("spmStop", a => Pool(S(a, 0)) == null ? NoPool(S(a, 0)) : Ok(Set(Pool(S(a, 0)), "spmStatus", "Free")));
+            On("spmStop", a => Pool(S(a, 0)) == null ? NoPool(S(a, 0)) : Ok(Set(Pool(S(a, 0)), "spmStatus", "UNINITIALIZED")));
             On("getSpmStatus", GetSpmStatus);
             On("fenceSpmStorage", a => Pool(S(a, 0)) == null ? NoPool(S(a, 0)) : Ok("Done"));
             On("refreshStoragePool", a => Pool(S(a, 0)) == null ? NoPool(S(a, 0)) : Ok(Set(Pool(S(a, 0)), "master_ver", a[2])));
@@ -148,7 +173,7 @@ namespace HostAgent
             On("mergeSnapshots", MergeSnapshots);
             On("deleteVolume", DeleteVolume);
             On("getVolumesList", a => Reply("uuidlist", Image(S(a, 0), S(a, 2)).Keys.ToArray()));
-            On("getVolumeInfo", a => Volume(S(a, 0), S(a, 2), S(a, 3)) == null ? NoVolume(S(a, 3)) : Reply("info", Copy(Volume(S(a, 0), S(a, 2), S(a, 3)))));
+            On("getVolumeInfo", a => Volume(S(a, 0), S(a, 2), S(a, 3)) == null ? NoVolume(S(a, 3)) : Reply("info", VolumeInfo(S(a, 0), S(a, 2), S(a, 3))));
             On("extendVolume", a => OnVolume(S(a, 0), S(a, 2), S(a, 3), v => v["capacity"] = ((long)(int)a[4] * 1024 * 1024).ToString()));
             On("deleteImage", a => DeleteImage(S(a, 0), S(a, 1), S(a, 2)));
             On("moveImage", a => MoveImage(S(a, 0), S(a, 1), S(a, 2), S(a, 3), (int)a[5]));
@@ -426,6 +451,15 @@ namespace HostAgent
             eth0["netmask"] = "255.0.0.0";
             eth0["hwaddr"] = "00:1a:4a:00:00:01";
             nics["eth0"] = eth0;
+            for (int i = 1; i < 3; i++)
+            {
+                XmlRpcStruct eth = new XmlRpcStruct();
+                eth["speed"] = 1000;
+                eth["addr"] = "";
+                eth["netmask"] = "";
+                eth["hwaddr"] = "00:1a:4a:00:00:0" + (i + 1);
+                nics["eth" + i] = eth;
+            }
             c["nics"] = nics;
             c["networks"] = Copy(_networks);
             c["vlans"] = Copy(_vlans);
@@ -798,7 +832,7 @@ namespace HostAgent
             p["master_ver"] = a[5];
             p["lver"] = -1;
             p["spm_id"] = -1;
-            p["spmStatus"] = "Free";
+            p["spmStatus"] = "UNINITIALIZED";
             p["connected"] = false;
             p["domains"] = new List<string>(doms);
             _pools[sp] = p;
@@ -834,7 +868,7 @@ namespace HostAgent
                 p["type"] = _domains[S(a, 2)]["type"];
                 p["lver"] = -1;
                 p["spm_id"] = -1;
-                p["spmStatus"] = "Free";
+                p["spmStatus"] = "UNINITIALIZED";
                 p["connected"] = false;
                 _pools[S(a, 0)] = p;
             }
@@ -1027,6 +1061,14 @@ namespace HostAgent
         {
             XmlRpcStruct v;
             return vol != null && Image(sd, img).TryGetValue(vol, out v) ? v : null;
+        }
+
+        /// <summary>A volume's info with its children (the volumes of the image made on top of it).</summary>
+        private XmlRpcStruct VolumeInfo(string sd, string img, string vol)
+        {
+            XmlRpcStruct info = Copy(Volume(sd, img, vol));
+            info["children"] = Image(sd, img).Where(v => S(v.Value, "parent") == vol).Select(v => v.Key).ToArray();
+            return info;
         }
 
         private XmlRpcStruct OnVolume(string sd, string img, string vol, Action<XmlRpcStruct> change)

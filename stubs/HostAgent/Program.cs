@@ -1,7 +1,7 @@
 // Stand-in for the hypervisor host agent (a device that can't be had here): a plain XML-RPC server
 // over HTTP on 127.0.0.1 that answers the verbs the broker calls (IVdsServer, IIrsServer) from the
-// state it keeps in memory (HostState). Usage: mono HostAgent.exe [port]  (default 54321, the port a
-// new host record gets).
+// state it keeps in memory (HostState). Usage: mono HostAgent.exe [port] [management-bridge]  (port
+// default 54321, the port a new host record gets; the bridge, e.g. the manager's default network, on eth0).
 using System;
 using System.IO;
 using System.Net;
@@ -20,13 +20,13 @@ namespace HostAgent
             int port = DefaultPort;
             if (args.Length > 0 && !int.TryParse(args[0], out port))
             {
-                Console.Error.WriteLine("usage: HostAgent.exe [port]");
+                Console.Error.WriteLine("usage: HostAgent.exe [port] [management-bridge]");
                 return 2;
             }
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
-            HostState state = new HostState();
+            HostState state = new HostState(args.Length > 1 ? args[1] : null);
             Console.WriteLine("HostAgent listening on 127.0.0.1:" + port);
             Console.Out.Flush();
             while (listener.IsListening)

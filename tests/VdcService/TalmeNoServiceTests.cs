@@ -56,7 +56,11 @@ namespace Tests.VdcService
                 domain.DoCallBack(Start);
                 Assert.True(Audited(before, AuditLogType.VDC_START));
 
-                NetTcpBinding binding = new NetTcpBinding(SecurityMode.None);
+                // netTcpBinding's wire format with security None; Mono's NetTcpBinding would leave a
+                // finished transaction on this thread for the next test's database work.
+                var binding = new System.ServiceModel.Channels.CustomBinding(
+                    new System.ServiceModel.Channels.BinaryMessageEncodingBindingElement(),
+                    new System.ServiceModel.Channels.TcpTransportBindingElement());
                 IBackend backend = DuplexChannelFactory<IBackend>.CreateChannel(new InstanceContext(new Callback()), binding, new EndpointAddress("net.tcp://127.0.0.1:18733/Backend"));
                 VdcReturnValueBase login = backend.Login(new LoginUserParameters("admin", "admin", "vdc.local", "", "", "") { ActionType = VdcActionType.LoginAdminUser });
                 // no licence: the backend answers and refuses the login

@@ -197,15 +197,25 @@ namespace VdcCommon.VdcAction
                 TransactionScopeOption.Required;
             TaskGroupSuccess = true;
             // When the code runs outside ASP.NET there is no HTTP context, so HttpSessionId stays
-            // null.
-            if (HttpContext.Current!=null)
+            // null. A host without System.Web's HttpContext (the PowerShell 7 host) never reaches it.
+            if (Type.GetType("System.Web.HttpContext, System.Web, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a", false) != null)
             {
-                HttpSessionId = HttpContext.Current.Session.SessionID;
+                ReadHttpSessionId();
             }
             // These are local-time ticks taken when the object is built, not when the action runs.
             _taskStartTime = DateTime.Now.Ticks;
 
             ParentCommand = VdcActionType.Unknown;
+        }
+
+        // Kept out of the constructor so that HttpContext is resolved only when this runs.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void ReadHttpSessionId()
+        {
+            if (HttpContext.Current!=null)
+            {
+                HttpSessionId = HttpContext.Current.Session.SessionID;
+            }
         }
 
         // The value is resolved lazily and cached. Setting null or empty makes the next read

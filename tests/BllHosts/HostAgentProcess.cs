@@ -1,0 +1,67 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using VdcDAL;
+using VdcDAL.DbBroker;
+
+namespace Tests.BllHosts
+{
+    /// <summary>
+    /// The host agent stand-in (stubs/HostAgent, its own program under mono) on a free port of
+    /// 127.0.0.1, for one test, with the management bridge when one is named; killed at the end.
+    /// </summary>
+    public sealed class HostAgentProcess : IDisposable
+    {
+        private readonly Process _agent;
+
+        public HostAgentProcess(string managementBridge)
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HostAgent.exe");
+            _agent = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + Port + " " + managementBridge)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                CreateNoWindow = true
+            });
+            string line = _agent.StandardOutput.ReadLine();
+            if (line == null || !line.Contains("listening"))
+            {
+                throw new InvalidOperationException("host agent stand-in did not start: " + line);
+            }
+        }
+
+        public int Port { get; private set; }
+
+        /// <summary>Waits (up to a minute) until the monitoring has put the host into the status.</summary>
+        public static VDSStatus WaitFor(int vdsId, VDSStatus status)
+        {
+            VDSStatus now = VDSStatus.Unassigned;
+            for (int i = 0; i < 120; i++)
+            {
+                now = DbFacade.Instance.GetVdsDynamicById(vdsId).status;
+                if (now == status)
+                {
+                    break;
+                }
+                Thread.Sleep(500);
+            }
+            return now;
+        }
+
+        public void Dispose()
+        {
+            if (!_agent.HasExited)
+            {
+                _agent.Kill();
+            }
+            _agent.Dispose();
+        }
+    }
+}

@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VdcBLL;
+using VdcCommon.Interfaces;
+using VdcCommon.VdcAction;
+using VdcCommon.VdcQueries;
+using VdcDAL;
+using VdcDAL.DbBroker;
+using Xunit;
+
+namespace Tests.BllHosts
+{
+    /// <summary>
+    /// Hosts through Backend.RunAction/RunQuery: the host agent stand-in on 127.0.0.1 plays the host and
+    /// the backend's own monitoring moves it through its states.
+    /// </summary>
+    [Collection("BllHosts")]
+    public class HostTests
+    {
+        // the network each data centre gets (AddVdsGroupCommand.DefaultNetworks), which the installed host carries
+        internal const string AddVdsGroupCommandDefaultNetwork = "telvatix";
+
+        private readonly BackendSession _session;
+
+        public HostTests(BackendSession session)
+        {
+            _session = session;
+        }
+
+        private VdcReturnValueBase Run(VdcActionType type, VdcActionParametersBase parameters)
+        {
+            parameters.SessionId = _session.SessionId;
+            return Backend.Instance.RunAction(type, parameters);
+        }
+
+        internal static string Why(VdcReturnValueBase r)
+        {
+            return "candoaction " + r.CanDoAction + " " + string.Join(",", r.CanDoActionMessages) + " " + (r.Fault != null ? r.Fault.ErrorCode + ": " + r.Fault.Message : "");
+        }
+
+        private static VdsStatic NewHost(int cluster, int port, VDSType type)
+        {
+            return new VdsStatic
+            {
+                vds_name = BackendSession.Name("host"),
+                host_name = "127.0.0.1",
+                ManagmentIp = "",
+                port = port,
+                vds_group_id = cluster,
+                vds_type = type
+            };
+        }
+
+        /// <summary>
+        /// Removes what a failed test left (the host's rows, the cluster, the data centre) and the rows the
+        /// schema keeps after a host or cluster is removed (interfaces, SPM id, cluster networks).
+        /// </summary>
+        internal static void CleanUp(int vdsId, int cluster, Guid dc)
+        {
+            DbFacade.Instance.getInterfacesByVdsId(vdsId).ForEach(i => DbFacade.Instance.RemoveVdsInterfaceById(i.id));
+            DbFacade.Instance.Removevds_spm_id_map(vdsId);
+            DbFacade.Instance.getNetworksByClusterId(cluster).ForEach(n => DbFacade.Instance.DetachNetworkToCluster(cluster, n.id));
+            if (vdsId != 0 && DbFacade.Instance.GetVdsStaticById(vdsId) != null)
+            {
+                Backend.Instance.ResourceManager.RunVdsCommand(global::VdcCommon.VDSCommands.VDSCommandType.RemoveVds, new global::VdcCommon.VDSCommands.RemoveVdsVDSCommandParameters(vdsId));
+                DbFacade.Instance.RemoveVdsStatistics(vdsId);
+                DbFacade.Instance.RemoveVdsDynamic(vdsId);
+                DbFacade.Instance.RemoveVdsStatic(vdsId);
+            }
+            if (DbFacade.Instance.GetVDSGroupsByGroupId(cluster) != null)
+            {
+                DbFacade.Instance.RemoveVDSGroups(cluster);
+            }
+            if (DbFacade.Instance.GetStoragePoolById(dc) != null)
+            {
+                DbFacade.Instance.GetNetworksByStoragePoolId(dc).ForEach(n => DbFacade.Instance.removeNetwork(n.id));
+                DbFacade.Instance.RemoveStoragePool(dc);
+            }
+        }
+
+        private int AddCluster(Guid? dataCentre)
+        {
+            VdcReturnValueBase added = Run(VdcActionType.AddVdsGroup, new VdsGroupOperationParameters(DataCentreAndClusterTests.NewCluster(dataCentre)));
+            Assert.True(added.Succeeded, Why(added));
+            return (int)added.ActionReturnValue;
+        }
+
+        [Fact]
+        public void HostIsAddedApprovedComesUpGoesToMaintenanceIsActivatedAndRemoved()
+        {
+            Guid dc = DataCentreAndClusterTests.AddDataCentre(_session);
+            int cluster = AddCluster(dc);
+            VdsStatic host = null;
+            using (HostAgentProcess agent = new HostAgentProcess(AddVdsGroupCommandDefaultNetwork))
+            try
+            {
+                host = NewHost(cluster, agent.Port, VDSType.oVirtNode);
+                VdcReturnValueBase added = Run(VdcActionType.AddVds, new AddVdsActionParameters(host, null, null) { AddPending = true });
+                Assert.True(added.Succeeded, Why(added));
+                int id = host.vds_id;
+                Assert.Equal(VDSStatus.PendingApproval, DbFacade.Instance.GetVdsDynamicById(id).status);
+
+                VdcReturnValueBase again = Run(VdcActionType.AddVds, new AddVdsActionParameters(NewHost(cluster, agent.Port, VDSType.oVirtNode), null, null) { AddPending = true });
+                Assert.False(again.CanDoAction);
+
+                VdcReturnValueBase approved = Run(VdcActionType.ApproveVds, new ApproveVdsParameters(id));
+                Assert.True(approved.Succeeded, Why(approved));
+                Assert.Equal(VDSStatus.Up, HostAgentProcess.WaitFor(id, VDSStatus.Up));
+
+                VDS read = (VDS)Backend.Instance.RunQuery(VdcQueryType.GetVdsByVdsId, new GetVdsByVdsIdParameters(id)).ReturnValue;
+                Assert.Equal(host.vds_name, read.vds_name);
+                Assert.Equal(4, read.cpu_cores);
+                var found = (List<IVdcQueryable>)Backend.Instance.RunQuery(VdcQueryType.Search,
+                    new SearchParameters("Host: name = " + host.vds_name + " and status = up", SearchType.VDS)).ReturnValue;
+                Assert.Equal(new[] { id }, found.Cast<VDS>().Select(v => v.vds_id));
+
+                VdcReturnValueBase maintenance = Run(VdcActionType.MaintananceNumberOfVdss, new MaintananceNumberOfVdssParameters(new[] { id }, false));
+                Assert.True(maintenance.Succeeded, Why(maintenance));
+                Assert.Equal(VDSStatus.Maintenance, HostAgentProcess.WaitFor(id, VDSStatus.Maintenance));
+
+                VdcReturnValueBase activated = Run(VdcActionType.ActivateVds, new VdsActionParameters(id));
+                Assert.True(activated.Succeeded, Why(activated));
+                Assert.Equal(VDSStatus.Up, HostAgentProcess.WaitFor(id, VDSStatus.Up));
+
+                // an Up host is not removed
+                VdcReturnValueBase refused = Run(VdcActionType.RemoveVds, new VdsActionParameters(id));
+                Assert.False(refused.CanDoAction);
+
+                Assert.True(Run(VdcActionType.MaintananceNumberOfVdss, new MaintananceNumberOfVdssParameters(new[] { id }, false)).Succeeded);
+                Assert.Equal(VDSStatus.Maintenance, HostAgentProcess.WaitFor(id, VDSStatus.Maintenance));
+                VdcReturnValueBase removed = Run(VdcActionType.RemoveVds, new VdsActionParameters(id));
+                Assert.True(removed.Succeeded, Why(removed));
+                Assert.Null(DbFacade.Instance.GetVdsStaticById(id));
+                Assert.True(Run(VdcActionType.RemoveVdsGroup, new VdsGroupParametersBase(cluster)).Succeeded);
+                Assert.True(Run(VdcActionType.RemoveStoragePool, new StoragePoolParametersBase(dc)).Succeeded);
+            }
+            finally
+            {
+                CleanUp(host == null ? 0 : host.vds_id, cluster, dc);
+            }
+        }
+            [Fact]
+        public void HostInAMissingClusterIsRefused()
+        {
+            VdcReturnValueBase refused = Run(VdcActionType.AddVds, new AddVdsActionParameters(NewHost(-1, 54321, VDSType.VDS), "pw", null));
+            Assert.False(refused.CanDoAction);
+            Assert.Contains(VdcBllMessages.CAN_DO_ACTION_FAILED_VDS_GROUP_NOT_EXISTS.ToString(), refused.CanDoActionMessages);
+        }
+
+        /// <summary>
+        /// A new host is installed over SSH (the test host of stubs/IPWorksSSH/setup-sshd.sh on 127.0.0.1,
+        /// root password from VDC_SSH_ROOT_PASSWORD): the installer signs in as root, reads the host's unique
+        /// id and goes on until the bootstrap script, which this manager does not hold (option
+        /// VdsInstalationFilesLocation), is to be uploaded; the host ends in InstallFailed, logged.
+        /// </summary>
+        [Fact]
+        public void HostIsInstalledOverSshAsFarAsTheBootstrapScript()
+        {
+            Guid dc = DataCentreAndClusterTests.AddDataCentre(_session);
+            int cluster = AddCluster(dc);
+            VdsStatic host = null;
+            string rootPassword = Environment.GetEnvironmentVariable("VDC_SSH_ROOT_PASSWORD") ?? "vdctest-root-pw";
+            try
+            {
+                host = NewHost(cluster, 54321, VDSType.VDS);
+                VdcReturnValueBase added = Run(VdcActionType.AddVds, new AddVdsActionParameters(host, rootPassword, null));
+                Assert.True(added.Succeeded, Why(added));
+                Assert.Equal(VDSStatus.InstallFailed, HostAgentProcess.WaitFor(host.vds_id, VDSStatus.InstallFailed));
+                Assert.Contains(DbFacade.Instance.GetAllFromAuditLog(), l => l.vds_id == host.vds_id && l.log_type == AuditLogType.VDS_INSTALL_FAILED);
+                // the unique id the installer read on the host over SSH (from its NICs' addresses)
+                Assert.False(string.IsNullOrEmpty(DbFacade.Instance.GetVdsStaticById(host.vds_id).UniqueID));
+            }
+            finally
+            {
+                CleanUp(host == null ? 0 : host.vds_id, cluster, dc);
+            }
+        }
+    }
+}
