@@ -33,6 +33,13 @@ if ! pg_isready -q -h "$HOST" -p "$PORT"; then
     exit 1
 fi
 
+# Transactions a stopped program left prepared (two-phase commit) hold the old database: they are
+# rolled back, in that database, before it is dropped.
+if [ "$(id -u)" = 0 ] && su postgres -c "psql -X -At -p $PORT -d postgres -c \"SELECT 1 FROM pg_database WHERE datname = '$DB'\"" | grep -q 1; then
+    echo "SELECT format('ROLLBACK PREPARED %L', gid) FROM pg_prepared_xacts WHERE database = current_database() \\gexec" |
+        su postgres -c "psql -X -q -v ON_ERROR_STOP=1 -p $PORT -d $DB"
+fi
+
 # Names and the password are passed as psql variables and quoted by psql (:"name", :'value').
 admin_psql <<SQL
 \set dbname '$DB'
