@@ -206,7 +206,7 @@ namespace VdcBLL
                 Guid masterStorageDomain = DbFacade.Instance.GetMasterStorageDomainByPoolId(StoragePool.id);
 
                 // Setting pool to connected
-                if (StorageDomain.storage_domain_type == StorageDomainType.Data)
+                if (StorageDomain.storage_domain_type == StorageDomainType.Data || StorageDomain.storage_domain_type == StorageDomainType.Master)
                 {
                     try
                     {

@@ -189,7 +189,8 @@ namespace VdcBLL
             // one.
             if (mImageContainerId == Guid.Empty)
             {
-                mImageContainerId = Image.container_guid;
+                // a disk image of a VM names its VM in vm_guid (container_guid is set only for a template's imported images)
+                mImageContainerId = Image.container_guid != Guid.Empty || DiskImage == null ? Image.container_guid : DiskImage.vm_guid;
             }
         }
 

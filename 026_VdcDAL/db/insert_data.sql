@@ -18,6 +18,7 @@ INSERT INTO vdc_options (option_name, option_value, version) VALUES
     ('SelectCommandTimeout', '120', 'general'),
     ('DefaultDataBaseName', 'VdcDbConnection', 'general'),
     ('AdUserName', 'administrator', 'general'),
+    ('AdUserPassword', '', 'general'),
     ('AppErrorsFileName', 'AppErrors.resx', 'general'),
     ('VdsErrorsFileName', 'VdsmErrors.resx', 'general'),
     ('DomainName', 'PRIRIVIA.EXAMPLE', 'general'),

@@ -157,7 +157,9 @@ CREATE OR REPLACE FUNCTION dbo.gettagsbyadelement("id" text DEFAULT NULL)
 RETURNS SETOF tags
 LANGUAGE sql AS $f$
     SELECT * FROM tags WHERE tag_id IN (SELECT tag_id FROM tags_user_map WHERE user_id::TEXT = lower(gettagsbyadelement."id")
-                                          UNION SELECT tag_id FROM tags_user_group_map WHERE group_id::TEXT = lower(gettagsbyadelement."id"));
+                                          UNION SELECT tag_id FROM tags_user_group_map WHERE group_id::TEXT = lower(gettagsbyadelement."id")
+                                          UNION SELECT tag_id FROM tags_permissions_map JOIN permissions ON permissions.id = tags_permissions_map.permission_id
+                                                WHERE permissions.ad_element_id::TEXT = lower(gettagsbyadelement."id"));
 $f$;
 
 CREATE OR REPLACE FUNCTION dbo.gettagsbyadelementandtagtype("id" uuid DEFAULT NULL, "tagId" integer DEFAULT NULL)

@@ -64,12 +64,9 @@ namespace VdcFrontend
             string osVersion = Environment.OSVersion.Platform.ToString() + Environment.OSVersion.Version.ToString();
             string ipAddress = string.Empty;
             string sessionId = string.Empty;
-            if (HttpContext.Current != null)
+            if (InWebRequest)
             {
-                // This assumes session state is enabled. If HttpContext.Current.Session is null,
-                // this line throws.
-                sessionId = HttpContext.Current.Session.SessionID;
-                browser = HttpContext.Current.Request.Browser.Browser + " " + HttpContext.Current.Request.Browser.Version;
+                ReadWebRequest(ref sessionId, ref browser);
             }
 
             LoginUserParameters parm = new LoginUserParameters(userName, password, domain, osVersion, browser, ipAddress);
@@ -77,6 +74,28 @@ namespace VdcFrontend
             parm.SessionId = sessionId;
             parm.ActionType = actionType;
             return parm;
+        }
+
+        // System.Web's HttpContext is reached only through the methods below, and only where the host has it
+        // (PowerShell 7 has neither HttpContext nor CallContext), as 014's SessionContainer does.
+        private static bool InWebRequest
+        {
+            get { return Type.GetType("System.Web.HttpContext, System.Web, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a", false) != null && HasHttpContext(); }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static bool HasHttpContext()
+        {
+            return HttpContext.Current != null;
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void ReadWebRequest(ref string sessionId, ref string browser)
+        {
+                // This assumes session state is enabled. If HttpContext.Current.Session is null,
+                // this line throws.
+                sessionId = HttpContext.Current.Session.SessionID;
+                browser = HttpContext.Current.Request.Browser.Browser + " " + HttpContext.Current.Request.Browser.Version;
         }
 
         /// <summary>
@@ -90,7 +109,7 @@ namespace VdcFrontend
             // including any AutoBackend set by AutoLogIn.
             get
             {
-                if(HttpContext.Current != null && _currentBackendType == BackendType.NotInitialized)
+                if(InWebRequest && _currentBackendType == BackendType.NotInitialized)
                 {
                     _currentBackendType = BackendType.UserBackend;
                 }
@@ -421,7 +440,15 @@ namespace VdcFrontend
         /// </summary>
         private static void InitRequest()
         {
-            if (HttpContext.Current != null)
+            if (InWebRequest)
+            {
+                InitWebRequest();
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void InitWebRequest()
+        {
             {
                 CallContext.LogicalSetData("SessionId", HttpContext.Current.Session.SessionID);
                 VdcUser user = SessionContainer.Instance.GetData("VdcUser") as VdcUser;

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.ServiceModel;
 using VdcCommon;
 using VdcCommon.Interfaces;
@@ -12,7 +13,7 @@ namespace VdcFrontend
     /// </summary>
     internal static class WCFFactory
     {
-        private static ChannelFactory<IPublicServices> _publicServicesFactory = new ChannelFactory<IPublicServices>("TcpBinding_IPublicServices");
+        private static ChannelFactory<IPublicServices> _publicServicesFactory = CreateFactory<IPublicServices>("TcpBinding_IPublicServices");
         private static readonly object _autoBackendSync = new object();
         private static IUserBackend _userBackend;
         private static IPublicServices _publicServices;
@@ -39,7 +40,7 @@ namespace VdcFrontend
 
             // The same callback instance is reused, so queries registered before a re-login keep
             // receiving updates.
-            Backend = DuplexChannelFactory<IBackend>.CreateChannel(new InstanceContext(_backendCallBack), Config.GetValue<string>(ConfigValues.RemoteInterface));
+            Backend = CreateDuplexChannel<IBackend>(_backendCallBack, Config.GetValue<string>(ConfigValues.RemoteInterface));
 
             ICommunicationObject channel = Backend as ICommunicationObject;
             if (channel != null)
@@ -105,7 +106,7 @@ namespace VdcFrontend
                 _userBackendCallBack = new BackendCallback();
             callback = _userBackendCallBack;
 
-            _userBackend = DuplexChannelFactory<IUserBackend>.CreateChannel(new InstanceContext(_userBackendCallBack), Config.GetValue<string>(ConfigValues.RemoteInterface));
+            _userBackend = CreateDuplexChannel<IUserBackend>(_userBackendCallBack, Config.GetValue<string>(ConfigValues.RemoteInterface));
 
             ICommunicationObject channel = _userBackend as ICommunicationObject;
             if (channel != null)
@@ -162,7 +163,7 @@ namespace VdcFrontend
                 {
                     // This uses the separate AutoRemotingConfiguration endpoint, not the one for
                     // password logins.
-                    AutoBackend = DuplexChannelFactory<IAutoBackend>.CreateChannel(new InstanceContext(callback), Config.GetValue<string>(ConfigValues.AutoRemoteInterface));
+                    AutoBackend = CreateDuplexChannel<IAutoBackend>(callback, Config.GetValue<string>(ConfigValues.AutoRemoteInterface));
 
                     ICommunicationObject channel = AutoBackend as ICommunicationObject;
                     if (channel != null)
@@ -207,6 +208,62 @@ namespace VdcFrontend
             get {
                 _publicServices = CreatePublicServices();
                 return _publicServices; }
+        }
+
+        // A host whose WCF reads no endpoint configuration (PowerShell 7 on .NET: no constructors taking an
+        // endpoint configuration name, no system.serviceModel section) builds the same endpoint in code: the
+        // clients' netTcpBinding (security None, sizes as in the shipped client configuration) at the address
+        // in the RemoteUri setting whose path is the contract's name without its I (net.tcp://127.0.0.1:8733/Backend
+        // for IBackend); RemoteUri lists the service's addresses, separated by white space.
+        private static bool ReadsEndpointConfiguration
+        {
+            get { return typeof(ChannelFactory<IPublicServices>).GetConstructor(new Type[] { typeof(string) }) != null; }
+        }
+
+        private static ChannelFactory<TChannel> CreateFactory<TChannel>(string endpointConfigurationName)
+        {
+            if (ReadsEndpointConfiguration)
+                return CreateConfiguredFactory<TChannel>(endpointConfigurationName);
+            return new ChannelFactory<TChannel>(CreateBinding(), GetAddress<TChannel>());
+        }
+
+        private static TChannel CreateDuplexChannel<TChannel>(BackendCallback callback, string endpointConfigurationName)
+        {
+            if (ReadsEndpointConfiguration)
+                return CreateConfiguredDuplexChannel<TChannel>(callback, endpointConfigurationName);
+            return DuplexChannelFactory<TChannel>.CreateChannel(new InstanceContext(callback), CreateBinding(), GetAddress<TChannel>());
+        }
+
+        // Kept in their own methods: on a host without them these are compiled only when called.
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static ChannelFactory<TChannel> CreateConfiguredFactory<TChannel>(string endpointConfigurationName)
+        {
+            return new ChannelFactory<TChannel>(endpointConfigurationName);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static TChannel CreateConfiguredDuplexChannel<TChannel>(BackendCallback callback, string endpointConfigurationName)
+        {
+            return DuplexChannelFactory<TChannel>.CreateChannel(new InstanceContext(callback), endpointConfigurationName);
+        }
+
+        private static NetTcpBinding CreateBinding()
+        {
+            NetTcpBinding binding = new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue, MaxBufferSize = int.MaxValue, ReceiveTimeout = TimeSpan.FromDays(1) };
+            binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
+            binding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
+            return binding;
+        }
+
+        private static EndpointAddress GetAddress<TChannel>()
+        {
+            string path = "/" + typeof(TChannel).Name.Substring(1);
+            foreach (string address in Config.GetValue<string>(ConfigValues.RemoteUri).Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (address.EndsWith(path, StringComparison.OrdinalIgnoreCase))
+                    return new EndpointAddress(address);
+            }
+            throw new InvalidOperationException("RemoteUri names no address ending in " + path);
         }
     }
 }

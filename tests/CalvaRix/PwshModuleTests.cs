@@ -32,8 +32,9 @@ namespace Tests.CalvaRix
             return Path.Combine(RepoRoot(), "020_CalvaRix", "bin", "Debug", "CalvaRix.dll");
         }
 
-        /// <summary>Runs a script in a fresh pwsh after Import-Module of the CLI; returns its output.</summary>
-        internal static string RunPwsh(string script)
+        /// <summary>Runs a script in a fresh pwsh after Import-Module of the CLI (with the given settings file in
+        /// place of CalvaRix.dll.config, when one is given); returns its output.</summary>
+        internal static string RunPwsh(string script, string settingsFile = null)
         {
             string pwsh = Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? "", ".dotnet", "tools", "pwsh");
             if (!File.Exists(pwsh))
@@ -41,7 +42,8 @@ namespace Tests.CalvaRix
                 pwsh = "pwsh";
             }
             string file = Path.Combine(Path.GetTempPath(), "calvarix-" + Guid.NewGuid().ToString("N") + ".ps1");
-            File.WriteAllText(file, "Import-Module '" + ModulePath() + "' -WarningAction SilentlyContinue\n" + script);
+            string settings = settingsFile == null ? "" : "[AppDomain]::CurrentDomain.SetData('APP_CONFIG_FILE', '" + settingsFile + "')\n";
+            File.WriteAllText(file, settings + "Import-Module '" + ModulePath() + "' -WarningAction SilentlyContinue\n" + script);
             try
             {
                 var psi = new ProcessStartInfo(pwsh, "-NoProfile -NonInteractive -File \"" + file + "\"")

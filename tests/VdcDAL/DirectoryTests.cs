@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using VdcDAL;
 using VdcDAL.AdBroker;
 using Xunit;
@@ -37,21 +38,49 @@ namespace Tests.VdcDAL
             Assert.Null(result.ReturnValue);
         }
 
+        /// <summary>
+        /// ADFactory takes its broker once per process from AuthenticationMethod, which is LDAP for the
+        /// other tests: the local-user sign-in runs in a domain of its own configured for local users.
+        /// Gives the signed-in user's name, or null when refused.
+        /// </summary>
+        private static string AuthenticateLocalUser(string login, string password)
+        {
+            string config = Path.Combine(Path.GetTempPath(), "localuser-" + Guid.NewGuid().ToString("N") + ".config");
+            File.WriteAllText(config, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile)
+                .Replace("\"AuthenticationMethod\" value=\"LDAP\"", "\"AuthenticationMethod\" value=\"LocalUser\""));
+            AppDomain domain = AppDomain.CreateDomain("LocalUser", null,
+                new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            try
+            {
+                domain.SetData("login", login);
+                domain.SetData("password", password);
+                domain.DoCallBack(AuthenticateLocalUserInDomain);
+                return (string)domain.GetData("user");
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                File.Delete(config);
+            }
+        }
+
+        private static void AuthenticateLocalUserInDomain()
+        {
+            AppDomain domain = AppDomain.CurrentDomain;
+            AdReturnValueBase result = Authenticate(ADFactory.Instance, Environment.MachineName, (string)domain.GetData("login"), (string)domain.GetData("password"));
+            domain.SetData("user", result.Succeeded ? ((AdUser)result.ReturnValue).UserName : null);
+        }
+
         [Fact]
         public void LocalUserSignsIn()
         {
-            AdReturnValueBase result = Authenticate(ADFactory.Instance, Environment.MachineName, "vdcdal", "vdcdal-pw-1");
-
-            Assert.True(result.Succeeded);
-            Assert.Equal("vdcdal", ((AdUser)result.ReturnValue).UserName);
+            Assert.Equal("vdcdal", AuthenticateLocalUser("vdcdal", "vdcdal-pw-1"));
         }
 
         [Fact]
         public void LocalUserWrongPasswordIsRefused()
         {
-            AdReturnValueBase result = Authenticate(ADFactory.Instance, Environment.MachineName, "vdcdal", "wrong");
-
-            Assert.False(result.Succeeded);
+            Assert.Null(AuthenticateLocalUser("vdcdal", "wrong"));
         }
     }
 }

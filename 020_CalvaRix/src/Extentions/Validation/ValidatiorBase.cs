@@ -32,8 +32,8 @@ namespace CalvaRix.Extentions.Validation
             catch (Exception e)
             {
                 // Reflection wraps errors thrown by the validator in TargetInvocationException, so
-                // the inner exception is rethrown in its place.
-                throw e.InnerException;
+                // the inner exception is rethrown in its place (a refused sign-in has none: it is rethrown as it is).
+                throw e.InnerException ?? e;
             }
         }
 

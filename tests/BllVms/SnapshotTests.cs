@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Tests.BllHosts;
+using VdcCommon.VdcAction;
+using VdcCommon.VdcQueries;
+using VdcDAL;
+using VdcDAL.DbBroker;
+using Xunit;
+
+namespace Tests.BllVms
+{
+    /// <summary>
+    /// Snapshots of a VM's two disks through Backend.RunAction: taken (new volumes on the host agent
+    /// stand-in by async tasks), tried back and restored.
+    /// </summary>
+    [Collection("BllVms")]
+    public class SnapshotTests
+    {
+        private readonly VmStand _stand;
+
+        public SnapshotTests(VmStand stand)
+        {
+            _stand = stand;
+        }
+
+        private static List<Guid> SnapshotIds(Guid vm)
+        {
+            return DbFacade.Instance.GetImagesByVmGuid(vm).Select(d => d.vm_snapshot_id.Value).Distinct().ToList();
+        }
+
+        private Guid TakeSnapshot(Guid vm, string description)
+        {
+            VdcReturnValueBase taken = _stand.Run(VdcActionType.CreateAllSnapshotsFromVm, new CreateAllSnapshotsFromVmParameters(vm, description));
+            Assert.True(taken.Succeeded, HostTests.Why(taken));
+            Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm, VMStatus.Down));
+            List<Guid> ids = SnapshotIds(vm);
+            Assert.Single(ids);
+            return ids[0];
+        }
+
+        [Fact]
+        public void SnapshotIsTakenTriedBackAndRestored()
+        {
+            Guid vm = _stand.AddVm(BackendSession.Name("snap"));
+            // each disk was added on its own: two ids; a snapshot puts both disks under one
+            Assert.Equal(2, SnapshotIds(vm).Count);
+            Guid first = TakeSnapshot(vm, "first");
+            Guid second = TakeSnapshot(vm, "second");
+            Assert.NotEqual(first, second);
+            List<Guid> before = new List<Guid> { first };
+            List<Guid> after = new List<Guid> { second };
+            // both disks' images of the first snapshot stay under the second
+            Assert.Equal(2, DbFacade.Instance.GetSnapshotsByVmSnapshotId(first).Count);
+
+            // the VM runs on the new snapshot: it is not tried back to
+            VdcReturnValueBase current = _stand.Run(VdcActionType.TryBackToAllSnapshotsOfVm, new TryBackToAllSnapshotsOfVmParameters(vm, after[0]));
+            Assert.False(current.CanDoAction);
+            Assert.Contains(VdcBllMessages.ACTION_TYPE_FAILED_SNAPSHOT_IS_CURRENT.ToString(), current.CanDoActionMessages);
+
+            VdcReturnValueBase tried = _stand.Run(VdcActionType.TryBackToAllSnapshotsOfVm, new TryBackToAllSnapshotsOfVmParameters(vm, before[0]));
+            Assert.True(tried.Succeeded, HostTests.Why(tried));
+            Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm, VMStatus.Down));
+
+            VdcReturnValueBase restored = _stand.Run(VdcActionType.RestoreAllSnapshots, new RestoreAllSnapshotsParameters(vm, before[0]));
+            Assert.True(restored.Succeeded, HostTests.Why(restored));
+            Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm, VMStatus.Down));
+            Assert.Equal(2, DbFacade.Instance.GetImagesByVmGuid(vm).Count);
+            Assert.Equal(new[] { before[0] }, SnapshotIds(vm));
+        }
+    }
+}

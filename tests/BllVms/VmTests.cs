@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Tests.BllHosts;
+using VdcBLL;
+using VdcCommon.VdcAction;
+using VdcCommon.VdcQueries;
+using VdcDAL;
+using VdcDAL.DbBroker;
+using Xunit;
+
+namespace Tests.BllVms
+{
+    /// <summary>
+    /// A VM through Backend.RunAction/RunQuery on the stand's Active data domain: added with two disks
+    /// (images made on the host agent stand-in by async tasks the task manager polls) and two NICs, run
+    /// and seen Up by the monitoring, refused a migration with no other host, stopped.
+    /// </summary>
+    [Collection("BllVms")]
+    public class VmTests
+    {
+        private readonly VmStand _stand;
+
+        public VmTests(VmStand stand)
+        {
+            _stand = stand;
+        }
+
+        [Fact]
+        public void VmWithTwoDisksAndTwoNicsRunsIsUpIsNotMigratedAndStops()
+        {
+            Guid vm = _stand.AddVm(BackendSession.Name("vm"));
+            Assert.Equal(2, ((List<DiskImage>)_stand.Query(VdcQueryType.GetAllDisksByVmId, new GetAllDisksByVmIdParameters(vm))).Count);
+            Assert.Equal(2, DbFacade.Instance.getIterfacesByVmId(vm).Count);
+
+            VdcReturnValueBase run = _stand.Run(VdcActionType.RunVm, new RunVmParams(vm));
+            Assert.True(run.Succeeded, HostTests.Why(run));
+            Assert.Equal(VMStatus.Up, VmStand.WaitFor(vm, VMStatus.Up));
+            Assert.Equal(_stand.Host, DbFacade.Instance.GetVmDynamicById(vm).run_on_vds);
+
+            // one host in the cluster: nowhere to migrate to
+            VdcReturnValueBase migrate = _stand.Run(VdcActionType.MigrateVm, new MigrateVmParameters(false, vm));
+            Assert.False(migrate.Succeeded);
+
+            VdcReturnValueBase stop = _stand.Run(VdcActionType.StopVm, new StopVmParameters(vm, StopVmTypeEnum.NORMAL));
+            Assert.True(stop.Succeeded, HostTests.Why(stop));
+            Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm, VMStatus.Down));
+        }
+
+        [Fact]
+        public void VmNameInUseAndDiskOnADomainNotActiveAreRefused()
+        {
+            string name = BackendSession.Name("vm");
+            Guid vm = _stand.AddVm(name);
+            VdcReturnValueBase twin = _stand.Run(VdcActionType.AddVmFromScratch, new AddVmFromScratchParameters(VmStand.NewVm(name, _stand.Cluster), new List<DiskImageBase>(), Guid.Empty));
+            Assert.False(twin.CanDoAction);
+            Assert.Contains(VdcBllMessages.ACTION_TYPE_FAILED_VM_IS_BEING_CREATED.ToString(), twin.CanDoActionMessages);
+
+            // a domain added but not attached to the data centre
+            Guid loose = _stand.AddNfsDomain("loose", StorageDomainType.Data);
+            VdcReturnValueBase disk = _stand.Run(VdcActionType.AddDiskToVm, new AddDiskToVmParameters(vm, VmStand.NewDisk(1)) { StorageDomainId = loose });
+            Assert.False(disk.CanDoAction);
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VdcCommon.Errors;
+using VdcCommon.Interfaces;
+using VdcCommon.VdcAction;
+using VdcCommon.VdcQueries;
+using VdcFrontend;
+using Xunit;
+
+namespace Tests.VdcFrontend
+{
+    // The frontend reaches the backend the two ways its settings choose: over WCF through the endpoint
+    // configuration names it reads (RemoteInterface, AutoRemoteInterface, TcpBinding_IPublicServices),
+    // against the service started in-process; and in local mode, VdcBLL loaded by name in process.
+    public class FrontendBackendTests
+    {
+        const string Endpoints =
+            "<endpoint name='Backend_tcp' address='net.tcp://127.0.0.1:29733/Backend' binding='netTcpBinding' bindingConfiguration='tcp' contract='VdcCommon.Interfaces.IBackend' />" +
+            "<endpoint name='Backend_tcp' address='net.tcp://127.0.0.1:29735/UserBackend' binding='netTcpBinding' bindingConfiguration='tcp' contract='VdcCommon.Interfaces.IUserBackend' />" +
+            "<endpoint name='AutoBackend_tcp' address='net.tcp://127.0.0.1:29736/AutoBackend' binding='netTcpBinding' bindingConfiguration='tcp' contract='VdcCommon.Interfaces.IAutoBackend' />" +
+            "<endpoint name='TcpBinding_IPublicServices' address='net.tcp://127.0.0.1:29737/PublicServices' binding='netTcpBinding' bindingConfiguration='tcp' contract='VdcCommon.Interfaces.IPublicServices' />";
+
+        class Recorder : IFrontendEventsHandler
+        {
+            public static List<string> Messages = new List<string>();
+            public void ConnectionClosed(Exception ex) { Messages.Add("closed: " + ex.Message); }
+            public void PublicConnectionClosed(Exception ex) { Messages.Add("closed: " + ex.Message); }
+            public void RunActionFailed(List<VdcReturnValueBase> returnValues) { Messages.AddRange(returnValues.SelectMany(r => r.CanDoActionMessages)); }
+            public void RunActionExecutionFailed(VdcActionType action, VdcFault fault) { Messages.Add(fault.Message); }
+            public void RunQueryFailed(VdcQueryReturnValue returnValue) { Messages.Add(returnValue.ExceptionString); }
+            public System.Threading.SynchronizationContext GuiSynchronizationContext { get { return null; } }
+        }
+
+        // Runs in the client domain: a password login, then a query that needs no login.
+        static void LoginAndAskTheDomains()
+        {
+            Frontend.InitEventsHandler(new Recorder());
+            AppDomain.CurrentDomain.SetData("user", Frontend.Login("admin", "admin", "vdc.local") == null ? "none" : "signed in");
+            VdcQueryReturnValue domains = Frontend.RunPublicQuery(VdcQueryType.GetDomainList, new VdcQueryParametersBase());
+            AppDomain.CurrentDomain.SetData("domains", domains != null && domains.Succeeded ? string.Join(",", (List<string>)domains.ReturnValue) : null);
+            AppDomain.CurrentDomain.SetData("messages", string.Join("|", Recorder.Messages));
+            AppDomain.CurrentDomain.SetData("bll", AppDomain.CurrentDomain.GetAssemblies().Any(a => a.GetName().Name == "VdcBLL"));
+        }
+
+        static object[] Run(AppDomain client)
+        {
+            string config = client.SetupInformation.ConfigurationFile;
+            try
+            {
+                client.DoCallBack(LoginAndAskTheDomains);
+                return new[] { "user", "messages", "domains", "bll" }.Select(client.GetData).ToArray();
+            }
+            finally
+            {
+                AppDomain.Unload(client);
+                System.IO.File.Delete(config);
+            }
+        }
+
+        [Fact]
+        public void OverWcf_TheServiceRefusesTheLoginByLicence_AndAnswersAPublicQuery()
+        {
+            using (new ServiceDomain("297"))
+            {
+                AppDomain client = ServiceDomain.ClientDomain("FrontendWcf",
+                    new[] { "RemoteBackend", "true", "RemoteInterface", "Backend_tcp", "AutoRemoteInterface", "AutoBackend_tcp" }, Endpoints);
+                object[] seen = Run(client);
+
+                Assert.Equal("none", seen[0]);
+                Assert.Contains("error license no license", (string)seen[1]);
+                Assert.NotNull(seen[2]);
+            }
+        }
+
+        [Fact]
+        public void LocalMode_LoadsVdcBllByName_AndItAnswersAPublicQuery()
+        {
+            AppDomain client = ServiceDomain.ClientDomain("FrontendLocal", new[] { "RemoteBackend", "false" }, null);
+            object[] seen = Run(client);
+
+            Assert.Equal("none", seen[0]);
+            Assert.Contains("error license no license", (string)seen[1]);
+            Assert.NotNull(seen[2]);
+            Assert.True((bool)seen[3]);
+        }
+    }
+}
