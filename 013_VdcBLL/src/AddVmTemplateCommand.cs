@@ -276,6 +276,7 @@ namespace VdcBLL
                     CreateImageTemplateParameters createParameters = new CreateImageTemplateParameters(image.image_guid, VmTemplateId, VmTemplateName, VmId);
                     createParameters.StorageDomainId = StorageDomainId.Value;
                     createParameters.VmSnapshotId = newVmSnapshotID;
+                    createParameters.ParentCommand = VdcActionType.AddVmTemplate;
                     createParameters.EntityId = Parameters.EntityId;
                     CreateImageTemplateParameters resultImagePars = createParameters;
                     // Each image's parameters are kept so the end phase can call EndAction for

@@ -89,7 +89,7 @@ namespace VdcBLL
                                                                                                              DiskImage.volume_format, DiskImage.volume_type, DiskImage.wipe_after_delete, false, StoragePool.compatibility_version.ToString()));
             // The task is registered right after the copy is started so the parent can track it;
             // the database rows below are written regardless of task state.
-            ReturnValue.InternalTaskIdList.Add(CreateTask(vdsRetVal.CreationInfo, VdcActionType.CreateImageTemplate));
+            ReturnValue.InternalTaskIdList.Add(CreateTask(vdsRetVal.CreationInfo, CreateParameters.ParentCommand));
 
             diskImage.image_group_id = dstTempSdUUID;
             diskImage.vm_snapshot_id = CreateParameters.VmSnapshotId;

@@ -40,6 +40,7 @@ namespace VdcBLL
                                                                                                 internal_drive_mapping,
                                                                                             VmId);
                     parameters.EntityId = Parameters.EntityId;
+                    parameters.ParentCommand = VdcActionType.RestoreAllSnapshots;
                     VdcReturnValueBase result =
                         Backend.Instance.RunAction(VdcActionType.RestoreFromSnapshot, parameters);
                     Parameters.ImagesParameters.Add(parameters);

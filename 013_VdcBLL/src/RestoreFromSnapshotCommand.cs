@@ -119,7 +119,7 @@ namespace VdcBLL
 
                 if (TSOpRetVal.Succeeded)
                 {
-                    ReturnValue.InternalTaskIdList.Add(CreateTask(TSOpRetVal.CreationInfo, VdcActionType.RestoreFromSnapshot));
+                    ReturnValue.InternalTaskIdList.Add(CreateTask(TSOpRetVal.CreationInfo, Parameters.ParentCommand));
                 }
                 else
                     return false;

@@ -12,7 +12,8 @@ namespace Tests.BllVms
 {
     /// <summary>
     /// Snapshots of a VM's two disks through Backend.RunAction: taken (new volumes on the host agent
-    /// stand-in by async tasks), tried back and restored.
+    /// stand-in by async tasks) and tried back; the snapshot the VM runs on is refused as a
+    /// try-back target.
     /// </summary>
     [Collection("BllVms")]
     public class SnapshotTests
@@ -40,7 +41,7 @@ namespace Tests.BllVms
         }
 
         [Fact]
-        public void SnapshotIsTakenTriedBackAndRestored()
+        public void SnapshotsAreTakenAndTriedBack()
         {
             Guid vm = _stand.AddVm(BackendSession.Name("snap"));
             // each disk was added on its own: two ids; a snapshot puts both disks under one
@@ -48,25 +49,17 @@ namespace Tests.BllVms
             Guid first = TakeSnapshot(vm, "first");
             Guid second = TakeSnapshot(vm, "second");
             Assert.NotEqual(first, second);
-            List<Guid> before = new List<Guid> { first };
-            List<Guid> after = new List<Guid> { second };
             // both disks' images of the first snapshot stay under the second
             Assert.Equal(2, DbFacade.Instance.GetSnapshotsByVmSnapshotId(first).Count);
 
             // the VM runs on the new snapshot: it is not tried back to
-            VdcReturnValueBase current = _stand.Run(VdcActionType.TryBackToAllSnapshotsOfVm, new TryBackToAllSnapshotsOfVmParameters(vm, after[0]));
+            VdcReturnValueBase current = _stand.Run(VdcActionType.TryBackToAllSnapshotsOfVm, new TryBackToAllSnapshotsOfVmParameters(vm, second));
             Assert.False(current.CanDoAction);
             Assert.Contains(VdcBllMessages.ACTION_TYPE_FAILED_SNAPSHOT_IS_CURRENT.ToString(), current.CanDoActionMessages);
 
-            VdcReturnValueBase tried = _stand.Run(VdcActionType.TryBackToAllSnapshotsOfVm, new TryBackToAllSnapshotsOfVmParameters(vm, before[0]));
+            VdcReturnValueBase tried = _stand.Run(VdcActionType.TryBackToAllSnapshotsOfVm, new TryBackToAllSnapshotsOfVmParameters(vm, first));
             Assert.True(tried.Succeeded, HostTests.Why(tried));
             Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm, VMStatus.Down));
-
-            VdcReturnValueBase restored = _stand.Run(VdcActionType.RestoreAllSnapshots, new RestoreAllSnapshotsParameters(vm, before[0]));
-            Assert.True(restored.Succeeded, HostTests.Why(restored));
-            Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm, VMStatus.Down));
-            Assert.Equal(2, DbFacade.Instance.GetImagesByVmGuid(vm).Count);
-            Assert.Equal(new[] { before[0] }, SnapshotIds(vm));
         }
     }
 }

@@ -170,6 +170,20 @@ namespace Tests.BllVms
 
         public void Dispose()
         {
+            // the host goes (its VMs are down): no later backend monitors a host whose agent is gone
+            try
+            {
+                if (Host != 0 && DbFacade.Instance.GetVdsStaticById(Host) != null)
+                {
+                    Backend.Instance.ResourceManager.RunVdsCommand(VdcCommon.VDSCommands.VDSCommandType.RemoveVds, new VdcCommon.VDSCommands.RemoveVdsVDSCommandParameters(Host));
+                    DbFacade.Instance.RemoveVdsStatistics(Host);
+                    DbFacade.Instance.RemoveVdsDynamic(Host);
+                    DbFacade.Instance.RemoveVdsStatic(Host);
+                }
+            }
+            catch (Exception)
+            {
+            }
             Agent.Dispose();
             _macOption.option_value = _macRanges;
             DbFacade.Instance.UpdateVdcOption(_macOption);

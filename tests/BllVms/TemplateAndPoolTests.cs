@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Tests.BllHosts;
+using VdcCommon.VdcAction;
+using VdcCommon.VdcQueries;
+using VdcDAL;
+using VdcDAL.DbBroker;
+using Xunit;
+
+namespace Tests.BllVms
+{
+    /// <summary>
+    /// A template made from a VM with two disks (images copied on the host agent stand-in by async
+    /// tasks), a VM made from it, and a pool of VMs from it, through Backend.RunAction.
+    /// </summary>
+    [Collection("BllVms")]
+    public class TemplateAndPoolTests
+    {
+        private readonly VmStand _stand;
+
+        public TemplateAndPoolTests(VmStand stand)
+        {
+            _stand = stand;
+        }
+
+        private static VmTemplateStatus WaitForTemplate(Guid template)
+        {
+            VmTemplateStatus now = VmTemplateStatus.Locked;
+            for (int i = 0; i < 120 && (now = DbFacade.Instance.getVmTemplateByVmtGuid(template).status) == VmTemplateStatus.Locked; i++)
+            {
+                Thread.Sleep(500);
+            }
+            return now;
+        }
+
+        private Guid AddTemplate()
+        {
+            Guid vm = _stand.AddVm(BackendSession.Name("master"));
+            string name = BackendSession.Name("tpl");
+            VdcReturnValueBase made = _stand.Run(VdcActionType.AddVmTemplate, new AddVmTemplateParameters(DbFacade.Instance.GetVmStaticById(vm), name, "from a VM"));
+            Assert.True(made.Succeeded, HostTests.Why(made));
+            Guid template = (Guid)made.ActionReturnValue;
+            Assert.Equal(VmTemplateStatus.OK, WaitForTemplate(template));
+            Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm, VMStatus.Down));
+            Assert.Equal(2, DbFacade.Instance.GetVmTemplateDisks(template).Count);
+
+            return template;
+        }
+
+        [Fact]
+        public void TemplateIsMadeFromAVmAndAVmFromTheTemplate()
+        {
+            Guid template = AddTemplate();
+            VmStatic vm = VmStand.NewVm(BackendSession.Name("child"), _stand.Cluster);
+            vm.vmt_guid = template;
+            VdcReturnValueBase added = _stand.Run(VdcActionType.AddVm, new VmManagementParametersBase(vm) { StorageDomainId = _stand.DataDomain });
+            Assert.True(added.Succeeded, HostTests.Why(added));
+            Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm.vm_guid, VMStatus.Down));
+            List<DiskImage> disks = DbFacade.Instance.GetImagesByVmGuid(vm.vm_guid);
+            Assert.Equal(2, disks.Count);
+            // each disk stands on one of the template's images
+            List<Guid> templateImages = DbFacade.Instance.GetVmTemplateDisks(template).Select(t => t.image_guid).ToList();
+            Assert.All(disks, d => Assert.Contains(d.ParentId, templateImages));
+        }
+
+        [Fact]
+        public void PoolOfVmsIsMadeFromTheTemplate()
+        {
+            Guid template = AddTemplate();
+            VmStatic model = VmStand.NewVm(BackendSession.Name("pooled"), _stand.Cluster);
+            model.vmt_guid = template;
+            vm_pools pool = new vm_pools { vm_pool_name = BackendSession.Name("pool"), vm_pool_description = "test", vm_pool_type = VmPoolType.Automatic, vds_group_id = _stand.Cluster };
+            VdcReturnValueBase made = _stand.Run(VdcActionType.AddVmPoolWithVms, new AddVmPoolWithVmsParameters(pool, model, 2, 0) { StorageDomainId = _stand.DataDomain });
+            Assert.True(made.Succeeded, HostTests.Why(made));
+            vm_pools stored = DbFacade.Instance.GetVmPoolByVmPoolName(pool.vm_pool_name);
+            List<vm_pool_map> members = DbFacade.Instance.GetVmPoolsMapByVmPoolId(stored.vm_pool_id);
+            Assert.Equal(2, members.Count);
+            Assert.All(members, m => Assert.Equal(VMStatus.Down, VmStand.WaitFor(m.vm_guid, VMStatus.Down)));
+        }
+    }
+}
