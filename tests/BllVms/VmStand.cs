@@ -175,7 +175,7 @@ namespace Tests.BllVms
             {
                 if (Host != 0 && DbFacade.Instance.GetVdsStaticById(Host) != null)
                 {
-                    Backend.Instance.ResourceManager.RunVdsCommand(VdcCommon.VDSCommands.VDSCommandType.RemoveVds, new VdcCommon.VDSCommands.RemoveVdsVDSCommandParameters(Host));
+                    Backend.Instance.ResourceManager.RunVdsCommand(global::VdcCommon.VDSCommands.VDSCommandType.RemoveVds, new global::VdcCommon.VDSCommands.RemoveVdsVDSCommandParameters(Host));
                     DbFacade.Instance.RemoveVdsStatistics(Host);
                     DbFacade.Instance.RemoveVdsDynamic(Host);
                     DbFacade.Instance.RemoveVdsStatic(Host);
