@@ -110,7 +110,7 @@ namespace System.DirectoryServices.ActiveDirectory
             }
             finally
             {
-                connection.Disconnect();
+                LdapProvider.Close(connection);
             }
         }
     }

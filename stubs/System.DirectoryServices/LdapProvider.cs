@@ -98,6 +98,35 @@ namespace System.DirectoryServices
         }
 
         /// <summary>
+        /// Ends a connection. Mono's Novell reader thread dies with an unhandled ObjectDisposedException,
+        /// ending the process, when Disconnect disposes the stream it is reading: the socket is shut down
+        /// first, so that the reader meets the end of the stream and stops, then the connection is closed.
+        /// </summary>
+        internal static void Close(LdapConnection connection)
+        {
+            const System.Reflection.BindingFlags Field = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            object conn = typeof(LdapConnection).GetField("conn", Field).GetValue(connection);
+            if (conn != null)
+            {
+                System.Net.Sockets.TcpClient socket = conn.GetType().GetField("socket", Field).GetValue(conn) as System.Net.Sockets.TcpClient;
+                System.Threading.Thread reader = conn.GetType().GetField("reader", Field).GetValue(conn) as System.Threading.Thread;
+                try
+                {
+                    if (socket != null && socket.Client != null)
+                        socket.Client.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                }
+                catch (Exception) { }
+                if (reader != null && reader != System.Threading.Thread.CurrentThread)
+                    reader.Join(2000);
+            }
+            try
+            {
+                connection.Disconnect();
+            }
+            catch (Exception) { }
+        }
+
+        /// <summary>
         /// A connection bound as username (anonymous when it is empty). A failed bind throws as
         /// ADSI does: "Logon failure".
         /// </summary>
@@ -124,14 +153,14 @@ namespace System.DirectoryServices
             }
             catch (LdapException ex)
             {
-                connection.Disconnect();
+                Close(connection);
                 if (ex.ResultCode == LdapException.INVALID_CREDENTIALS)
                     throw new DirectoryServicesCOMException("Logon failure: unknown user name or bad password.", ex);
                 throw new DirectoryServicesCOMException(ex.Message, ex);
             }
             catch
             {
-                connection.Disconnect();
+                Close(connection);
                 throw;
             }
         }
@@ -261,7 +290,7 @@ namespace System.DirectoryServices
             }
             finally
             {
-                connection.Disconnect();
+                Close(connection);
             }
         }
 
@@ -288,7 +317,7 @@ namespace System.DirectoryServices
             }
             finally
             {
-                connection.Disconnect();
+                Close(connection);
             }
         }
 
@@ -359,7 +388,7 @@ namespace System.DirectoryServices
             }
             finally
             {
-                connection.Disconnect();
+                Close(connection);
             }
         }
 
@@ -383,7 +412,7 @@ namespace System.DirectoryServices
             }
             finally
             {
-                connection.Disconnect();
+                Close(connection);
             }
         }
     }
