@@ -16,10 +16,10 @@ namespace Tests.VdcFrontend
     public class FrontendBackendTests
     {
         const string Endpoints =
-            "<endpoint name='Backend_tcp' address='net.tcp://127.0.0.1:29733/Backend' binding='netTcpBinding' bindingConfiguration='tcp' contract='VdcCommon.Interfaces.IBackend' />" +
-            "<endpoint name='Backend_tcp' address='net.tcp://127.0.0.1:29735/UserBackend' binding='netTcpBinding' bindingConfiguration='tcp' contract='VdcCommon.Interfaces.IUserBackend' />" +
-            "<endpoint name='AutoBackend_tcp' address='net.tcp://127.0.0.1:29736/AutoBackend' binding='netTcpBinding' bindingConfiguration='tcp' contract='VdcCommon.Interfaces.IAutoBackend' />" +
-            "<endpoint name='TcpBinding_IPublicServices' address='net.tcp://127.0.0.1:29737/PublicServices' binding='netTcpBinding' bindingConfiguration='tcp' contract='VdcCommon.Interfaces.IPublicServices' />";
+            "<endpoint name='Backend_tcp' address='net.tcp://127.0.0.1:8733/Backend' binding='netTcpBinding' bindingConfiguration='tcp' contract='VdcCommon.Interfaces.IBackend' />" +
+            "<endpoint name='Backend_tcp' address='net.tcp://127.0.0.1:8735/UserBackend' binding='netTcpBinding' bindingConfiguration='tcp' contract='VdcCommon.Interfaces.IUserBackend' />" +
+            "<endpoint name='AutoBackend_tcp' address='net.tcp://127.0.0.1:8736/AutoBackend' binding='netTcpBinding' bindingConfiguration='tcp' contract='VdcCommon.Interfaces.IAutoBackend' />" +
+            "<endpoint name='TcpBinding_IPublicServices' address='net.tcp://127.0.0.1:8737/PublicServices' binding='netTcpBinding' bindingConfiguration='tcp' contract='VdcCommon.Interfaces.IPublicServices' />";
 
         class Recorder : IFrontendEventsHandler
         {
@@ -61,16 +61,14 @@ namespace Tests.VdcFrontend
         [Fact]
         public void OverWcf_TheServiceRefusesTheLoginByLicence_AndAnswersAPublicQuery()
         {
-            using (new ServiceDomain("297"))
-            {
-                AppDomain client = ServiceDomain.ClientDomain("FrontendWcf",
-                    new[] { "RemoteBackend", "true", "RemoteInterface", "Backend_tcp", "AutoRemoteInterface", "AutoBackend_tcp" }, Endpoints);
-                object[] seen = Run(client);
+            // The backend service that .ci/run starts (README's endpoints on 127.0.0.1:87xx).
+            AppDomain client = ServiceDomain.ClientDomain("FrontendWcf",
+                new[] { "RemoteBackend", "true", "RemoteInterface", "Backend_tcp", "AutoRemoteInterface", "AutoBackend_tcp" }, Endpoints);
+            object[] seen = Run(client);
 
-                Assert.Equal("none", seen[0]);
-                Assert.Contains("error license no license", (string)seen[1]);
-                Assert.NotNull(seen[2]);
-            }
+            Assert.Equal("none", seen[0]);
+            Assert.Contains("error license no license", (string)seen[1]);
+            Assert.NotNull(seen[2]);
         }
 
         [Fact]
