@@ -85,17 +85,19 @@ namespace VdcBLL
                 foreach (DiskImageBase diskImage in VmDisks)
                 {
                     diskImage.internal_drive_mapping = driveMapId.ToString();
-                    VdcReturnValueBase result =
-                        Backend.Instance.RunAction(VdcActionType.AddImageFromScratch,
+                    AddImageFromScratchParameters imageParameters =
                                                    new AddImageFromScratchParameters(itGuid,
                                                                                      AddVmFromScratchParametersData.VmStaticData.vm_guid,
                                                                                      diskImage)
                                                    {
                                                        StorageDomainId = StorageDomainId.Value,
                                                        VmSnapshotId = VmSnapshotId,
-                                                       ParentCommand = VdcActionType.AddVm,
+                                                       ParentCommand = VdcActionType.AddVmFromScratch,
                                                        EntityId = Parameters.EntityId
-                                                   });
+                                                   };
+                    VdcReturnValueBase result = Backend.Instance.RunAction(VdcActionType.AddImageFromScratch, imageParameters);
+                    // the disks are ended with the VM (EndActionOnDisks)
+                    Parameters.ImagesParameters.Add(imageParameters);
                     // Incremented before the result check, so a failed disk still uses up its
                     // number and the later disks keep their positions.
                     driveMapId++;

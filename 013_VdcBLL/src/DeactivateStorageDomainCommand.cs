@@ -95,7 +95,7 @@ namespace VdcBLL
             { 
                 //validate no running task on the domain
                 System.Collections.Generic.Dictionary<System.Guid, VdcCommon.AsyncTasks.AsyncTaskStatus> asyncTasks = (System.Collections.Generic.Dictionary<System.Guid, VdcCommon.AsyncTasks.AsyncTaskStatus>)Backend.Instance.ResourceManager.RunVdsCommand(
-                                VDSCommandType.HSMGetAllTasksStatuses, new VdcCommon.VDSCommands.IrsBaseVDSCommandParameters(StorageDomainParametersBaseData.StoragePoolId)).ReturnValue;
+                                VDSCommandType.SPMGetAllTasksStatuses, new VdcCommon.VDSCommands.IrsBaseVDSCommandParameters(StorageDomainParametersBaseData.StoragePoolId)).ReturnValue;
                 // Throws a NullReferenceException if the host returns no task dictionary.
                 if (asyncTasks.Count > 0)
                 {

@@ -46,7 +46,7 @@ namespace VdcBLL
 
                             // The tag is removed even when the shutdown request fails, because the
                             // result of ShutdownVm is not checked.
-                            Backend.Instance.RunAction(VdcActionType.DetachVmFromTag,
+                            Backend.Instance.RunAction(VdcActionType.DetachUserFromVmFromPool,
                                                        new VmPoolSimpleUserParameters(timeLeasedVmPoolMap.vm_pool_id, AdUserId) { ShouldBeLogged = false });
                         }
                     }
@@ -54,7 +54,7 @@ namespace VdcBLL
 
                 // Unlike the per-machine call above, this passes the lease id, not AdUserId, as
                 // the user.
-                Backend.Instance.RunAction(VdcActionType.DetachUserFromTag,
+                Backend.Instance.RunAction(VdcActionType.DetachVmPoolFromUser,
                                            new VmPoolSimpleUserParameters(timeLeasedVmPoolMap.vm_pool_id, timeLeasedVmPoolMap.id) { ShouldBeLogged = false });
 
                 DbFacade.Instance.removeTimeLeasedVmPoolMap(timeLeasedVmPoolMap.id, timeLeasedVmPoolMap.vm_pool_id);

@@ -117,7 +117,7 @@ namespace VdcBLL
 
             string isoName = System.IO.Path.GetFileName(windowsPath);
             Backend bllSession = Backend.Instance;
-            string isoDomainRepoPath = (string)bllSession.ResourceManager.RunVdsCommand(VDSCommandType.GetIsoList,
+            string isoDomainRepoPath = (string)bllSession.ResourceManager.RunVdsCommand(VDSCommandType.IsoPrefix,
                                                                         new IrsBaseVDSCommandParameters(storagePoolId)).ReturnValue;
             return string.Format("{0}/{1}", isoDomainRepoPath, isoName);
         }

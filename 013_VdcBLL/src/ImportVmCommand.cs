@@ -298,7 +298,7 @@ namespace VdcBLL
                 // variable is called imageId.
                 Guid imageId = ImportVmParameters.SourceDomainId;
                 Guid imageGroupId = (img.image_group_id == null ? Guid.Empty : img.image_group_id.Value);
-                VDSReturnValue retValue = Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.GetImageInfo,
+                VDSReturnValue retValue = Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.DoesImageExist,
                                                                                          new GetImageInfoVDSCommandParameters
                                                                                              (storagePoolId, imageId,
                                                                                               imageGroupId, diskId));

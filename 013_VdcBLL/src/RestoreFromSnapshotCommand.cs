@@ -178,11 +178,11 @@ namespace VdcBLL
 
             if (diskImage != null)
             {
-                DbFacade.Instance.UpdateImageVmMap(new image_vm_map(true, diskImage.image_guid, diskImage.container_guid));
+                DbFacade.Instance.UpdateImageVmMap(new image_vm_map(true, diskImage.image_guid, ImageContainerId));
             }
             else
             {
-                DbFacade.Instance.AddImageVmMap(new image_vm_map(true, Image.image_guid, Image.container_guid));
+                DbFacade.Instance.AddImageVmMap(new image_vm_map(true, Image.image_guid, ImageContainerId));
             }
         }
 

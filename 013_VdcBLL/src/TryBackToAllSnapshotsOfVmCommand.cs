@@ -10,8 +10,8 @@ using VdcCommon.Errors;
 namespace VdcBLL
 {
     /// <summary>
-    /// Previews a VM snapshot: restores every disk of the destination snapshot through child
-    /// RestoreFromSnapshot actions that share one new VM snapshot ID.
+    /// Previews a VM snapshot: a new volume on every disk of the destination snapshot through child
+    /// TryBackToSnapshot actions that share one new VM snapshot ID.
     /// </summary>
     internal class TryBackToAllSnapshotsOfVmCommand : VmCommand
     {
@@ -62,7 +62,7 @@ namespace VdcBLL
                     ImagesContainterParametersBase parameters = tempVar;
 
                     VdcReturnValueBase result =
-                        Backend.Instance.RunAction(VdcActionType.RestoreFromSnapshot, parameters);
+                        Backend.Instance.RunAction(VdcActionType.TryBackToSnapshot, parameters);
                     // Parameters are recorded even when the child fails, so end-phase handling can
                     // see every child that was started.
                     Parameters.ImagesParameters.Add(parameters);
@@ -166,7 +166,7 @@ namespace VdcBLL
 
         protected override VdcActionType ChildActionType
         {
-            get { return VdcActionType.RestoreFromSnapshot; }
+            get { return VdcActionType.TryBackToSnapshot; }
         }
     }
 }

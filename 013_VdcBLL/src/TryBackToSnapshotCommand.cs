@@ -35,6 +35,8 @@ namespace VdcBLL
             otherDiskImage.active = false;
 
             DbFacade.Instance.UpdateImageVmMap(new image_vm_map(false, otherDiskImage.image_guid, otherDiskImage.vm_guid));
+            // the new volume is the drive's active image (a clone of the snapshot, mapped to no VM)
+            mNewCreatedDiskImage.active = true;
         }
 
         protected override void ExecuteCommand()

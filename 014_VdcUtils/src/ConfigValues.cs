@@ -1322,16 +1322,10 @@ namespace VdcUtils
         DefaultMaxVCpuPerCore,
 
         /// <summary>
-        /// Days of a time-leased pool's maximum lease: the default, the least and the most allowed.
+        /// Days of a time-leased pool's default maximum lease.
         /// </summary>
         [DefaultValue(5), TypeConverter(typeof(int))]
         VmPoolDefaultMaximumLeasePeriod,
-
-        [DefaultValue(1), TypeConverter(typeof(int))]
-        VmPoolDefaultMinimalMaximumLeasePeriod,
-
-        [DefaultValue(30), TypeConverter(typeof(int))]
-        VmPoolDefaultMaximumMaximumLeasePeriod,
 
         /// <summary>
         /// When true the command line does not ask the service control manager whether the

@@ -1,19 +1,18 @@
 <%@ Page Language="C#" %>
-<%@ Import Namespace="System.Collections.Generic" %>
+<%@ Import Namespace="VdcCommon.Interfaces" %>
+<%@ Import Namespace="VdcCommon.VdcQueries" %>
 <script runat="server">
-    public class DesktopRow
+    // The VMs as the backend lists them (VdcFrontend's search query, through TalmeNo's ActionsGeneral);
+    // Default.aspx?search=name%3Dweb* narrows the search.
+    object LoadDesktops()
     {
-        public int Id { get; set; }
-        public string Name { get; set; }
-        public string Status { get; set; }
-    }
-
-    List<DesktopRow> LoadDesktops()
-    {
-        var rows = new List<DesktopRow>();
-        for (int i = 1; i <= 12; i++)
-            rows.Add(new DesktopRow { Id = i, Name = "desktop-" + i, Status = i % 3 == 0 ? "Up" : "Down" });
-        return rows;
+        VdcQueryReturnValue result = global::WebUtils.ActionsGeneral.RunFrontendQuery(VdcQueryType.Search, new SearchParameters("Vms: " + Request.QueryString["search"], SearchType.VM));
+        if (result == null || !result.Succeeded)
+        {
+            lblLast.Text = "The backend gave no VMs";
+            return null;
+        }
+        return result.ReturnValue;
     }
 
     void BindGrid()
@@ -77,11 +76,12 @@
   </q:ListToolbar>
   <br style="clear:both" />
   <q:QDropDownList ID="ddl" runat="server" ListCssClass="ddlList" ItemCssClass="ddlItem" HighlightedItemCssClass="ddlItemHover" />
-  <q:QGridView ID="grid" runat="server" AutoGenerateColumns="false" DataKeyNames="Id" AllowPaging="true"
+  <q:QGridView ID="grid" runat="server" AutoGenerateColumns="false" DataKeyNames="vm_guid" AllowPaging="true"
       PageSize="5" PagerID="pager" SelectedRowCssClass="selected" OnPageIndexChanging="grid_PageIndexChanging">
     <Columns>
-      <asp:BoundField DataField="Name" HeaderText="Name" />
-      <asp:BoundField DataField="Status" HeaderText="Status" />
+      <asp:BoundField DataField="vm_name" HeaderText="Name" />
+      <asp:BoundField DataField="status" HeaderText="Status" />
+      <asp:BoundField DataField="run_on_vds_name" HeaderText="Host" />
     </Columns>
   </q:QGridView>
   <q:QGridPager ID="pager" runat="server">

@@ -1682,7 +1682,7 @@ namespace UI.Common
 
         public static DateTime GetDefaultPoolLeaseStartTime()
         {
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(ConfigurationValues.VmPoolDefaultMinimalMaximumLeasePeriod));
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(ConfigurationValues.VmPoolLeaseStartTime));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {
@@ -1697,7 +1697,7 @@ namespace UI.Common
 
         public static DateTime GetDefaultPoolLeaseEndTime()
         {
-            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(ConfigurationValues.VmPoolDefaultMaximumMaximumLeasePeriod));
+            VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.GetConfigurationValue, new GetConfigurationValueParameters(ConfigurationValues.VmPoolLeaseEndTime));
 
             if (retVal != null && retVal.Succeeded && retVal.ReturnValue != null)
             {

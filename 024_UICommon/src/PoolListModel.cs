@@ -446,7 +446,7 @@ namespace UI.Common
             // Add and update share the same parameter object; when not adding VMs the count is 0.
             if (poolModel.IsNew)
             {
-                Frontend.RunMultipleActions(VdcActionType.AddVmPool, new List<VdcActionParametersBase> { parameters });
+                Frontend.RunMultipleActions(VdcActionType.AddVmPoolWithVms, new List<VdcActionParametersBase> { parameters });
             }
             else
             {

@@ -655,3 +655,6 @@ ALTER TABLE vm_dynamic ADD CONSTRAINT fk_vm_dynamic_vm_static
     FOREIGN KEY (vm_guid) REFERENCES vm_static (vm_guid) ON DELETE CASCADE;
 ALTER TABLE vm_statistics ADD CONSTRAINT fk_vm_statistics_vm_static
     FOREIGN KEY (vm_guid) REFERENCES vm_static (vm_guid) ON DELETE CASCADE;
+-- a VM's NICs go with it (RemoveVm only frees their MAC addresses)
+ALTER TABLE vm_interface ADD CONSTRAINT fk_vm_interface_vm_static
+    FOREIGN KEY (vm_guid) REFERENCES vm_static (vm_guid) ON DELETE CASCADE;

@@ -11,6 +11,8 @@ $f$;
 CREATE OR REPLACE FUNCTION dbo.deleteimage("image_guid" uuid DEFAULT NULL)
 RETURNS void
 LANGUAGE sql AS $f$
+    -- the image's VM mapping goes with it (else a VM removed and imported back finds its old mapping)
+    DELETE FROM image_vm_map WHERE image_id = deleteimage."image_guid";
     DELETE FROM images WHERE image_guid = deleteimage."image_guid";
 $f$;
 
@@ -107,7 +109,8 @@ $f$;
 CREATE OR REPLACE FUNCTION dbo.getimagebyimageguid("image_guid" uuid DEFAULT NULL)
 RETURNS SETOF images_view
 LANGUAGE sql AS $f$
-    SELECT * FROM images_view WHERE images_view.image_guid = getimagebyimageguid."image_guid";
+    -- an image a VM is on (mapped to it); any image, a snapshot too, is found by getsnapshotbyguid
+    SELECT * FROM images_view WHERE images_view.image_guid = getimagebyimageguid."image_guid" AND images_view.vm_guid IS NOT NULL;
 $f$;
 
 CREATE OR REPLACE FUNCTION dbo.getimagesbyvmguid("vm_guid" uuid DEFAULT NULL)

@@ -240,9 +240,34 @@ ON CONFLICT (option_name, version) DO NOTHING;
 -- The notification method the notifier sends by (EventNotificationMethods.EMAIL = 0).
 INSERT INTO event_notification_methods (method_id, method_type) VALUES (0, 'EMAIL') ON CONFLICT DO NOTHING;
 
+-- The events a user may subscribe to (VdcEventNotificationUtils), each with the event that ends it
+-- (UNASSIGNED: none); names and ids as in AuditLogType.
+INSERT INTO event_map (event_up_name, event_up_id, event_down_name, event_down_id) VALUES
+    ('VDC_STOP', 2, 'VDC_START', 1),
+    ('VDS_FAILURE', 12, 'VDS_DETECTED', 13),
+    ('VDS_MAINTENANCE', 15, 'VDS_ACTIVATE', 16),
+    ('VDS_MAINTENANCE_FAILED', 17, 'VDS_MAINTENANCE', 15),
+    ('VDS_ACTIVATE_FAILED', 18, 'VDS_ACTIVATE', 16),
+    ('VDS_RECOVER_FAILED', 19, 'VDS_RECOVER', 14),
+    ('VDS_APPROVE_FAILED', 499, 'VDS_APPROVE', 498),
+    ('VDS_INSTALL_FAILED', 505, 'VDS_INSTALL', 504),
+    ('VM_FAILURE', 66, 'UNASSIGNED', 0),
+    ('VM_MIGRATION_START', 62, 'VM_MIGRATION_DONE', 63),
+    ('VM_MIGRATION_FAILED', 65, 'VM_MIGRATION_DONE', 63),
+    ('VM_NOT_RESPONDING', 126, 'UNASSIGNED', 0),
+    ('VDS_SLOW_STORAGE_RESPONSE_TIME', 123, 'UNASSIGNED', 0),
+    ('IRS_FAILURE', 22, 'UNASSIGNED', 0),
+    ('IRS_DISK_SPACE_LOW', 26, 'UNASSIGNED', 0),
+    ('IRS_DISK_SPACE_LOW_ERROR', 201, 'UNASSIGNED', 0)
+ON CONFLICT DO NOTHING;
+
 -- The default cluster and the Blank template (Guid.Empty) that new VMs are made from.
 INSERT INTO vds_groups (vds_group_id, name, description, compatibility_version)
     VALUES (0, 'Default', 'The default server cluster', '2.2') ON CONFLICT DO NOTHING;
 INSERT INTO vm_templates (vmt_guid, name, mem_size_mb, os, creation_date, child_count, description, vds_group_id, status)
     VALUES ('00000000-0000-0000-0000-000000000000', 'Blank', 512, 0, '2008-04-01 00:00:00', 0, 'Blank template', 0, 0)
+    ON CONFLICT DO NOTHING;
+-- The Blank template's image (it_guid Guid.Empty): a VM made from scratch takes its disks' template image id from it.
+INSERT INTO image_templates (it_guid, vmt_guid, creation_date, size, description, internal_drive_mapping)
+    VALUES ('00000000-0000-0000-0000-000000000000', '00000000-0000-0000-0000-000000000000', '2008-04-01 00:00:00', 0, 'Blank template image', '1')
     ON CONFLICT DO NOTHING;

@@ -53,7 +53,7 @@ namespace VdcDAL
 
             // status is sent as a single byte, so the procedure receives a value in the range 0 to
             // 255.
-            db.AddInParameter(insertCommand, "status", DbType.Byte, event_notification_hist.status);
+            db.AddInParameter(insertCommand, "status", DbType.Byte, Convert.ToByte(event_notification_hist.status));
 
 
 

@@ -247,12 +247,16 @@ namespace VdcFrontend
             return DuplexChannelFactory<TChannel>.CreateChannel(new InstanceContext(callback), endpointConfigurationName);
         }
 
-        private static NetTcpBinding CreateBinding()
+        private static System.ServiceModel.Channels.Binding CreateBinding()
         {
             NetTcpBinding binding = new NetTcpBinding(SecurityMode.None) { MaxReceivedMessageSize = int.MaxValue, MaxBufferSize = int.MaxValue, ReceiveTimeout = TimeSpan.FromDays(1) };
             binding.ReaderQuotas.MaxArrayLength = int.MaxValue;
             binding.ReaderQuotas.MaxStringContentLength = int.MaxValue;
-            return binding;
+            // The service's binary encoder keeps adding names to the session's dictionary (a host alone brings many);
+            // past the client's default 2048 bytes the session ends ("binary encoder session information exceeded").
+            System.ServiceModel.Channels.CustomBinding custom = new System.ServiceModel.Channels.CustomBinding(binding);
+            custom.Elements.Find<System.ServiceModel.Channels.BinaryMessageEncodingBindingElement>().MaxSessionSize = int.MaxValue;
+            return custom;
         }
 
         private static EndpointAddress GetAddress<TChannel>()

@@ -144,8 +144,8 @@ namespace HostAgent
             On("removeVG", a => _vgs.Remove(S(a, 0)) ? Ok("Done") : Error(VolumeGroupDoesNotExist, "Volume Group does not exist: " + S(a, 0)));
             On("getVGList", a => Reply("vglist", _vgs.Values.Select(Copy).ToArray()));
             On("getVGInfo", a => _vgs.ContainsKey(S(a, 0)) ? Reply("info", Copy(_vgs[S(a, 0)])) : Error(VolumeGroupDoesNotExist, "Volume Group does not exist: " + S(a, 0)));
-            On("getDeviceList", a => Reply("devList", new XmlRpcStruct[0]));
-            On("getDeviceInfo", a => Error(VolumeGroupDoesNotExist, "Device not found: " + S(a, 0)));
+            On("getDeviceList", a => Reply("devList", Devices().ToArray()));
+            On("getDeviceInfo", a => Devices().Any(d => S(d, "GUID") == S(a, 0)) ? Reply("info", Devices().First(d => S(d, "GUID") == S(a, 0))) : Error(VolumeGroupDoesNotExist, "Device not found: " + S(a, 0)));
             On("discoverSendTargets", a => Reply("targets", new string[0]));
             On("getSessionList", a => Reply("sessions", new XmlRpcStruct[0]));
 
@@ -417,6 +417,12 @@ namespace HostAgent
             s["monitorResponse"] = "0";
             s["network"] = new XmlRpcStruct();
             s["disks"] = new XmlRpcStruct();
+            // saving its state (hibernate) or powering down, a VM is down by the next report
+            if (S(vm, VdsKeys.Status) == "Saving State" || S(vm, VdsKeys.Status) == "Powering down")
+            {
+                vm[VdsKeys.Status] = "Down";
+                vm["exitCode"] = 0;
+            }
             return s;
         }
 
@@ -913,7 +919,9 @@ namespace HostAgent
             info["lver"] = p["lver"];
             info["spm_id"] = p["spm_id"];
             info["domains"] = string.Join(",", PoolDomains(p).Select(sd => sd + ":" + S(_domains[sd], "status")));
-            info["isoprefix"] = "";
+            // the pool's ISO domain's image directory, where the CD and floppy images are
+            string iso = PoolDomains(p).FirstOrDefault(sd => S(_domains[sd], "class") == "Iso");
+            info["isoprefix"] = iso == null ? "" : "/rhev/data-center/" + S(a, 0) + "/" + iso + "/images/11111111-1111-1111-1111-111111111111";
             XmlRpcStruct dominfo = new XmlRpcStruct();
             foreach (string sd in PoolDomains(p))
             {
@@ -938,6 +946,37 @@ namespace HostAgent
             _pools.Remove(S(a, 0));
             _ovfs.Remove(S(a, 0));
             return Ok("Done");
+        }
+
+        /// <summary>
+        /// The host's block devices: four 10 GB iSCSI LUNs of one target on 127.0.0.1, each with the
+        /// volume group whose physical volume it is.
+        /// </summary>
+        private IEnumerable<XmlRpcStruct> Devices()
+        {
+            for (int i = 1; i <= 4; i++)
+            {
+                XmlRpcStruct dev = new XmlRpcStruct();
+                dev["GUID"] = "36001405000000000000000000000000" + i;
+                dev["capacity"] = (10 * GB).ToString();
+                dev["vendorID"] = "STANDIN";
+                dev["productID"] = "LUN";
+                dev["devtype"] = "iSCSI";
+                XmlRpcStruct path = new XmlRpcStruct();
+                path["connection"] = "127.0.0.1";
+                path["iqn"] = "iqn.2026-12.in.stand:target";
+                path["port"] = "3260";
+                path["portal"] = "1";
+                dev["pathlist"] = new[] { path };
+                XmlRpcStruct state = new XmlRpcStruct();
+                state["physdev"] = "sd" + (char)('a' + i);
+                state["state"] = "active";
+                dev["pathstatus"] = new[] { state };
+                XmlRpcStruct pv = _vgs.Values.SelectMany(vg => (XmlRpcStruct[])vg["pvlist"]).FirstOrDefault(p => S(p, "GUID") == S(dev, "GUID"));
+                dev["pvUUID"] = pv == null ? "" : pv["pvUUID"];
+                dev["vgUUID"] = pv == null ? "" : pv["vgUUID"];
+                yield return dev;
+            }
         }
 
         private XmlRpcStruct CreateVG(object[] a)
@@ -1171,7 +1210,9 @@ namespace HostAgent
                 vols.Remove(cur);
                 cur = next;
             }
-            vols[S(a, 5)]["parent"] = ancestor;
+            // the ancestor is merged into the successor too, which takes its parent
+            vols[S(a, 5)]["parent"] = vols[ancestor]["parent"];
+            vols.Remove(ancestor);
             return Task("mergeSnapshots");
         }
 

@@ -16,6 +16,26 @@ namespace Tests.BllHosts
     public sealed class HostAgentProcess : IDisposable
     {
         private readonly Process _agent;
+        // A host's address must be unique, so test processes that share the database take
+        // 127.0.0.1 one at a time.
+        private readonly FileStream _address = TakeAddress();
+
+        private static FileStream TakeAddress()
+        {
+            FileStream file = new FileStream(Path.Combine(Path.GetTempPath(), "vdc-host-127.0.0.1.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            for (int i = 0; ; i++)
+            {
+                try
+                {
+                    file.Lock(0, 1);
+                    return file;
+                }
+                catch (IOException) when (i < 1200)
+                {
+                    Thread.Sleep(1000);
+                }
+            }
+        }
 
         public HostAgentProcess(string managementBridge)
         {
@@ -62,6 +82,7 @@ namespace Tests.BllHosts
                 _agent.Kill();
             }
             _agent.Dispose();
+            _address.Dispose();
         }
     }
 }

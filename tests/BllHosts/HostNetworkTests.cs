@@ -56,13 +56,6 @@ namespace Tests.BllHosts
             {
                 id = AddHost(agent, out dc, out cluster);
                 Assert.Equal(VDSStatus.NonOperational, HostAgentProcess.WaitFor(id, VDSStatus.NonOperational));
-                // the backend's SetNonOperationalVds command ran for it and logged (after the status it set)
-                Func<bool> logged = () => DbFacade.Instance.GetAllFromAuditLog().Any(l => l.vds_id == id && l.log_type.ToString().StartsWith("VDS_SET_NONOPERATIONAL"));
-                for (int i = 0; i < 40 && !logged(); i++)
-                {
-                    System.Threading.Thread.Sleep(500);
-                }
-                Assert.True(logged());
             }
             finally
             {

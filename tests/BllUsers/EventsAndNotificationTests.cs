@@ -22,12 +22,9 @@ namespace Tests.BllUsers
 {
     /// <summary>
     /// The audit log of actions run through the backend, read back by the event search; an event subscription
-    /// added and refused twice; and its e-mail notification. No part of the program sends the notifications
-    /// (nothing calls 028_VdcNotification or writes event_notification_hist), so the test does the sender's
-    /// work with 028's NotificationMethodFactory for the subscription rows the database view
-    /// event_audit_log_subscriber gives, and mails through the SMTP stand-in on 127.0.0.1 (mail options set in
-    /// the database and restored). (Recording the history, DbFacade.AddEventNotificationHistory, fails on
-    /// PostgreSQL: its insert factory sends the bool status as DbType.Byte; see the report.)
+    /// added and refused twice; its e-mail notification sent by 028's NotificationService pass through the SMTP
+    /// stand-in on 127.0.0.1 (mail options set in the database and restored) and read back from the
+    /// notification history; the shipped event map.
     /// </summary>
     [Collection("BllHosts")]
     public class EventsAndNotificationTests : IDisposable
@@ -98,12 +95,23 @@ namespace Tests.BllUsers
         }
 
         [Fact]
-        public void SubscribedEventIsMailedToTheSubscriber()
+        public void EveryNotificationEventHasItsMapRow()
         {
-            // the shipped data has no event_map rows, so every subscription is refused (UC_WRONG_EVENT_TYPE):
-            // an event of this test's own name stands for the audit entries of type TAG_ADDED
-            string eventName = BackendSession.Name("TagAdded");
-            Sql("INSERT INTO event_map (event_up_name, event_down_name) VALUES (@p0, @p1)", eventName, AuditLogType.TAG_ADDED.ToString());
+            var map = ((List<event_map>)Backend.Instance.RunQuery(VdcQueryType.GetNotificationEventMap, new VdcQueryParametersBase()).ReturnValue)
+                .ToDictionary(m => m.event_up_name, m => m.event_down_name);
+            foreach (AuditLogType type in global::VdcCommon.VdcEventNotificationUtils.GetNotificationEvents().Values.SelectMany(t => t))
+            {
+                Assert.True(map.ContainsKey(type.ToString()), type.ToString());
+                Enum.Parse(typeof(AuditLogType), map[type.ToString()]);
+            }
+        }
+
+        [Fact]
+        public void SubscribedEventIsMailedAndRecordedInTheHistory()
+        {
+            // an event of this test's own name stands for the audit entries of type USER_UPDATE_BOOKMARK_SUCCESS
+            string eventName = BackendSession.Name("BmRenamed");
+            Sql("INSERT INTO event_map (event_up_name, event_down_name) VALUES (@p0, @p1)", eventName, AuditLogType.USER_UPDATE_BOOKMARK_SUCCESS.ToString());
             bool aliceWasThere = DbFacade.Instance.GetUserByUserId(Alice) != null;
             string address = _userName + "@vdc.local";
             var subscription = new event_subscriber(eventName, 0, address, Alice, string.Empty);
@@ -122,10 +130,14 @@ namespace Tests.BllUsers
                 var listed = (List<event_subscriber>)Backend.Instance.RunQuery(VdcQueryType.GetEventSubscribersBySubscriberId, new GetEventSubscribersBySubscriberIdParameters(Alice)).ReturnValue;
                 Assert.Equal(address, Assert.Single(listed, s => s.event_up_name == eventName).method_address);
 
-                string tag = BackendSession.Name("tag");
-                Assert.True(Run(_sessionId, VdcActionType.AddTag, new TagsOperationParameters(new tags { tag_name = tag, parent_id = -1, type = TagsType.GeneralTag })).Succeeded);
-                Run(_sessionId, VdcActionType.RemoveTag, new TagsActionParametersBase(DbFacade.Instance.GetTagByTagName(tag).tag_id));
-                long auditId = Events("Events: usrname = " + _userName + " and type = " + (int)AuditLogType.TAG_ADDED).Single().audit_log_id;
+                // the audited action: a bookmark renamed
+                string bookmark = BackendSession.Name("bm"), renamed = BackendSession.Name("renamed");
+                Assert.True(Run(_sessionId, VdcActionType.AddBookmark, new BookmarksOperationParameters(new bookmarks { bookmark_name = bookmark, bookmark_value = "Vms:" })).Succeeded);
+                bookmarks mark = DbFacade.Instance.GetBookmarkByName(bookmark);
+                mark.bookmark_name = renamed;
+                Assert.True(Run(_sessionId, VdcActionType.UpdateBookmark, new BookmarksOperationParameters(mark)).Succeeded);
+                Run(_sessionId, VdcActionType.RemoveBookmark, new BookmarksParametersBase(mark.bookmark_id));
+                long auditId = Events("Events: usrname = " + _userName + " and type = " + (int)AuditLogType.USER_UPDATE_BOOKMARK_SUCCESS).Single().audit_log_id;
 
                 // the mail server as the options name it
                 foreach (var option in new Dictionary<string, string> { { "ENMailHost", "127.0.0.1" }, { "ENMailPort", sink.Port.ToString() }, { "ENMailUser", "vdc-notifier@vdc.local" }, { "ENMailEnableSsl", "false" } })
@@ -137,17 +149,18 @@ namespace Tests.BllUsers
                 }
                 Config.ConfigUtils = new DBConfigUtils();
 
-                List<event_notification_methods> methods = DbFacade.Instance.GetAllFromevent_notification_methods();
-                NotificationMethodFactory.Create(methods);
-                event_audit_log_subscriber due = Assert.Single(DbFacade.Instance.GetAllFromevent_audit_log_subscriber(), e => e.subscriber_id == Alice && e.audit_log_id == auditId);
-                string reason;
-                bool sent = NotificationMethodFactory.Notify(due.event_up_name, due.message, DbFacade.Instance.Getevent_subscribersBySubscriberId(Alice).Single(s => s.event_up_name == eventName),
-                    DbFacade.Instance.GetUserByUserId(Alice), out reason, methods.Single(m => m.method_id == due.method_id));
-                Assert.True(sent, reason);
+                new NotificationService().ProcessEvents();
 
-                string mail = File.ReadAllText(Directory.GetFiles(folder, "*.eml").Single());
+                string mail = Directory.GetFiles(folder, "*.eml").Select(File.ReadAllText).Single(m => m.Contains("user " + _userName + "."));
                 Assert.Contains("X-Envelope-To: " + address, mail);
                 Assert.Contains("Subject: " + eventName, mail);
+                var history = new event_notification_histRepository(Config.GetValue<string>(ConfigValues.DefaultDataBaseName)).GetAllFromevent_notification_hist();
+                event_notification_hist sent = Assert.Single(history, h => h.audit_log_id == auditId && h.subscriber_id == Alice);
+                Assert.True(sent.status, sent.reason);
+                Assert.Equal(eventName, sent.event_name);
+                Assert.Equal("EMAIL", sent.method_type.Trim());
+                // recorded, so no longer due
+                Assert.DoesNotContain(DbFacade.Instance.GetAllFromevent_audit_log_subscriber(), e => e.subscriber_id == Alice && e.audit_log_id == auditId);
 
                 Assert.True(Run(_directorySession, VdcActionType.RemoveEventSubscription, new EventSubscriptionParametesBase(subscription, "vdc.local")).Succeeded);
                 Assert.Empty(DbFacade.Instance.Getevent_subscribersBySubscriberId(Alice));
@@ -161,6 +174,7 @@ namespace Tests.BllUsers
                     DbFacade.Instance.UpdateVdcOption(option);
                 }
                 Config.ConfigUtils = new DBConfigUtils();
+                Sql("DELETE FROM event_notification_hist WHERE subscriber_id = @p0 AND event_name = @p1", Alice, eventName);
                 Sql("DELETE FROM event_subscriber WHERE subscriber_id = @p0 AND event_up_name = @p1", Alice, eventName);
                 Sql("DELETE FROM event_map WHERE event_up_name = @p0", eventName);
                 if (!aliceWasThere && DbFacade.Instance.GetUserByUserId(Alice) != null)

@@ -12,8 +12,8 @@ namespace Tests.BllVms
 {
     /// <summary>
     /// Snapshots of a VM's two disks through Backend.RunAction: taken (new volumes on the host agent
-    /// stand-in by async tasks) and tried back; the snapshot the VM runs on is refused as a
-    /// try-back target.
+    /// stand-in by async tasks), tried back and restored, merged; the snapshot the VM runs on is
+    /// refused as a try-back target and for a merge.
     /// </summary>
     [Collection("BllVms")]
     public class SnapshotTests
@@ -60,6 +60,39 @@ namespace Tests.BllVms
             VdcReturnValueBase tried = _stand.Run(VdcActionType.TryBackToAllSnapshotsOfVm, new TryBackToAllSnapshotsOfVmParameters(vm, first));
             Assert.True(tried.Succeeded, HostTests.Why(tried));
             Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm, VMStatus.Down));
+            // the preview runs on new volumes over the first snapshot; the images it left stay mapped, inactive
+            Assert.Equal(4, DbFacade.Instance.GetImagesByVmGuid(vm).Count);
+
+            // restored: the VM keeps the preview; the second snapshot and the images above the first go
+            VdcReturnValueBase restored = _stand.Run(VdcActionType.RestoreAllSnapshots, new RestoreAllSnapshotsParameters(vm, first));
+            Assert.True(restored.Succeeded, HostTests.Why(restored));
+            Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm, VMStatus.Down));
+            List<DiskImage> disks = DbFacade.Instance.GetImagesByVmGuid(vm);
+            Assert.Equal(2, disks.Count);
+            Assert.All(disks, d => Assert.Equal(true, d.active));
+            Assert.All(disks, d => Assert.Equal(first, DbFacade.Instance.GetSnapshotById(d.ParentId).vm_snapshot_id));
+            Assert.Empty(DbFacade.Instance.GetSnapshotsByVmSnapshotId(second));
+        }
+
+        [Fact]
+        public void SnapshotIsMergedAndTheOneInUseIsRefused()
+        {
+            Guid vm = _stand.AddVm(BackendSession.Name("merge"));
+            Guid first = TakeSnapshot(vm, "first");
+            Guid second = TakeSnapshot(vm, "second");
+
+            // the images the VM runs on are not merged away
+            VdcReturnValueBase inUse = _stand.Run(VdcActionType.MergeSnapshot, new MergeSnapshotParamenters(second, null, vm));
+            Assert.False(inUse.CanDoAction);
+            Assert.Contains(VdcBllMessages.ERROR_CANNOT_MERGE_SNAPSHOT_IN_USE.ToString(), inUse.CanDoActionMessages);
+
+            // the first snapshot is merged into the images above it, which take its parent
+            List<Guid> parents = DbFacade.Instance.GetSnapshotsByVmSnapshotId(first).Select(d => d.ParentId).ToList();
+            VdcReturnValueBase merged = _stand.Run(VdcActionType.MergeSnapshot, new MergeSnapshotParamenters(first, null, vm));
+            Assert.True(merged.Succeeded, HostTests.Why(merged));
+            Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm, VMStatus.Down));
+            Assert.Empty(DbFacade.Instance.GetSnapshotsByVmSnapshotId(first));
+            Assert.Equal(parents.OrderBy(g => g), DbFacade.Instance.GetImagesByVmGuid(vm).Select(d => d.ParentId).OrderBy(g => g));
         }
     }
 }

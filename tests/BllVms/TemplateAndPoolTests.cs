@@ -7,6 +7,7 @@ using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcDAL.DbBroker;
+using VdcCommon.Users;
 using Xunit;
 
 namespace Tests.BllVms
@@ -78,6 +79,41 @@ namespace Tests.BllVms
             List<vm_pool_map> members = DbFacade.Instance.GetVmPoolsMapByVmPoolId(stored.vm_pool_id);
             Assert.Equal(2, members.Count);
             Assert.All(members, m => Assert.Equal(VMStatus.Down, VmStand.WaitFor(m.vm_guid, VMStatus.Down)));
+        }
+
+        [Fact]
+        public void UserIsLeasedATimeLeasedPoolUpdatedAndDetachedNotAttachedTwice()
+        {
+            // pool VMs come from a real template, not from Blank
+            vm_pools pool = new vm_pools { vm_pool_name = BackendSession.Name("lease"), vm_pool_description = "test", vm_pool_type = VmPoolType.TimeLease, vds_group_id = _stand.Cluster };
+            VmStatic model = VmStand.NewVm(BackendSession.Name("leased"), _stand.Cluster);
+            VdcReturnValueBase blank = _stand.Run(VdcActionType.AddVmPoolWithVms, new AddVmPoolWithVmsParameters(pool, model, 1, 0) { StorageDomainId = _stand.DataDomain });
+            Assert.False(blank.CanDoAction);
+            Assert.Contains(VdcBllMessages.VDS_CAN_NOT_ADD_VM_FROM_TEMPLATE.ToString(), blank.CanDoActionMessages);
+
+            model.vmt_guid = AddTemplate();
+            VdcReturnValueBase made = _stand.Run(VdcActionType.AddVmPoolWithVms, new AddVmPoolWithVmsParameters(pool, model, 1, 0) { StorageDomainId = _stand.DataDomain });
+            Assert.True(made.Succeeded, HostTests.Why(made));
+            int poolId = DbFacade.Instance.GetVmPoolByVmPoolName(pool.vm_pool_name).vm_pool_id;
+
+            Guid user = _stand.Session.UserId;
+            VdcUser vdcUser = new VdcUser(user, "admin", "vdc.local");
+            time_lease_vm_pool_map lease = new time_lease_vm_pool_map(DateTime.Now.AddHours(1), user, DateTime.Now.AddMinutes(30), 0, poolId);
+            VdcReturnValueBase attached = _stand.Run(VdcActionType.AttachUserToTimeLeasedPool, new AttachUserToTimeLeasedPoolParameters(poolId, vdcUser, lease));
+            Assert.True(attached.Succeeded, HostTests.Why(attached));
+            Assert.NotNull(DbFacade.Instance.getTimeLeasedVmPoolMapByIdAndVmPoolId(user, poolId));
+
+            VdcReturnValueBase twice = _stand.Run(VdcActionType.AttachUserToTimeLeasedPool, new AttachUserToTimeLeasedPoolParameters(poolId, vdcUser, lease));
+            Assert.False(twice.CanDoAction);
+
+            DateTime later = DateTime.Now.AddHours(2);
+            VdcReturnValueBase updated = _stand.Run(VdcActionType.UpdateUserToTimeLeasedPool, new UpdateUserVmPoolParameters(new time_lease_vm_pool_map(later, user, lease.start_time, 0, poolId)));
+            Assert.True(updated.Succeeded, HostTests.Why(updated));
+            Assert.Equal(later.ToString("yyyy-MM-dd HH:mm"), DbFacade.Instance.getTimeLeasedVmPoolMapByIdAndVmPoolId(user, poolId).end_time.ToString("yyyy-MM-dd HH:mm"));
+
+            VdcReturnValueBase detached = _stand.Run(VdcActionType.DetachUserFromTimeLeasedPool, new DetachUserFromTimeLeasedPoolParameters(poolId, user, false));
+            Assert.True(detached.Succeeded, HostTests.Why(detached));
+            Assert.Null(DbFacade.Instance.getTimeLeasedVmPoolMapByIdAndVmPoolId(user, poolId));
         }
     }
 }

@@ -122,8 +122,9 @@ namespace Tests.BllVms
         /// <summary>A VM with two disks (made by async tasks on the host) and two NICs on the default network.</summary>
         public Guid AddVm(string name)
         {
+            // from the Blank template with no disk of its own, then the two disks one by one
             VmStatic vm = NewVm(name, Cluster);
-            VdcReturnValueBase added = Run(VdcActionType.AddVm, new VmManagementParametersBase(vm) { StorageDomainId = DataDomain, DontCheckTemplateImages = true });
+            VdcReturnValueBase added = Run(VdcActionType.AddVmFromScratch, new AddVmFromScratchParameters(vm, null, DataDomain));
             Assert.True(added.Succeeded, HostTests.Why(added));
             Guid id = vm.vm_guid;
             for (int i = 0; i < 2; i++)

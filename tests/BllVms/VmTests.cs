@@ -49,6 +49,20 @@ namespace Tests.BllVms
         }
 
         [Fact]
+        public void VmFromScratchGetsItsTwoDisksInOneAction()
+        {
+            VmStatic vm = VmStand.NewVm(BackendSession.Name("scratch"), _stand.Cluster);
+            List<DiskImageBase> disks = new List<DiskImageBase> { VmStand.NewDisk(1), VmStand.NewDisk(2) };
+            disks[0].boot = true;
+            VdcReturnValueBase added = _stand.Run(VdcActionType.AddVmFromScratch, new AddVmFromScratchParameters(vm, disks, _stand.DataDomain));
+            Assert.True(added.Succeeded, HostTests.Why(added));
+            Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm.vm_guid, VMStatus.Down));
+            List<DiskImage> made = DbFacade.Instance.GetImagesByVmGuid(vm.vm_guid);
+            Assert.Equal(new[] { "1", "2" }, made.Select(d => d.internal_drive_mapping).OrderBy(m => m));
+            Assert.All(made, d => Assert.Equal(ImageStatus.OK, d.imageStatus));
+        }
+
+        [Fact]
         public void VmNameInUseAndDiskOnADomainNotActiveAreRefused()
         {
             string name = BackendSession.Name("vm");

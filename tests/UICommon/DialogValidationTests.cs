@@ -147,6 +147,29 @@ namespace Tests.UICommon
             Assert.True(model.Network.IsValueValid);
         }
 
+        /// <summary>
+        /// The VM dialog's name: never empty, at most 15 letters, digits, '-' or '_' for a Windows
+        /// guest, up to 64 word characters or '-' for another, no blanks.
+        /// </summary>
+        [Fact]
+        public void VmNameRulesFollowTheGuestSystem()
+        {
+            var model = NewContainer().Resolve<VmModel>();
+            model.OSType.Value = global::VdcDAL.VmOsType.WindowsXP;
+            model.Name.Value = "server-0123456789";
+            model.Validate();
+            Assert.False(model.Name.IsValueValid);
+            Assert.False(model.IsGeneralTabValid);
+
+            model.OSType.Value = global::VdcDAL.VmOsType.OtherLinux;
+            model.Validate();
+            Assert.True(model.Name.IsValueValid);
+
+            model.Name.Value = "two words";
+            model.Validate();
+            Assert.False(model.Name.IsValueValid);
+        }
+
         [Fact]
         public void VmDialogOsListNamesEveryOfferedSystemInOrder()
         {

@@ -60,11 +60,14 @@ namespace Tests.UICommon
             AppDomain.Unload(_domain);
         }
 
-        /// <summary>The container as the client's Shell sets it up, without the WPF parts.</summary>
+        /// <summary>The container as the client's Shell sets it up, the consoles' stand-ins for its WPF parts.</summary>
         public static IUnityContainer NewContainer()
         {
             var container = new UnityContainer();
             container.RegisterInstance<Configurator>(new Configurator());
+            container.RegisterType<ISpice, SpiceStandIn>();
+            container.RegisterType<IVnc, VncStandIn>();
+            container.RegisterType<IRdp, RdpStandIn>();
             return container;
         }
 
@@ -85,11 +88,26 @@ namespace Tests.UICommon
         {
             private Guid _userId;
             private bool _userAdded;
+            private VdcOption _secureOption;
+            private string _secureValue;
+            private VdcOption _macOption;
+            private string _macValue;
 
             public string Start()
             {
                 try
                 {
+                    // the host agent stand-in (UpDataCentre's host) speaks plain HTTP; the backend
+                    // reads the option when the frontend first starts it in this domain
+                    _secureOption = DbFacade.Instance.GetVdcOptionByName(ConfigValues.UseSecureConnectionWithServers.ToString(), "general");
+                    _secureValue = _secureOption.option_value;
+                    _secureOption.option_value = "false";
+                    DbFacade.Instance.UpdateVdcOption(_secureOption);
+                    // the administrator's MAC pool for the new VMs' NICs (empty as installed)
+                    _macOption = DbFacade.Instance.GetVdcOptionByName(ConfigValues.MacPoolRanges.ToString(), "general");
+                    _macValue = _macOption.option_value;
+                    _macOption.option_value = "00:1a:4a:16:88:00-00:1a:4a:16:8b:ff";
+                    DbFacade.Instance.UpdateVdcOption(_macOption);
                     Config.ConfigUtils = new DBConfigUtils();
                     if (Config.GetValue<bool>(ConfigValues.RemoteBackend))
                     {
@@ -127,6 +145,14 @@ namespace Tests.UICommon
 
             public void Stop()
             {
+                UpDataCentre.Release();
+                if (_secureOption != null)
+                {
+                    _secureOption.option_value = _secureValue;
+                    DbFacade.Instance.UpdateVdcOption(_secureOption);
+                    _macOption.option_value = _macValue;
+                    DbFacade.Instance.UpdateVdcOption(_macOption);
+                }
                 SessionContainer.Instance.SetData("VdcUser", null);
                 if (_userAdded)
                 {

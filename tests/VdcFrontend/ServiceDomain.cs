@@ -26,6 +26,17 @@ namespace Tests.VdcFrontend
             domain.DoCallBack(Start);
         }
 
+        /// <summary>Runs a static method (of the tests) in the service's domain; AppDomain data carries values across.</summary>
+        public void Run(CrossAppDomainDelegate step)
+        {
+            domain.DoCallBack(step);
+        }
+
+        public object GetData(string name)
+        {
+            return domain.GetData(name);
+        }
+
         public static string Ports(string text, string portPrefix)
         {
             return text.Replace("127.0.0.1:87", "127.0.0.1:" + portPrefix);

@@ -24,6 +24,7 @@ namespace Tests.Web
     /// pipeline (HttpRuntime.ProcessRequest: modules, session state, forms sign-in, the handler).
     /// A test adds its own handlers (path.axd -> type) and App_GlobalResources files to the copy of
     /// the site. Cookies set by a response are sent with the following requests of the same browser.
+    /// The site's pages (Default.aspx) come with it; editConfig may change its web.config.
     /// </summary>
     public sealed class SiteHost : IDisposable
     {
@@ -32,7 +33,7 @@ namespace Tests.Web
         readonly string site;
         readonly Dictionary<string, string> cookies = new Dictionary<string, string>();
 
-        public SiteHost(IDictionary<string, Type> handlers, IDictionary<string, string> globalResources, [CallerFilePath] string testFile = "")
+        public SiteHost(IDictionary<string, Type> handlers, IDictionary<string, string> globalResources, Func<string, string> editConfig = null, [CallerFilePath] string testFile = "")
         {
             site = Path.Combine(Path.GetTempPath(), "webtests-site2-" + Guid.NewGuid().ToString("N"));
             string bin = Path.Combine(site, "bin");
@@ -43,6 +44,14 @@ namespace Tests.Web
             }
             string siteConfig = Path.Combine(Path.GetDirectoryName(testFile), "..", "..", "018_Brironor", "site", "web.config");
             string config = File.ReadAllText(siteConfig);
+            if (editConfig != null)
+            {
+                config = editConfig(config);
+            }
+            foreach (string aspx in Directory.GetFiles(Path.GetDirectoryName(siteConfig), "*.aspx"))
+            {
+                File.Copy(aspx, Path.Combine(site, Path.GetFileName(aspx)));
+            }
             string handlerLines = string.Empty;
             foreach (KeyValuePair<string, Type> h in handlers)
             {

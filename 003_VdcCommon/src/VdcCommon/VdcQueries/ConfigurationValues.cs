@@ -62,8 +62,6 @@ namespace VdcCommon.VdcQueries
         ADAttributeString,
         DefaultMaxVCpuPerCore,
         VmPoolDefaultMaximumLeasePeriod,
-        VmPoolDefaultMinimalMaximumLeasePeriod,
-        VmPoolDefaultMaximumMaximumLeasePeriod,
         // members 013 (VdcBLL) uses, appended
         ApplicationUserVersion,
         SpiceUsesSsl,
