@@ -149,8 +149,8 @@ namespace VdcBLL
                 AsyncTaskCreationInfo info = ret.CreationInfo;
                 ReturnValue.InternalTaskIdList.Add(CreateTask(info, MoveParameters.ParentCommand));
 
-                // On a move, or when called from ImportVm or CopyTemplate, update the storage domain of the images (an export leaves the VM's own disks where they are)
-                if (MoveOrCopyImageOperation == ImageOperation.Move || MoveParameters.ParentCommand == VdcActionType.ImportVm || MoveParameters.ParentCommand == VdcActionType.MoveOrCopyTemplate)
+                // On a move, or when called from ImportVm, ImportVmTemplate or CopyTemplate, update the storage domain of the images (an export leaves the VM's own disks where they are)
+                if (MoveOrCopyImageOperation == ImageOperation.Move || MoveParameters.ParentCommand == VdcActionType.ImportVm || MoveParameters.ParentCommand == VdcActionType.ImportVmTemplate || MoveParameters.ParentCommand == VdcActionType.MoveOrCopyTemplate)
                 {
                     // Move is successful. Need to change the storage domain ID in the DB
                     foreach (DiskImage image in images)

@@ -58,6 +58,9 @@ namespace VdcBLL
 
                 // The template disk row is removed after all domains have been handled.
                 DbFacade.Instance.removeVmTemplateDisk(curDisk.it_guid, VmTemplateId);
+                // and the template's image rows (else an import of the template back finds them)
+                DbFacade.Instance.RemoveDiskImageDynamic(curDisk.image_guid);
+                DbFacade.Instance.RemoveDiskImage(curDisk.image_guid);
                 
             }
             Succeeded = true;

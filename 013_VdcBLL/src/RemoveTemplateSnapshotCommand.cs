@@ -63,7 +63,7 @@ namespace VdcBLL
             // On failure Succeeded stays false and no task is created.
             if (TSOpRetVal.Succeeded)
             {
-                ReturnValue.InternalTaskIdList.Add(CreateTask(TSOpRetVal.CreationInfo, VdcActionType.RemoveTemplateSnapshot));
+                ReturnValue.InternalTaskIdList.Add(CreateTask(TSOpRetVal.CreationInfo, VdcActionType.RemoveVmTemplate));
                 Succeeded = true;
             }
         }

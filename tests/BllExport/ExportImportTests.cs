@@ -128,6 +128,7 @@ namespace Tests.BllExport
             Guid template = (Guid)made.ActionReturnValue;
             Assert.Equal(VmTemplateStatus.OK, WaitForTemplate(template));
             Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm, VMStatus.Down));
+            Assert.True(_stand.Run(VdcActionType.RemoveVm, new RemoveVmParameters(vm, false)).Succeeded);
 
             VdcReturnValueBase exported = _stand.Run(VdcActionType.ExportVmTemplate, new MoveOrCopyParameters(template, export));
             Assert.True(exported.Succeeded, HostTests.Why(exported));
@@ -149,6 +150,29 @@ namespace Tests.BllExport
             VdcReturnValueBase twice = _stand.Run(VdcActionType.ImportVmTemplate, new ImprotVmTemplateParameters(_stand.DataCentre, export, _stand.DataDomain, _stand.Cluster, read.Key));
             Assert.False(twice.Succeeded);
             Assert.Contains(VdcBllMessages.VM_TEMPLATE_WITH_SAME_GUID_EXIST_IN_REPO.ToString(), twice.CanDoActionMessages);
+
+            // removed (its image tasks end the command), then imported back from the export domain
+            RemoveTemplate(template);
+            read = Templates(export).Single(t => t.Key.vmt_guid == template);
+            VdcReturnValueBase imported = _stand.Run(VdcActionType.ImportVmTemplate, new ImprotVmTemplateParameters(_stand.DataCentre, export, _stand.DataDomain, _stand.Cluster, read.Key));
+            Assert.True(imported.Succeeded, HostTests.Why(imported));
+            Assert.Equal(VmTemplateStatus.OK, WaitForTemplate(template));
+            Assert.Equal(name, DbFacade.Instance.getVmTemplateByVmtGuid(template).name);
+            List<DiskImageTemplate> disks = DbFacade.Instance.GetVmTemplateDisks(template);
+            Assert.Equal(2, disks.Count);
+            Assert.All(disks, d => Assert.Equal(_stand.DataDomain, DbFacade.Instance.GetSnapshotById(d.image_guid).storage_id));
+            RemoveTemplate(template);
+        }
+
+        private void RemoveTemplate(Guid template)
+        {
+            VdcReturnValueBase removed = _stand.Run(VdcActionType.RemoveVmTemplate, new VmTemplateParametersBase(template));
+            Assert.True(removed.Succeeded, HostTests.Why(removed));
+            for (int i = 0; i < 120 && DbFacade.Instance.getVmTemplateByVmtGuid(template) != null; i++)
+            {
+                System.Threading.Thread.Sleep(500);
+            }
+            Assert.Null(DbFacade.Instance.getVmTemplateByVmtGuid(template));
         }
 
         private Dictionary<VmTemplate, List<DiskImage>> Templates(Guid export)
