@@ -21,7 +21,7 @@ namespace VdcBLL
     /// </summary>
     class RunVmCommand : RunVmCommandBase
     {
-        static readonly char cd = BootSequence.CD.ToString()[0];
+        static readonly char cd = BootSequence.D.ToString()[0];
         static readonly char hardDisk = BootSequence.C.ToString()[0];
         private const char NETWORK_BOOT_SEQUENCE_CHAR = 'N';
         private readonly string GuestToolsSetupIsoPrefix = Config.GetValue<string>(ConfigValues.GuestToolsSetupIsoPrefix);

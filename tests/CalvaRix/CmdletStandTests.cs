@@ -60,7 +60,7 @@ namespace Tests.CalvaRix
             "T 'VM-ADDED' { (Get-Vm -VmId $vm.VmId).Status }\n" +
             "T 'VM-DISK' { (Add-Disk -DiskObject (New-Disk -DiskSize 1 -Bootable) -VmObject $vm -StorageDomainId $sd.StorageDomainId) -ne $null }\n" +
             "T 'VM-DOWN' { Until 'Down' { (Get-Vm -VmId $vm.VmId).Status } }\n" +
-            // the new disk's image stays Locked while its task runs (RunVm refuses it): start once it is OK
+            // the new disk's image is LOCKED while its task runs: started once it reads OK
             "T 'VM-DISK-OK' { Until 'OK' { ((Get-Vm -VmId $vm.VmId).GetDiskImages() | Select-Object -First 1).Status } }\n" +
             "T 'VM-START' { (Start-Vm -VmId $vm.VmId).Status }\n" +
             "T 'VM-STARTED' { Until 'Up' { (Get-Vm -VmId $vm.VmId).Status } }\n" +
@@ -75,8 +75,8 @@ namespace Tests.CalvaRix
             "T 'POOL' { Get-VmPool -VmPoolId $pool.VmPoolId | ForEach-Object { $_.Name + ' ' + $_.PoolType } }\n" +
             // removed again, as far as the rules let; Get-Vm ends in 'No such vm' once a VM is gone
             "function Gone($id) { Until $true { try { $null = Get-Vm -VmId $id; $false } catch { $true } } | Out-Null }\n" +
-            // the pool's VM (made from the template by a task): detached once its disk is OK, removed, then the pool
-            "T 'POOL-REMOVED' { $pvm = Get-Vm -PoolId $pool.VmPoolId; Until 'OK' { ((Get-Vm -VmId $pvm.VmId).GetDiskImages() | Select-Object -First 1).Status } | Out-Null; " +
+            // the pool's VM (made from the template by a task, ImageLocked till it ends): detached once Down, removed, then the pool
+            "T 'POOL-REMOVED' { $pvm = Get-Vm -PoolId $pool.VmPoolId; Until 'Down' { (Get-Vm -VmId $pvm.VmId).Status } | Out-Null; " +
             "Detach-Vm -VmId $pvm.VmId | Out-Null; Remove-Vm -VmId $pvm.VmId | Out-Null; Gone $pvm.VmId; Remove-VmPool -Name \"clip$n\" | Out-Null; 'done' }\n" +
             "T 'TEMPLATE-REMOVED' { Remove-Template -TemplateId $tpl.TemplateId | Out-Null; 'done' }\n" +
             "T 'VM-REMOVED' { Remove-Vm -VmId $vm.VmId | Out-Null; Gone $vm.VmId; 'done' }\n" +
