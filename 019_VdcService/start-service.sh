@@ -6,6 +6,8 @@
 cd "$(dirname "$0")/bin/Debug" || exit 1
 LOG=logs/RhevManager.log
 LINES=$(cat "$LOG" 2>/dev/null | wc -l)
+# a lock left by a service that did not stop (killed with its machine) keeps mono-service from starting at all
+ps -p "$(cat /tmp/RhevManager.lock 2>/dev/null)" -o args= 2>/dev/null | grep -q RhevManager.exe || rm -f /tmp/RhevManager.lock
 mono-service -l:/tmp/RhevManager.lock RhevManager.exe || exit 1
 for i in $(seq 60); do
     if tail -n +$((LINES + 1)) "$LOG" 2>/dev/null | grep -q "Service started"; then
