@@ -23,6 +23,11 @@ namespace Tests.CalvaRix
             string secureValue = secure.option_value;
             secure.option_value = "false";
             DbFacade.Instance.UpdateVdcOption(secure);
+            // the administrator's MAC pool for the VMs (empty as installed), read when the service starts
+            VdcOption macs = DbFacade.Instance.GetVdcOptionByName(ConfigValues.MacPoolRanges.ToString(), "general");
+            string macsValue = macs.option_value;
+            macs.option_value = "00:1a:4a:16:8c:00-00:1a:4a:16:8f:ff";
+            DbFacade.Instance.UpdateVdcOption(macs);
             try
             {
                 using (global::Tests.BllHosts.HostAgentProcess agent = new global::Tests.BllHosts.HostAgentProcess("telvatix"))
@@ -35,6 +40,8 @@ namespace Tests.CalvaRix
             {
                 secure.option_value = secureValue;
                 DbFacade.Instance.UpdateVdcOption(secure);
+                macs.option_value = macsValue;
+                DbFacade.Instance.UpdateVdcOption(macs);
             }
         }
 
@@ -56,8 +63,7 @@ namespace Tests.CalvaRix
             "Attach-StorageDomain -StorageDomainId $sd.StorageDomainId -DataCenterId $dc.DataCenterId | Out-Null\n" +
             "T 'SD' { Until 'Active' { (Get-StorageDomain -StorageDomainId $sd.StorageDomainId -DataCenterId $dc.DataCenterId).Status } }\n" +
             // VMs
-            "$vm = Add-Vm -TemplateObject (Get-Template | Where-Object Name -eq 'Blank') -HostClusterId $cl.ClusterID -Name \"cli-vm-$n\" -MemorySize 256 -StorageDomainId $sd.StorageDomainId\n" +
-            "T 'VM-ADDED' { (Get-Vm -VmId $vm.VmId).Status }\n" +
+            "T 'VM-ADDED' { $script:vm = Add-Vm -TemplateObject (Get-Template | Where-Object Name -eq 'Blank') -HostClusterId $cl.ClusterID -Name \"cli-vm-$n\" -MemorySize 256 -StorageDomainId $sd.StorageDomainId; (Get-Vm -VmId $vm.VmId).Status }\n" +
             "T 'VM-DISK' { (Add-Disk -DiskObject (New-Disk -DiskSize 1 -Bootable) -VmObject $vm -StorageDomainId $sd.StorageDomainId) -ne $null }\n" +
             "T 'VM-DOWN' { Until 'Down' { (Get-Vm -VmId $vm.VmId).Status } }\n" +
             // the new disk's image is LOCKED while its task runs: started once it reads OK
@@ -117,7 +123,7 @@ namespace Tests.CalvaRix
             Assert.True(output.Contains("\nSD Active\n"), output);
         }
 
-        [Fact(Skip = "left (issue 11): on a fresh database Add-Vm from Blank in this script returns no VM, so the VM, template and pool steps have nothing to work on (they passed on the shared database)")]
+        [Fact]
         public void Vms_AddVmWithADisk_StartVm_StopVm_RemoveVm_GetVmReadsEachState()
         {
             Assert.True(output.Contains("\nVM-ADDED Down\n"), output);
@@ -127,13 +133,13 @@ namespace Tests.CalvaRix
             Assert.True(output.Contains("\nVM-REMOVED done\n"), output);
         }
 
-        [Fact(Skip = "left (issue 11): on a fresh database Add-Vm from Blank in this script returns no VM, so the VM, template and pool steps have nothing to work on (they passed on the shared database)")]
+        [Fact]
         public void Templates_AddTemplateOfTheVm_ThenGetTemplate_ReadsIt()
         {
             Assert.True(System.Text.RegularExpressions.Regex.IsMatch(output, "\nTEMPLATE cli-tpl-[0-9a-f]{8} OK\n"), output);
         }
 
-        [Fact(Skip = "left (issue 11): on a fresh database Add-Vm from Blank in this script returns no VM, so the VM, template and pool steps have nothing to work on (they passed on the shared database)")]
+        [Fact]
         public void Pools_AddVmPoolOfTheTemplate_ThenGetVmPool_ListsIt()
         {
             Assert.True(System.Text.RegularExpressions.Regex.IsMatch(output, "\nPOOL clip[0-9a-f]{8} Automatic\n"), output);
