@@ -119,7 +119,8 @@ namespace HostAgent
             On("createStorageDomain", CreateStorageDomain);
             On("formatStorageDomain", a => Domain(S(a, 0)) == null ? NoDomain(S(a, 0)) : Ok(RemoveDomain(S(a, 0))));
             On("connectStoragePool", ConnectStoragePool);
-            On("disconnectStoragePool", a => Pool(S(a, 0)) == null ? NoPool(S(a, 0)) : Ok(Set(Pool(S(a, 0)), "connected", false)));
+            // a pool this host destroyed (the last master deactivated) or never joined: it is disconnected already
+            On("disconnectStoragePool", a => Pool(S(a, 0)) == null ? Ok("Done") : Ok(Set(Pool(S(a, 0)), "connected", false)));
             On("createStoragePool", CreateStoragePool);
             On("reconstructMaster", ReconstructMaster);
             On("getStorageDomainStats", a => Domain(S(a, 0)) == null ? NoDomain(S(a, 0)) : Reply("stats", DomainStats(S(a, 0))));

@@ -64,6 +64,28 @@ namespace Tests.BllHosts
         }
 
         [Fact]
+        public void TheLastHostOfAPoolWithStorageGoingNonOperationalSetsThePoolNotOperational()
+        {
+            // a data centre whose NFS data domain is Active, its one host the SPM
+            using (global::Tests.BllVms.VmStand stand = new global::Tests.BllVms.VmStand())
+            {
+                // as a refresh of the pool does for a host that cannot reach a domain: no host is left for the SPM
+                VdcReturnValueBase set = stand.Run(VdcActionType.SetNonOperationalVds,
+                    new SetNonOperationalVdsParameters(stand.Host, VdsMovedToNonOperationalType.Domain) { SaveToDb = true, StorageDomainId = stand.DataDomain });
+                Assert.True(set.Succeeded, HostTests.Why(set));
+                Assert.Equal(VDSStatus.NonOperational, DbFacade.Instance.GetVdsDynamicById(stand.Host).status);
+                Func<bool> noHostForSpm = () => DbFacade.Instance.GetAllFromAuditLog().Any(l => l.storage_pool_id == stand.DataCentre &&
+                    l.log_type == AuditLogType.SYSTEM_CHANGE_STORAGE_POOL_STATUS_NO_HOST_FOR_SPM);
+                for (int i = 0; i < 40 && !noHostForSpm(); i++)
+                {
+                    System.Threading.Thread.Sleep(500);
+                }
+                // SetStoragePoolStatus set the pool NotOperational and logged (the monitoring may move it on later)
+                Assert.True(noHostForSpm());
+            }
+        }
+
+        [Fact]
         public void TwoNicsAreBondedForANetworkOfTheCluster()
         {
             Guid dc = Guid.Empty;
