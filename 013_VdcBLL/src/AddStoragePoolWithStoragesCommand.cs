@@ -116,7 +116,9 @@ namespace VdcBLL
                         
                         // when we have the master domain update the storage pool in a different thread
                         // since it needs the irs to run and we are holding here the irs lock 
-						ThreadPool.QueueUserWorkItem(new WaitCallback(delegate(Object o)
+                        // (run here, in the pool's transaction before its status is set: on a pool thread it
+                        // could land after that and put back the Uninitialized status it had read)
+						new WaitCallback(delegate(Object o)
                         {
                             const int maxRetries = 10;
                             for (int retries = 0; retries < maxRetries; retries++)
@@ -134,7 +136,7 @@ namespace VdcBLL
                                 }
                                 break;
                             }
-                        }));
+                        })(null);
                     }
 					DbFacade.Instance.UpdateStorageDomain(domain.StorageStaticData);
                     // The status is set after the static data is saved, so it is written only
