@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using VdcCommon.VDSCommands;
 using VdcDAL;
+using VdcDAL.Business_Entities;
 using VdcDAL.DbBroker;
 using VdsBroker;
 
@@ -14,12 +15,14 @@ namespace Tests.VdsBroker
     /// <summary>
     /// Starts the host agent stand-in (stubs/HostAgent, a separate program under mono) on a free port of
     /// 127.0.0.1, starts the resource manager, adds a host record pointing at the stand-in and registers
-    /// it with the manager; removes the records and stops the stand-in at the end.
+    /// it with the manager; removes the records, gives the manager back the event listener it had (the
+    /// backend's, when other tests of the process started one) and stops the stand-in at the end.
     /// </summary>
     public class HostAgentFixture : IDisposable
     {
         private readonly Process _agent;
         private readonly List<Guid> _vms = new List<Guid>();
+        private readonly IVdsEventListener _listener;
 
         public HostAgentFixture()
         {
@@ -40,6 +43,7 @@ namespace Tests.VdsBroker
             // the backend starts the manager by handing it its event listener; none here, so the
             // manager's own handlers (they only log) answer the events
             ResourceManager = new ResourceManagerProxy();
+            _listener = ResourceManager.EventListener;
             ResourceManager.EventListener = null;
 
             // a cluster of its own, which requires no network the stand-in lacks
@@ -122,6 +126,7 @@ namespace Tests.VdsBroker
             }
             finally
             {
+                ResourceManager.EventListener = _listener;
                 if (!_agent.HasExited)
                 {
                     _agent.Kill();
