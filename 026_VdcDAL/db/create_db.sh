@@ -1,7 +1,7 @@
 #!/bin/sh
 # (Re)creates the data layer's PostgreSQL database and loads its scripts.
 #   - role   $VDC_DB_USER (default vdc) with password $VDC_DB_PASSWORD (default vdc), created or reset
-#   - database $VDC_DB (default vdc), owned by that role, dropped and created anew
+#   - database $VDC_DB (default telvatix), owned by that role, dropped and created anew
 #   - scripts, each with ON_ERROR_STOP=1, in this order: create_tables.sql, create_views.sql,
 #     every *_sp.sql, upgrade_sps.sql (the functions the upgrade calls), insert_data.sql,
 #     insert_predefined_roles.sql
@@ -12,7 +12,7 @@
 set -eu
 
 DIR=$(cd "$(dirname "$0")" && pwd)
-DB=${VDC_DB:-vdc}
+DB=${VDC_DB:-telvatix}
 DBUSER=${VDC_DB_USER:-vdc}
 DBPASS=${VDC_DB_PASSWORD:-vdc}
 HOST=${PGHOST:-127.0.0.1}

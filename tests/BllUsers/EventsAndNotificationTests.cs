@@ -29,7 +29,7 @@ namespace Tests.BllUsers
     [Collection("BllHosts")]
     public class EventsAndNotificationTests : IDisposable
     {
-        private const string ConnectionString = "Host=127.0.0.1;Port=5432;Database=vdc;Username=vdc;Password=vdc";
+        private const string ConnectionString = "Host=127.0.0.1;Port=5432;Database=telvatix;Username=vdc;Password=vdc";
         private readonly BackendSession _session;
         private readonly string _directorySession;
         private readonly string _userName = BackendSession.Name("auditor");

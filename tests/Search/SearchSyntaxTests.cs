@@ -38,7 +38,7 @@ namespace Tests.Search
     [Collection("Search")]
     public class SearchSyntaxTests : IDisposable
     {
-        const string ConnectionString = "Host=127.0.0.1;Port=5432;Database=vdc;Username=vdc;Password=vdc";
+        const string ConnectionString = "Host=127.0.0.1;Port=5432;Database=telvatix;Username=vdc;Password=vdc";
 
         static SearchSyntaxTests()
         {

@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.VdcBLL
 {
     /// <summary>
-    /// Backend's entry points: actions and queries run through the factory against the database (vdc on
+    /// Backend's entry points: actions and queries run through the factory against the database (telvatix on
     /// 127.0.0.1; a command commits its own transaction and the data layer's, so the server needs
     /// max_prepared_transactions > 0), and the doors that refuse what a caller may not run.
     /// </summary>

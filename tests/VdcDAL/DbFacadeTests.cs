@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests.VdcDAL
 {
     /// <summary>
-    /// Add, read, update and remove through DbFacade against the real database (vdc on 127.0.0.1).
+    /// Add, read, update and remove through DbFacade against the real database (telvatix on 127.0.0.1).
     /// </summary>
     public class DbFacadeTests
     {
