@@ -256,7 +256,9 @@ namespace VdcBLL
                     {
                         // Backslash-separated local path, unlike the forward slashes used for the
                         // signed certificate path.
-                        string target = String.Format(@"{0}\{1}\{2}", Config.GetValue<string>(ConfigValues.CABaseDirectory), _requestsDirectory, _certRequestFileName);
+                        // Mono: '\' is no separator on Linux; Path.Combine joins with the platform's (a
+                        // backslash on Windows, as before).
+                        string target = Path.Combine(Config.GetValue<string>(ConfigValues.CABaseDirectory), _requestsDirectory, _certRequestFileName);
                         _wrapper.DownloadFile(String.Format("{0}/{1}", _remoteDirectory, _certRequestFileName), target);
                         break;
                     }
@@ -265,7 +267,8 @@ namespace VdcBLL
                     _executionSucceded = _caWrapper.SignCertificateRequest(_certRequestFileName, Config.GetValue<int>(ConfigValues.VdsCertificateValidityInYears) * 365, _certFileNameLocal);
                     if (_executionSucceded)
                     {
-                        string src = String.Format(@"{0}\{1}\{2}", Config.GetValue<string>(ConfigValues.CABaseDirectory), _requestsDirectory, _certRequestFileName);
+                        // Mono: joined by Path.Combine, as the download target above.
+                        string src = Path.Combine(Config.GetValue<string>(ConfigValues.CABaseDirectory), _requestsDirectory, _certRequestFileName);
                         try
                         {
                             // Leftover request files are logged but do not fail the install.

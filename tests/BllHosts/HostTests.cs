@@ -1,12 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using VdcBLL;
 using VdcCommon.Interfaces;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;
 using VdcDAL.DbBroker;
+using VdcDAL.DbBroker.Generic;
+using VdcUtils;
 using Xunit;
 
 namespace Tests.BllHosts
@@ -149,32 +154,107 @@ namespace Tests.BllHosts
         }
 
         /// <summary>
-        /// A new host is installed over SSH (the test host of stubs/IPWorksSSH/setup-sshd.sh on 127.0.0.1,
-        /// root password from VDC_SSH_ROOT_PASSWORD): the installer signs in as root, reads the host's unique
-        /// id and goes on until the bootstrap script, which this manager does not hold (option
-        /// VdsInstalationFilesLocation), is to be uploaded; the host ends in InstallFailed, logged.
+        /// Sets options in the database for a test, as the service reads them at its start; gives
+        /// back what restores them.
+        /// </summary>
+        private static Action SetOptions(params string[] nameValue)
+        {
+            var stored = new List<VdcOption>();
+            for (int i = 0; i < nameValue.Length; i += 2)
+            {
+                VdcOption option = DbFacade.Instance.GetVdcOptionByName(nameValue[i], "general");
+                stored.Add(new VdcOption { option_id = option.option_id, option_name = option.option_name, option_value = option.option_value, version = option.version });
+                option.option_value = nameValue[i + 1];
+                DbFacade.Instance.UpdateVdcOption(option);
+            }
+            Config.ConfigUtils = new DBConfigUtils();
+            return () =>
+            {
+                stored.ForEach(DbFacade.Instance.UpdateVdcOption);
+                Config.ConfigUtils = new DBConfigUtils();
+            };
+        }
+
+        /// <summary>
+        /// A new host is installed over SSH as AddVds starts it (the test host of
+        /// stubs/IPWorksSSH/setup-sshd.sh on 127.0.0.1, root password from VDC_SSH_ROOT_PASSWORD): the
+        /// installer runs the bootstrap stand-in (stubs/HostBootstrap, option VdsInstalationFilesLocation)
+        /// on it, signs its certificate request with the service's CA (CA/SignReq.bat; the CA made by
+        /// CA/create-ca.sh), uploads the certificate and the CA; the host reboots and comes Up by
+        /// monitoring (the host agent stand-in).
         /// </summary>
         [Fact]
-        public void HostIsInstalledOverSshAsFarAsTheBootstrapScript()
+        public void HostIsInstalledOverSshRebootsAndComesUp()
+        {
+            string ca = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CA");
+            Process.Start("sh", Path.Combine(ca, "create-ca.sh")).WaitForExit();
+            // the CA as the build ships it beside the tests (a relative CABaseDirectory is taken from
+            // the folder above xunit's application base, which has no trailing separator)
+            Action restore = SetOptions(ConfigValues.VdsInstalationFilesLocation.ToString(), Path.GetFullPath(Path.Combine(ca, "../../../../stubs/HostBootstrap")),
+                ConfigValues.WaitForVdsInitInSec.ToString(), "3", ConfigValues.CABaseDirectory.ToString(), ca, ConfigValues.CACertificatePath.ToString(), Path.Combine(ca, "ca.pem"));
+            Guid dc = DataCentreAndClusterTests.AddDataCentre(_session);
+            int cluster = AddCluster(dc);
+            VdsStatic host = null;
+            using (HostAgentProcess agent = new HostAgentProcess(AddVdsGroupCommandDefaultNetwork))
+            try
+            {
+                host = NewHost(cluster, agent.Port, VDSType.VDS);
+                VdcReturnValueBase added = Run(VdcActionType.AddVds, new AddVdsActionParameters(host, RootPassword, null));
+                Assert.True(added.Succeeded, Why(added));
+                Assert.Equal(VDSStatus.Reboot, HostAgentProcess.WaitFor(host.vds_id, VDSStatus.Reboot));
+                Assert.Equal(VDSStatus.Up, HostAgentProcess.WaitFor(host.vds_id, VDSStatus.Up));
+
+                Assert.Contains(DbFacade.Instance.GetAllFromAuditLog(), l => l.vds_id == host.vds_id && l.log_type == AuditLogType.VDS_INSTALL);
+                // the host's certificate and the CA as the installer uploaded them (the bootstrap
+                // stand-in checked the one against the other)
+                string log = Messages(host.vds_id);
+                Match signed = Regex.Match(log, "/tmp/cert_(\\S+)\\.pem signed by /tmp/CA_\\1\\.pem");
+                Assert.True(signed.Success, log);
+                Assert.Equal(File.ReadAllText(Path.Combine(ca, "certs", host.host_name + "cert.pem")), File.ReadAllText("/tmp/cert_" + signed.Groups[1].Value + ".pem"));
+                Assert.Equal(File.ReadAllText(Path.Combine(ca, "ca.pem")), File.ReadAllText("/tmp/CA_" + signed.Groups[1].Value + ".pem"));
+            }
+            finally
+            {
+                restore();
+                // what the install left in the host's /tmp, named as the request the stand-in reported
+                Match request = Regex.Match(host == null ? "" : Messages(host.vds_id), "/tmp/cert_(\\S+)\\.req");
+                foreach (string left in request.Success ? Directory.GetFiles("/tmp", "*_" + request.Groups[1].Value + ".*") : new string[0])
+                {
+                    File.Delete(left);
+                }
+                CleanUp(host == null ? 0 : host.vds_id, cluster, dc);
+            }
+        }
+
+        private static string Messages(int vdsId)
+        {
+            return string.Join("\n", DbFacade.Instance.GetAllFromAuditLog().Where(l => l.vds_id == vdsId).Select(l => l.message));
+        }
+
+        [Fact]
+        public void HostWithAWrongRootPasswordEndsInstallFailedWithTheInstallersMessage()
         {
             Guid dc = DataCentreAndClusterTests.AddDataCentre(_session);
             int cluster = AddCluster(dc);
             VdsStatic host = null;
-            string rootPassword = Environment.GetEnvironmentVariable("VDC_SSH_ROOT_PASSWORD") ?? "vdctest-root-pw";
             try
             {
                 host = NewHost(cluster, 54321, VDSType.VDS);
-                VdcReturnValueBase added = Run(VdcActionType.AddVds, new AddVdsActionParameters(host, rootPassword, null));
+                VdcReturnValueBase added = Run(VdcActionType.AddVds, new AddVdsActionParameters(host, "wrong-" + RootPassword, null));
                 Assert.True(added.Succeeded, Why(added));
                 Assert.Equal(VDSStatus.InstallFailed, HostAgentProcess.WaitFor(host.vds_id, VDSStatus.InstallFailed));
-                Assert.Contains(DbFacade.Instance.GetAllFromAuditLog(), l => l.vds_id == host.vds_id && l.log_type == AuditLogType.VDS_INSTALL_FAILED);
-                // the unique id the installer read on the host over SSH (from its NICs' addresses)
-                Assert.False(string.IsNullOrEmpty(DbFacade.Instance.GetVdsStaticById(host.vds_id).UniqueID));
+                Assert.Contains(DbFacade.Instance.GetAllFromAuditLog(), l => l.vds_id == host.vds_id && l.log_type == AuditLogType.VDS_INSTALL_FAILED
+                    && l.message.EndsWith(". Password authentication failed"));
             }
             finally
             {
                 CleanUp(host == null ? 0 : host.vds_id, cluster, dc);
             }
+        }
+
+        private static string RootPassword
+        {
+            get { return Environment.GetEnvironmentVariable("VDC_SSH_ROOT_PASSWORD") ?? "vdctest-root-pw"; }
         }
     }
 }
