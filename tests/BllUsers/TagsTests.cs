@@ -71,7 +71,10 @@ namespace Tests.BllUsers
             DbFacade.Instance.AddVdsStatic(host);
             try
             {
+                DateTime before = DateTime.Now.AddSeconds(-1);
                 Assert.True(Run(VdcActionType.AttachVmsToTag, new AttachEntityToTagParameters(child.tag_id, new List<Guid> { vm })).Succeeded);
+                // the event names the VMs the command attached (its custom value VmsNames)
+                Assert.Contains(DbFacade.Instance.GetAuditLogLaterThenDate(before), l => l.log_type == AuditLogType.TAG_ATTACHED_VMS && l.message.Contains(DbFacade.Instance.GetVmStaticById(vm).vm_name));
                 Assert.True(Run(VdcActionType.AttachVdsToTag, new AttachVdsToTagParameters(child.tag_id, new List<int> { host.vds_id })).Succeeded);
                 Assert.Equal(new[] { child.tag_id }, ((List<tags>)Backend.Instance.RunQuery(VdcQueryType.GetTagsByVmId, new GetTagsByVmIdParameters(vm.ToString())).ReturnValue).Select(t => t.tag_id));
                 Assert.Equal(new[] { child.tag_id }, ((List<tags>)Backend.Instance.RunQuery(VdcQueryType.GetTagsByVdsId, new GetTagsByVdsIdParameters(host.vds_id.ToString())).ReturnValue).Select(t => t.tag_id));

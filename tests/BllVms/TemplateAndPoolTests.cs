@@ -73,12 +73,15 @@ namespace Tests.BllVms
             VmStatic model = VmStand.NewVm(BackendSession.Name("pooled"), _stand.Cluster);
             model.vmt_guid = template;
             vm_pools pool = new vm_pools { vm_pool_name = BackendSession.Name("pool"), vm_pool_description = "test", vm_pool_type = VmPoolType.Automatic, vds_group_id = _stand.Cluster };
+            DateTime before = DateTime.Now.AddSeconds(-1);
             VdcReturnValueBase made = _stand.Run(VdcActionType.AddVmPoolWithVms, new AddVmPoolWithVmsParameters(pool, model, 2, 0) { StorageDomainId = _stand.DataDomain });
             Assert.True(made.Succeeded, HostTests.Why(made));
             vm_pools stored = DbFacade.Instance.GetVmPoolByVmPoolName(pool.vm_pool_name);
             List<vm_pool_map> members = DbFacade.Instance.GetVmPoolsMapByVmPoolId(stored.vm_pool_id);
             Assert.Equal(2, members.Count);
             Assert.All(members, m => Assert.Equal(VMStatus.Down, VmStand.WaitFor(m.vm_guid, VMStatus.Down)));
+            // the event names the pool (VmPoolCommandBase's VmPoolName)
+            Assert.Contains(DbFacade.Instance.GetAuditLogLaterThenDate(before), l => l.log_type == AuditLogType.USER_ADD_VM_POOL && l.message.Contains(pool.vm_pool_name));
         }
 
         [Fact]
