@@ -55,6 +55,8 @@ namespace VdcBLL
         {
             DiskImage diskImageCloned = base.CloneDiskImage(newImageGuid);
             diskImageCloned.it_guid = Image.image_guid;
+            // the template's image is no VM's (its active is null): the new disk is the VM's active image
+            diskImageCloned.active = true;
             return diskImageCloned;
         }
 

@@ -59,7 +59,8 @@ namespace Tests.BllVms
             VdcReturnValueBase added = _stand.Run(VdcActionType.AddVm, new VmManagementParametersBase(vm) { StorageDomainId = _stand.DataDomain });
             Assert.True(added.Succeeded, HostTests.Why(added));
             Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm.vm_guid, VMStatus.Down));
-            List<DiskImage> disks = DbFacade.Instance.GetImagesByVmGuid(vm.vm_guid);
+            // the VM's disks as the admin GUI and the command line read them
+            List<DiskImage> disks = (List<DiskImage>)_stand.Query(VdcQueryType.GetAllDisksByVmId, new GetAllDisksByVmIdParameters(vm.vm_guid));
             Assert.Equal(2, disks.Count);
             // each disk stands on one of the template's images
             List<Guid> templateImages = DbFacade.Instance.GetVmTemplateDisks(template).Select(t => t.image_guid).ToList();
@@ -80,6 +81,7 @@ namespace Tests.BllVms
             List<vm_pool_map> members = DbFacade.Instance.GetVmPoolsMapByVmPoolId(stored.vm_pool_id);
             Assert.Equal(2, members.Count);
             Assert.All(members, m => Assert.Equal(VMStatus.Down, VmStand.WaitFor(m.vm_guid, VMStatus.Down)));
+            Assert.All(members, m => Assert.Equal(2, ((List<DiskImage>)_stand.Query(VdcQueryType.GetAllDisksByVmId, new GetAllDisksByVmIdParameters(m.vm_guid))).Count));
             // the event names the pool (VmPoolCommandBase's VmPoolName)
             Assert.Contains(DbFacade.Instance.GetAuditLogLaterThenDate(before), l => l.log_type == AuditLogType.USER_ADD_VM_POOL && l.message.Contains(pool.vm_pool_name));
         }
