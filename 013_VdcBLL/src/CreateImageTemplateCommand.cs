@@ -67,6 +67,7 @@ namespace VdcBLL
             Guid dstTempSdUUID = Guid.NewGuid();
             DestinationImageId = Guid.NewGuid();
 
+            VdcDAL.DiskImage imageOfParameters = DiskImage;
             // After this, DiskImage points at the last element of the snapshot chain; the copy
             // parameters above still use the captured source ids.
             DiskImage.Snapshots.AddRange(ImagesHandler.getAllImageSnapshots(DiskImage.image_guid, DiskImage.it_guid));
@@ -119,7 +120,8 @@ namespace VdcBLL
             DbFacade.Instance.AddDiskImageDynamic(dynamic);
 
 			// Image stays locked until the clone task ends; EndWithFailure unlocks it.
-			LockImage();
+			// The image of the parameters, which the end phases unlock (DiskImage is the chain's last image here).
+			SetImageStatus(imageOfParameters, ImageStatus.LOCKED);
 
             Succeeded = true;
         }

@@ -36,9 +36,9 @@ namespace Tests.BllVms
             return now;
         }
 
-        private Guid AddTemplate()
+        private Guid AddTemplate(Guid? master = null)
         {
-            Guid vm = _stand.AddVm(BackendSession.Name("master"));
+            Guid vm = master ?? _stand.AddVm(BackendSession.Name("master"));
             string name = BackendSession.Name("tpl");
             VdcReturnValueBase made = _stand.Run(VdcActionType.AddVmTemplate, new AddVmTemplateParameters(DbFacade.Instance.GetVmStaticById(vm), name, "from a VM"));
             Assert.True(made.Succeeded, HostTests.Why(made));
@@ -84,6 +84,19 @@ namespace Tests.BllVms
             Assert.All(members, m => Assert.Equal(2, ((List<DiskImage>)_stand.Query(VdcQueryType.GetAllDisksByVmId, new GetAllDisksByVmIdParameters(m.vm_guid))).Count));
             // the event names the pool (VmPoolCommandBase's VmPoolName)
             Assert.Contains(DbFacade.Instance.GetAuditLogLaterThenDate(before), l => l.log_type == AuditLogType.USER_ADD_VM_POOL && l.message.Contains(pool.vm_pool_name));
+        }
+
+        [Fact]
+        public void TemplateOfAVmWithASnapshotLeavesNoImageLocked()
+        {
+            Guid vm = _stand.AddVm(BackendSession.Name("snapped"));
+            VdcReturnValueBase taken = _stand.Run(VdcActionType.CreateAllSnapshotsFromVm, new CreateAllSnapshotsFromVmParameters(vm, "before the template"));
+            Assert.True(taken.Succeeded, HostTests.Why(taken));
+            Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm, VMStatus.Down));
+            AddTemplate(vm);
+            // the VM's images and the snapshot's images below them: the one the template locked is unlocked
+            List<DiskImage> disks = DbFacade.Instance.GetImagesByVmGuid(vm);
+            Assert.All(disks.Concat(disks.Select(d => DbFacade.Instance.GetSnapshotById(d.ParentId))), d => Assert.Equal(ImageStatus.OK, d.imageStatus));
         }
 
         [Fact]
