@@ -36,9 +36,9 @@ namespace Tests.BllVms
             return now;
         }
 
-        private Guid AddTemplate()
+        private Guid AddTemplate(Guid? master = null)
         {
-            Guid vm = _stand.AddVm(BackendSession.Name("master"));
+            Guid vm = master ?? _stand.AddVm(BackendSession.Name("master"));
             string name = BackendSession.Name("tpl");
             VdcReturnValueBase made = _stand.Run(VdcActionType.AddVmTemplate, new AddVmTemplateParameters(DbFacade.Instance.GetVmStaticById(vm), name, "from a VM"));
             Assert.True(made.Succeeded, HostTests.Why(made));
@@ -59,7 +59,8 @@ namespace Tests.BllVms
             VdcReturnValueBase added = _stand.Run(VdcActionType.AddVm, new VmManagementParametersBase(vm) { StorageDomainId = _stand.DataDomain });
             Assert.True(added.Succeeded, HostTests.Why(added));
             Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm.vm_guid, VMStatus.Down));
-            List<DiskImage> disks = DbFacade.Instance.GetImagesByVmGuid(vm.vm_guid);
+            // the VM's disks as the admin GUI and the command line read them
+            List<DiskImage> disks = (List<DiskImage>)_stand.Query(VdcQueryType.GetAllDisksByVmId, new GetAllDisksByVmIdParameters(vm.vm_guid));
             Assert.Equal(2, disks.Count);
             // each disk stands on one of the template's images
             List<Guid> templateImages = DbFacade.Instance.GetVmTemplateDisks(template).Select(t => t.image_guid).ToList();
@@ -73,12 +74,29 @@ namespace Tests.BllVms
             VmStatic model = VmStand.NewVm(BackendSession.Name("pooled"), _stand.Cluster);
             model.vmt_guid = template;
             vm_pools pool = new vm_pools { vm_pool_name = BackendSession.Name("pool"), vm_pool_description = "test", vm_pool_type = VmPoolType.Automatic, vds_group_id = _stand.Cluster };
+            DateTime before = DateTime.Now.AddSeconds(-1);
             VdcReturnValueBase made = _stand.Run(VdcActionType.AddVmPoolWithVms, new AddVmPoolWithVmsParameters(pool, model, 2, 0) { StorageDomainId = _stand.DataDomain });
             Assert.True(made.Succeeded, HostTests.Why(made));
             vm_pools stored = DbFacade.Instance.GetVmPoolByVmPoolName(pool.vm_pool_name);
             List<vm_pool_map> members = DbFacade.Instance.GetVmPoolsMapByVmPoolId(stored.vm_pool_id);
             Assert.Equal(2, members.Count);
             Assert.All(members, m => Assert.Equal(VMStatus.Down, VmStand.WaitFor(m.vm_guid, VMStatus.Down)));
+            Assert.All(members, m => Assert.Equal(2, ((List<DiskImage>)_stand.Query(VdcQueryType.GetAllDisksByVmId, new GetAllDisksByVmIdParameters(m.vm_guid))).Count));
+            // the event names the pool (VmPoolCommandBase's VmPoolName)
+            Assert.Contains(DbFacade.Instance.GetAuditLogLaterThenDate(before), l => l.log_type == AuditLogType.USER_ADD_VM_POOL && l.message.Contains(pool.vm_pool_name));
+        }
+
+        [Fact]
+        public void TemplateOfAVmWithASnapshotLeavesNoImageLocked()
+        {
+            Guid vm = _stand.AddVm(BackendSession.Name("snapped"));
+            VdcReturnValueBase taken = _stand.Run(VdcActionType.CreateAllSnapshotsFromVm, new CreateAllSnapshotsFromVmParameters(vm, "before the template"));
+            Assert.True(taken.Succeeded, HostTests.Why(taken));
+            Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm, VMStatus.Down));
+            AddTemplate(vm);
+            // the VM's images and the snapshot's images below them: the one the template locked is unlocked
+            List<DiskImage> disks = DbFacade.Instance.GetImagesByVmGuid(vm);
+            Assert.All(disks.Concat(disks.Select(d => DbFacade.Instance.GetSnapshotById(d.ParentId))), d => Assert.Equal(ImageStatus.OK, d.imageStatus));
         }
 
         [Fact]
