@@ -153,7 +153,8 @@ namespace LogCollector
             try
             {
                 conn.Open();
-                string backupFile = String.Format("{0}\\{1}.bak", mOutputDirName, conn.Database);
+                // Path.DirectorySeparatorChar (here and below): under Mono on Linux a backslash is part of a file name.
+                string backupFile = String.Format("{0}{1}{2}.bak", mOutputDirName, Path.DirectorySeparatorChar, conn.Database);
                 WriteLog(String.Format("{0} ({1}, {2})", mBackUpDbQuery, conn.Database, backupFile));
                 SqlCommand cmd = new SqlCommand(mBackUpDbQuery, conn);
                 cmd.Parameters.AddWithValue("@dbName", conn.Database);
@@ -223,7 +224,7 @@ namespace LogCollector
               {
                   if (File.Exists(file))
                   {
-                      string destinationFile = mOutputDirName + "\\" + Path.GetFileName(file);
+                      string destinationFile = mOutputDirName + Path.DirectorySeparatorChar + Path.GetFileName(file);
                       File.Copy(file, destinationFile);
                       WriteLog(String.Format("INFO: Collected file '{0}'", file));
                   }
@@ -254,7 +255,7 @@ namespace LogCollector
                 StreamWriter streamWriter = null;
                 try
                 {
-                    String EventLogFile = mOutputDirName + "\\" + logName + "_evntLog.log";
+                    String EventLogFile = mOutputDirName + Path.DirectorySeparatorChar + logName + "_evntLog.log";
                     streamWriter = File.CreateText(EventLogFile);
                     // Create EventLog type clas and read system global event log
                     EventLog eventLog = new EventLog();
@@ -360,7 +361,7 @@ namespace LogCollector
                 base(callBack, outputDirName)
         {
             mConnectionString = connectionString;
-            mTelvatixDbInfoFile = mOutputDirName + "\\Telvatix_db.info";
+            mTelvatixDbInfoFile = mOutputDirName + Path.DirectorySeparatorChar + "Telvatix_db.info";
         }
 
         public override void collect()
