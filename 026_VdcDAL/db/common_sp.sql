@@ -190,3 +190,30 @@ LANGUAGE sql AS $f$
            version = updatevdcoption."version "
     WHERE option_id = updatevdcoption."option_id ";
 $f$;
+
+-- DBUtils.SyncConfig: the options the fields of one version of FieldsInVDCConfig.xml name (Field key)
+-- that vdc_options lacks for that version are added, with the field's value attribute or empty.
+CREATE OR REPLACE FUNCTION dbo.sync_update_config_values_xml("xml" text DEFAULT NULL, "version" text DEFAULT NULL)
+RETURNS void
+LANGUAGE sql AS $f$
+    INSERT INTO vdc_options (option_name, option_value, version)
+    SELECT (xpath('/Field/@key', f))[1]::text, COALESCE((xpath('/Field/@value', f))[1]::text, ''), sync_update_config_values_xml."version"
+    FROM unnest(xpath('/Versions/Version', sync_update_config_values_xml."xml"::xml)) AS v,
+         unnest(xpath('/Version/Fields/FieldGroup/Field', v)) AS f
+    WHERE (xpath('/Version/@name', v))[1]::text = sync_update_config_values_xml."version"
+    ON CONFLICT (option_name, version) DO NOTHING;
+$f$;
+
+-- DBUtils.SyncConfig, after the options: the directory administrator (option AdUserId) holds the
+-- super user role system-wide.
+CREATE OR REPLACE FUNCTION dbo.attach_user_to_su_role()
+RETURNS void
+LANGUAGE sql AS $f$
+    INSERT INTO permissions (id, role_id, ad_element_id, is_readonly)
+    SELECT gen_random_uuid(), '00000000-0000-0000-0000-000000000001', option_value::uuid, TRUE
+    FROM vdc_options
+    WHERE option_name = 'AdUserId' AND version = 'general' AND option_value <> ''
+      AND NOT EXISTS (SELECT 1 FROM permissions
+                      WHERE ad_element_id = vdc_options.option_value::uuid
+                        AND role_id = '00000000-0000-0000-0000-000000000001');
+$f$;

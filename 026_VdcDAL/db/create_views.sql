@@ -272,3 +272,30 @@ SELECT permissions.ad_element_id AS user_id, tags_permissions_map.tag_id, roles_
 FROM permissions
 JOIN roles_actions ON permissions.role_id = roles_actions.role_id
 LEFT JOIN tags_permissions_map ON permissions.id = tags_permissions_map.permission_id;
+
+-- The SQL Server catalog names the tools read through the SQL Server stand-in (stubs/SqlServer):
+-- DBUtils' IsDBExists (sys.databases by name) and the log collector's database information
+-- (collation, version and compatibility level of the current database). compatibility_level is
+-- the server's major version, as PostgreSQL's one-byte type "char" (the stand-in sends it as tinyint);
+-- the version is the catalog version of the server's data directory.
+CREATE SCHEMA IF NOT EXISTS sys;
+
+CREATE OR REPLACE VIEW sys.databases AS
+SELECT datname::text AS name, datcollate::text AS collation_name,
+       (current_setting('server_version_num')::integer / 10000)::"char" AS compatibility_level
+FROM pg_database;
+
+CREATE OR REPLACE FUNCTION db_name()
+RETURNS text
+LANGUAGE sql STABLE AS $f$
+    SELECT current_database()::text;
+$f$;
+
+CREATE OR REPLACE FUNCTION databasepropertyex("database" text, "property" text)
+RETURNS text
+LANGUAGE sql STABLE AS $f$
+    SELECT CASE lower("property")
+               WHEN 'version' THEN (SELECT catalog_version_no::text FROM pg_control_system())
+               WHEN 'collation' THEN (SELECT datcollate::text FROM pg_database WHERE datname = "database")
+           END;
+$f$;

@@ -266,7 +266,7 @@ namespace SqlServer
         {
             switch (pgType)
             {
-                case "\"char\"": return new TdsType { Code = IntN, Length = 1 };   // PostgreSQL's one-byte type: tinyint
+                case "char": return new TdsType { Code = IntN, Length = 1 };   // PostgreSQL's one-byte type "char": tinyint
                 case "smallint": return new TdsType { Code = IntN, Length = 2 };
                 case "integer": case "oid": return new TdsType { Code = IntN, Length = 4 };
                 case "bigint": return new TdsType { Code = IntN, Length = 8 };

@@ -105,5 +105,25 @@ namespace Tests.Ssh
             Assert.Contains(output, line => line.Contains("ERROR: Failed connecting " + SshSettings.Host));
             Assert.Contains(output, line => line.EndsWith("ERROR: Failed collecting from host host1"));
         }
-    }
+
+        [Fact]
+        public void DatabaseStepsWriteTheBackupAndTheInformationFile()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "logdb-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string cs = Tests.DBUtils.SqlStandIn.ConnectionString;
+            var run = new CollectorRun();
+            new TelvatixDbCollector(run, dir, cs).collect();
+            new TelvatixDbLocaleCollector(run, dir, cs).collect();
+
+            // the backup file is a dump of the database; the information file holds its collation, version and level
+            string database = new System.Data.SqlClient.SqlConnectionStringBuilder(cs).InitialCatalog;
+            Assert.Contains("PostgreSQL database dump", File.ReadAllText(Path.Combine(dir, database + ".bak")));
+            string info = File.ReadAllText(dir + "\\Telvatix_db.info");
+            Assert.Matches("collation = '.+'", info);
+            Assert.Matches("version = '[1-9][0-9]*'", info);
+            Assert.Matches("CompatibilityLevel = '[1-9][0-9]*'", info);
+            Directory.Delete(dir, true);
+        }
+}
 }
