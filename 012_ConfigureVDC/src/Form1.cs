@@ -229,6 +229,9 @@ namespace ConfigureVDC
             System.Windows.Forms.TabPage tmpTabPage = tabControl1.TabPages[0];
             // Only the first page, the database connection tab, is kept, so rebuilding does not
             // duplicate the group tabs.
+            // Mono moves the focus off a removed page through the tab control's selected index,
+            // which may be past the pages left: the first page, which stays, is selected first.
+            tabControl1.SelectedIndex = 0;
             tabControl1.TabPages.Clear();
             tabControl1.TabPages.Add(tmpTabPage);
 
@@ -272,7 +275,10 @@ namespace ConfigureVDC
             // validateConnectionToDB writes. For example, "Data Source=db1;Initial
             // Catalog=telvatix;User ID=sa;password=pw;" fills server "db1", login "sa" and password
             // "pw".
-            string[] splittedConnectionString = applicationConnectionString.Split(';');
+            // The service's config may name the parts with other keywords SQL Server's client
+            // reads (Server=, Password=, which Npgsql reads too): they are put in this form first.
+            var builder = new SqlConnectionStringBuilder(applicationConnectionString);
+            string[] splittedConnectionString = { "Data Source=" + builder.DataSource, "User ID=" + builder.UserID, "password=" + builder.Password };
             string dataSourcePart = splittedConnectionString.FirstOrDefault(a => a.StartsWith("Data Source="));
             if (dataSourcePart != null)
             {

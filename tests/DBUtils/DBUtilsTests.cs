@@ -22,10 +22,12 @@ namespace Tests.DBUtils
             }
         }
 
-        /// <summary>Runs SQL on the tests' database directly (PostgreSQL).</summary>
+        /// <summary>Runs SQL on the tests' database directly (PostgreSQL); in an application domain of a
+        /// program, on the connection the test handed it as the domain's data VdcDbConnection.</summary>
         public static object Run(string sql)
         {
-            using (var connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["VdcDbConnection"].ConnectionString))
+            var settings = ConfigurationManager.ConnectionStrings["VdcDbConnection"];
+            using (var connection = new NpgsqlConnection(settings != null ? settings.ConnectionString : (string)AppDomain.CurrentDomain.GetData("VdcDbConnection")))
             {
                 connection.Open();
                 return new NpgsqlCommand(sql, connection).ExecuteScalar();

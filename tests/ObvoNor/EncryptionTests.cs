@@ -15,7 +15,7 @@ namespace Tests.ObvoNor
             Assert.Equal(0, process.ExitCode);
         }
 
-        static string AddCertificateToUserStore()
+        internal static string AddCertificateToUserStore()
         {
             // Mono misses the imported private key of some generated keys: a new key is tried then.
             for (int attempt = 0; ; attempt++)
