@@ -151,9 +151,11 @@ namespace IsoUploader
 				foreach (ConfigurationSection section in _configuration.Sections)
 					ConfigurationManager.RefreshSection(section.SectionInformation.Name);
 
-				foreach (ConfigurationSectionGroup sectionGroup in this._configuration.SectionGroups)
-					foreach (ConfigurationSection section in sectionGroup.Sections)
-						ConfigurationManager.RefreshSection(section.SectionInformation.SectionName);
+				// Mono's collection enumerates the groups' names, not the groups, and a group's sections
+				// can't all be made there (system.net's): the names are taken.
+				foreach (string sectionGroup in this._configuration.SectionGroups.Keys)
+					foreach (string section in this._configuration.SectionGroups[sectionGroup].Sections.Keys)
+						ConfigurationManager.RefreshSection(sectionGroup + "/" + section);
 				
 			}
 			else

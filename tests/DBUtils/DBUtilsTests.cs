@@ -17,17 +17,29 @@ namespace Tests.DBUtils
         {
             get
             {
-                var pg = new NpgsqlConnectionStringBuilder(ConfigurationManager.ConnectionStrings["VdcDbConnection"].ConnectionString);
+                var pg = new NpgsqlConnectionStringBuilder(Database);
                 return new SqlConnectionStringBuilder { DataSource = "127.0.0.1", InitialCatalog = pg.Database, UserID = pg.Username, Password = pg.Password }.ConnectionString;
             }
         }
 
-        /// <summary>Runs SQL on the tests' database directly (PostgreSQL); in an application domain of a
-        /// program, on the connection the test handed it as the domain's data VdcDbConnection.</summary>
+        private static string _database;
+
+        /// <summary>The tests' connection (read once: the ISO uploader refreshes the process's sections
+        /// from its own config); in an application domain of a program, the connection the test handed it
+        /// as the domain's data VdcDbConnection.</summary>
+        private static string Database
+        {
+            get
+            {
+                var settings = _database == null ? ConfigurationManager.ConnectionStrings["VdcDbConnection"] : null;
+                return _database ?? (_database = settings != null ? settings.ConnectionString : (string)AppDomain.CurrentDomain.GetData("VdcDbConnection"));
+            }
+        }
+
+        /// <summary>Runs SQL on the tests' database directly (PostgreSQL).</summary>
         public static object Run(string sql)
         {
-            var settings = ConfigurationManager.ConnectionStrings["VdcDbConnection"];
-            using (var connection = new NpgsqlConnection(settings != null ? settings.ConnectionString : (string)AppDomain.CurrentDomain.GetData("VdcDbConnection")))
+            using (var connection = new NpgsqlConnection(Database))
             {
                 connection.Open();
                 return new NpgsqlCommand(sql, connection).ExecuteScalar();

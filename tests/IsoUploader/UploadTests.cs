@@ -1,21 +1,26 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using IsoUploader;
+using Tests.BllVms;
+using Tests.DBUtils;
 using Xunit;
 
 namespace Tests.IsoUploader
 {
-    // The ISO uploader's window uploads the chosen files through its own code (frmMain's Upload
-    // button: SSH commands through 025's installer wrapper, the copy through stubs/SharpSsh) to the
-    // host 127.0.0.1, set up by stubs/IPWorksSSH/setup-sshd.sh (root logs on with password
-    // vdctest-root-pw) and tests/IsoUploader/setup-iso-host.sh (vdsm, kvm, the ISO domain below).
-    // The host row stands for the one frmMain reads from SQL Server, which is not here; its message
-    // boxes about the database are closed as a user would. Needs an X display (Xvfb).
+    // The ISO uploader's window lists the ISO domains of the Up data centres from the database named in
+    // RHEVManager.exe.config beside it (through the SQL Server stand-in on 127.0.0.1:1433) and uploads
+    // the chosen files through its own code (frmMain's Upload button: SSH commands through 025's
+    // installer wrapper, the copy through stubs/SharpSsh) to the domain's SPM host 127.0.0.1, set up by
+    // stubs/IPWorksSSH/setup-sshd.sh (root logs on with password vdctest-root-pw) and
+    // tests/IsoUploader/setup-iso-host.sh (vdsm, kvm, the ISO domain's folder). Its message boxes are
+    // closed as a user would. Needs an X display (Xvfb).
     [Collection("WinForms")]
     public class UploadTests
     {
@@ -28,21 +33,23 @@ namespace Tests.IsoUploader
             return (T)typeof(frmMain).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
 
-        private static frmMain Upload(string password, params string[] files)
+        private static readonly List<string> MessageBoxes = new List<string>();
+
+        private static frmMain Upload(string password, Func<ComboBox, int> choose, params string[] files)
         {
+            MessageBoxes.Clear();
             var closeMessageBoxes = new System.Windows.Forms.Timer { Interval = 100 };
             closeMessageBoxes.Tick += (s, e) =>
             {
                 foreach (Form open in Application.OpenForms)
-                    if (!(open is frmMain)) { open.Close(); break; }
+                    if (!(open is frmMain)) { MessageBoxes.Add(open.Text + ": " + open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(open)); open.Close(); break; }
             };
             closeMessageBoxes.Start();
             var form = new frmMain();
             form.Show();
 
             var hosts = Get<ComboBox>(form, "cmdIsoList");
-            hosts.Items.Add(new StorageItem("Default", DomainImages, DomainId, PoolId, "host1", "127.0.0.1", "root", VDSType.VDS));
-            hosts.SelectedIndex = 0;
+            hosts.SelectedIndex = choose(hosts);
             var dialog = Get<OpenFileDialog>(form, "openFileDialog1");
             foreach (string file in files)
             {
@@ -85,19 +92,37 @@ namespace Tests.IsoUploader
         }
 
         [Fact]
-        public void UploadsTwoIsoFilesIntoTheIsoDomain()
+        public void ListsTheIsoDomainOfAnUpDataCentreAndUploadsTwoIsoFilesAndTheToolsVersion()
         {
-            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "isouploader-test-" + Guid.NewGuid().ToString("N"))).FullName;
-            string first = MakeIso(dir, "test-disc.iso", 200000);
-            string tools = MakeIso(dir, "RHEV-toolsSetup_2.2_45.iso", 300000);
-
-            using (frmMain form = Upload("vdctest-root-pw", first, tools))
+            using (var stand = new VmStand())
             {
-                Assert.Equal(new[] { "Upload Succeeded.", "Upload Succeeded." }, Statuses(form));
+                // the host as installed hosts are (the installer can't run here: the host agent stand-in
+                // was approved as a node), with the ISO domain's folder
+                SqlStandIn.Run("UPDATE vds_static SET vds_type = 0 WHERE vds_id = " + stand.Host);
+                var setup = Process.Start(new ProcessStartInfo("bash", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../IsoUploader/setup-iso-host.sh")) { UseShellExecute = false, EnvironmentVariables = { { "ISO_TEST_POOL_ID", stand.DataCentre.ToString() }, { "ISO_TEST_DOMAIN_ID", stand.IsoDomain.ToString() } } });
+                setup.WaitForExit();
+                string images = "/rhev/data-center/" + stand.DataCentre + "/" + stand.IsoDomain + "/images/11111111-1111-1111-1111-111111111111/";
+                string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "isouploader-test-" + Guid.NewGuid().ToString("N"))).FullName;
+                string first = MakeIso(dir, "test-disc.iso", 200000);
+                string tools = MakeIso(dir, "RHEV-toolsSetup_2.2_45.iso", 300000);
+                try
+                {
+                    using (frmMain form = Upload("vdctest-root-pw", hosts => hosts.Items.IndexOf(hosts.Items.Cast<StorageItem>().Single(i => i.StorageDomainId == stand.IsoDomain)), first, tools))
+                    {
+                        Assert.Empty(MessageBoxes);
+                        Assert.Equal(new[] { "Upload Succeeded.", "Upload Succeeded." }, Statuses(form));
+                    }
+                    Assert.Equal(File.ReadAllBytes(first), File.ReadAllBytes(images + "test-disc.iso"));
+                    Assert.Equal(File.ReadAllBytes(tools), File.ReadAllBytes(images + "RHEV-toolsSetup_2.2_45.iso"));
+                    Assert.False(File.Exists("/var/vdsm/isoUploader/test-disc.iso"));
+                    Assert.Equal(45, SqlStandIn.Run("SELECT tools_version FROM vds_tools_version_map WHERE storage_domain_id = '" + stand.IsoDomain + "' AND cluster_version = '2.2'"));
+                }
+                finally
+                {
+                    SqlStandIn.Run("DELETE FROM vds_tools_version_map WHERE storage_domain_id = '" + stand.IsoDomain + "'");
+                    Directory.Delete("/rhev/data-center/" + stand.DataCentre, true);
+                }
             }
-            Assert.Equal(File.ReadAllBytes(first), File.ReadAllBytes(DomainImages + "test-disc.iso"));
-            Assert.Equal(File.ReadAllBytes(tools), File.ReadAllBytes(DomainImages + "RHEV-toolsSetup_2.2_45.iso"));
-            Assert.False(File.Exists("/var/vdsm/isoUploader/test-disc.iso"));
         }
 
         [Fact]
@@ -106,7 +131,7 @@ namespace Tests.IsoUploader
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "isouploader-test-" + Guid.NewGuid().ToString("N"))).FullName;
             string file = MakeIso(dir, "refused-disc.iso", 1000);
 
-            using (frmMain form = Upload("not-the-password", file))
+            using (frmMain form = Upload("not-the-password", hosts => hosts.Items.Add(new StorageItem("Default", DomainImages, DomainId, PoolId, "host1", "127.0.0.1", "root", VDSType.VDS)), file))
             {
                 Assert.Equal(new[] { "Failed to Upload." }, Statuses(form));
             }
