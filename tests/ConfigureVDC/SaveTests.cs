@@ -47,6 +47,8 @@ namespace Tests.ConfigureVDC
             toolConfig.Save(Path.Combine(dir, "ConfigureVDC.exe.config"));
 
             string fingerPrint = (string)SqlStandIn.Run("SELECT option_value FROM vdc_options WHERE option_name = 'CertificateFingerPrint'");
+            string macRanges = (string)SqlStandIn.Run("SELECT option_value FROM vdc_options WHERE option_name = 'MacPoolRanges'");
+            SqlStandIn.Run("UPDATE vdc_options SET option_value = '' WHERE option_name = 'MacPoolRanges'");
             SqlStandIn.Run("UPDATE vdc_options SET option_value = '" + Tests.ObvoNor.EncryptionTests.AddCertificateToUserStore() + "' WHERE option_name = 'CertificateFingerPrint'");
             AppDomain domain = AppDomain.CreateDomain("ConfigureVDC", null, new AppDomainSetup { ApplicationBase = bin, ConfigurationFile = Path.Combine(dir, "ConfigureVDC.exe.config") });
             domain.SetData("VdcDbConnection", System.Configuration.ConfigurationManager.ConnectionStrings["VdcDbConnection"].ConnectionString);
@@ -72,7 +74,7 @@ namespace Tests.ConfigureVDC
             finally
             {
                 AppDomain.Unload(domain);
-                SqlStandIn.Run("UPDATE vdc_options SET option_value = '" + fingerPrint + "' WHERE option_name = 'CertificateFingerPrint'; UPDATE vdc_options SET option_value = '' WHERE option_name = 'MacPoolRanges'");
+                SqlStandIn.Run("UPDATE vdc_options SET option_value = '" + fingerPrint + "' WHERE option_name = 'CertificateFingerPrint'; UPDATE vdc_options SET option_value = '" + macRanges + "' WHERE option_name = 'MacPoolRanges'");
                 Directory.Delete(dir, true);
             }
         }
