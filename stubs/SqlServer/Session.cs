@@ -130,9 +130,10 @@ namespace SqlServer
             return true;
         }
 
+        /// <summary>A connection of its own for each session (none kept in a pool past its session).</summary>
         private NpgsqlConnection Open(string database)
         {
-            var cs = new NpgsqlConnectionStringBuilder { Host = _pgHost, Port = _pgPort, Username = _user, Password = _password, Database = database, Enlist = false };
+            var cs = new NpgsqlConnectionStringBuilder { Host = _pgHost, Port = _pgPort, Username = _user, Password = _password, Database = database, Enlist = false, Pooling = false };
             var pg = new NpgsqlConnection(cs.ConnectionString);
             pg.Open();
             return pg;
