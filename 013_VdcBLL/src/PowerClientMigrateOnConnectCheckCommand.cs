@@ -44,7 +44,7 @@ namespace VdcBLL
                 // null runs the query again.
                 if (_powerClient == null)
                 {
-                    VdcCommon.VdcQueries.VdcQueryReturnValue result = Backend.Instance.RunQuery(VdcCommon.VdcQueries.VdcQueryType.GetPowerClientByClientInfo, new VdcCommon.VdcQueries.GetPowerClientByClientInfoParameters(PowerClientMigrateOnConnectCheckParametersValue.ClientIp));
+                    VdcCommon.VdcQueries.VdcQueryReturnValue result = Backend.Instance.RunQuery(VdcCommon.VdcQueries.VdcQueryType.GetPowerClient, new VdcCommon.VdcQueries.GetPowerClientByClientInfoParameters(PowerClientMigrateOnConnectCheckParametersValue.ClientIp));
 
                     if (result != null && result.Succeeded && result.ReturnValue != null && result.ReturnValue is VDS)
                     {
