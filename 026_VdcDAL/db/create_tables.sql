@@ -658,3 +658,15 @@ ALTER TABLE vm_statistics ADD CONSTRAINT fk_vm_statistics_vm_static
 -- a VM's NICs go with it (RemoveVm only frees their MAC addresses)
 ALTER TABLE vm_interface ADD CONSTRAINT fk_vm_interface_vm_static
     FOREIGN KEY (vm_guid) REFERENCES vm_static (vm_guid) ON DELETE CASCADE;
+-- a host's NICs (and their statistics), SPM id and tags go with it (RemoveVds removes its static,
+-- dynamic and statistics rows); a cluster's networks with it (RemoveVdsGroup removes its row)
+ALTER TABLE vds_interface ADD CONSTRAINT fk_vds_interface_vds_static
+    FOREIGN KEY (vds_id) REFERENCES vds_static (vds_id) ON DELETE CASCADE;
+ALTER TABLE interface_statistics ADD CONSTRAINT fk_interface_statistics_vds_static
+    FOREIGN KEY (vds_id) REFERENCES vds_static (vds_id) ON DELETE CASCADE;
+ALTER TABLE vds_spm_id_map ADD CONSTRAINT fk_vds_spm_id_map_vds_static
+    FOREIGN KEY (vds_id) REFERENCES vds_static (vds_id) ON DELETE CASCADE;
+ALTER TABLE tags_vds_map ADD CONSTRAINT fk_tags_vds_map_vds_static
+    FOREIGN KEY (vds_id) REFERENCES vds_static (vds_id) ON DELETE CASCADE;
+ALTER TABLE network_cluster ADD CONSTRAINT fk_network_cluster_vds_groups
+    FOREIGN KEY (cluster_id) REFERENCES vds_groups (vds_group_id) ON DELETE CASCADE;

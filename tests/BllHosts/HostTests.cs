@@ -53,14 +53,10 @@ namespace Tests.BllHosts
         }
 
         /// <summary>
-        /// Removes what a failed test left (the host's rows, the cluster, the data centre) and the rows the
-        /// schema keeps after a host or cluster is removed (interfaces, SPM id, cluster networks).
+        /// Removes what a failed test left (the host's rows, the cluster, the data centre).
         /// </summary>
         internal static void CleanUp(int vdsId, int cluster, Guid dc)
         {
-            DbFacade.Instance.getInterfacesByVdsId(vdsId).ForEach(i => DbFacade.Instance.RemoveVdsInterfaceById(i.id));
-            DbFacade.Instance.Removevds_spm_id_map(vdsId);
-            DbFacade.Instance.getNetworksByClusterId(cluster).ForEach(n => DbFacade.Instance.DetachNetworkToCluster(cluster, n.id));
             if (vdsId != 0 && DbFacade.Instance.GetVdsStaticById(vdsId) != null)
             {
                 Backend.Instance.ResourceManager.RunVdsCommand(global::VdcCommon.VDSCommands.VDSCommandType.RemoveVds, new global::VdcCommon.VDSCommands.RemoveVdsVDSCommandParameters(vdsId));
@@ -84,6 +80,16 @@ namespace Tests.BllHosts
             VdcReturnValueBase added = Run(VdcActionType.AddVdsGroup, new VdsGroupOperationParameters(DataCentreAndClusterTests.NewCluster(dataCentre)));
             Assert.True(added.Succeeded, Why(added));
             return (int)added.ActionReturnValue;
+        }
+
+        /// <summary>A host on the agent, added, approved and Up.</summary>
+        private VdsStatic UpHost(int cluster, int port)
+        {
+            VdsStatic host = NewHost(cluster, port, VDSType.oVirtNode);
+            Assert.True(Run(VdcActionType.AddVds, new AddVdsActionParameters(host, null, null) { AddPending = true }).Succeeded);
+            Assert.True(Run(VdcActionType.ApproveVds, new ApproveVdsParameters(host.vds_id)).Succeeded);
+            Assert.Equal(VDSStatus.Up, HostAgentProcess.WaitFor(host.vds_id, VDSStatus.Up));
+            return host;
         }
 
         [Fact]
@@ -140,6 +146,48 @@ namespace Tests.BllHosts
                 CleanUp(host == null ? 0 : host.vds_id, cluster, dc);
             }
         }
+
+        [Fact]
+        public void RemovedHostAndClusterLeaveNoRowsTheirNetworkGoesAndTheAddressIsTakenAgain()
+        {
+            Guid dc = DataCentreAndClusterTests.AddDataCentre(_session);
+            int cluster = AddCluster(dc), second = 0;
+            VdsStatic host = null, again = null;
+            using (HostAgentProcess agent = new HostAgentProcess(AddVdsGroupCommandDefaultNetwork))
+            try
+            {
+                network net = DbFacade.Instance.GetNetworksByStoragePoolId(dc).Single();
+                host = UpHost(cluster, agent.Port);
+                Assert.NotEmpty(DbFacade.Instance.getInterfacesByVdsId(host.vds_id));
+                Assert.Equal(1, DbFacade.Instance.Getvds_spm_id_mapByVdsId(host.vds_id).vds_spm_id);
+                Assert.True(Run(VdcActionType.MaintananceNumberOfVdss, new MaintananceNumberOfVdssParameters(new[] { host.vds_id }, false)).Succeeded);
+                Assert.Equal(VDSStatus.Maintenance, HostAgentProcess.WaitFor(host.vds_id, VDSStatus.Maintenance));
+
+                VdcReturnValueBase removed = Run(VdcActionType.RemoveVds, new VdsActionParameters(host.vds_id));
+                Assert.True(removed.Succeeded, Why(removed));
+                Assert.Empty(DbFacade.Instance.getInterfacesByVdsId(host.vds_id));
+                Assert.Null(DbFacade.Instance.Getvds_spm_id_mapByVdsId(host.vds_id));
+                Assert.True(Run(VdcActionType.RemoveVdsGroup, new VdsGroupParametersBase(cluster)).Succeeded);
+                Assert.Empty(DbFacade.Instance.GetAllNetworkToClusterByNetworkId(net.id));
+
+                // the network the removed cluster had goes; a host at the same address comes in a new
+                // cluster of the data centre and takes the SPM id the removed one had
+                VdcReturnValueBase netRemoved = Run(VdcActionType.RemoveNetwork, new AddNetworkStoragePoolParameters(dc, net));
+                Assert.True(netRemoved.Succeeded, Why(netRemoved));
+                Assert.Empty(DbFacade.Instance.GetNetworksByStoragePoolId(dc));
+                second = AddCluster(dc);
+                again = NewHost(second, agent.Port, VDSType.oVirtNode);
+                VdcReturnValueBase added = Run(VdcActionType.AddVds, new AddVdsActionParameters(again, null, null) { AddPending = true });
+                Assert.True(added.Succeeded, Why(added));
+                Assert.Equal(1, DbFacade.Instance.Getvds_spm_id_mapByVdsId(again.vds_id).vds_spm_id);
+            }
+            finally
+            {
+                CleanUp(again == null ? 0 : again.vds_id, second, dc);
+                CleanUp(host == null ? 0 : host.vds_id, cluster, dc);
+            }
+        }
+
             [Fact]
         public void HostInAMissingClusterIsRefused()
         {
