@@ -24,6 +24,7 @@ namespace HostAgent
         private const int StorageDomainAlreadyAttached = 380;
         private const int UnknownTask = 401;
         private const int VolumeGroupDoesNotExist = 506;
+        private const int InvalidPhysDev = 606;
 
         private const long GB = 1024L * 1024 * 1024;
 
@@ -134,7 +135,7 @@ namespace HostAgent
             On("forcedDetachStorageDomain", a => PoolDomain(a, (p, d) => Ok(Detach(p, d))));
             On("attachStorageDomain", AttachStorageDomain);
             On("setStorageDomainDescription", a => Domain(S(a, 0)) == null ? NoDomain(S(a, 0)) : Ok(Set(Domain(S(a, 0)), "name", S(a, 1))));
-            On("extendStorageDomain", a => Domain(S(a, 0)) == null ? NoDomain(S(a, 0)) : Ok(Extend(Domain(S(a, 0)), Strings(a[2]))));
+            On("extendStorageDomain", a => Domain(S(a, 0)) == null ? NoDomain(S(a, 0)) : Extend(Domain(S(a, 0)), Strings(a[2])));
             On("setStoragePoolDescription", a => Pool(S(a, 0)) == null ? NoPool(S(a, 0)) : Ok(Set(Pool(S(a, 0)), "name", S(a, 1))));
             On("getStoragePoolInfo", GetStoragePoolInfo);
             On("destroyStoragePool", DestroyStoragePool);
@@ -146,7 +147,7 @@ namespace HostAgent
             On("getVGList", a => Reply("vglist", _vgs.Values.Select(Copy).ToArray()));
             On("getVGInfo", a => _vgs.ContainsKey(S(a, 0)) ? Reply("info", Copy(_vgs[S(a, 0)])) : Error(VolumeGroupDoesNotExist, "Volume Group does not exist: " + S(a, 0)));
             On("getDeviceList", a => Reply("devList", Devices().ToArray()));
-            On("getDeviceInfo", a => Devices().Any(d => S(d, "GUID") == S(a, 0)) ? Reply("info", Devices().First(d => S(d, "GUID") == S(a, 0))) : Error(VolumeGroupDoesNotExist, "Device not found: " + S(a, 0)));
+            On("getDeviceInfo", DeviceInfo);
             On("discoverSendTargets", a => Reply("targets", new string[0]));
             On("getSessionList", a => Reply("sessions", new XmlRpcStruct[0]));
 
@@ -792,12 +793,21 @@ namespace HostAgent
             return Ok("Done");
         }
 
-        private static string Extend(XmlRpcStruct domain, string[] devices)
+        /// <summary>The devices join the domain's volume group as physical volumes.</summary>
+        private XmlRpcStruct Extend(XmlRpcStruct domain, string[] devices)
         {
+            XmlRpcStruct vg;
+            if (!_vgs.TryGetValue(S(domain, "vguuid"), out vg))
+            {
+                return Error(VolumeGroupDoesNotExist, "Volume Group does not exist: " + S(domain, "vguuid"));
+            }
             long add = devices.Length * 10 * GB;
+            vg["pvlist"] = ((XmlRpcStruct[])vg["pvlist"]).Concat(devices.Select(dev => Pv(dev, S(vg, "vgUUID")))).ToArray();
+            vg["vgsize"] = (long.Parse(S(vg, "vgsize")) + add).ToString();
+            vg["vgfree"] = (long.Parse(S(vg, "vgfree")) + add).ToString();
             domain["disktotal"] = (long.Parse(S(domain, "disktotal")) + add).ToString();
             domain["diskfree"] = (long.Parse(S(domain, "diskfree")) + add).ToString();
-            return "Done";
+            return Ok("Done");
         }
 
         private XmlRpcStruct ConnectStoragePool(object[] a)
@@ -980,6 +990,20 @@ namespace HostAgent
             }
         }
 
+        /// <summary>
+        /// One device, which the manager asks for to add it to a domain's volume group: a device that
+        /// is a physical volume of a volume group already is not offered.
+        /// </summary>
+        private XmlRpcStruct DeviceInfo(object[] a)
+        {
+            XmlRpcStruct dev = Devices().FirstOrDefault(d => S(d, "GUID") == S(a, 0));
+            if (dev == null)
+            {
+                return Error(VolumeGroupDoesNotExist, "Device not found: " + S(a, 0));
+            }
+            return S(dev, "vgUUID") == "" ? Reply("info", dev) : Error(InvalidPhysDev, "Device is in volume group " + S(dev, "vgUUID") + ": " + S(a, 0));
+        }
+
         private XmlRpcStruct CreateVG(object[] a)
         {
             string id = Guid.NewGuid().ToString();
@@ -990,18 +1014,20 @@ namespace HostAgent
             vg["vgsize"] = (devices.Length * 10 * GB).ToString();
             vg["vgfree"] = (devices.Length * 10 * GB).ToString();
             vg["vgtype"] = 2;
-            vg["pvlist"] = devices.Select(dev =>
-            {
-                XmlRpcStruct pv = new XmlRpcStruct();
-                pv["GUID"] = dev;
-                pv["pvUUID"] = Guid.NewGuid().ToString();
-                pv["vgUUID"] = id;
-                pv["capacity"] = (10 * GB).ToString();
-                return pv;
-            }).ToArray();
+            vg["pvlist"] = devices.Select(dev => Pv(dev, id)).ToArray();
             _vgs[id] = vg;
             XmlRpcStruct r = Reply("uuid", id);
             return r;
+        }
+
+        private static XmlRpcStruct Pv(string device, string vg)
+        {
+            XmlRpcStruct pv = new XmlRpcStruct();
+            pv["GUID"] = device;
+            pv["pvUUID"] = Guid.NewGuid().ToString();
+            pv["vgUUID"] = vg;
+            pv["capacity"] = (10 * GB).ToString();
+            return pv;
         }
 
         #endregion

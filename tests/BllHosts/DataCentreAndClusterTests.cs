@@ -68,10 +68,10 @@ namespace Tests.BllHosts
                 Assert.Empty(DbFacade.Instance.GetNetworksByStoragePoolId(id));
             }
         }
-            internal static Guid AddDataCentre(BackendSession session)
+            internal static Guid AddDataCentre(BackendSession session, StorageType type = StorageType.NFS)
         {
             var added = Backend.Instance.RunAction(VdcActionType.AddEmptyStoragePool, new StoragePoolManagementParameter(
-                new storage_pool { name = BackendSession.Name("dc"), storage_pool_type = StorageType.NFS, compatibility_version = new Version(2, 2) }) { SessionId = session.SessionId });
+                new storage_pool { name = BackendSession.Name("dc"), storage_pool_type = type, compatibility_version = new Version(2, 2) }) { SessionId = session.SessionId });
             Assert.True(added.Succeeded, string.Join(",", added.CanDoActionMessages));
             return (Guid)added.ActionReturnValue;
         }

@@ -188,6 +188,57 @@ namespace Tests.BllHosts
             }
         }
 
+        /// <summary>
+        /// A SAN domain of an iSCSI data centre (the host agent stand-in its host and SPM) on two of the
+        /// host's LUNs, extended by a third.
+        /// </summary>
+        [Fact]
+        public void SanDomainIsExtendedByAFreeLunNotByOneInUse()
+        {
+            Guid dc = DataCentreAndClusterTests.AddDataCentre(_session, StorageType.ISCSI);
+            int cluster = AddCluster(dc);
+            VdsStatic host = null;
+            Guid domain = Guid.Empty;
+            using (HostAgentProcess agent = new HostAgentProcess(AddVdsGroupCommandDefaultNetwork))
+            try
+            {
+                host = UpHost(cluster, agent.Port);
+                List<string> luns = ((List<LUNs>)Backend.Instance.RunQuery(VdcQueryType.GetDeviceList, new GetDeviceListQueryParameters(host.vds_id, StorageType.ISCSI)).ReturnValue).Select(l => l.LUN_id).ToList();
+                Assert.True(luns.Count >= 3, "free LUNs seen: " + luns.Count);
+                storage_domain_static san = new storage_domain_static { storage_domain_type = StorageDomainType.Data, storage_type = StorageType.ISCSI, storage_name = BackendSession.Name("san") };
+                VdcReturnValueBase added = Run(VdcActionType.AddSANStorageDomain, new AddSANStorageDomainParameters(san) { LunIds = luns.Take(2).ToList(), VdsId = host.vds_id });
+                Assert.True(added.Succeeded, Why(added));
+                domain = (Guid)added.ActionReturnValue;
+                VdcReturnValueBase attached = Run(VdcActionType.AttachStorageDomainToPool, new StorageDomainPoolParametersBase(domain, dc));
+                Assert.True(attached.Succeeded, Why(attached));
+                string vg = DbFacade.Instance.GetStorageDomainStaticById(domain).storage;
+
+                VdcReturnValueBase extended = Run(VdcActionType.ExtendSANStorageDomain, new ExtendSANStorageDomainParameters(domain, new List<string> { luns[2] }));
+                Assert.True(extended.Succeeded, Why(extended));
+                Assert.Equal(luns.Take(3).OrderBy(l => l), DbFacade.Instance.GetLunsByVGId(vg).Select(l => l.LUN_id).OrderBy(l => l));
+                List<LUNs> pvs = (List<LUNs>)Backend.Instance.RunQuery(VdcQueryType.GetVGInfo, new VGQueryParametersBase(vg, host.vds_id)).ReturnValue;
+                Assert.Equal(luns.Take(3).OrderBy(l => l), pvs.Select(l => l.LUN_id).OrderBy(l => l));
+
+                // a LUN the domain holds already
+                VdcReturnValueBase refused = Run(VdcActionType.ExtendSANStorageDomain, new ExtendSANStorageDomainParameters(domain, new List<string> { luns[0] }));
+                Assert.False(refused.CanDoAction);
+                Assert.Contains(VdcBllMessages.ERROR_CANNOT_EXTEND_STORAGE_SERVER_CONNECTION_ALREADY_EXISTS.ToString(), refused.CanDoActionMessages);
+                Assert.Equal(3, DbFacade.Instance.GetLunsByVGId(vg).Count);
+            }
+            finally
+            {
+                // the master domain's rows and LUNs go, so that the host's LUNs are free again
+                if (domain != Guid.Empty)
+                {
+                    DbFacade.Instance.GetLunsByVGId(DbFacade.Instance.GetStorageDomainStaticById(domain).storage).ForEach(l => DbFacade.Instance.RemoveLun(l.LUN_id));
+                    DbFacade.Instance.RemoveStoragePoolIsoMap(dc, domain);
+                    DbFacade.Instance.RemoveStorageDomain(domain);
+                    DbFacade.Instance.RemoveStorageDomainDynamic(domain);
+                }
+                CleanUp(host == null ? 0 : host.vds_id, cluster, dc);
+            }
+        }
+
             [Fact]
         public void HostInAMissingClusterIsRefused()
         {
