@@ -13,25 +13,7 @@ set -eu
 
 DIR=$(cd "$(dirname "$0")" && pwd)
 DB=${VDC_DB:-telvatix}
-DBUSER=${VDC_DB_USER:-vdc}
-DBPASS=${VDC_DB_PASSWORD:-vdc}
-HOST=${PGHOST:-127.0.0.1}
-PORT=${PGPORT:-5432}
-
-admin_psql() {
-    if [ "$(id -u)" = 0 ]; then
-        su postgres -c "psql -X -q -v ON_ERROR_STOP=1 -p $PORT -d postgres"
-    elif [ "$(id -un)" = postgres ]; then
-        psql -X -q -v ON_ERROR_STOP=1 -p "$PORT" -d postgres
-    else
-        psql -X -q -v ON_ERROR_STOP=1 -h "$HOST" -p "$PORT" -U "${PGADMINUSER:-postgres}" -d postgres
-    fi
-}
-
-if ! pg_isready -q -h "$HOST" -p "$PORT"; then
-    echo "create_db.sh: no PostgreSQL server at $HOST:$PORT (start it: pg_ctlcluster 15 main start)" >&2
-    exit 1
-fi
+. "$DIR/admin_psql.sh"
 
 # Transactions a stopped program left prepared (two-phase commit) hold the old database: they are
 # rolled back, in that database, before it is dropped.
@@ -41,7 +23,7 @@ if [ "$(id -u)" = 0 ] && su postgres -c "psql -X -At -p $PORT -d postgres -c \"S
 fi
 
 # Names and the password are passed as psql variables and quoted by psql (:"name", :'value').
-admin_psql <<SQL
+admin_psql postgres <<SQL
 \set dbname '$DB'
 \set dbuser '$DBUSER'
 \set dbpass '$DBPASS'
