@@ -103,6 +103,11 @@ namespace TalmeNoDWHService
                         LogError(e);
                         ReconnectIfDisconnected();
                     }
+                    catch (ThreadAbortException)
+                    {
+                        // Mono aborts the service's threads when it stops (.NET ends them without
+                        // running handlers): no lost connection to log and reopen; the abort goes on.
+                    }
                     catch (Exception e)
                     {
                         LogError(e);
@@ -145,6 +150,11 @@ namespace TalmeNoDWHService
                     {
                         LogError(e);
                         ReconnectIfDisconnected();
+                    }
+                    catch (ThreadAbortException)
+                    {
+                        // Mono aborts the service's threads when it stops (.NET ends them without
+                        // running handlers): no lost connection to log and reopen; the abort goes on.
                     }
                     catch (Exception e)
                     {
