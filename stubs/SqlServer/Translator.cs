@@ -55,11 +55,14 @@ namespace SqlServer
             return result.ToString();
         }
 
-        /// <summary>A procedure called by name: the dbo function of that name (the database part dropped).</summary>
+        /// <summary>
+        /// A procedure called by name: the dbo function of that name (the database part dropped; a name
+        /// without a schema is in dbo, the default schema).
+        /// </summary>
         public static string ProcedureName(string name, string database)
         {
             string[] parts = Brackets.Replace(name, "$1").Split('.');
-            return parts.Length == 3 ? parts[1] + "." + parts[2] : string.Join(".", parts);
+            return parts.Length == 3 ? parts[1] + "." + parts[2] : parts.Length == 1 ? "dbo." + parts[0] : string.Join(".", parts);
         }
     }
 }

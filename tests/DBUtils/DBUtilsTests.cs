@@ -13,6 +13,12 @@ namespace Tests.DBUtils
     /// </summary>
     public static class SqlStandIn
     {
+        // as the data layer sets it (stubs/EnterpriseLibrary.Data), before Npgsql is first used in the process
+        static SqlStandIn()
+        {
+            AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+        }
+
         public static string ConnectionString
         {
             get

@@ -10,6 +10,12 @@ namespace Tests.DWHService
 {
     public class SolideICEDWHTests
     {
+        // as the data layer sets it (stubs/EnterpriseLibrary.Data), before Npgsql is first used in the process
+        static SolideICEDWHTests()
+        {
+            AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+        }
+
         static object Call(string method, params object[] args)
         {
             return typeof(SolideICEDWH).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
