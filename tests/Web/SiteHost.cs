@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Web;
@@ -38,7 +39,9 @@ namespace Tests.Web
             site = Path.Combine(Path.GetTempPath(), "webtests-site2-" + Guid.NewGuid().ToString("N"));
             string bin = Path.Combine(site, "bin");
             Directory.CreateDirectory(bin);
-            foreach (string dll in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
+            // the programs too: Mono's WCF reads every type of the loaded assemblies, Tests.dll's among
+            // them, some of which implement a program's types (LogCollector.exe's IOutputCallBack)
+            foreach (string dll in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll").Concat(Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.exe")))
             {
                 File.Copy(dll, Path.Combine(bin, Path.GetFileName(dll)), true);
             }
