@@ -23,9 +23,9 @@ namespace VdcBLL
 
         protected override void ExecuteCommand()
         {
-            // A host that is already preparing for maintenance is treated as done, with no second
-            // round of migrations.
-            if (Vds.status == VDSStatus.PreparingForMaintenance)
+            // A host that is already in maintenance is treated as done, with no second round of
+            // migrations. (Not PreparingForMaintenance: MaintananceNumberOfVdss sets that before it runs this command.)
+            if (Vds.status == VDSStatus.Maintenance)
             {
                 Succeeded = true;
                 return;

@@ -5,7 +5,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
 using CookComputing.XmlRpc;
 
 namespace HostAgent
@@ -16,6 +18,7 @@ namespace HostAgent
         private const int Done = 0;
         private const int NoVM = 1;
         private const int Exist = 4;
+        private const int MigrationFailed = 12;
         private const int VolumeDoesNotExist = 201;
         private const int StoragePoolUnknown = 309;
         private const int StoragePoolAlreadyExists = 316;
@@ -50,6 +53,11 @@ namespace HostAgent
         // pool or domain id -> vm id -> ovf
         private readonly Dictionary<string, Dictionary<string, string>> _ovfs = new Dictionary<string, Dictionary<string, string>>();
         private readonly Dictionary<string, XmlRpcStruct> _tasks = new Dictionary<string, XmlRpcStruct>();
+        // A pool's metadata lives on its master domain, which every host of the pool reaches: here a file
+        // per pool (its domains, one a line) in a folder the agents of this machine share, written by the
+        // agent that holds the pool and read by another agent told to connect to it.
+        private static readonly string PoolFolder = Path.Combine(Path.GetTempPath(), "hostagent-pools");
+        private readonly Dictionary<string, string> _published = new Dictionary<string, string>();
         private string _fencePower = "on";
         private int _maxHosts = 250;
 
@@ -97,7 +105,8 @@ namespace HostAgent
             On("desktopLock", a => StatusOf(SetVm(S(a, 0), null, null), "Lock sent"));
             On("getVmStats", a => _vms.ContainsKey(S(a, 0)) ? Reply("statsList", new[] { VmStats(_vms[S(a, 0)]) }) : Error(NoVM, "Virtual machine does not exist"));
             On("getAllVmStats", a => Reply("statsList", _vms.Values.Select(VmStats).ToArray()));
-            On("migrate", a => StatusOf(SetVm(S((XmlRpcStruct)a[0], "vmId"), "Migration Source", vm => vm["migrationDst"] = S((XmlRpcStruct)a[0], "dst")), "Migration process starting"));
+            On("migrate", Migrate);
+            On("migrationCreate", MigrationCreate);
             On("changeCD", a => VmReply(S(a, 0), null, vm => vm["cdrom"] = S(a, 1)));
             On("changeFloppy", a => VmReply(S(a, 0), null, vm => vm["floppy"] = S(a, 1)));
             On("heartBeat", a => Ok("Done"));
@@ -206,7 +215,9 @@ namespace HostAgent
             {
                 try
                 {
-                    return handler(args);
+                    XmlRpcStruct reply = handler(args);
+                    Publish();
+                    return reply;
                 }
                 catch (Exception ex) when (ex is IndexOutOfRangeException || ex is InvalidCastException || ex is NullReferenceException || ex is ArgumentNullException)
                 {
@@ -366,6 +377,54 @@ namespace HostAgent
             return _vms.Remove(vmId);
         }
 
+        /// <summary>
+        /// The VM goes to the agent at dst ("host:port") with what this host holds of it. Taken there, this
+        /// host reports it no more; refused or not reached, it runs on here and the call fails.
+        /// </summary>
+        private XmlRpcStruct Migrate(object[] a)
+        {
+            string vmId = S((XmlRpcStruct)a[0], "vmId"), dst = S((XmlRpcStruct)a[0], "dst");
+            if (vmId == null || !_vms.ContainsKey(vmId))
+            {
+                return Error(NoVM, "Virtual machine does not exist");
+            }
+            try
+            {
+                using (WebClient client = new WebClient())
+                {
+                    client.Headers[HttpRequestHeader.ContentType] = "text/xml";
+                    string reply = client.UploadString("http://" + dst + "/", XmlRpcSerializer.SerializeRequest("migrationCreate", new object[] { _vms[vmId] }));
+                    XmlRpcStruct status = (XmlRpcStruct)((XmlRpcStruct)XmlRpcSerializer.ParseResponse(reply, typeof(XmlRpcStruct)))["status"];
+                    if ((int)status["code"] != Done)
+                    {
+                        return Error(MigrationFailed, "Fatal error during migration: " + status["message"]);
+                    }
+                }
+            }
+            catch (Exception ex) when (ex is WebException || ex is XmlRpcException)
+            {
+                return Error(MigrationFailed, "Fatal error during migration: " + ex.Message);
+            }
+            _vms.Remove(vmId);
+            return Ok("Migration done");
+        }
+
+        /// <summary>A VM another agent hands over (migrate): reported arriving, then running.</summary>
+        private XmlRpcStruct MigrationCreate(object[] a)
+        {
+            XmlRpcStruct vm = Copy((XmlRpcStruct)a[0]);
+            string vmId = S(vm, VdsKeys.VmId);
+            if (_vms.ContainsKey(vmId))
+            {
+                return Error(Exist, "Virtual machine already exists");
+            }
+            vm[VdsKeys.Status] = "Migration Destination";
+            vm["pid"] = (4000 + _vms.Count).ToString();
+            vm[VdsKeys.DisplayPort] = (5900 + NextDisplay()).ToString();
+            _vms[vmId] = vm;
+            return Ok("Migration done");
+        }
+
         private XmlRpcStruct Shutdown(object[] a)
         {
             if (a.Length == 1)
@@ -419,6 +478,11 @@ namespace HostAgent
             s["monitorResponse"] = "0";
             s["network"] = new XmlRpcStruct();
             s["disks"] = new XmlRpcStruct();
+            // arrived by a migration, a VM runs from the next report on
+            if (S(vm, VdsKeys.Status) == "Migration Destination")
+            {
+                vm[VdsKeys.Status] = "Up";
+            }
             // saving its state (hibernate) or powering down, a VM is down by the next report
             if (S(vm, VdsKeys.Status) == "Saving State" || S(vm, VdsKeys.Status) == "Powering down")
             {
@@ -523,7 +587,7 @@ namespace HostAgent
             XmlRpcStruct domains = new XmlRpcStruct();
             foreach (XmlRpcStruct pool in _pools.Values.Where(p => true.Equals(p["connected"])))
             {
-                foreach (string sd in (List<string>)pool["domains"])
+                foreach (string sd in pool.ContainsKey("shared") ? SharedDomains(S(pool, "shared")) : PoolDomains(pool))
                 {
                     XmlRpcStruct d = new XmlRpcStruct();
                     d["code"] = 0;
@@ -812,7 +876,7 @@ namespace HostAgent
 
         private XmlRpcStruct ConnectStoragePool(object[] a)
         {
-            XmlRpcStruct p = Pool(S(a, 0));
+            XmlRpcStruct p = Pool(S(a, 0)) ?? SharedPool(S(a, 0));
             if (p == null)
             {
                 return NoPool(S(a, 0));
@@ -820,6 +884,55 @@ namespace HostAgent
             p["connected"] = true;
             p["hostSpmId"] = a[1];
             return Ok("Done");
+        }
+
+        /// <summary>A pool another agent holds, as its file names it; null when there is none.</summary>
+        private XmlRpcStruct SharedPool(string sp)
+        {
+            if (!File.Exists(PoolFile(sp)))
+            {
+                return null;
+            }
+            XmlRpcStruct p = new XmlRpcStruct();
+            p["lver"] = -1;
+            p["spm_id"] = -1;
+            p["spmStatus"] = "UNINITIALIZED";
+            p["connected"] = false;
+            p["shared"] = sp;
+            p["domains"] = SharedDomains(sp);
+            _pools[sp] = p;
+            return p;
+        }
+
+        private static List<string> SharedDomains(string sp)
+        {
+            return File.Exists(PoolFile(sp)) ? File.ReadAllLines(PoolFile(sp)).Where(l => l.Length > 0).ToList() : new List<string>();
+        }
+
+        private static string PoolFile(string sp)
+        {
+            return Path.Combine(PoolFolder, sp + ".pool");
+        }
+
+        /// <summary>Writes the file of each pool this agent holds whose domains changed, and drops the files of pools gone.</summary>
+        private void Publish()
+        {
+            foreach (KeyValuePair<string, XmlRpcStruct> p in _pools.Where(p => !p.Value.ContainsKey("shared")))
+            {
+                string text = string.Join("\n", PoolDomains(p.Value));
+                string old;
+                if (!_published.TryGetValue(p.Key, out old) || old != text)
+                {
+                    Directory.CreateDirectory(PoolFolder);
+                    File.WriteAllText(PoolFile(p.Key), text);
+                    _published[p.Key] = text;
+                }
+            }
+            foreach (string gone in _published.Keys.Where(sp => !_pools.ContainsKey(sp)).ToList())
+            {
+                File.Delete(PoolFile(gone));
+                _published.Remove(gone);
+            }
         }
 
         private XmlRpcStruct CreateStoragePool(object[] a)

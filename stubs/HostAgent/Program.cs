@@ -1,5 +1,6 @@
 // Stand-in for the hypervisor host agent (a device that can't be had here): a plain XML-RPC server
-// over HTTP on 127.0.0.1 that answers the verbs the broker calls (IVdsServer, IIrsServer) from the
+// over HTTP on the port, by whichever name of this machine it is addressed (127.0.0.1, localhost, a name
+// of /etc/hosts), that answers the verbs the broker calls (IVdsServer, IIrsServer) from the
 // state it keeps in memory (HostState). Usage: mono HostAgent.exe [port] [management-bridge]  (port
 // default 54321, the port a new host record gets; the bridge, e.g. the manager's default network, on eth0).
 using System;
@@ -24,10 +25,11 @@ namespace HostAgent
                 return 2;
             }
             HttpListener listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            // any host name: a second host of the manager needs a name of its own for this machine
+            listener.Prefixes.Add("http://*:" + port + "/");
             listener.Start();
             HostState state = new HostState(args.Length > 1 ? args[1] : null);
-            Console.WriteLine("HostAgent listening on 127.0.0.1:" + port);
+            Console.WriteLine("HostAgent listening on port " + port);
             Console.Out.Flush();
             while (listener.IsListening)
             {

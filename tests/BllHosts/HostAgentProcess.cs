@@ -10,19 +10,20 @@ using VdcDAL.DbBroker;
 namespace Tests.BllHosts
 {
     /// <summary>
-    /// The host agent stand-in (stubs/HostAgent, its own program under mono) on a free port of
-    /// 127.0.0.1, for one test, with the management bridge when one is named; killed at the end.
+    /// The host agent stand-in (stubs/HostAgent, its own program under mono) on a free port, for one
+    /// test, with the management bridge when one is named; killed at the end. A host record reaches it
+    /// by the host name (127.0.0.1, or localhost for a second host).
     /// </summary>
     public sealed class HostAgentProcess : IDisposable
     {
         private readonly Process _agent;
         // A host's address must be unique, so test processes that share the database take
-        // 127.0.0.1 one at a time.
-        private readonly FileStream _address = TakeAddress();
+        // an address one at a time.
+        private readonly FileStream _address;
 
-        private static FileStream TakeAddress()
+        private static FileStream TakeAddress(string hostName)
         {
-            FileStream file = new FileStream(Path.Combine(Path.GetTempPath(), "vdc-host-127.0.0.1.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            FileStream file = new FileStream(Path.Combine(Path.GetTempPath(), "vdc-host-" + hostName + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
             for (int i = 0; ; i++)
             {
                 try
@@ -37,8 +38,10 @@ namespace Tests.BllHosts
             }
         }
 
-        public HostAgentProcess(string managementBridge)
+        public HostAgentProcess(string managementBridge, string hostName = "127.0.0.1")
         {
+            _address = TakeAddress(hostName);
+            HostName = hostName;
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -59,6 +62,8 @@ namespace Tests.BllHosts
 
         public int Port { get; private set; }
 
+        public string HostName { get; private set; }
+
         /// <summary>Waits (up to a minute) until the monitoring has put the host into the status.</summary>
         public static VDSStatus WaitFor(int vdsId, VDSStatus status)
         {
@@ -77,6 +82,11 @@ namespace Tests.BllHosts
 
         public void Dispose()
         {
+            // a test may stop the agent before its end
+            if (_address.SafeFileHandle.IsClosed)
+            {
+                return;
+            }
             if (!_agent.HasExited)
             {
                 _agent.Kill();
