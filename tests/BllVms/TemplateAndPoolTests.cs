@@ -132,6 +132,16 @@ namespace Tests.BllVms
             VdcReturnValueBase detached = _stand.Run(VdcActionType.DetachUserFromTimeLeasedPool, new DetachUserFromTimeLeasedPoolParameters(poolId, user, false));
             Assert.True(detached.Succeeded, HostTests.Why(detached));
             Assert.Null(DbFacade.Instance.getTimeLeasedVmPoolMapByIdAndVmPoolId(user, poolId));
+
+            // a lease already over is detached by the lease manager's own timer, for no user: its event names none
+            DateTime before = DateTime.Now.AddSeconds(-1);
+            Assert.True(_stand.Run(VdcActionType.AttachUserToTimeLeasedPool, new AttachUserToTimeLeasedPoolParameters(poolId, vdcUser, new time_lease_vm_pool_map(DateTime.Now.AddMinutes(-1), user, DateTime.Now.AddMinutes(-2), 0, poolId))).Succeeded);
+            AuditLog removed = null;
+            for (int i = 0; i < 40 && (removed = DbFacade.Instance.GetAuditLogLaterThenDate(before).FirstOrDefault(l => l.log_type == AuditLogType.USER_REMOVED_FROM_VM_POOL_TIME_LEASED)) == null; i++)
+            {
+                Thread.Sleep(500);
+            }
+            Assert.Equal("User removed from VM pool time leased: VM pool " + pool.vm_pool_name + ".", removed?.message);
         }
     }
 }
