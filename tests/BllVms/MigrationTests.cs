@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading;
 using Tests.BllHosts;
-using VdcBLL;
 using VdcCommon.VdcAction;
 using VdcDAL;
 using VdcDAL.DbBroker;
@@ -145,10 +144,7 @@ namespace Tests.BllVms
             }
             if (host != 0)
             {
-                Backend.Instance.ResourceManager.RunVdsCommand(global::VdcCommon.VDSCommands.VDSCommandType.RemoveVds, new global::VdcCommon.VDSCommands.RemoveVdsVDSCommandParameters(host));
-                DbFacade.Instance.RemoveVdsStatistics(host);
-                DbFacade.Instance.RemoveVdsDynamic(host);
-                DbFacade.Instance.RemoveVdsStatic(host);
+                VmStand.RemoveHost(host);
             }
             agent.Dispose();
         }

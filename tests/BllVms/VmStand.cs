@@ -166,6 +166,15 @@ namespace Tests.BllVms
             return map == null ? (StorageDomainStatus?)null : map.status;
         }
 
+        /// <summary>The host's monitoring stopped and its rows gone.</summary>
+        public static void RemoveHost(int host)
+        {
+            Backend.Instance.ResourceManager.RunVdsCommand(global::VdcCommon.VDSCommands.VDSCommandType.RemoveVds, new global::VdcCommon.VDSCommands.RemoveVdsVDSCommandParameters(host));
+            DbFacade.Instance.RemoveVdsStatistics(host);
+            DbFacade.Instance.RemoveVdsDynamic(host);
+            DbFacade.Instance.RemoveVdsStatic(host);
+        }
+
         private readonly VdcOption _macOption;
         private readonly string _macRanges;
 
@@ -176,10 +185,7 @@ namespace Tests.BllVms
             {
                 if (Host != 0 && DbFacade.Instance.GetVdsStaticById(Host) != null)
                 {
-                    Backend.Instance.ResourceManager.RunVdsCommand(global::VdcCommon.VDSCommands.VDSCommandType.RemoveVds, new global::VdcCommon.VDSCommands.RemoveVdsVDSCommandParameters(Host));
-                    DbFacade.Instance.RemoveVdsStatistics(Host);
-                    DbFacade.Instance.RemoveVdsDynamic(Host);
-                    DbFacade.Instance.RemoveVdsStatic(Host);
+                    RemoveHost(Host);
                 }
             }
             catch (Exception)
