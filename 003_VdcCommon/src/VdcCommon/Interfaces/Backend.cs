@@ -77,13 +77,13 @@ namespace VdcCommon.Interfaces
         /// This is one-way, so registration gives no confirmation. A failed registration is not
         /// reported to the caller.
         /// </summary>
-        [OperationContract(IsInitiating = false, IsOneWay = true)]
+        [OperationContract(IsOneWay = true)]
         void RegisterSearch(Guid searchId, string pattern, SearchType searchType);
 
         /// <summary>
         /// This is one-way, so the caller cannot tell whether searchId was registered.
         /// </summary>
-        [OperationContract(IsInitiating = false, IsOneWay = true)]
+        [OperationContract(IsOneWay = true)]
         void UnregisterSearch(Guid searchId);
     }
 }
