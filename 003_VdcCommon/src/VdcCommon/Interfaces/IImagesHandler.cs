@@ -11,10 +11,10 @@ namespace VdcCommon.Interfaces
     public interface IImagesHandler
     {
         /// <summary>
-        /// Not initiating: a client cannot open a session with this call and must start one with
-        /// another operation first.
+        /// Initiating: a client may open a session with this call; no other operation
+        /// in this contract can start one.
         /// </summary>
-        [OperationContract(IsInitiating = false)]
+        [OperationContract]
         [FaultContract(typeof(VdcFault))]
         void MigrateIrsSnapshotsToVdc();
     }
