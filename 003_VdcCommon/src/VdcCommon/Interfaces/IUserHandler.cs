@@ -10,7 +10,7 @@ namespace VdcCommon.Interfaces
     /// 
     /// The specification is a bit cumbersome (see InitiationPatterns), which the developer, server implementor and client   implementor doesn't need to worry about. WCF will do the service object creating, client proxy creating, communication between parties and object destruction is handled automatically by WCF.
     /// </summary>
-    [ServiceContract]
+    [ServiceContract(SessionMode = SessionMode.Required)]
     public interface IUserHandler
     {
         /// <summary>
