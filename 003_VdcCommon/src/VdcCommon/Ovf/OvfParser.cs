@@ -18,6 +18,7 @@ namespace VdcCommon.Ovf
         public OvfParser(string ovfstring)
         {
             _document = new XmlDocument();
+            _document.XmlResolver = null;
             _document.LoadXml(ovfstring);
             _xmlNS = new XmlNamespaceManager(_document.NameTable);
         }
@@ -111,11 +112,11 @@ namespace VdcCommon.Ovf
         }
 
         /// <summary>
-        /// "hh" is a 12-hour clock with no AM/PM marker, so 13:05 UTC is written as "01:05".
+        /// "HH" is a 24-hour clock, so 13:05 UTC is written as "13:05".
         /// </summary>
         public static string LocalDateToUtcDateString(DateTime date)
         {
-            string str = date.ToUniversalTime().ToString("yyyy/M/dd hh:mm:ss");
+            string str = date.ToUniversalTime().ToString("yyyy/M/dd HH:mm:ss");
             return str;
         }
 
