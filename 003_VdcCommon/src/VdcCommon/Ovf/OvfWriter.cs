@@ -27,7 +27,7 @@ namespace VdcCommon.Ovf
 
         public OvfWriter(out XmlDocument document, List<DiskImage> images)
         {
-            // The temp file is created empty here and is not deleted anywhere in this class.
+            // The temp file is created empty here and is deleted in Dispose once the document is loaded.
             _fileName = Path.GetTempFileName();
             document = new XmlDocument();
 
@@ -206,7 +206,14 @@ namespace VdcCommon.Ovf
                 CloseElements();
                 _writer.Close();
 
-                _document.Load(_fileName);
+                try
+                {
+                    _document.Load(_fileName);
+                }
+                finally
+                {
+                    File.Delete(_fileName);
+                }
             }
         }
     }
