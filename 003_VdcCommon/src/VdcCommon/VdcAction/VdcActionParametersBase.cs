@@ -212,7 +212,7 @@ namespace VdcCommon.VdcAction
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ReadHttpSessionId()
         {
-            if (HttpContext.Current!=null)
+            if (HttpContext.Current!=null && HttpContext.Current.Session != null)
             {
                 HttpSessionId = HttpContext.Current.Session.SessionID;
             }
