@@ -67,8 +67,8 @@ namespace VdcDAL
         {
         }
         /// <summary>
-        /// Assigns fields directly, so no PropertyChanged fires and IsLogedin stays false whatever
-        /// sessionCount is; only the session_count setter derives it.
+        /// Assigns fields directly, so no PropertyChanged fires; IsLogedin is derived from
+        /// sessionCount the same way the session_count setter derives it.
         /// </summary>
         public DbUser(string department, string desktop_device, string domain, string email, string groups, string name, string note, string role, int status, string surname, string user_icon_path, System.Guid user_id, string username, int sessionCount)
         {
@@ -86,6 +86,7 @@ namespace VdcDAL
             user_idField = user_id;
             usernameField = username;
             session_countField = sessionCount;
+            isLogedInField = sessionCount > 0;
         }
 
         [DataMember]
