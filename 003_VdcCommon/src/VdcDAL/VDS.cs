@@ -108,7 +108,7 @@ namespace VdcDAL
             this.build_name = build_name;
             this.server_SSL_enabled = server_SSL_enabled;
             this.vds_group_cpu_name = vds_group_cpu_name;
-            this.cpu_flags = cpu_flags;
+            this.cpu_flags = cpu_name;
             this.net_config_dirty = net_config_dirty;
             this.pm_enabled = pm_enabled;
             this.pm_password = pm_password;
