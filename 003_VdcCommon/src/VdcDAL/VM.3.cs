@@ -31,9 +31,8 @@ namespace VdcDAL
         // Compares two Vms by their actual disk size including snapshots
         public int Compare(VM x, VM y)
         {
-            // The difference is cast to int, so gaps past the int range wrap and can flip the
-            // sign, e.g. 3,000,000,000 vs 0 gives a negative result.
-            return (int) (x.ActualDiskWithSnapshotsSize - y.ActualDiskWithSnapshotsSize);
+            // The sizes are compared directly, so large or fractional gaps keep the correct sign.
+            return x.ActualDiskWithSnapshotsSize.CompareTo(y.ActualDiskWithSnapshotsSize);
         }
 
         #endregion
