@@ -167,6 +167,8 @@ namespace VdcDAL
             this.vmt_creation_date = vmt_creation_date;
             this.vmt_child_count = vmt_child_count;
             this.vmt_num_of_cpus = vmt_num_of_cpus;
+            this.vmt_num_of_sockets = vmt_num_of_sockets;
+            this.vmt_cpu_per_socket = vmt_cpu_per_socket;
             this.vmt_description = vmt_description;
             this.vmt_time_zone = vmt_time_zone;
             this.status = (VMStatus)status;
@@ -1752,8 +1754,8 @@ namespace VdcDAL
             {
                 // An assigned nonzero value replaces the computed sum until it is changed again.
                 // Assigning 0 makes the next read recompute it from DiskMap.
-                OnPropertyChanged(new PropertyChangedEventArgs("DiskSize"));
                 _diskSize = value; 
+                OnPropertyChanged(new PropertyChangedEventArgs("DiskSize"));
             }
         }
 
@@ -1985,7 +1987,7 @@ namespace VdcDAL
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return vm_guid.GetHashCode();
         }
 
         #region IEnumerable<DiskImage> Members
