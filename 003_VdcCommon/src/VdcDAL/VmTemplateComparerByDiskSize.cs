@@ -12,12 +12,12 @@ namespace VdcDAL
         #region IComparer<VmTemplate> Members
 
         /// <summary>
-        /// Orders templates ascending by ActualDiskSize. The sign of the difference, cast to int,
+        /// Orders templates ascending by ActualDiskSize. Comparing the two sizes directly
         /// decides the order.
         /// </summary>
         public int Compare(VmTemplate x, VmTemplate y)
         {
-            return (int) (x.ActualDiskSize - y.ActualDiskSize);
+            return x.ActualDiskSize < y.ActualDiskSize ? -1 : (x.ActualDiskSize > y.ActualDiskSize ? 1 : 0);
         }
 
         #endregion
