@@ -60,8 +60,7 @@ namespace VdcDAL
         }
         /// <summary>
         /// storage_pool_id, storage_pool_name, storage_domain_id and storage_domain_name are taken
-        /// as arguments but not stored, so after this constructor those properties keep their
-        /// defaults (empty Guid, null).
+        /// as arguments and stored, like the other arguments.
         /// </summary>
         public event_audit_log_subscriber(int event_type, System.Guid subscriber_id, string event_up_name, int method_id, string method_address, string tag_name, long audit_log_id, Nullable<System.Guid> user_id, string user_name, Nullable<System.Guid> vm_id, string vm_name, Nullable<System.Guid> vm_template_id, string vm_template_name, Nullable<int> vds_id, string vds_name, System.Guid storage_pool_id, string storage_pool_name, System.Guid storage_domain_id, string storage_domain_name, System.DateTime log_time, int severity, string message)
         {
@@ -81,6 +80,10 @@ namespace VdcDAL
             // vds_id is a nullable int, unlike the Guid ids used for users, VMs and templates.
             this.vds_idField = vds_id;
             this.vds_nameField = vds_name;
+            this.storage_pool_idField = storage_pool_id;
+            this.storage_pool_nameField = storage_pool_name;
+            this.storage_domain_idField = storage_domain_id;
+            this.storage_domain_nameField = storage_domain_name;
             this.log_timeField = log_time;
             this.severityField = severity;
             this.messageField = message;
