@@ -58,6 +58,7 @@ namespace org.belraro.engine.ui.uicompat
         public void removeAll()
         {
             listeners.Clear();
+            contexts.Clear();
         }
 
         public void raise(object sender, System.EventArgs e)
