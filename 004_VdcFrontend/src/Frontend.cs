@@ -289,7 +289,7 @@ namespace VdcFrontend
             // results by this id.
             Guid queryId = Guid.NewGuid();
             RegistrationResult registrationResult = new RegistrationResult(queryId, new QueryListIVdcQueryableUpdatableData());
-            queries.Add(queryId, registrationResult);
+            lock (queries) queries.Add(queryId, registrationResult);
 
             // Send query for registration
             RunAsyncQuery(VdcQueryType.RegisterQuery, new RegisterQueryParameters(queryId, queryType, parameters));
@@ -314,7 +314,7 @@ namespace VdcFrontend
 
             RunAsyncQuery(VdcQueryType.UnregisterQuery, new UnregisterQueryParameters(queryId));
             // Removed locally whether or not the unregister request reached the backend.
-            queries.Remove(queryId);
+            lock (queries) queries.Remove(queryId);
         }
 
         public static void InitEventsHandler(IFrontendEventsHandler eventsHandler)
@@ -1151,7 +1151,9 @@ namespace VdcFrontend
             asyncQueryTimer.Stop();
             // Iterates over a copy because UnregisterQuery removes entries, and removing from a
             // Dictionary while enumerating it throws InvalidOperationException.
-            foreach (KeyValuePair<Guid, RegistrationResult> kvp in queries.ToList())
+            List<KeyValuePair<Guid, RegistrationResult>> snapshot;
+            lock (queries) snapshot = queries.ToList();
+            foreach (KeyValuePair<Guid, RegistrationResult> kvp in snapshot)
             {
                 // During Logoff, LoggedInUser is already null. RunAsyncQuery then returns without
                 // contacting the backend, and only the local entry is removed.
@@ -1210,9 +1212,11 @@ namespace VdcFrontend
                     // once more, on top of the per-item counts posted by QueryDataChanged.
                     foreach (var res in updatedDataList)
                     {
-                        if (queries.ContainsKey(res.Key))
+                        RegistrationResult result;
+                        bool found;
+                        lock (queries) found = queries.TryGetValue(res.Key, out result);
+                        if (found)
                         {
-                            var result = queries[res.Key];
                             _eventsHandler.GuiSynchronizationContext.Post(delegate
                             {
                                 // NotifyRetrieved fires only while the count is 0, so each
@@ -1242,9 +1246,11 @@ namespace VdcFrontend
         {
             SendOrPostCallback action;
             // Updates for ids that are no longer registered are dropped.
-            if (queries.ContainsKey(queryId))
+            RegistrationResult result;
+            bool found;
+            lock (queries) found = queries.TryGetValue(queryId, out result);
+            if (found)
             {
-                RegistrationResult result = queries[queryId];
                 // The cast holds because RegisterQuery always stores a
                 // QueryListIVdcQueryableUpdatableData.
                 QueryListIVdcQueryableUpdatableData queryData = (QueryListIVdcQueryableUpdatableData)result.Data;
