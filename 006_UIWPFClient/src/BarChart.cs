@@ -88,7 +88,7 @@ namespace UI.WPFClient
             // The width is split evenly but capped at 30. A 600-wide host with 10 items gives 60,
             // which is capped to 30; a 60-wide host with 3 items gives 20. With no items, the
             // division gives infinity and the cap yields 30.
-            double barWidth = host.ActualWidth / Series.Items.Count;
+            double barWidth = host.ActualWidth / (Series.Items?.Count ?? 0);
             barWidth = Math.Min(30, barWidth);
 
             int i = 0;
