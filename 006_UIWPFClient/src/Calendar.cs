@@ -299,6 +299,10 @@ namespace UI.WPFClient
         /// </summary>
         private void UpdateSelectedDay()
         {
+            if (daysPanel == null)
+            {
+                return;
+            }
             if (selectedDay != null)
             {
                 Selector.SetIsSelected(selectedDay, false);
