@@ -159,7 +159,7 @@ namespace UI.WPFClient
 
                 // The index is read before removal, so the column can be put back at the same
                 // position on the next change. IndexOf returns -1 when nothing matches.
-                var column = gridView.Columns.OfType<QGridViewColumn>().SingleOrDefault(a => string.Equals(a.GroupPropertyName, GroupPropertyName, StringComparison.InvariantCultureIgnoreCase));
+                var column = gridView.Columns.OfType<QGridViewColumn>().SingleOrDefault(a => !string.IsNullOrEmpty(GroupPropertyName) && string.Equals(a.GroupPropertyName, GroupPropertyName, StringComparison.InvariantCultureIgnoreCase));
                 var index = gridView.Columns.IndexOf(column);
                 if (column != null)
                 {
