@@ -91,13 +91,13 @@ namespace Brironor.MetaPortal.Providers
             get
             {
                 // Order matters: "windows ce" must be tested before "windows", or a Windows CE
-                // agent would be reported as WINDOWS. A request without a user-agent header makes
-                // ToLower throw.
-                if (_request.ServerVariables["HTTP_USER_AGENT"].ToLower().Contains("windows ce"))
+                // agent would be reported as WINDOWS. A request without a user-agent header is
+                // reported as OTHER.
+                if ((_request.ServerVariables["HTTP_USER_AGENT"] ?? string.Empty).ToLower().Contains("windows ce"))
                     return PlatformType.WINDOWS_CE;
-                else if (_request.ServerVariables["HTTP_USER_AGENT"].ToLower().Contains("linux"))
+                else if ((_request.ServerVariables["HTTP_USER_AGENT"] ?? string.Empty).ToLower().Contains("linux"))
                     return PlatformType.LINUX;
-                else if (_request.ServerVariables["HTTP_USER_AGENT"].ToLower().Contains("windows"))
+                else if ((_request.ServerVariables["HTTP_USER_AGENT"] ?? string.Empty).ToLower().Contains("windows"))
                     return PlatformType.WINDOWS;
                 else
                     return PlatformType.OTHER;
