@@ -407,7 +407,10 @@ namespace IsoUploader
 			{
 				string path = lvi.Text.Trim();
 				FileInfo fi = new FileInfo(path);
-				_isoTotalSize += fi.Length;
+				if (fi.Exists)
+				{
+					_isoTotalSize += fi.Length;
+				}
 			}
 		}
 
@@ -515,6 +518,7 @@ namespace IsoUploader
 			// Every successfully uploaded file reaches here. Names not in the new format only log
 			// a message.
 			if (match != null && match.Success
+				&& match.Groups["prefix"].Value == IsoFilePrefix
 				&& int.TryParse(match.Groups["tools_version"].Value, out toolsVersion))
 			{
 				SqlConnection db = new SqlConnection(_vdcDbConnectionString);
@@ -827,6 +831,7 @@ namespace IsoUploader
 			if (_uploadFilesThread != null && _uploadFilesThread.IsAlive)
 			{
 				_uploadFilesThread.Abort();
+				Finish();
 			}
 		}
 
