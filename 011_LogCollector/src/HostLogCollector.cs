@@ -58,7 +58,7 @@ namespace LogCollector
         protected bool connect()
         {
             int timeout = 60;
-            int.TryParse((String)ConfigurationManager.AppSettings["SSHTimeout"], out timeout);
+            if (!int.TryParse((String)ConfigurationManager.AppSettings["SSHTimeout"], out timeout)) timeout = 60;
             bool retValue = false;
 
             if (ServerInfo.AuthMethod.PASSWORD == mServerInfo.auth_method)
@@ -157,6 +157,7 @@ namespace LogCollector
                 string backupFile = String.Format("{0}{1}{2}.bak", mOutputDirName, Path.DirectorySeparatorChar, conn.Database);
                 WriteLog(String.Format("{0} ({1}, {2})", mBackUpDbQuery, conn.Database, backupFile));
                 SqlCommand cmd = new SqlCommand(mBackUpDbQuery, conn);
+                cmd.CommandTimeout = 0;
                 cmd.Parameters.AddWithValue("@dbName", conn.Database);
                 cmd.Parameters.AddWithValue("@backupFile", backupFile);
                 cmd.Parameters.AddWithValue("@backupName", conn.Database + "-Full Database Backup");
