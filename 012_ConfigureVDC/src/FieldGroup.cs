@@ -50,7 +50,10 @@ namespace ConfigureVDC
                     BaseField bf = FieldHandler.GetField(xnField);
                     // Uses the indexer rather than Add, so a later Field with the same key
                     // replaces the earlier one.
-                    fields[bf.Key] = bf;
+                    if (bf != null)
+                    {
+                        fields[bf.Key] = bf;
+                    }
                 }
             }
         }
