@@ -902,15 +902,15 @@ namespace ConfigureVDC
             public static KeyValueConfigurationCollection Read()
             {
                 // The "no settings" message is shown at most once per run.
+                if (_dbKeyValueConfigurationCollection == null)
+                {
+                    // The collection is loaded once per version. ReBuild nulls it to force a
+                    // reload.
+                    _dbKeyValueConfigurationCollection = GetApplicationSettingsFromDB(Form1.version);
+                }
+
                 if (!noConfigurationFoundInDB)
                 {
-                    if (_dbKeyValueConfigurationCollection == null)
-                    {
-                        // The collection is loaded once per version. ReBuild nulls it to force a
-                        // reload.
-                        _dbKeyValueConfigurationCollection = GetApplicationSettingsFromDB(Form1.version);
-                    }
-
                     if (_dbKeyValueConfigurationCollection.Count == 0)
                     {
                         MessageBox.Show("No application settings were found in the database.\nPlease run configuration synchronization script.");
@@ -1216,7 +1216,11 @@ namespace ConfigureVDC
                 {
                     // Pending edits are offered for saving before the tabs are rebuilt for the new
                     // version.
-                    ConfirmClosing();    
+                    if (ConfirmClosing())
+                    {
+                        comboboxVersion.SelectedItem = version;
+                        return;
+                    }
                 }
             }
             int current = tabControl1.SelectedIndex;
