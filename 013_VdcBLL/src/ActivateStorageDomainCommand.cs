@@ -20,11 +20,15 @@ namespace VdcBLL
         protected override bool CanDoAction()
         {
             base.CanDoAction();
-            ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_OBJECT_LOCKED.ToString());
+            bool locked = IsObjecteLocked();
+            if (locked)
+            {
+                ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_OBJECT_LOCKED.ToString());
+            }
 
             // The domain must be in Maintenance or Uninitialized, and a non-master domain needs
             // the pool's master to be up.
-            bool returnValue = !IsObjecteLocked() && CheckStoragePool() && CheckStoragePoolStatusNotEqual(StoragePoolStatus.Uninitialized)
+            bool returnValue = !locked && CheckStoragePool() && CheckStoragePoolStatusNotEqual(StoragePoolStatus.Uninitialized)
                                 && CheckStorageDomain() && (CheckStorageDomainStatus(StorageDomainStatus.InActive) || CheckStorageDomainStatus(StorageDomainStatus.Uninitialized))
                                 && (StorageDomain.storage_domain_type == StorageDomainType.Master ||  CheckMasterDomainIsUp());
 
