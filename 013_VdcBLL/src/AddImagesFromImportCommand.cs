@@ -49,7 +49,10 @@ namespace VdcBLL
             // A new image group ID is assigned before the storage import so the import and the DB
             // rows share it.
             ImageGroupId = Guid.NewGuid();
-            ProcessImageInIrs();
+            if (!ProcessImageInIrs())
+            {
+                return;
+            }
 
             // Separate leafs from the other images
             Dictionary<string, DiskImage> leafsList;
