@@ -289,7 +289,8 @@ namespace VdcBLL
                     // disks.
                     storage_domains storageDomain = DbFacade.Instance.GetStorageDomainsByIdAndStoragePoolId(StorageDomainId.Value, StoragePoolId);
 
-                    if (storageDomain.storage_domain_type == StorageDomainType.ISO
+                    if (storageDomain == null
+                         || storageDomain.storage_domain_type == StorageDomainType.ISO
                          || storageDomain.storage_domain_type == StorageDomainType.ImportExport)
                     {
                         returnValue = false;
