@@ -36,9 +36,10 @@ namespace VdcBLL
 
         protected override void ExecuteVmCommand()
         {
-            // Assumes type has a value; a null type throws here even though CanDoAction accepts
-            // it.
-            AddCustomValue("InterfaceType", ((VmInterfaceType)AddVmInterfaceParameters.Interface.type.Value).ToString());
+            // The interface type is logged only when it has a value, since CanDoAction accepts a
+            // null type.
+            if (AddVmInterfaceParameters.Interface.type != null)
+                AddCustomValue("InterfaceType", ((VmInterfaceType)AddVmInterfaceParameters.Interface.type.Value).ToString());
 
             VmName = DbFacade.Instance.GetVmStaticById(AddVmInterfaceParameters.VmId).vm_name;
 
@@ -152,10 +153,15 @@ namespace VdcBLL
             if (networks.FirstOrDefault(n => n.name == AddVmInterfaceParameters.Interface.network_name) == null)
             {
                 ReturnValue.CanDoActionMessages.Add(VdcBllMessages.VM_NETWORK_IS_NOT_EXIST.ToString());
+                if (!String.IsNullOrEmpty(AddVmInterfaceParameters.Interface.mac_addr))
+                    MacPoolManager.Instance.freeMac(AddVmInterfaceParameters.Interface.mac_addr);
                 return false;
             }
 
-            return base.CanDoAction();
+            bool baseResult = base.CanDoAction();
+            if (!baseResult && !String.IsNullOrEmpty(AddVmInterfaceParameters.Interface.mac_addr))
+                MacPoolManager.Instance.freeMac(AddVmInterfaceParameters.Interface.mac_addr);
+            return baseResult;
         }
 
         public override AuditLogType AuditLogTypeValue
