@@ -57,7 +57,7 @@ namespace VdcBLL
         {
             get
             {
-                // While executing, a not-yet-succeeded command is logged as started; after the
+                // While executing, a command that did not succeed is logged as a failure; after the
                 // asynchronous image tasks end, success decides between finish success and finish
                 // failure.
                 switch (this.ActionState)
@@ -65,7 +65,7 @@ namespace VdcBLL
                     case CommandActionState.EXECUTE:
                         if (!Succeeded)
                         {
-                            return AuditLogType.USER_ADD_VM_TEMPLATE_START;
+                            return AuditLogType.USER_ADD_VM_TEMPLATE_FINISHED_FAILURE;
                         }
                         return AuditLogType.USER_ADD_VM_TEMPLATE;
                     case CommandActionState.END_SUCCESS:
