@@ -140,15 +140,16 @@ namespace VdcBLL
         protected override void AddVmTemplateImages()
         {
             Guid masterVmID = _candidateInfo.VmTemplateData.vmt_guid;
-            // Only the first image of each disk list is passed as that disk's id. An empty list
-            // would throw here, because CheckCandidateImagesGUIDsLegal skips empty lists.
-            Dictionary<string, Guid> DiskGuidList = _candidateInfo.ImagesData.ToDictionary(pair => pair.Key, pair => pair.Value[0].image_guid);
+            // Only the first image of each disk list is passed as that disk's id. Null or empty
+            // lists are skipped, because CheckCandidateImagesGUIDsLegal accepts them.
+            Dictionary<string, List<DiskImage>> images = _candidateInfo.ImagesData == null ? new Dictionary<string, List<DiskImage>>() : _candidateInfo.ImagesData.Where(pair => pair.Value != null && pair.Value.Count > 0).ToDictionary(pair => pair.Key, pair => pair.Value);
+            Dictionary<string, Guid> DiskGuidList = images.ToDictionary(pair => pair.Key, pair => pair.Value[0].image_guid);
             // The template id is also used as the master machine id.
             Backend.Instance.RunAction(VdcActionType.AddTemplateImagesFromImport, new AddImagesFromImportParameters(
                 masterVmID.ToString(), masterVmID, DiskGuidList,
                 AddTemplateFromImportParams.CandidateInfoParams.Path,
                 AddTemplateFromImportParams.CandidateInfoParams.CandidateSource,
-                AddTemplateFromImportParams.Force, _candidateInfo.ImagesData));
+                AddTemplateFromImportParams.Force, images));
         }
 
         protected override void ExecuteCommand()
