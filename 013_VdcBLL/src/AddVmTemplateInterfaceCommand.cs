@@ -25,7 +25,8 @@ namespace VdcBLL
 
         protected override void ExecuteCommand()
         {
-            AddCustomValue("InterfaceType", ((VmInterfaceType)AddVmTemplateInterfaceParameters.Interface.type.Value).ToString());
+            if (AddVmTemplateInterfaceParameters.Interface.type != null)
+                AddCustomValue("InterfaceType", ((VmInterfaceType)AddVmTemplateInterfaceParameters.Interface.type.Value).ToString());
 
             // The interface is tied to this template before it is stored.
             AddVmTemplateInterfaceParameters.Interface.InterfaceDynamic.vmt_guid = VmTemplateId;
