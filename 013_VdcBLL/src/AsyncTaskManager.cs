@@ -489,6 +489,10 @@ namespace VdcBLL
                     if (!_tasks.ContainsKey(info.TaskID))
                     {
                         SPMAsyncTask task = AsyncTaskFactory.Construct(info);
+                        if (task == null)
+                        {
+                            continue;
+                        }
                         AddTaskToManager(task);
                         // Only newly constructed tasks start polling; those already in the manager
                         // keep their current state.
