@@ -37,15 +37,16 @@ namespace VdcBLL
 
         private TimeSpan getNextInterval()
         {
-            // Adding a single day only catches up when the configured time is less than a day in
-            // the past. An older date leaves a negative interval, which the timer rejects.
-            if (DateTime.Now > mAuditLogCleanupTime)
+            // Adds a day at a time until the configured time lies in the future, so the interval
+            // stays positive however far in the past the configured date is.
+            DateTime now = DateTime.Now;
+            while (now >= mAuditLogCleanupTime)
             {
                 // Rolls the expected start date to next day
                 mAuditLogCleanupTime = mAuditLogCleanupTime.AddDays(1);
             }
 
-            return TimeSpan.FromTicks(mAuditLogCleanupTime.Ticks - DateTime.Now.Ticks);
+            return TimeSpan.FromTicks(mAuditLogCleanupTime.Ticks - now.Ticks);
         }
 
         public void OnTimer(object obj, System.Timers.ElapsedEventArgs arg)
