@@ -232,6 +232,10 @@ namespace VdcBLL
                     diskImage.lastModified = irsServerImge.last_modified_date;
                 }
             }
+            catch (VdcBLLException)
+            {
+                throw;
+            }
             catch (Exception ex)
             {
                 throw new VdcBLLException(VdcBllErrors.IRSErrorException, ex);
