@@ -87,7 +87,8 @@ namespace VdcBLL
 
         protected void AddInvalidIdErrorMessages(VdcBllMessages messageActionTypeParameter)
         {
-            AddErrorMessages(messageActionTypeParameter, VdcBllMessages.NO_BOOKMARK_FOUND_FOR_UPDATE);
+            ReturnValue.CanDoActionMessages.Add(messageActionTypeParameter.ToString());
+            ReturnValue.CanDoActionMessages.Add(VdcBllMessages.NO_BOOKMARK_FOUND_FOR_UPDATE.ToString());
         }
         #endregion
         
