@@ -403,6 +403,7 @@ namespace VdcBLL
         private void Execute()
         {
             const string execCommMsg = "Transaction was aborted in {0}";
+            bool lockAquired = false;
             try
             {
                 if (Transactive)
@@ -419,7 +420,7 @@ namespace VdcBLL
                             Transaction.Current.EnlistVolatile(
                                 this, EnlistmentOptions.None);
                         }
-                        if (AquireLock() && ExecuteWithoutTransaction())
+                        if ((lockAquired = AquireLock()) && ExecuteWithoutTransaction())
                         {
                             scope.Complete();
                         }
@@ -447,7 +448,10 @@ namespace VdcBLL
             }
             finally
             {
-                FreeLock();
+                if (lockAquired)
+                {
+                    FreeLock();
+                }
                 if (CommandShouldBeLogged)
                 {
                     LogCommand();
@@ -653,17 +657,22 @@ namespace VdcBLL
             {
                 string commandName = GetType().Name;
 
-                if (!_objectLocksTable.ContainsKey(commandName))
+                HashSet<Guid> objectLocks;
+                lock (_objectLocksTable)
                 {
-                    _objectLocksTable[commandName] = new HashSet<Guid>();
+                    if (!_objectLocksTable.ContainsKey(commandName))
+                    {
+                        _objectLocksTable[commandName] = new HashSet<Guid>();
+                    }
+                    objectLocks = _objectLocksTable[commandName];
                 }
 
-                lock (_objectLocksTable[commandName])
+                lock (objectLocks)
                 {
-                    if (!_objectLocksTable[commandName].Contains(objId))
+                    if (!objectLocks.Contains(objId))
                     {
                         QLogger.Instance.DebugFormat("LogAquired to object {0}", objId);
-                        _objectLocksTable[commandName].Add(objId);
+                        objectLocks.Add(objId);
                     }
                     else
                     {
