@@ -49,8 +49,8 @@ namespace VdcBLL
         /// <returns>Returns whether the action can be serviced.</returns>
         public static bool canDoActionWithParameters(VdcActionType action, object id, out List<string> reasons, params object[] additionalParameters)
         {
-            // Defaults to true, so a missing command type, a missing Can method or any exception
-            // all allow the action.
+            // Defaults to true, so a missing command type or a missing Can method allows the
+            // action; an exception refuses it.
             bool result = true;
             reasons = null;
             try
@@ -84,7 +84,7 @@ namespace VdcBLL
                     methodParams[0] = id;
                     methodParams[1] = reasons;
                     // The Can method must be public and static, and its signature must match this
-                    // argument layout, or Invoke throws and the result stays true.
+                    // argument layout, or Invoke throws and the result is false.
                     MethodInfo canDoCmd = t.GetMethod(methodName, BindingFlags.Public | BindingFlags.Static);
 
                     if (canDoCmd != null)
@@ -95,9 +95,10 @@ namespace VdcBLL
             }
             catch (Exception ex)
             {
-                // Exceptions are swallowed, so the caller gets true with a possibly partly filled
+                // Exceptions are swallowed, so the caller gets false with a possibly partly filled
                 // reasons list.
                 QLogger.Instance.Error("Failed to check Action " , ex);
+                result = false;
             }
 
             return result;
