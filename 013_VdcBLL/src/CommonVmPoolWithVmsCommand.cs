@@ -73,13 +73,14 @@ namespace VdcBLL
                         if (!ReturnValue.CanDoActionMessages.Contains(msg))
                             ReturnValue.CanDoActionMessages.Add(msg);
                     }
-                    // Once any add fails with reasons, the flag stays false for the rest of the
-                    // loop.
-                    _addVmsSucceded = addVmSucceded.Succeeded && _addVmsSucceded; //preserves failed true
                 }
-                // The command succeeds if any iteration saw the flag still true, even if later vms
+                // Once any add fails, the flag stays false for the rest of the
+                // loop.
+                bool vmAdded = addVmSucceded != null && addVmSucceded.Succeeded;
+                _addVmsSucceded = vmAdded && _addVmsSucceded; //preserves failed true
+                // The command succeeds if any vm was added, even if other vms
                 // failed.
-                succeeded = succeeded || _addVmsSucceded;
+                succeeded = succeeded || vmAdded;
             }
 
             ReturnValue.CanDoAction = succeeded;
@@ -193,7 +194,7 @@ namespace VdcBLL
                 // is not blank; the choice is saved into the parameters so later reads agree.
                 if (CommonVmPoolWithVmsParametersData.StorageDomainId == Guid.Empty
                     && base.VmTemplate != null
-                    && base.VmTemplate.DiskMap.Values.First().image_guid != VmTemplateHandler.BlankVmTemplateId)
+                    && VmTemplateId != VmTemplateHandler.BlankVmTemplateId)
                 {
                     CommonVmPoolWithVmsParametersData.StorageDomainId = AddVmCommand.SelectStorageDomain(base.VmTemplate);
                 }
