@@ -267,8 +267,11 @@ namespace VdcBLL
                         }
                     }
                     // The loop either breaks at the first uncovered model or runs past the end, so
-                    // i - 1 is always the last covered one.
-                    ret = fullList[i - 1];
+                    // i - 1 is the last covered one, if there is any.
+                    if (i > 0)
+                    {
+                        ret = fullList[i - 1];
+                    }
 
                 }
                 else //bring server below cluster
