@@ -153,6 +153,11 @@ namespace VdcBLL
                 DbFacade.Instance.RemoveDiskImageDynamic(DestinationDiskImage.image_guid);
             }
 
+            if (DestinationDiskImage != null)
+            {
+                DbFacade.Instance.RemoveDiskImage(DestinationDiskImage.image_guid);
+            }
+
             Succeeded = true;
         }
     }
