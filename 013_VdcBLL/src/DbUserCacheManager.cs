@@ -150,13 +150,6 @@ namespace VdcBLL
                     userUpdated = true;
                  }
 
-                if (userUpdated)
-                {
-                    // This runs after the Active switch above, so the incremented value is what
-                    // gets saved. It happens only when some field changed, so an unchanged user is
-                    // neither bumped nor saved.
-                    dbUser.status++; //just to switch users version
-                }
             }
 
             // the user was updated, save it.
@@ -268,10 +261,16 @@ namespace VdcBLL
             // overlapping pass on another thread-pool thread. Re-enabling it restarts the
             // countdown, so the next pass starts a full interval after this one ends.
             mTimer.Enabled = false;
-            // Groups are refreshed before users on every tick.
-            updateGroups();
-            refreshAllUserData();
-            mTimer.Enabled = true;
+            try
+            {
+                // Groups are refreshed before users on every tick.
+                updateGroups();
+                refreshAllUserData();
+            }
+            finally
+            {
+                mTimer.Enabled = true;
+            }
         }
 
         private static void updateGroups()
