@@ -13,12 +13,18 @@ namespace VdcBLL
 {
     internal class ExportVmCommand : MoveOrCopyTemplateCommand
     {
+        // False when writing the description to the export domain failed at the end phase.
+        private bool _descriptionWritten = true;
+
         internal ExportVmCommand(MoveVmParameters parameters)
             : base(parameters)
         {
             this.VmId = ((MoveOrCopyParameters)parameters).ContainerId;
             this.Parameters.EntityId = VmId;
-            this.StoragePoolId = Vm.storage_pool_id;
+            if (Vm != null)
+            {
+                this.StoragePoolId = Vm.storage_pool_id;
+            }
         }
 
         protected override bool CanDoAction()
@@ -38,12 +44,15 @@ namespace VdcBLL
 
             // Disks are reloaded before any disk check, so the format, count and source-domain
             // checks see the database state rather than what the caller passed in.
-            VmHandler.updateDisksFromDb(this.Vm);
-            this.StoragePoolId = Vm.storage_pool_id;
+            if (result)
+            {
+                VmHandler.updateDisksFromDb(this.Vm);
+                this.StoragePoolId = Vm.storage_pool_id;
+            }
 
-            // This check also runs when earlier checks have failed. If the machine is missing,
-            // reading its pool id throws instead of returning the collected messages.
-            if (DbFacade.Instance.GetStoragePoolIsoMapByIsoIdAndStoragePoolId(StorageDomain.id, Vm.storage_pool_id) == null)
+            // This check runs only when earlier checks have passed, so the collected messages
+            // are returned when the machine or domain is missing.
+            if (result && DbFacade.Instance.GetStoragePoolIsoMapByIsoIdAndStoragePoolId(StorageDomain.id, Vm.storage_pool_id) == null)
             {
                 result = false;
                 ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_STORAGE_POOL_NOT_MATCH_STORAGE_DOMAIN.ToString());
@@ -356,7 +365,7 @@ namespace VdcBLL
 
                         return AuditLogType.USER_EXPORT_VM;
                     case CommandActionState.END_SUCCESS:
-                        if (!Succeeded)
+                        if (!Succeeded || !_descriptionWritten)
                         {
                             return AuditLogType.USER_FAILED_TO_EXPORT_VM;
                         }
@@ -392,12 +401,12 @@ namespace VdcBLL
                 if (MoveParameters.CopyCollapse)
                 {
                     //instead of exporting existing VM, export a copy
-                    UpdateCopyVmInSpm(Vm.storage_pool_id, new List<VM>() { Vm }, MoveParameters.StorageDomainId);
+                    _descriptionWritten = UpdateCopyVmInSpm(Vm.storage_pool_id, new List<VM>() { Vm }, MoveParameters.StorageDomainId);
                 }
                 else
                 {
                     //same as copy, just that template doesn't change
-                    UpdateVmImSpm();
+                    _descriptionWritten = UpdateVmImSpm();
                 }
             }
             else
@@ -408,6 +417,8 @@ namespace VdcBLL
                 VdcUtils.QLogger.Instance.Warn("ExportVmCommand::EndMoveVmCommand: Vm is null - not performing full EndAction");
             }
 
+            // Succeeded stays true so the unlock above is committed; a failed description write
+            // is reported through the audit log.
             Succeeded = true;
         }
 
