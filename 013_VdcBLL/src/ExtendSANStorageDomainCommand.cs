@@ -61,6 +61,11 @@ namespace VdcBLL
                 return returnValue;
             }
 
+            if (!returnValue)
+            {
+                return returnValue;
+            }
+
             // Hosts are connected here, during validation, so that a host that cannot see a LUN
             // blocks the action before anything is written to the database.
             VdcReturnValueBase returnValueBase = Backend.Instance.RunAction(VdcActionType.ConnectAllHostsToLun,
