@@ -89,7 +89,7 @@ namespace VdcBLL
                                                             64 * Vm.num_of_monitors) * 1024L * 1024L,
                                                             StoragePool.storage_pool_type == StorageType.NFS
                                                                 ? VolumeType.Sparse
-                                                                : VolumeType.Preallocated, VolumeFormat.COW,
+                                                                : VolumeType.Preallocated, VolumeFormat.RAW,
                                                             DiskType.Memory, memoryVolumeImageId, string.Empty,
                                                             StoragePool.compatibility_version.ToString()));
                 // If creation fails, nothing is recorded and Succeeded stays false.
