@@ -54,7 +54,7 @@ namespace VdcBLL
 
                 foreach(VM vm in vmsThatFailedToRun)
                 {
-                    VdcReturnValueBase returnValue = Backend.Instance.RunAction(VdcActionType.RunVm, new RunVmParams(vm.vmt_guid));
+                    VdcReturnValueBase returnValue = Backend.Instance.RunAction(VdcActionType.RunVm, new RunVmParams(vm.vm_guid));
 
                     // stop if the action completed but failed
                     if(!returnValue.Succeeded)
