@@ -308,8 +308,7 @@ namespace VdcBLL
                         if (checkImagesExist)
                         {
                             // irsImages stays null when checkImagesExist is false.
-                            // CheckImagesLegality indexes into it, so legality checks assume the
-                            // existence check ran.
+                            // The legality check then fetches it itself before indexing into it.
                             if (!isImagesExists(images, storagePoolId, storageId, out irsImages))
                             {
                                 status = false;
@@ -324,7 +323,18 @@ namespace VdcBLL
                         {
                             if (checkImagesIllegal)
                             {
-                                status = CheckImagesLegality(messages, images, vm, irsImages);
+                                if (irsImages == null && !isImagesExists(images, storagePoolId, storageId, out irsImages))
+                                {
+                                    status = false;
+                                    if (messages != null)
+                                    {
+                                        messages.Add(VdcBllMessages.ACTION_TYPE_FAILED_DISK_IS_ILLEGAL.ToString());
+                                    }
+                                }
+                                else
+                                {
+                                    status = CheckImagesLegality(messages, images, vm, irsImages);
+                                }
                             }
                         }
 
