@@ -114,10 +114,13 @@ namespace VdcBLL
             if (realend == null || realstart == null) {
                 return false;
             }
-            // Only hex digits are accepted by the parse, so "0g:00" fails here with a format error
-            // rather than a false return.
-            long lstart = long.Parse(ParseRangePart(start), System.Globalization.NumberStyles.HexNumber);
-            long lend = long.Parse(ParseRangePart(end), System.Globalization.NumberStyles.HexNumber);
+            // Only hex digits are accepted by the parse, so "0g:00" gives a false return here.
+            long lstart;
+            long lend;
+            if (!long.TryParse(realstart, System.Globalization.NumberStyles.HexNumber, null, out lstart) ||
+                !long.TryParse(realend, System.Globalization.NumberStyles.HexNumber, null, out lend)) {
+                return false;
+            }
 
             if (lstart > lend) {
                 return false;
