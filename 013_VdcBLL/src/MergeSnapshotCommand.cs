@@ -66,9 +66,11 @@ namespace VdcBLL
                 else
                 {
                     // FirstOrDefault may yield null when no destination disk has the same drive
-                    // mapping; the next statement dereferences it.
+                    // mapping; such a source disk has no target and is skipped.
                     destImageSnapshot = destDiskImages.Where(a => a.internal_drive_mapping == source.internal_drive_mapping)
                         .FirstOrDefault();
+                    if (destImageSnapshot == null)
+                        continue;
                 }
 
                 var mergeSnapshot = new ImagesContainterParametersBase(source.image_guid, source.internal_drive_mapping, VmId)
