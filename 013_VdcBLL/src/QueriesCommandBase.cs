@@ -114,10 +114,10 @@ namespace VdcBLL
         {
             var interfaces = DbFacade.Instance.getInterfacesByVdsId(((GetVdsByVdsIdParameters)Parameters).VdsId);
             // Keeps bonds that have at least one slave (an interface whose bond_name is the bond)
-            // and every interface whose is_bond is null; is_bond false is dropped.
+            // and every interface that is not a bond (is_bond null or false).
             interfaces = interfaces.
                 Where(i => (i.is_bond.HasValue && i.is_bond.Value && interfaces.Where(bond => bond.bond_name == i.name).ToArray().Length > 0)
-                           || !i.is_bond.HasValue).ToList();                          
+                           || !(i.is_bond ?? false)).ToList();                          
 
             QueryReturnValue.ReturnValue = interfaces;
         }
