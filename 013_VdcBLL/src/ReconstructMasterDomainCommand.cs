@@ -66,7 +66,7 @@ namespace VdcBLL
                     retVal = Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.ResetIrs,
                                                          new ResetIrsVDSCommandParameters(StoragePool.id, vds.host_name, vds.vds_id) { IgnoreStopFailed = true }).Succeeded
                           && Backend.Instance.ResourceManager.RunVdsCommand(VDSCommandType.DisconnectStoragePool,
-                                                         new DisconnectStoragePoolVDSCommandParameters(Vds.vds_id, StoragePool.id, spmId)).Succeeded;
+                                                         new DisconnectStoragePoolVDSCommandParameters(vds.vds_id, StoragePool.id, spmId)).Succeeded;
                 }
 
                 if (retVal)
