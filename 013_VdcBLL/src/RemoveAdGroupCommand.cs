@@ -47,7 +47,10 @@ namespace VdcBLL
             System.Collections.Generic.List<tags> lstTags = DbFacade.Instance.GetTagsByAdElementId(adGroupId.ToString());
             // Only the first general tag is removed. If the group has none, theTag is null.
             tags theTag = lstTags.FirstOrDefault(t => t.type == TagsType.GeneralTag);
-            DbFacade.Instance.RemoveTag(theTag.tag_id);
+            if (theTag != null)
+            {
+                DbFacade.Instance.RemoveTag(theTag.tag_id);
+            }
         }
 
         /// <summary>
