@@ -93,9 +93,12 @@ namespace VdcBLL
 
             bool returnValue = CheckStorageDomain() && CheckStorageDomainNotInPool() && CheckStorageDomainSharedStatusNotLocked();
 
-            // Any non-ISO/export removal needs a host to run on, so a missing host fails
-            // validation.
-            if (returnValue && Vds == null)
+            // Any non-ISO/export removal, or any formatting removal, needs a host to run on, so a
+            // missing host fails validation.
+            if (returnValue && Vds == null &&
+                ((StorageDomain.storage_domain_type != StorageDomainType.ISO &&
+                    StorageDomain.storage_domain_type != StorageDomainType.ExportDummyDomain)
+                || RemoveStorageDomainParametersData.DoFormat))
             {
                 returnValue = false;
                 ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ERROR_CANNOT_FIND_ACTIVE_VDS.ToString());
