@@ -20,7 +20,7 @@ namespace VdcBLL
         }
 
         /// <summary>
-        /// Each stateless mapping is removed as its snapshot is collected. When no mappings exist,
+        /// The stateless mappings are removed once the restore of their snapshots succeeds. When no mappings exist,
         /// no restore is started, but the command still succeeds.
         /// </summary>
         protected override void ExecuteCommand()
@@ -30,17 +30,24 @@ namespace VdcBLL
             foreach (stateless_vm_image_map image in images)
             {
                 imagesList.Add(DbFacade.Instance.GetSnapshotById(image.image_guid));
-                DbFacade.Instance.RemoveStatelessVmImageMap(image.image_guid);
             }
             if (imagesList.Count > 0)
             {
                 // Restores all collected snapshots. Logging is turned off for that inner action.
-                Backend.Instance.RunAction(VdcActionType.RestoreAllSnapshots,
+                var result = Backend.Instance.RunAction(VdcActionType.RestoreAllSnapshots,
                                            new RestoreAllSnapshotsParameters(Vm.vm_guid, System.Guid.Empty)
                                                {
                                                    ShouldBeLogged = false,
                                                    ImagesList = imagesList
                                                });
+                if (!result.Succeeded)
+                {
+                    return;
+                }
+                foreach (stateless_vm_image_map image in images)
+                {
+                    DbFacade.Instance.RemoveStatelessVmImageMap(image.image_guid);
+                }
             }
             Succeeded = true;
         }
