@@ -355,7 +355,10 @@ namespace VdcBLL {
                 // and "Vms: ,-1".
                 string sKey = string.Format("{0},{1}", searchPattern, SearchParameters.MaxCount);
 
-                bool keyExists = mQueriesCache.TryGetValue(sKey, out data);
+                bool keyExists;
+                lock (mQueriesCache) {
+                    keyExists = mQueriesCache.TryGetValue(sKey, out data);
+                }
 
                 bool isExpired = false;
                 if (keyExists) {
@@ -426,9 +429,10 @@ namespace VdcBLL {
                     data.Date = DateTime.Now;
 
                     // Only successful parses are cached. Failed ones are reparsed on every call.
-                    // The dictionary is static and has no locking, so concurrent searches write to
-                    // it unsynchronized.
-                    mQueriesCache[sKey] = data;
+                    // The dictionary is static, so reads and writes are made under a lock on it.
+                    lock (mQueriesCache) {
+                        mQueriesCache[sKey] = data;
+                    }
                 }
             } catch (Exception ex) {
                 QLogger.Instance.WarnFormat("Illegal search: {0}. Exception: {1}", SearchParameters.SearchPattern, ex);
