@@ -86,8 +86,17 @@ namespace VdcBLL
                         }                  
                     };
                     timer.Start();
-                    // A second NonOperational report for the same pool overwrites the entry
-                    // without stopping the earlier timer, so both timers can fire.
+                    // A second NonOperational report for the same pool stops the earlier timer
+                    // before its entry is overwritten, so only one timer can fire.
+                    System.Timers.Timer oldTimer;
+                    if (_nonOperationalPools.TryGetValue(poolId, out oldTimer) && oldTimer != null)
+                    {
+                        lock (oldTimer)
+                        {
+                            oldTimer.Stop();
+                        }
+                        oldTimer.Dispose();
+                    }
                     _nonOperationalPools[poolId] = timer; 
                 }
             }
