@@ -31,11 +31,11 @@ namespace VdcBLL
 
         protected override void ExecuteCommand()
         {
-            // The current display network is cleared first, so that setting the new flag never
-            // leaves two networks flagged. If IsDisplay is false, the cluster ends up with no
-            // display network at all.
+            // When IsDisplay is true, the current display network is cleared first, so that setting
+            // the new flag never leaves two networks flagged. If IsDisplay is false for the current
+            // display network, the cluster ends up with no display network at all.
             network_cluster displyedNetworkCluster = _allNetworkCluster.FirstOrDefault(n => n.is_display == true);
-            if (displyedNetworkCluster != null)
+            if (DisplayNetworkToVdsGroupParameter.IsDisplay && displyedNetworkCluster != null)
             {
                 displyedNetworkCluster.is_display = false;
                 DbFacade.Instance.UpdateNetworkToCluster(displyedNetworkCluster);
