@@ -31,12 +31,12 @@ namespace VdcBLL
         /// Set by the worker that runs EditNetwork; stays null if that call throws, which makes the
         /// command fail.
         /// </summary>
-        VDSReturnValue _retVal;
-        bool _editNetworkDone;
+        volatile VDSReturnValue _retVal;
+        volatile bool _editNetworkDone;
         /// <summary>
         /// Set by the worker whether EditNetwork succeeded or threw, so PollVds can stop waiting.
         /// </summary>
-        bool _editNetworkThreadFinish;
+        volatile bool _editNetworkThreadFinish;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="UpdateNetworkToVdsInterfaceCommand"/> class.
@@ -187,14 +187,10 @@ namespace VdcBLL
         }
         protected void PollVds(int vdsId)
         {
-            // At most 10 refresh calls are made; this thread may return before the worker
-            // finishes, and then _retVal may still be null.
-            int pollTime = 10;
-            // The flags are plain fields shared with the pool thread, with no lock or volatile
-            // marking.
-            while (pollTime > 0 && _retVal == null && !_editNetworkThreadFinish)
+            // Refresh calls continue until the worker finishes, so its results are set on return.
+            // The flags are volatile fields shared with the pool thread.
+            while (!_editNetworkThreadFinish)
             {
-                pollTime--;
                 try
                 {
                     Backend.Instance.ResourceManager.RunVdsCommand
@@ -242,7 +238,8 @@ namespace VdcBLL
             {
                 // Check if network already on that host
                 Interface networkOnHost = _interfaces.FirstOrDefault(i => i.network_name == UpdateNetworkToVdsParameters.Network.name);
-                if (networkOnHost != null)
+                if (networkOnHost != null &&
+                    UpdateNetworkToVdsParameters.Network.name != UpdateNetworkToVdsParameters.OldNetworkName)
                 {
                     ReturnValue.CanDoActionMessages.Add(VdcBllMessages.HOST_ALREADY_HAS_NETWORK.ToString());
                     return false;
