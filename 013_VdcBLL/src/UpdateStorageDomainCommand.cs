@@ -25,6 +25,10 @@ namespace VdcBLL
             bool returnValue = base.CanDoAction() && CheckStorageDomain() && CheckStorageDomainStatus(StorageDomainStatus.Active) && CheckStorageDomainNameLengthValid();
 
             storage_domain_static oldStorageDomain = DbFacade.Instance.GetStorageDomainStaticById(StorageDomain.id);
+            if (oldStorageDomain == null)
+            {
+                return false;
+            }
             // Compares the stored row with the incoming data; only storage_name may differ.
             List<string> changedFields = VdcUtils.ObjectIdentityChecker.GetChangedFields(oldStorageDomain, StorageDomain.StorageStaticData);
             changedFields.Remove("storage_name");
