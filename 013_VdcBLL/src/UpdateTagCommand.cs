@@ -41,9 +41,12 @@ namespace VdcBLL
                 ReturnValue.CanDoActionMessages.Add(VdcBllMessages.VDS_NAME_BEING_USED.ToString());
                 return false;
             }
-            // Assumes the tag id exists. A missing row makes temp null and the IsReadonly read
-            // throws.
+            // A tag id with no row is rejected.
             temp = DbFacade.Instance.GetTagByTagId(TagsOperationParameters.Tag.tag_id);
+            if (temp == null)
+            {
+                return false;
+            }
             if (temp.IsReadonly!=null && temp.IsReadonly.Value)
             {
 
