@@ -163,15 +163,15 @@ namespace VdcBLL
                             }
 
                             // Only an increase in monitors is checked against the PCI/IDE limits.
-                            // This assignment replaces retVal, so it can overwrite an earlier
-                            // failure.
+                            // The result is combined with retVal, so an earlier failure is
+                            // kept.
                             if (originalVm.num_of_monitors < VmManagementParameters.VmStaticData.num_of_monitors)
                             {
                                 //Check if PCI and IDE limitation will not be exceeded with the new number of monitors
                                 List<DiskImageBase> disks =
                                     DbFacade.Instance.GetImagesByVmGuid(VmId).Select(a => (DiskImageBase)a).ToList();
                                 List<Interface> interfaces = DbFacade.Instance.getIterfacesByVmId(VmId);
-                                retVal = CheckPCIAndIDELimit(VmManagementParameters.VmStaticData.num_of_monitors, interfaces, disks);
+                                retVal = CheckPCIAndIDELimit(VmManagementParameters.VmStaticData.num_of_monitors, interfaces, disks) && retVal;
                             }
                             if (!VmTemplateCommand.IsVmPriorityValueLegal(VmManagementParameters.VmStaticData.priority, ReturnValue.CanDoActionMessages))
                             {
