@@ -42,7 +42,7 @@ namespace VdcBLL
 
         protected override void ExecuteVmCommand()
         {
-            AddCustomValue("InterfaceType", ((VmInterfaceType)AddVmInterfaceParameters.Interface.type.Value).ToString());
+            AddCustomValue("InterfaceType", AddVmInterfaceParameters.Interface.type != null ? ((VmInterfaceType)AddVmInterfaceParameters.Interface.type.Value).ToString() : string.Empty);
 
             VmName = DbFacade.Instance.GetVmStaticById(AddVmInterfaceParameters.VmId).vm_name;
 
@@ -73,18 +73,6 @@ namespace VdcBLL
                 if (existedInterface != null)
                 {
                     ReturnValue.CanDoActionMessages.Add(VdcBllMessages.VM_INTERFACE_NAME_ALREADY_EXIST.ToString());
-                    return false;
-                }
-            }
-
-            // The old MAC is freed before the new one is reserved; if the reservation fails, the
-            // old address is not taken back.
-            if (interfaceToUpdate.mac_addr != AddVmInterfaceParameters.Interface.mac_addr)
-            {
-                MacPoolManager.Instance.freeMac(interfaceToUpdate.mac_addr);
-                if (!MacPoolManager.Instance.AddMac(AddVmInterfaceParameters.Interface.mac_addr))
-                {
-                    ReturnValue.CanDoActionMessages.Add(VdcBllMessages.VM_INTERFACE_MAC_ALREADY_EXIST.ToString());
                     return false;
                 }
             }
@@ -129,6 +117,19 @@ namespace VdcBLL
             {
                 ReturnValue.CanDoActionMessages.Add(VdcBllMessages.VM_NETWORK_IS_NOT_EXIST.ToString());
                 return false;
+            }
+
+            // The old MAC is freed before the new one is reserved; if the reservation fails, the
+            // old address is taken back.
+            if (interfaceToUpdate.mac_addr != AddVmInterfaceParameters.Interface.mac_addr)
+            {
+                MacPoolManager.Instance.freeMac(interfaceToUpdate.mac_addr);
+                if (!MacPoolManager.Instance.AddMac(AddVmInterfaceParameters.Interface.mac_addr))
+                {
+                    MacPoolManager.Instance.AddMac(interfaceToUpdate.mac_addr);
+                    ReturnValue.CanDoActionMessages.Add(VdcBllMessages.VM_INTERFACE_MAC_ALREADY_EXIST.ToString());
+                    return false;
+                }
             }
 
             return true;
