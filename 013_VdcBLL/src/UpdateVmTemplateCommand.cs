@@ -54,7 +54,7 @@ namespace VdcBLL
                 {
                     ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_VM_TEMPLATE_WITH_NONEXISTENT_VDS_GROUP.ToString());
                 }
-                else if (!IsMemorySizeLegal(mOldTemplate.os, mOldTemplate.mem_size_mb, ReturnValue.CanDoActionMessages, VdsGroup.compatibility_version.ToString()))
+                else if (!IsMemorySizeLegal(VmTemplate.os, VmTemplate.mem_size_mb, ReturnValue.CanDoActionMessages, VdsGroup.compatibility_version.ToString()))
                 {
                     // do nothing
                 }
