@@ -311,8 +311,8 @@ namespace VdcBLL
                 if (returnValue)
                 {
                     VdcReturnValueBase updateRet = null;
-                    // The user is stored in the session before the permission checks, so the
-                    // session can hold the user even when CanDoAction then returns false.
+                    // The user is stored in the session before the permission checks, and is
+                    // cleared again below when CanDoAction then returns false.
                     CurrentUser = new VdcUser(_adUser);
                     //set VdcUser session
                     if (Parameters.SessionId != string.Empty)
@@ -340,6 +340,17 @@ namespace VdcBLL
                     else
                         //check
                         returnValue = IsUserAutorizedToRunAction();
+                    if (!returnValue)
+                    {
+                        if (Parameters.SessionId != string.Empty)
+                        {
+                            VdcUtils.SessionContainer.Instance.SetData(Parameters.SessionId, "VdcUser", null);
+                        }
+                        else
+                        {
+                            VdcUtils.SessionContainer.Instance.SetData("VdcUser", null);
+                        }
+                    }
                 }
 
             }
