@@ -102,8 +102,8 @@ namespace VdcBLL
         }
 
         /// <summary>
-        /// Removes the user's queued messages. The text built here is discarded, and the method
-        /// always returns an empty string.
+        /// Removes the user's queued messages and returns them, one per line, or an empty string
+        /// when there are none.
         /// </summary>
         internal String GetUserMessage(Guid user)
         {
@@ -117,6 +117,7 @@ namespace VdcBLL
                     message.AppendLine();
                 }
                 mUsersMessages.Remove(user);
+                return message.ToString();
             }
 
             return "";
