@@ -133,7 +133,7 @@ namespace VdcBLL
                     returnValue = false;
                 }
                 else if (!Regex.IsMatch(Config.GetValue<string>(ConfigValues.VdsFenceType, clsuterCompatibilityVersion),
-                    string.Format("(,|^){0}(,|$)", vdsStatic.pm_type)))
+                    string.Format("(,|^){0}(,|$)", Regex.Escape(vdsStatic.pm_type))))
                 {
                     ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_POWER_MANAGEMENT_TYPE_INVALID.ToString());
                     returnValue = false;
