@@ -157,14 +157,12 @@ namespace VdcBLL
         }
 
         /// <summary>
-        /// The name goes inside single quotes in the shell command, so backslashes are doubled
-        /// first and quotes escaped after; reversing the order would double the backslashes added
-        /// for quotes.
+        /// The name goes inside single quotes in the shell command, where a backslash stays as it
+        /// is, so each quote closes the quoting, adds an escaped quote and opens it again.
         /// </summary>
         private string HandleOrganizationNameString(string oName)
         {
-            oName = oName.Replace(@"\", @"\\");
-            oName = oName.Replace(@"'", @"\'");
+            oName = oName.Replace(@"'", @"'\''");
             return oName;
         }
 
