@@ -33,7 +33,7 @@ namespace VdcBLL
         public static bool isVmTemlateWithSameNameExist(String name)
         {
             // MaxCount is raised so the search is not cut off by a limit.
-            SearchParameters p = new SearchParameters("template : name=" + name, SearchType.VM);
+            SearchParameters p = new SearchParameters("template : name=" + name, SearchType.VmTemplate);
             p.MaxCount = int.MaxValue;
             List<IVdcQueryable> templateList = (List<IVdcQueryable>)Backend.Instance.RunQuery(VdcQueryType.Search, p).ReturnValue;
             return templateList.Count > 0;
