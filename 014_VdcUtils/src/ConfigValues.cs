@@ -70,14 +70,14 @@ namespace VdcUtils
         /// This carries the Password behaviour, the same as LocalAdminPassword below.
         /// </summary>
         [OptionBehaviour(OptionBehaviour.Password), TypeConverter(typeof(string))]
-        [DefaultValue("123456")]
+        [DefaultValue("")]
         AdUserPassword,
         /// <summary>
         /// Local admin password on vdsm for new installed server (in case)
         /// </summary>
         [TypeConverter(typeof(string))]
         [OptionBehaviour(OptionBehaviour.Password)]
-        [DefaultValue("123456")]
+        [DefaultValue("")]
         LocalAdminPassword,
 
         /// <summary>
