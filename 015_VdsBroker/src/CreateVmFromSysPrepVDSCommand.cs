@@ -58,7 +58,7 @@ namespace VdsBroker
         public CreateVmFromSysPrepVDSCommand(CreateVmFromSysPrepVDSCommandParameters parameters)
             : base(parameters)
         {
-            string sysPrep = " ";
+            string sysPrep = string.Empty;
             if (parameters.Vm.vmt_guid != Guid.Empty || parameters.Vm.IsReinitialize)
             {
                 sysPrep = SysprepHandler.GetSysPrep(parameters.Vm, parameters.HostName, parameters.Domain);
