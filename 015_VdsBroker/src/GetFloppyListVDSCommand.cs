@@ -13,7 +13,7 @@ namespace VdsBroker
 {
     /// <summary>
     /// Reuses the ISO command's shape but calls the floppy list on the storage proxy directly. It
-    /// does not call ProceedProxyReturnValue here.
+    /// calls ProceedProxyReturnValue here to check the returned status.
     /// </summary>
     internal class GetFloppyListVDSCommand : GetIsoListVDSCommand
     {
@@ -29,6 +29,7 @@ namespace VdsBroker
             if (CurrentIrsProxyData.IsValid)
             {
                 _isoList = IrsProxy.getFloppyList(((IrsBaseVDSCommandParameters)Parameters).StoragePoolId.ToString());
+                ProceedProxyReturnValue();
                 ReturnValue = new List<string>(_isoList.mVMList);
             }
             else
