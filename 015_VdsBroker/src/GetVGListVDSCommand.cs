@@ -89,8 +89,8 @@ namespace VdsBroker
                     }
                     else
                     {
-                        // An entry without vgtype is taken as LOCALFS.
-                        storage_domain.storage_type = StorageType.LOCALFS;
+                        // An entry without vgtype is taken as UNKNOWN.
+                        storage_domain.storage_type = StorageType.UNKNOWN;
                     }
 
                     storage_list.Add(storage_domain);
