@@ -23,8 +23,8 @@ namespace VdsBroker
         protected override void ExecuteVdsBrokerCommand()
         {
                 _isoList = Broker.getIsoList(((HSMGetIsoListParameters) Parameters).StoragePoolId.ToString());
-                // ProceedProxyReturnValue is not called here, so the returned status is not
-                // checked before the list is read.
+                // ProceedProxyReturnValue checks the returned status before the list is read.
+                ProceedProxyReturnValue();
                 ReturnValue = new List<string>(_isoList.mVMList);
             
         }
