@@ -262,7 +262,8 @@ namespace VdsBroker
                     }
                     // Without a live proxy the current host is cleared, so CurrentVdsId reads as
                     // -1 until the next selection.
-                    if (!CurrentIrsProxyData.IsValidWithoutSpmStart)
+                    if (_irsProxyData.ContainsKey(IrsBaseVDSCommandParametersValue.StoragePoolId)
+                        && !CurrentIrsProxyData.IsValidWithoutSpmStart)
                     {
                         CurrentIrsProxyData.CurrentVdsId = -1;
                     }
