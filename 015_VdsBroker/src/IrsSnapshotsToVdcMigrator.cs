@@ -56,7 +56,7 @@ namespace VdsBroker
 
         /// <summary>
         /// Lazily follows parent links from the given image until a parent of Guid.Empty is
-        /// reached. Each step issues a separate GetImageInfo call. A parent cycle would never end.
+        /// reached or an image cannot be read. Each step issues a separate GetImageInfo call. A parent cycle would never end.
         /// </summary>
         private static IEnumerable<DiskImage> GetAllSnapshots(Guid imageId)
         {
@@ -64,8 +64,20 @@ namespace VdsBroker
             while (curImage != Guid.Empty)
             {
                 // Only the image id is supplied. The other three ids are passed as Guid.Empty.
-                GetImageInfoVDSCommand cmd = new GetImageInfoVDSCommand(new GetImageInfoVDSCommandParameters(Guid.Empty, Guid.Empty, Guid.Empty, curImage));
-                DiskImage curDiskImage = (DiskImage)cmd.ExecuteWithReturnValue();
+                DiskImage curDiskImage = null;
+                try
+                {
+                    GetImageInfoVDSCommand cmd = new GetImageInfoVDSCommand(new GetImageInfoVDSCommandParameters(Guid.Empty, Guid.Empty, Guid.Empty, curImage));
+                    curDiskImage = (DiskImage)cmd.ExecuteWithReturnValue();
+                }
+                catch (Exception e)
+                {
+                    QLogger.Instance.ErrorFormat("exeption: {0}", e);
+                }
+                if (curDiskImage == null)
+                {
+                    yield break;
+                }
                 yield return curDiskImage;
                 curImage = curDiskImage.ParentId;
             }
