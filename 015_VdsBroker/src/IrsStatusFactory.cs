@@ -125,12 +125,19 @@ namespace VdsBroker
             IrsStatus status = new IrsStatus();
             status.HasCluster = Config.GetValue<bool>(ConfigValues.HasCluster);
             
-            // A missing or unparsable value keeps the null through the division, and the cast to
-            // int then throws InvalidOperationException.
+            // A missing or unparsable value leaves the disk field unset.
             if(stats.Contains("disktotal"))
-                status.DiskTotal = (int) (AssignLongValue(stats,"disktotal") / BYTES_TO_GB);
+            {
+                long? diskTotal = AssignLongValue(stats, "disktotal");
+                if (diskTotal.HasValue)
+                    status.DiskTotal = (int) (diskTotal.Value / BYTES_TO_GB);
+            }
             if(stats.Contains("diskfree"))
-                status.DiskFree = (int) (AssignLongValue(stats, "diskfree") / BYTES_TO_GB);
+            {
+                long? diskFree = AssignLongValue(stats, "diskfree");
+                if (diskFree.HasValue)
+                    status.DiskFree = (int) (diskFree.Value / BYTES_TO_GB);
+            }
 
             if (stats.Contains("irs"))
             {
