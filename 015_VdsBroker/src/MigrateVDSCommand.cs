@@ -110,7 +110,7 @@ namespace VdsBroker
                             {
                                 // Failures are only logged; the migration itself is still reported
                                 // as started.
-                                VdcUtils.QLogger.Instance.FatalFormat("VDS::migrate:: Could not update destination vds commited memory to db. vds {0} : {1}, error: {2}", dstVds.vds_id, dstVds.vds_name, exception.Message);
+                                VdcUtils.QLogger.Instance.FatalFormat("VDS::migrate:: Could not update destination vds commited memory to db. vds {0} : {1}, error: {2}", dstVdsManager.VdsId, (dstVds != null ? (object)dstVds.vds_name : null), exception.Message);
                             }
                             scope.Complete();
                         }
