@@ -200,7 +200,7 @@ namespace VdsBroker
             if (_asyncRunningVms.ContainsKey(vmId))
             {
                 IVdsEventListener listener = _asyncRunningVms[vmId];
-                if (_asyncRunningVms.Count > 0 && _asyncRunningVms.ContainsKey(vmId))
+                lock (_asyncRunningVms)
                 {
                     _asyncRunningVms.Remove(vmId);
                 }
