@@ -411,7 +411,7 @@ namespace VdsBroker
                             // truncated to an int. For example, tx 57.9 and rx 12 give 57. Across
                             // interfaces the largest value wins. The overall result is capped at
                             // 100 below.
-                            int usage = decimal.ToInt32(iface.tx_rate.Value > iface.rx_rate.Value ? iface.tx_rate.Value : iface.rx_rate.Value);
+                            int usage = decimal.ToInt32(iface.tx_rate.GetValueOrDefault() > iface.rx_rate.GetValueOrDefault() ? iface.tx_rate.GetValueOrDefault() : iface.rx_rate.GetValueOrDefault());
                             if (usage > usageNetwork)
                             {
                                 usageNetwork = usage;
@@ -1054,7 +1054,7 @@ namespace VdsBroker
                                     if (!string.IsNullOrEmpty(lastClientIface) && netIface.network_name == lastClientIface)
                                     {
                                         //Mark as VM network
-                                        netIface.type = netIface.type.HasValue ? netIface.type.Value | 2 : (int?)null;
+                                        netIface.type = (netIface.type ?? 0) | 2;
                                     }
                                     netIface.subnet = network.subnet;
 
