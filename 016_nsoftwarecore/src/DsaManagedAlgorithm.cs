@@ -29,9 +29,9 @@ namespace nsoftware.core {
 			}
 			int cbits = q.d() / 8;
 			byte[] rndbuf = new byte[cbits];
-			System.Security.Cryptography.RandomNumberGenerator.Create().GetNonZeroBytes(rndbuf);
-			// Get a random # between 1 and q
-			rndbuf[0] = (byte) 0;
+			byte[] kbuf = new byte[cbits + 8];
+			System.Security.Cryptography.RandomNumberGenerator.Create().GetBytes(kbuf);
+			// Get a random # below q; the extra bytes keep the reduction mod q close to uniform
 			int pi = 0; // q.bitLength() / 8  can be something else than 20
 			byte[] qarr = q.f();
 			while ((pi < cbits) && (rndbuf[pi] >= qarr[pi])) {
@@ -42,7 +42,7 @@ namespace nsoftware.core {
 					break;
 				}
 			}
-			iph80dy k = new iph80dy(1, rndbuf);
+			iph80dy k = new iph80dy(1, kbuf).a(q);
 			iph80dy m = new iph80dy(1, rgbHash);
 
 			// r = (g^k mod p) mod q
@@ -53,9 +53,11 @@ namespace nsoftware.core {
 			iph80dy h = s.b(t).a(q);
 
 			byte[] v = r.f();
-			System.Buffer.BlockCopy(v, v[0] == (byte) 0 ? 1 : 0, buffer, 0, 20);
+			int off = v[0] == (byte) 0 ? 1 : 0;
+			System.Buffer.BlockCopy(v, off, buffer, 20 - (v.Length - off), v.Length - off);
 			byte[] sarr = h.f();
-			System.Buffer.BlockCopy(sarr, sarr[0] == (byte) 0 ? 1 : 0, buffer, 20, 20);
+			off = sarr[0] == (byte) 0 ? 1 : 0;
+			System.Buffer.BlockCopy(sarr, off, buffer, 40 - (sarr.Length - off), sarr.Length - off);
 			return buffer;
 		}
 
