@@ -219,7 +219,12 @@ namespace nsoftware.core {
                 return false;
             }
             
-            z += prefix.Length;
+            for(int c = 0; c < prefix.Length; c++) {
+                if (result[z] != prefix[c]) {
+                    return false;
+                }
+                z++;
+            }
             for(int c = 0; c < rgbHash.Length; c++) {
                 if (result[z] != rgbHash[c]) {
                     return false;
