@@ -354,7 +354,9 @@ namespace nsoftware.core
 									String msg = "Could not set initial remote path: " + exce._getMessage();
 									_fireError(exce.getCode(), msg);
 									cwd = iph80cp.empty;
+									currentAction = 0;
 									doSetRemoteDir("./");
+									currentAction = 1;
 								}
 							}
 							break;
@@ -662,9 +664,9 @@ namespace nsoftware.core
 							String fileName = name._getString();
 							String longName = name._getString();
 
-							fileAttributes = new iph80ch(name, sftpVersion);
+							iph80ch entryAttributes = new iph80ch(name, sftpVersion);
 
-							iph80cz listing = new iph80cz(longName, fileName, fileAttributes.isDir, fileAttributes.fileSize, formatDate(fileAttributes.modTime));
+							iph80cz listing = new iph80cz(longName, fileName, entryAttributes.isDir, entryAttributes.fileSize, formatDate(entryAttributes.modTime));
 							if (remoteFile == null || remoteFile.Length == 0
 								|| iph80b0.convertTextToRegex(fileName, remoteFile, ignoreFileMaskCasing))
 							{
