@@ -283,6 +283,7 @@ namespace nsoftware.core
         a3(hostKey, fingerprint, base.e, accept);
         if (!accept[0])
         {
+          serverHostKey = null;
           throw new iph80bq(1030, "Server's host key has been rejected by user.");
         }
         
