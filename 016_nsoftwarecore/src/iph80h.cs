@@ -129,7 +129,9 @@ namespace nsoftware.core {
                 else {
                     // A certificate not loaded through a store wrapper is deleted from the store
                     // its context belongs to.
-                    if (iph80aq.CertDeleteCertificateFromStore(kt) == false) {
+                    iph80bg* vi = kt;
+                    kt = null;
+                    if (iph80aq.CertDeleteCertificateFromStore(vi) == false) {
                         throw new iph80bq(287, "Can't delete certificate.");
                     }
                 }
@@ -265,18 +267,20 @@ namespace nsoftware.core {
         /// <returns>a string containing the cert's friendly name</returns>
         public unsafe string j() {
             aa = "";
+            if (kt == null)
+                return aa;
             // If the property needs more than 1000 bytes, the call fails and an empty string is
             // returned.
             int vi = 1000;
             byte[] mv = new byte[vi];
 
             fixed (byte* vj = mv) {
-                if (!iph80aq.CertGetCertificateContextProperty(kt, 2,
+                if (!iph80aq.CertGetCertificateContextProperty(kt, 11,
                     new IntPtr(vj), ref vi)) {
                     return "";
                 }
                 iph80r* theName = (iph80r*)vj;
-                aa = new string((*theName).a);
+                aa = new string((char*)vj);
             }
             return aa;
         }
@@ -525,9 +529,12 @@ namespace nsoftware.core {
             return theVersion;
         }
 
-        public object Clone() {
-            // The copy shares the same kt pointer and caches. No extra context reference is taken.
-            return MemberwiseClone();
+        public unsafe object Clone() {
+            // The copy shares the caches and holds its own reference to the same context.
+            iph80h vi = (iph80h)MemberwiseClone();
+            if (kt != null)
+                vi.kt = iph80aq.CertDuplicateCertificateContext(kt);
+            return vi;
         }
 
         private static byte[] a(byte[] A_0, int A_1, int A_2) {
