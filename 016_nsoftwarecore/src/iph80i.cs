@@ -632,13 +632,13 @@ namespace nsoftware.core
 				// certificate at a time. Breaking out keeps the current context as the match.
 				while((found = iph80aq.CertFindCertificateInStore(storeHandle, 65537, 0, 0, System.IntPtr.Zero, previous)) != null)
 				{
-					char[] subjectBuffer = new char[1001];
+					char[] subjectBuffer = new char[2001];
 					subjectBuffer[0] = '\0';
 
 					fixed(char* subjectPointer = subjectBuffer)
 					{
-						// The buffer size is given as 2000 characters, but the buffer holds only
-						// 1001.
+						// The buffer size is given as 2000 characters, which fits inside the
+						// 2001-char buffer.
 						string certificateSubject = iph80aq.CertNameToStr((*found).a, ref (*(*found).d).g, 536870915u, subjectPointer, 2000) != 0 ? new string(subjectPointer) : "";
 						certificateSubject = certificateSubject.ToLower();
 						if(certificateSubject.IndexOf(lowerSubject) > -1)
