@@ -90,6 +90,8 @@ namespace Brironor.WebControls
             if (Filter != TextBoxFilter.None)
             {
                 FilteredTextBoxExtender filteredTextBox = new FilteredTextBoxExtender();
+                // Reading ClientID makes the text box take its automatic ID when ControlId is not set.
+                string clientId = textBox.ClientID;
                 filteredTextBox.TargetControlID = textBox.ID;
                 filteredTextBox.FilterType = FilterTypes.Custom;
                 switch (Filter)
