@@ -89,6 +89,8 @@ namespace Brironor.WebControls
 
 		private AjaxControlToolkit.ModalPopupExtender extender;
 
+		private EventHandler<EventArgs> contentShowing;
+
 		private string okButtonID;
 		[Category("Behavior")]
 		[DefaultValue("")]
@@ -117,10 +119,10 @@ namespace Brironor.WebControls
 		}
 
 		/// <summary>
-		/// The field starts false although the attribute says "true", so the Install button is
-		/// disabled whenever InstallButtonText is set without also setting this.
+		/// The field starts true, matching the attribute, so the Install button is enabled unless
+		/// this is set to false.
 		/// </summary>
-		private bool installButtonEnabled;
+		private bool installButtonEnabled = true;
 		[Category("Behavior")]
 		[DefaultValue("true")]
 		public bool InstallButtonEnabled
@@ -232,6 +234,9 @@ namespace Brironor.WebControls
 				throw new ArgumentNullException("Frame");
 			Frame.InstantiateIn(this);
 
+			Showing -= contentShowing;
+			contentShowing = null;
+
 			if (Content != null)
 			{
 				Control control = FindControl(ContentPlaceHolderID);
@@ -241,6 +246,7 @@ namespace Brironor.WebControls
 				// Hooks every IDialogContent in the content tree to this dialog and to Showing;
 				// because the tree is rebuilt each time, handlers attach to fresh instances.
 				SetContainer(control);
+				Showing += contentShowing;
 			}
 
 			AddPopupExtender();
@@ -332,9 +338,9 @@ namespace Brironor.WebControls
 			if (parent is IDialogContent)
 			{
 				(parent as IDialogContent).Container = this;
-				// Subscribes on every rebuild; Showing is an event on this dialog and is not
-				// cleared by Controls.Clear, so earlier content instances stay subscribed.
-				this.Showing += (parent as IDialogContent).DialogShowed;
+				// Collected per rebuild and attached to Showing; the previous set is detached
+				// before each rebuild, so earlier content instances do not stay subscribed.
+				contentShowing += (parent as IDialogContent).DialogShowed;
 			}
 			if (parent.HasControls())
 			{
