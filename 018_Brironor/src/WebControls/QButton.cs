@@ -79,7 +79,10 @@ namespace Brironor.WebControls
                 writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, ResolveUrl(BackgroundImageUrl));
             }
             writer.RenderBeginTag(HtmlTextWriterTag.Td);
+            string styleValue = Style.Value;
+            Style.Clear();
             base.RenderBeginTag(writer);
+            Style.Value = styleValue;
             base.RenderContents(writer);
             base.RenderEndTag(writer);
             writer.RenderEndTag();
