@@ -256,10 +256,9 @@ namespace Brironor.WebControls
 					writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, ResolveUrl(BackgroundImageUrl));
 
 				writer.RenderBeginTag(HtmlTextWriterTag.Td);
-				// The selected text is written without HTML encoding, unlike popup items, so item
-				// text reaches the page as raw markup here.
+				// The selected text is HTML encoded, like popup items.
 				if (SelectedItem != null)
-					writer.Write(SelectedItem.Text);
+					writer.Write(HttpUtility.HtmlEncode(SelectedItem.Text));
 				writer.RenderEndTag();
 
 				if (!string.IsNullOrEmpty(RightImageUrl))
@@ -276,15 +275,14 @@ namespace Brironor.WebControls
 			writer.RenderEndTag();
 			RenderItems(writer);
 			// Descriptors are registered after the markup so the popup element with id "popup" +
-			// ID already exists when the client component looks it up.
+			// ClientID already exists when the client component looks it up.
 			ScriptManager.GetCurrent(this.Page).RegisterScriptDescriptors(this);
 		}
 
 		void RenderItems(HtmlTextWriter writer)
 		{
-			// The popup id uses ID, not ClientID, so two lists with the same ID in different
-			// naming containers would produce duplicate element ids.
-			writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("popup{0}", ID));
+			// The popup id uses ClientID, so it stays unique across naming containers.
+			writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("popup{0}", ClientID));
 			writer.AddAttribute(HtmlTextWriterAttribute.Class, ListCssClass);
 			writer.RenderBeginTag(HtmlTextWriterTag.Ul);
 			int ix = 0;
@@ -329,7 +327,7 @@ namespace Brironor.WebControls
 		{
 			ScriptControlDescriptor descriptor = new ScriptControlDescriptor("Brironor.QDropDownList", ClientID);
 
-			descriptor.AddElementProperty("popupList", string.Format("popup{0}", ID));
+			descriptor.AddElementProperty("popupList", string.Format("popup{0}", ClientID));
 			descriptor.AddProperty("listCssClass", ListCssClass);
 			descriptor.AddProperty("itemCssClass", ItemCssClass);
 			descriptor.AddProperty("highlightedItemCssClass", HighlightedItemCssClass);
@@ -386,9 +384,8 @@ namespace Brironor.WebControls
 
 		ListItem FindTitleItem(int startFromIndex)
 		{
-			// The loop stops at i > 0, so item 0 is never inspected and a title at the very top of
-			// the list is never found.
-			for (int i = startFromIndex - 1; i > 0; i--)
+			// The loop runs down to item 0, so a title at the very top of the list is found too.
+			for (int i = startFromIndex - 1; i >= 0; i--)
 			{
 				ListItem item = Items[i];
 				if (item.Text.Contains("#separator"))
