@@ -367,7 +367,7 @@ namespace Brironor.WebControls
                 // a click re-sorts the same column.
                 if (AllowSorting && SortAscTemplate != null && SortDescTemplate != null)
                 {
-                    for (int cellIndex = HasSelectionColumn ? 1 : 0; cellIndex < e.Row.Cells.Count; cellIndex++)
+                    for (int cellIndex = HasSelectionColumn ? 1 : 0; cellIndex < e.Row.Cells.Count && cellIndex - (HasSelectionColumn ? 1 : 0) < Columns.Count; cellIndex++)
                     {
                         var cell = e.Row.Cells[cellIndex];
                         // Header cells are shifted by one when the selection column is present,
@@ -437,6 +437,15 @@ namespace Brironor.WebControls
             // new data. As a result, a selection that is filtered out does not reappear later.
             if (data != null)
             {
+                if (!(data is ICollection))
+                {
+                    var buffered = new ArrayList();
+                    foreach (var item in data)
+                    {
+                        buffered.Add(item);
+                    }
+                    data = buffered;
+                }
                 var originDataKeys = ExtractDataKeys(data);
                 var count = HighlightedDataKeys.Count;
                 // Removals are collected first so HighlightedDataKeys is not changed while it is
