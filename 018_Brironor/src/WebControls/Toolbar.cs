@@ -108,9 +108,8 @@ namespace Brironor.WebControls
             l.CausesValidation = false;
 
             Action action = FindAction();
-            // FindAction can return null, so this line needs a resolvable provider that holds an
-            // action under ActionName.
-            if (!string.IsNullOrEmpty(action.OnClientDo))
+            // FindAction can return null, in which case no client click handler is set.
+            if (action != null && !string.IsNullOrEmpty(action.OnClientDo))
             {
                 l.OnClientClick = action.OnClientDo;
             }
@@ -181,7 +180,7 @@ namespace Brironor.WebControls
             i.ImageAlign = ImageAlign.AbsBottom;
 
             Action action = FindAction();
-            if (!string.IsNullOrEmpty(action.OnClientDo))
+            if (action != null && !string.IsNullOrEmpty(action.OnClientDo))
             {
                 i.OnClientClick = action.OnClientDo;
             }
