@@ -677,6 +677,7 @@ namespace Brironor.WebControls
                 // These states count as "on", so the power button acts as power-off. Every other
                 // state uses the power-on permission.
                 if (State == VmViewState.Connected || State == VmViewState.Running
+                    || State == VmViewState.RunningWithoutProtocols
                     || State == VmViewState.PoweringUp || State == VmViewState.Paused)
                 {
                     // Combines with the button's own Enabled, so a button disabled in the template
@@ -971,7 +972,7 @@ namespace Brironor.WebControls
                         powerClientAlt = GlobalResourcesHandler.GetCommon("VM_VIEW_RUNNING_REMOTE_POWERCLIENT") + ((VdcDAL.VDS)ret.ReturnValue).host_name;
                         return;
                     }
-                    else
+                    else if (ret != null && ret.ReturnValue is VdcDAL.VDS)
                     {
                         powerClientIconPath = "~/App_Themes/Theme1/Images/ico_NonPower_client.png";
                         powerClientAlt = GlobalResourcesHandler.GetCommon("VM_VIEW_RUNNING_VDS") + ((VdcDAL.VDS)ret.ReturnValue).host_name;
