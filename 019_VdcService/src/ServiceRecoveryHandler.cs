@@ -53,7 +53,7 @@ namespace VdcService
                 fail.dwResetPeriod = 0;// reset counter after zero seconds.
                 fail.lpCommand = "";// no particular command to run.
                 fail.lpRebootMsg = "Vdc Rebooted";
-                fail.lpsaActions = lpInfo.ToInt32(); ;// system list of failures
+                fail.lpsaActions = lpInfo; ;// system list of failures
                 // Info level 2 selects the failure-actions configuration of ChangeServiceConfig2.
                 const int ACTIONS = 2; //FailureActions configuration parameter, next constanct is the parameter we wish to update
                 ChangeServiceFailureActions(handle, ACTIONS, ref fail);
@@ -91,7 +91,7 @@ namespace VdcService
             public String lpRebootMsg;
             public String lpCommand;
             public int cActions;
-            public int lpsaActions;
+            public IntPtr lpsaActions;
         }
     }
 }
