@@ -1,6 +1,7 @@
 using System;
 using System.Management.Automation;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using CalvaRix.Infrastructure;
 using VdcDAL;
@@ -327,7 +328,7 @@ namespace CalvaRix
                 decimal protocol;
                 // SoftwareVersion is parsed as a decimal, for example "2.2" becomes 2.2; an
                 // unparsable value returns -1.
-                if (decimal.TryParse(_vdsDynamic.Version.SoftwareVersion, out protocol)) return protocol;
+                if (decimal.TryParse(_vdsDynamic.Version.SoftwareVersion, NumberStyles.Number, CultureInfo.InvariantCulture, out protocol)) return protocol;
                 return -1;
              }
         }
