@@ -166,6 +166,10 @@ namespace CalvaRix
             {
                 // The assigned text is written back to the host record as serialized by the
                 // fencing options, not as the raw input.
+                if (_fencingOptions == null)
+                {
+                    return;
+                }
                 _fencingOptions.FencingOptions = value;
                 _vdsStatic.pm_options = _fencingOptions.ToString();
             }
