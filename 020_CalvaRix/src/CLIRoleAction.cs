@@ -4,8 +4,8 @@ namespace CalvaRix
     using VdcDAL;
     using VdcCommon.VdcAction;
     /// <summary>
-    /// The two constructors fill different members: the first sets only the private fields, leaving
-    /// the public properties at defaults.
+    /// The first constructor sets the private fields together with the public ActionId and RoleId;
+    /// the second sets the public properties.
     /// </summary>
     public class CLIRoleAction : CLIObject
     {
@@ -23,6 +23,8 @@ namespace CalvaRix
         {
             _actionId = actionId;
             _roleId = roleId.ToString();
+            ActionId = actionId;
+            RoleId = _roleId;
         }
 
         public CLIRoleAction(string roleName, roles_actions roles_actions)
