@@ -309,8 +309,7 @@ namespace CalvaRix
             switch (ParameterSetName)
             {
                 case "id":
-                    // If the query fails, VmObject stays null and the following validation
-                    // dereferences it.
+                    // If the query fails, an error is reported and processing stops.
                     VdcQueryReturnValue value = Frontend.RunQuery(VdcQueryType.GetVmByVmId, new GetVmByVmIdParameters(VmId));
                     if (value != null && value.Succeeded && value.ReturnValue != null)
                     {
@@ -321,6 +320,11 @@ namespace CalvaRix
                         // parameter.
                         VmObject.VmId = Guid.Empty.ToString();
                         VmObject.Name = Name;
+                    }
+                    else
+                    {
+                        ThrowErrorInvalidArgument(String.Format("Failed locating Vm with id {0}.", VmId), null);
+                        return;
                     }
                     break;
 
