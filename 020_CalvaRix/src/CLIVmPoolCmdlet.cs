@@ -15,14 +15,14 @@ namespace CalvaRix
         #region static methods
 
         /// <summary>
-        /// A null query result counts as no free VMs; a non-null result is cast straight to bool
-        /// without checking Succeeded.
+        /// A null, failed or empty query result counts as no free VMs; otherwise the result is
+        /// cast straight to bool.
         /// </summary>
         internal static bool HasFreeVms(VdcDAL.vm_pools curPool)
         {
             VdcQueryReturnValue retVal = Frontend.RunQuery(VdcQueryType.HasFreeVmsInPool, new HasFreeVmsInPoolParameters(curPool.vm_pool_id));
 
-            if (retVal == null)
+            if (retVal == null || !retVal.Succeeded || retVal.ReturnValue == null)
                 return false;
 
             return (bool)retVal.ReturnValue;
