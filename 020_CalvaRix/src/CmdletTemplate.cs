@@ -331,11 +331,11 @@ namespace CalvaRix
         }
         protected override void QProcessRecord()
         {
-            // All four checks must pass before the update runs; the description is held to 40
-            // characters here, while Add-Template accepts 255.
+            // All four checks must pass before the update runs; the description is held to 255
+            // characters here, as Add-Template accepts.
             if (Validator.ValidateOS(TemplateObject.OperatingSystem, false, false) &&
                 Validator.ValidateName(TemplateObject.Name, 40, "Name", NAME_REGEX_VALIDATOR) &&
-                Validator.ValidateDescription(TemplateObject.Description, 40, "Description") &&
+                Validator.ValidateDescription(TemplateObject.Description, 255, "Description") &&
                 Validator.ValidateNumberOfMonitors(TemplateObject.NumOfMonitors)
                )
             {
