@@ -398,10 +398,9 @@ namespace CalvaRix
             // nothing is removed.
             if (HostObject != null && Validator.ValidateHostId(HostId))
             {
-                    // The removal result is not checked. The host object captured before the
-                    // removal is written out even if the action failed.
+                    // The host object captured before the removal is written out only when the
+                    // action succeeds.
                     removeHost();
-                    WriteObject(HostObject);
             }
         }
 
@@ -409,6 +408,10 @@ namespace CalvaRix
         {
             VdcReturnValueBase retVal = RunAction(VdcActionType.RemoveVds,
                                        new VdsActionParameters(HostId));
+            if (retVal != null && retVal.Succeeded)
+            {
+                WriteObject(HostObject);
+            }
         }
     }
 
