@@ -427,8 +427,8 @@ namespace CalvaRix {
             bool gotErrors = false;
             string errorMessage = string.Empty;
             try {
-                // Each pass recounts from zero; the loop ends only when every task succeeded or an
-                // error was seen.
+                // Each pass recounts from zero; the loop ends only when every task succeeded, an
+                // error was seen or the timeout passed.
                 while (doneTasksCount < taskIdList.Count) {
                     doneTasksCount = 0;
                     VdcQueryReturnValue queryResult =
@@ -447,8 +447,8 @@ namespace CalvaRix {
                                 doneTasksCount++;
                             }
                             else {
-                                // The timeout is checked only for tasks that ended without
-                                // success, not while tasks are still running.
+                                // The timeout is checked for tasks that ended without success,
+                                // and again after each pass that leaves tasks unfinished.
                                 if (MonitorAsyncTimeOut && DateTime.UtcNow - _asyncActionStartTime >= _asyncTimeOut) {
                                     ThrowErrorOperationTimeout();
                                 }
@@ -466,14 +466,18 @@ namespace CalvaRix {
                         }
                     }
 
-                    // Only the last error message is shown, in red on the console; no PowerShell
-                    // error is raised for task failure.
+                    // Only the last error message is shown, in red on the console, and it is
+                    // raised as a PowerShell error.
                     if (gotErrors) {
                         WriteToConsole(errorMessage, ConsoleColor.Red);
+                        ThrowErrorInvalidOperation(errorMessage, null);
                         break;
                     }
 
                     if (doneTasksCount < taskIdList.Count) {
+                        if (MonitorAsyncTimeOut && DateTime.UtcNow - _asyncActionStartTime >= _asyncTimeOut) {
+                            ThrowErrorOperationTimeout();
+                        }
                         // If SetRefreshRate never loaded a value, this sleeps 0 ms and the backend
                         // is polled without pause.
                         Thread.Sleep(_AsyncTaskPollingRate);
