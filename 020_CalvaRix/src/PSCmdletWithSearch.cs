@@ -81,7 +81,7 @@ namespace CalvaRix
                 string keyword = s[0].ToLower();
                 if (keyword == "user" || keyword == "users")
                 {
-                    searchExpression = s[1];
+                    searchExpression = s.Skip(1).FirstOrDefault(t => t.Length > 0) ?? string.Empty;
                 }
                 else
                 {
@@ -192,6 +192,11 @@ namespace CalvaRix
                             if (newRecords.Count > 0)
                             {
                                 res.AddRange(newRecords);
+                            }
+                            if (Max > 0 && res.Count >= Max)
+                            {
+                                res = res.GetRange(0, Max);
+                                continueSearch = false;
                             }
                             // No more pages - no reason sending more queries
                             if (newRecords.Count < Config.GetValue<int>(ConfigValues.MaxResultsPageSize))
