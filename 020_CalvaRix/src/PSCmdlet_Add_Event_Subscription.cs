@@ -67,6 +67,7 @@ namespace CalvaRix
             switch (base.ParameterSetName)
             {
                 case "object":
+                    SubscriberId = SubscriberObject.UserId;
                     break;
                 case "details":
                     // Builds the user from the id and Domain; SubscriberObject is not read
@@ -78,8 +79,7 @@ namespace CalvaRix
                     return;
             }
 
-            // In the "object" set SubscriberId is never bound, so this lookup runs with
-            // Guid.Empty.
+            // In the "object" set SubscriberId is taken from the piped user object.
             VdcQueryReturnValue queryRetVal = Frontend.RunQuery(VdcQueryType.GetDbUserByUserId, new VdcCommon.VdcQueries.GetDbUserByUserIdParameters(SubscriberId));
             if ((queryRetVal == null) || (queryRetVal.ReturnValue == null))
             {
