@@ -55,6 +55,7 @@ namespace CalvaRix
             switch (base.ParameterSetName)
             {
                 case "object":
+                    SubscriberId = SubscriberObject.UserId;
                     break;
                 case "details":
                     // SubscriberObject is built but not used below; removal keys on SubscriberId.
