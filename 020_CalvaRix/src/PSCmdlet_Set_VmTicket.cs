@@ -27,7 +27,7 @@ namespace CalvaRix
             set { _ValidTime = value; }
         }
 
-        [System.Management.Automation.Parameter(Position = 1, Mandatory = false, ValueFromPipeline = true, ValueFromPipelineByPropertyName = true)]
+        [System.Management.Automation.Parameter(Position = 2, Mandatory = false, ValueFromPipeline = true, ValueFromPipelineByPropertyName = true)]
         [System.Management.Automation.ValidateNotNullOrEmpty()]
         [System.Management.Automation.ValidateLength(0, 12)]
         public string Ticket { get; set; }
