@@ -108,8 +108,7 @@ namespace CalvaRix
             // Looks the data center up among the results of a full search rather than by a direct
             // query. The cost therefore grows with the number of data centers.
             var storagePool = GetAllStoragePools().FirstOrDefault(a => a.id == DataCenterId);
-            // When the id is missing and ThrowErrorOnFailure is false, nothing returns here, so a
-            // CLIDataCenter is built from null.
+            // When the id is missing and ThrowErrorOnFailure is false, nothing is written.
             if (storagePool == null)
             {
                 if (ThrowErrorOnFailure)
@@ -117,6 +116,7 @@ namespace CalvaRix
                     ThrowError(string.Format("DataCenter id {0} not exist.", DataCenterId), System.Management.Automation.ErrorCategory.ObjectNotFound);
                     return;
                 }
+                return;
             }
             WriteObject(new CLIDataCenter(storagePool));
         }
@@ -277,13 +277,18 @@ namespace CalvaRix
 
         protected void WriteDataCenter(Guid dataCenterId, bool ThrowErrorOnFailure)
         {
-            WriteObject(GetCliDataCenterById(dataCenterId, ThrowErrorOnFailure));
+            var dataCenter = GetCliDataCenterById(dataCenterId, ThrowErrorOnFailure);
+            if (dataCenter != null)
+            {
+                WriteObject(dataCenter);
+            }
         }
 
         internal static CLIDataCenter GetCliDataCenterById(Guid dataCenterId, bool ThrowErrorOnFailure)
         {
-            // A CLIDataCenter is built even when the lookup returns null without throwing.
-            return new CLIDataCenter(GetDataCenterById(dataCenterId, ThrowErrorOnFailure));
+            // Returns null when the lookup returns null without throwing.
+            var dataCenter = GetDataCenterById(dataCenterId, ThrowErrorOnFailure);
+            return dataCenter == null ? null : new CLIDataCenter(dataCenter);
         }
 
         protected void WriteStorageServerConnection(string storageServerConnectionId)
