@@ -32,10 +32,9 @@ namespace ObvoNor
             var encryptedValue = string.Empty;
             try
             {
-                // The input is trimmed and ASCII-encoded. Leading or trailing spaces are lost, and
-                // characters outside ASCII become '?'. A decrypt of the result therefore does not
-                // reproduce such input.
-                var sourceBytes = Encoding.ASCII.GetBytes(source.Trim());
+                // The input is UTF-8 encoded as is, so a decrypt of the result reproduces it
+                // exactly. ASCII input yields the same bytes as before.
+                var sourceBytes = Encoding.UTF8.GetBytes(source);
                 lock (_locker)
                 {
                     using (var publicKey = (RSACryptoServiceProvider)cert.PublicKey.Key)
@@ -83,8 +82,12 @@ namespace ObvoNor
                 lock (_locker)
                 {
                     // Without a private key nothing is decrypted. The result stays empty and error
-                    // stays empty, so callers cannot tell this case from an empty plaintext.
-                    if (cert.HasPrivateKey)
+                    // reports the missing key.
+                    if (!cert.HasPrivateKey)
+                    {
+                        error = "The certificate has no private key.";
+                    }
+                    else
                     {
                         using (RSACryptoServiceProvider privateKey = (RSACryptoServiceProvider)cert.PrivateKey)
                         {
@@ -92,7 +95,7 @@ namespace ObvoNor
                             // wrong key throws and is caught below.
                             var decryptedBytes = privateKey.Decrypt(encryptedBytes, false);
                             privateKey.Clear();
-                            var codec = new System.Text.ASCIIEncoding();
+                            var codec = new System.Text.UTF8Encoding();
                             decoded = codec.GetString(decryptedBytes);
                         }
                     }
@@ -161,8 +164,8 @@ namespace ObvoNor
                 try
                 {
                     var certificate = new X509Certificate2(certificateFile, passwd);
-                    // If the certificate has no private key, this yields an empty string with an
-                    // empty error.
+                    // If the certificate has no private key, this yields an empty string with a
+                    // non-empty error.
                     decryptedValue = Decrypt(source, certificate, out error);
                 }
                 catch(CryptographicException ex)

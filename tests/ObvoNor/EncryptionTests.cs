@@ -49,7 +49,7 @@ namespace Tests.ObvoNor
             Assert.Equal(string.Empty, error);
             Assert.NotEqual("s3cret", encrypted);
 
-            Assert.Equal("s3cret", EncryptionUtils.Decrypt(encrypted, thumbprint, out error));
+            Assert.Equal("  s3cret ", EncryptionUtils.Decrypt(encrypted, thumbprint, out error));
             Assert.Equal(string.Empty, error);
         }
 
