@@ -197,6 +197,7 @@ namespace TalmeNoDWHService
         /// </summary>
         private static void ReconnectIfDisconnected()
         {
+            lock (_locker) {
             if(_connection.State != ConnectionState.Closed){
                 try {
                     QLogger.Instance.Debug("Trying to close a damaged database connection...");
@@ -208,6 +209,7 @@ namespace TalmeNoDWHService
                 QLogger.Instance.Debug("Connection to the database lost, try to reconnect...");
                 Connect();
            }
+            }
         }
 
      /// <summary>
