@@ -58,9 +58,8 @@ namespace UI.Common
             {
                 var opt = new GuideAction(new System.Action(AddHost));
  
-                // The first host in the list is skipped, so the step stays compulsory until the
-                // cluster has at least two hosts.
-                var hostCount = DataProvider.GetHostListByCluster(Entity.name).Skip(1).ToList().Count;
+                // The step stays compulsory until the cluster has at least one host.
+                var hostCount = DataProvider.GetHostListByCluster(Entity.name).ToList().Count;
                 if (hostCount == 0)
                 {
                     opt.Name = opt.Title = ClusterConfigureHostsAction;
