@@ -102,8 +102,12 @@ namespace UI.Common
             ClusterGuideModel model = Container.Resolve<ClusterGuideModel>();
             Window = model;
             model.Title = "New Cluster - Guide Me";
-            // GuideContext is null when the guide is opened from the command; the id then stays 0
-            // and the model gets no entity.
+            // GuideContext is null when the guide is opened from the command; the selected
+            // cluster's id is then used, and with no selection the model gets no entity.
+            if (GuideContext == null && SelectedItem != null)
+            {
+                GuideContext = ((VDSGroup)SelectedItem).ID;
+            }
             int id = GuideContext != null ? (int)GuideContext : 0;
             model.Entity = GuideContext != null ? DataProvider.GetClusterById(id) : null;
 
