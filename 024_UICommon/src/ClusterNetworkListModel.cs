@@ -168,8 +168,8 @@ namespace UI.Common
         {
             network net = (network)SelectedItem;
             // Allowed only for a single selected network that is not already the display network
-            // and whose status is not Operational.
-            SetAsDisplayCommand.IsExecutionAllowed = SelectedItems != null && SelectedItems.Count == 1 && net != null && !net.is_display.GetValueOrDefault() && net.Status != NetworkStatus.Operational;
+            // and whose status is Operational.
+            SetAsDisplayCommand.IsExecutionAllowed = SelectedItems != null && SelectedItems.Count == 1 && net != null && !net.is_display.GetValueOrDefault() && net.Status == NetworkStatus.Operational;
         }
     }
 }
