@@ -200,8 +200,9 @@ namespace UI.Common
             customAction.description = window.Description.ValueAs<string>();
             customAction.path = window.FileNames.ValueAs<string>();
             // Tabs options are KeyValuePair<object, string> entries, so the key holds the TabType.
-            // A null Value would make this unboxing cast throw.
-            customAction.tab = (TabType)(((KeyValuePair<object, string>)window.Tabs.Value).Key);
+            // No tab (the empty pair that FirstOrDefault gives in Edit) keeps the action's existing tab.
+            if (window.Tabs.Value != null && ((KeyValuePair<object, string>)window.Tabs.Value).Key != null)
+                customAction.tab = (TabType)(((KeyValuePair<object, string>)window.Tabs.Value).Key);
 
             // call core 
             VdcReturnValueBase response;
