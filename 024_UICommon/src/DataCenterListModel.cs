@@ -303,9 +303,9 @@ namespace UI.Common
             // Versions offered depend on the pool being edited, unlike New which passes null.
             List<System.Version> versions = DataProvider.GetDataCenterVersions(item.id);
             model.Version.Options = versions;
-            // Preselects the first option, not the pool's current version, so OnSave compares
-            // against compatibility_version to decide whether to confirm.
-            model.Version.Value = versions.FirstOrDefault();
+            // Preselects the pool's current version when offered, else the first option; OnSave
+            // compares against compatibility_version to decide whether to confirm.
+            model.Version.Value = versions.FirstOrDefault(a => a == item.compatibility_version) ?? versions.FirstOrDefault();
 
             WindowDecorator.SetIsOpen(model, true);
 
