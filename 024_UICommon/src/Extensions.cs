@@ -73,6 +73,12 @@ namespace UI.Common
 					minor = 2;
 				}
 
+				if (source.Build < 0)
+					return new Version(major, minor);
+
+				if (source.Revision < 0)
+					return new Version(major, minor, source.Build);
+
 				return new Version(major, minor, source.Build, source.Revision);
 			}
 
