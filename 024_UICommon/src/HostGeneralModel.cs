@@ -358,7 +358,8 @@ namespace UI.Common
             {
                 HasUpgradeAlert = true;
                 // Upgrade is blocked while the host is in a transitional or failed install state.
-                InstallCommand.IsExecutionAllowed = Entity.status != VDSStatus.Installing
+                InstallCommand.IsExecutionAllowed = Entity.status != VDSStatus.Up
+                                                     && Entity.status != VDSStatus.Installing
                                                      && Entity.status != VDSStatus.InstallFailed
                                                      && Entity.status != VDSStatus.Reboot
                                                      && Entity.status != VDSStatus.PreparingForMaintenance
