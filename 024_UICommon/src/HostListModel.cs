@@ -60,7 +60,7 @@ namespace UI.Common
                 if (isPowerManagementEnabled != value)
                 {
                     isPowerManagementEnabled = value;
-                    OnPropertyChanged(new PropertyChangedEventArgs("isPowerManagementEnabled"));
+                    OnPropertyChanged(new PropertyChangedEventArgs("IsPowerManagementEnabled"));
                 }
             }
         }
