@@ -257,7 +257,8 @@ namespace UI.Common
 
                 SetPmValidators();
             }
-            if (!ManagementIp.IsValueValid
+            if (!Cluster.IsValueValid
+                || !ManagementIp.IsValueValid
                 || !PmUserName.IsValueValid
                 || !PmPassword.IsValueValid
                 || !PmType.IsValueValid
@@ -273,6 +274,7 @@ namespace UI.Common
             pmType = PmType.ValueAs<String>();
             pmUserName = PmUserName.ValueAs<String>();
             pmPassword = PmPassword.ValueAs<String>();
+            fencingOptionsData = this.GetFencingOptions();
             dataCenterId = Cluster.ValueAs<VDSGroup>().storage_pool_id.GetValueOrDefault();
             // The dispatcher is captured here, on the UI thread, so TestProc can post its result
             // back to that thread.
@@ -325,8 +327,8 @@ namespace UI.Common
         {
             Thread.Sleep(500);
             string msg = string.Empty;
-            // This also replaces _fencingOptions with a new object built from the current fields.
-            VdsFencingOptions fenceOptionsData = this.GetFencingOptions();
+            // The options object was built from the fields in Test, on the UI thread.
+            VdsFencingOptions fenceOptionsData = fencingOptionsData;
             VdcQueryReturnValue retVal = VdcFrontend.Frontend.RunQuery(VdcQueryType.GetNewVdsFenceStatus, new GetNewVdsFenceStatusParameters(VdsID, dataCenterId, managementIp,
                 fenceOptionsData, pmType, pmUserName, pmPassword));
             // A null return leaves msg empty, so the progress text is cleared rather than left on
@@ -422,6 +424,7 @@ namespace UI.Common
         string pmPassword;
         Guid dataCenterId;
         string pmType;
+        VdsFencingOptions fencingOptionsData;
 
         private Dispatcher dispatcher;
         #endregion
