@@ -126,10 +126,15 @@ namespace UI.Common.Models.Common
             Children.Each(a => { a.IsSelectedNotificationPrevent = true; });
 
             /// Update children to be like the parent
-            Children.Each(a => { a.IsSelected = IsSelected; });
+            Children.Each(a => { a.IsSelected = IsSelected; a.PushSelectionToChildren(); });
 
             /// Re-allow children notification
             Children.Each(a => { a.IsSelectedNotificationPrevent = false; });
+        }
+
+        private void PushSelectionToChildren()
+        {
+            Children.Each(a => { a.IsSelectedNotificationPrevent = true; a.IsSelected = IsSelected; a.IsSelectedNotificationPrevent = false; a.PushSelectionToChildren(); });
         }
 
         public void UpdateParentSelection()
@@ -139,7 +144,7 @@ namespace UI.Common.Models.Common
             // This stops the parent from pushing its new state back down onto the children, which
             // would overwrite a partial selection.
             Parent.IsSelectedNotificationPrevent = true;
-            if (trueCount == 0)
+            if (trueCount == 0 && !Parent.Children.Any(a => a.IsSelected == null))
             {
                 Parent.IsSelected = false;
             }
@@ -151,9 +156,12 @@ namespace UI.Common.Models.Common
             {
                 Parent.IsSelected = null;
             }
-            // After this the parent's own parent isn't updated, so a change only reaches one level
-            // up.
+            // After this the parent's own parent is updated in turn, so a change reaches the root.
             Parent.IsSelectedNotificationPrevent = false;
+            if (Parent.Parent != null)
+            {
+                Parent.UpdateParentSelection();
+            }
         }
     }
 }
