@@ -511,6 +511,7 @@ namespace UI.Common
         private readonly System.Timers.Timer timer = null;
         private readonly SynchronizationContext syncContext = null;
         private bool timerWasEnabled;
+        private volatile bool refreshStopped;
 
         public MonitorModel(IUnityContainer container)
             : base(container)
@@ -756,6 +757,7 @@ namespace UI.Common
             // Resets the short first interval so a restarted dashboard refreshes at once instead
             // of waiting a full period.
             timer.Interval = 200/*need to start asap*/;
+            refreshStopped = false;
             timer.Start();
 
             ObservableCollection<IVdcQueryable> result;
@@ -770,6 +772,7 @@ namespace UI.Common
             base.EnsureAsyncSearchStopped();
             // After Stop, a tick that is already waiting on the lock sees Enabled false and skips
             // its refresh.
+            refreshStopped = true;
             timer.Stop();
             // Only the host series and alerts are cleared here; VM and storage charts keep their
             // last values until the next refresh.
@@ -999,7 +1002,7 @@ namespace UI.Common
                     // Paging is re-enabled from the inner list models' own commands, so
                     // next/previous stay off at the first or last page.
                     RestorePagingCommands();
-                    timer.Enabled = true;
+                    timer.Enabled = !refreshStopped;
                 }
             }
         }
