@@ -314,9 +314,9 @@ namespace UI.Common
 
             // In case of old pool, the cluster doesnt appear in the options
             List<VDSGroup> clusters = new List<VDSGroup>();
-            // When the cluster list is not loaded, the pool's own cluster is offered alone; a
-            // cluster that cannot be found leaves the list empty and Value null.
-            if (poolModel.Cluster.Options == null)
+            // When the cluster list is not loaded or lacks the pool's cluster, the pool's own cluster
+            // is offered alone; a cluster that cannot be found leaves the list empty and Value null.
+            if (poolModel.Cluster.Options == null || !poolModel.Cluster.Options.Cast<VDSGroup>().Any(a => a.ID == pool.vds_group_id))
             {
                 VDSGroup cluster = DataProvider.GetClusterById(pool.vds_group_id);
                 if (cluster != null)
