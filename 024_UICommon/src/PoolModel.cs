@@ -189,8 +189,8 @@ namespace UI.Common
             // maximum of 100 with 30 assigned allows 1 to 70.
             this.NumOfDesktops.Accept(new IntegerValidator { Minimum = 1, Maximum = this.IsNew ? max : max - this.AssignedVms });
 
-            // Lease fields are checked only for Time Lease pools; for other types they keep their
-            // last validity, which still counts in the pool tab and overall result.
+            // Lease fields are checked only for Time Lease pools; for other types they are marked
+            // valid, since they are hidden and cannot be corrected.
             var type = (VmPoolType)((EntityModel)this.PoolType.Value).Entity;
             if (type == VmPoolType.TimeLease)
             {
@@ -205,6 +205,12 @@ namespace UI.Common
                 this.LeaseEndTime.IsValueValid = true;
                 this.LeaseEndTime.Accept(new NotEmptyValidator());
                 this.LeaseEndTime.Accept(new TimeFormatValidator());
+            }
+            else
+            {
+                this.LeaseTimePeriod.IsValueValid = true;
+                this.LeaseStartTime.IsValueValid = true;
+                this.LeaseEndTime.IsValueValid = true;
             }
 
             // The general tab can only lose validity here, keeping whatever the base validation
