@@ -14,8 +14,8 @@ namespace UI.Common
     {
         /// <summary>
         /// The cache is keyed by className only. The first strategy used for a class decides its
-        /// contents for the life of the process, so a later Create&lt;T&gt;(values) with different
-        /// values gets the earlier cached translator.
+        /// contents for the life of the process; Create&lt;T&gt;(values) filters the cached full
+        /// translator instead of caching its own.
         /// </summary>
         protected static readonly Dictionary<string, Translator> cacheByClass;
 
@@ -116,7 +116,14 @@ namespace UI.Common
         public static Translator Create<T>(System.Array values)
         {
             System.Type type = typeof(T);
-            return Create(type.FullName, new EnumTranslationStrategy(values));
+            Translator full = Create(type.FullName, new EnumTranslationStrategy(type));
+            Translator translator = new Translator();
+            foreach (object value in values)
+            {
+                if (value != null && full.ContainsKey(value))
+                    translator[value] = full[value];
+            }
+            return translator;
         }
     }
 
