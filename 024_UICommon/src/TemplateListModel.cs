@@ -188,7 +188,7 @@ namespace UI.Common
             Window = model;
             model.Title = "Backup Template";
             // Get all Storage Domains that are template holders, attached to DC
-            List<storage_domains> domains = DataProvider.GetStorageDomainList(template.storage_pool_id.Value).Where(a => a.storage_domain_type == StorageDomainType.ImportExport).ToList();
+            List<storage_domains> domains = DataProvider.GetStorageDomainList(template.storage_pool_id.GetValueOrDefault()).Where(a => a.storage_domain_type == StorageDomainType.ImportExport).ToList();
             model.Storage.Options = domains;
             // Preselects the first export domain, or null when none exist;
             // showWarningOnExistingTemplates reads this value.
