@@ -134,7 +134,7 @@ namespace UI.Common {
                 List<UICommand> notifyCommands = new List<UICommand>();
                 // An empty filtered list offers only Close, so no disk can be saved. The message
                 // names the existing disks' domain when one was resolved and has a name.
-                if (storageDomains.Count() == 0) {
+                if (storageDomains.Count() == 0 || (hasBootableDisk && storageDomain != null && storageDomain.status != StorageDomainStatus.Active)) {
                     string message = "There is no active Storage Domain to create the Disk in. Please activate a Storage Domain.";
 
                     if (hasBootableDisk) {
