@@ -63,7 +63,7 @@ namespace UI.Common {
             if (Entity != null)
             {
                 base.SyncSearch();
-                var result = Frontend.RunQuery(VdcQueryType.GetVmByVmId, new GetVmByVmIdParameters(Entity.vm_guid));
+                var result = Frontend.RunQuery(VdcQueryType.GetVmInterfacesByVmId, new GetVmByVmIdParameters(Entity.vm_guid));
                 if (result != null && result.Succeeded)
                 {
                     Items = (List<Interface>)result.ReturnValue;
@@ -83,7 +83,7 @@ namespace UI.Common {
                 ObservableCollection<IVdcQueryable> items;
                 // The registered query fills this collection later; Items is bound to it now and
                 // updates when results arrive.
-                AsyncSearchId = Frontend.RegisterQuery(VdcQueryType.GetVmByVmId, new GetVmByVmIdParameters(Entity.vm_guid), out items);
+                AsyncSearchId = Frontend.RegisterQuery(VdcQueryType.GetVmInterfacesByVmId, new GetVmByVmIdParameters(Entity.vm_guid), out items);
                 Items = items;
             }
         }
