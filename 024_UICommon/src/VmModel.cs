@@ -592,7 +592,13 @@ namespace UI.Common
         /// </summary>
         void UpdateIsDisksAvailable()
         {
-            IsDisksAvailable = IsNew && (bool)Provisioning.Value;
+            IsDisksAvailable = IsNew && IsProvisioningClone();
+        }
+
+        private bool IsProvisioningClone()
+        {
+            EntityModel entity = Provisioning.Value as EntityModel;
+            return entity != null ? (bool)entity.Entity : (bool)Provisioning.Value;
         }
         
 
@@ -707,7 +713,7 @@ namespace UI.Common
             {
                 Guid dataCenterId = ((storage_pool)DataCenter.Value).id;
 
-                var storageDomains = !(bool)Provisioning.Value ? DataProvider.GetStorageDomainListByTemplate(selectedTemplate.vmt_guid) : 
+                var storageDomains = !IsProvisioningClone() ? DataProvider.GetStorageDomainListByTemplate(selectedTemplate.vmt_guid) : 
                     DataProvider.GetStorageDomainList(dataCenterId).Where(a =>
                         
                             a.storage_domain_type == StorageDomainType.Data ||
