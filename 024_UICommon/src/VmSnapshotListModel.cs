@@ -388,6 +388,7 @@ namespace UI.Common
             {
                 Date = DateTime.Now;
                 Today = DateTime.Now;
+                oldEntity = Entity;
             }
             else
             {
