@@ -270,6 +270,7 @@ public class IPWorksInstallWrapper : IVdsInstallWrapper
             else
             {
                 _callback.Failed(string.Format("Download failed. File: {0} not exist", source));
+                result = false;
             }
         }
         catch (Exception ex)
