@@ -44,9 +44,9 @@ namespace VdcDAL.AdBroker
                 domain = Domain.GetDomain(domainContext);
                 ldapDomainName = domain.Name;
             }
-            catch (DirectoryServicesCOMException ex)
+            catch (DirectoryServicesCOMException)
             {
-                ldapDomainName = ex.Message.ToString();
+                ldapDomainName = null;
             }
 
             return ldapDomainName;
