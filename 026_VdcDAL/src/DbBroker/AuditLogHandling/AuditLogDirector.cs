@@ -153,7 +153,7 @@ namespace VdcDAL.DbBroker.AuditLogHandling
                            storage_domain_id = auditLogable.StorageDomainId,
                            storage_domain_name = auditLogable.StorageDomainName,
                            storage_pool_id = auditLogable.StoragePoolId,
-                           storage_pool_name = auditLogable.StorageDomainName
+                           storage_pool_name = auditLogable.StoragePoolName
                         };
                     }
                     else
