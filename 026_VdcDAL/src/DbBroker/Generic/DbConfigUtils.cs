@@ -231,10 +231,10 @@ namespace VdcDAL.DbBroker.Generic
             }
             else
             {
-                // On a cache miss, the declared default is computed, so a null default makes
-                // returnValue.ToString() throw.
+                // On a cache miss, the declared default is computed and logged; a null default
+                // is logged as empty.
                 returnValue = (T)GetValue(new VdcOption { option_name = name.ToString(), option_value = null });
-                QLogger.Instance.DebugFormat("Didn't find the value of {0} in DB - using default: {1}", name, returnValue.ToString());
+                QLogger.Instance.DebugFormat("Didn't find the value of {0} in DB - using default: {1}", name, returnValue);
             }
             return returnValue;
         }
