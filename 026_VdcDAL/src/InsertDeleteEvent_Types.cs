@@ -19,7 +19,7 @@ namespace VdcDAL {
         /// Builds the delete command with a single Guid parameter named "id".
         /// </summary>
         public DbCommand ConstructDeleteCommand(Database db, Guid id) {
-            DbCommand cmd  = db.GetStoredProcCommand("dbo.Deletead_groups");
+            DbCommand cmd  = db.GetStoredProcCommand("dbo.Deleteevent_notification_hist");
             db.AddInParameter(cmd, "id", DbType.Guid, id);
             return cmd;
         }
