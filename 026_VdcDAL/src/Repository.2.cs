@@ -56,6 +56,8 @@ namespace VdcDAL
 			do
 				try
 				{
+					// Any error but a retried SqlException leaves 1 here, so the finally disposes the connection.
+					retryCount = 1;
 					Trace.WriteLine(dbUtil.GetDbLink(), "VdcDAL.Repository");
 					using (IDataReader reader = dc.ExecuteReader(command))
 					{
@@ -92,9 +94,12 @@ namespace VdcDAL
 							catch (SqlException ex1)
 							{
 								ResolveFind<TIdentityObject>(ref retryConnectCount, ex1, conn);
+								retryConnectCount++;
 							}
 						} while (retryConnectCount < 3);
 					}
+					if (success || retryCount >= 1)
+						conn.Dispose();
 				}
 			while (retryCount < 1);
 			// Reached once retries stop; the last SqlException is rethrown.
