@@ -22,8 +22,7 @@ namespace VdcDAL
             db.AddInParameter(dbCommand, "method_id", DbType.Int32, event_subscriber.method_id);
             db.AddInParameter(dbCommand, "method_address", DbType.String, event_subscriber.method_address);
             db.AddInParameter(dbCommand, "subscriber_id", DbType.Guid, event_subscriber.subscriber_id);
-            // tag_name is sent as a parameter, but the mapper below has no case for it, so mapping
-            // that name throws an ArgumentException.
+            // tag_name is sent as a parameter, and the mapper below maps it to its property.
             db.AddInParameter(dbCommand, "tag_name", DbType.String, event_subscriber.tag_name);
 
             return dbCommand;
@@ -48,7 +47,8 @@ namespace VdcDAL
                 case "method_id": return "method_id";
                 case "method_address": return "method_address";
                 case "subscriber_id": return "subscriber_id";
-                // Every name not listed above, including tag_name, ends here.
+                case "tag_name": return "tag_name";
+                // Every name not listed above ends here.
                 default: throw new ArgumentException(string.Format(CultureInfo.CurrentCulture, GenericResources.InvalidParameterName), dbParameter);
             
             }
