@@ -90,6 +90,10 @@ namespace VdcDAL
 			return "vds_id";
 		case "vlan_id":
 			return "vlan_id";
+		case "vm_guid":
+			return "vm_guid";
+		case "vmt_guid":
+			return "vmt_guid";
 			default:
 			throw new ArgumentException(string.Format(CultureInfo.CurrentCulture,
                 GenericResources.InvalidParameterName),
