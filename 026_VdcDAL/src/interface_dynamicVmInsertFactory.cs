@@ -51,8 +51,8 @@ namespace VdcDAL
         #region IDbToBusinessEntityNameMapper Members
 
         /// <summary>
-        /// Maps names reported by validation errors; covers host interface columns too, and vm_guid
-        /// and vmt_guid are not listed, so errors on them throw ArgumentException.
+        /// Maps names reported by validation errors; covers host interface columns too, as well as
+        /// vm_guid and vmt_guid.
         /// </summary>
         public string MapDbParameterToBusinessEntityProperty(string dbParameter)
         {
@@ -86,6 +86,10 @@ namespace VdcDAL
                     return "vds_id";
                 case "vlan_id":
                     return "vlan_id";
+                case "vm_guid":
+                    return "vm_guid";
+                case "vmt_guid":
+                    return "vmt_guid";
                 default:
                     throw new ArgumentException(string.Format(CultureInfo.CurrentCulture, GenericResources.InvalidParameterName), dbParameter);
             }
