@@ -46,7 +46,8 @@ namespace VdcDAL
             }
             // compatibility_version is sent as its ToString() text, so the procedure receives a
             // string, not a structured version.
-            db.AddInParameter(command, "compatibility_version", DbType.String, storage_pool.compatibility_version.ToString());
+            db.AddInParameter(command, "compatibility_version", DbType.String,
+                              storage_pool.compatibility_version != null ? (object)storage_pool.compatibility_version.ToString() : DBNull.Value);
             return command;
         }
         /// <summary>
