@@ -18,8 +18,8 @@ namespace VdcFrontend
 	internal class BackendCallback : IBackendCallBack
 	{
 		/// <summary>
-		/// Maps each query id to its holder; not locked, so it relies on register, unregister and
-		/// callbacks not overlapping.
+		/// Maps each query id to its holder; locked on itself, since register, unregister and
+		/// callbacks may overlap.
 		/// </summary>
 		private Dictionary<Guid, IQueryUpdatableData> _queries =
 			new Dictionary<Guid, IQueryUpdatableData>();
@@ -96,7 +96,10 @@ namespace VdcFrontend
 		{
 			// Stored before the async registration is sent, so an early update already finds its
 			// holder.
-			_queries.Add(queryId, queryUpdatableData);
+			lock (_queries)
+			{
+				_queries.Add(queryId, queryUpdatableData);
+			}
 
 			var queryParameters = new RegisterQueryParameters(queryId, queryType, queryParams);
 			Frontend.RunAsyncQuery(VdcQueryType.RegisterQuery, queryParameters);
@@ -108,14 +111,22 @@ namespace VdcFrontend
 		{
 			Frontend.RunAsyncQuery(VdcQueryType.UnregisterQuery, new UnregisterQueryParameters(queryId));
 			// Updates arriving after removal are dropped by the ContainsKey check below.
-			_queries.Remove(queryId);
+			lock (_queries)
+			{
+				_queries.Remove(queryId);
+			}
 		}
 
 		public void QueryDataChanged(Guid queryId, IRegisterQueryUpdatedData updatedData)
 		{
-			if (_queries.ContainsKey(queryId))
+			IQueryUpdatableData data = null;
+			lock (_queries)
 			{
-				IQueryUpdatableData data = _queries[queryId];
+				if (_queries.ContainsKey(queryId))
+					data = _queries[queryId];
+			}
+			if (data != null)
+			{
 				// Without a GUI context the update runs on the callback thread.
 				if (Frontend.EventsHandler != null && Frontend.EventsHandler.GuiSynchronizationContext != null)
 				{
