@@ -100,7 +100,13 @@ namespace VdcFrontend
         internal static IUserBackend CreateUserBackend(out BackendCallback callback)
         {
             if (_userBackend != null && _userBackend as ICommunicationObject != null)
-                (_userBackend as ICommunicationObject).Close();
+            {
+                ICommunicationObject previous = (ICommunicationObject)_userBackend;
+                if (previous.State == CommunicationState.Faulted)
+                    previous.Abort();
+                else
+                    previous.Close();
+            }
 
             if (_userBackendCallBack == null)
                 _userBackendCallBack = new BackendCallback();
