@@ -47,10 +47,10 @@ namespace VdcUpgrade
                     int endRange = startRange + numOfItems;
 
                     //lower case and replace xx with numbers
-                    string startAddress = macTemplate.ToLower().Replace("xx", startRange.ToString("x"));
-                    // Every "xx" in the lower-cased template is replaced, and hex digits come out
-                    // without zero padding.
-                    string endAddress = macTemplate.ToLower().Replace("xx", endRange.ToString("x"));
+                    string startAddress = macTemplate.ToLower().Replace("xx", startRange.ToString("x2"));
+                    // Every "xx" in the lower-cased template is replaced, and hex digits are
+                    // zero padded to two characters.
+                    string endAddress = macTemplate.ToLower().Replace("xx", endRange.ToString("x2"));
 
                     string newValue = String.Format("{0}-{1}", startAddress, endAddress);
 
