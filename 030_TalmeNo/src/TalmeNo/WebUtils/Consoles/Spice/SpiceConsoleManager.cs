@@ -199,7 +199,7 @@ namespace TalmeNo.WebUtils.Consoles.Spice
 
             if(isTlsEnabled)
             {
-    		    returnValue2 = ActionsGeneral.RunFrontendQuery(
+    		    returnValue2 = host == null ? null : ActionsGeneral.RunFrontendQuery(
                     VdcQueryType.GetVdsCertificateSubjectByVdsId, 
                     new GetVdsByVdsIdParameters(host.vds_id));
                 if (returnValue2 != null)
