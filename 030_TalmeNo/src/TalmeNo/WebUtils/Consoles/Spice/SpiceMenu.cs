@@ -67,7 +67,7 @@ namespace TalmeNo.WebUtils.Consoles.Spice
                 "{0}\\r{1}\\r{2}\\r{3}\\n",
                 0, // parent id
                 ID_SYS_MENU_TOGGLE_FULL_SCREEN, // menu id
-                str_toggle_full_screen, // text to view
+                escapeMenuText(str_toggle_full_screen), // text to view
                 0); // flags: regular
 
             string str_special_keys = GlobalResourcesHandler.GetString("Consoles", "MENU_SPECIAL_KEYS_TEXT");
@@ -88,7 +88,7 @@ namespace TalmeNo.WebUtils.Consoles.Spice
                 "{0}\\r{1}\\r{2}\\r{3}\\n",
                 splitterID - 1, // parent id
                 ID_SYS_MENU_SEND_SHIFT_F11, // menu id
-                str_send_key_combination, // text to view
+                escapeMenuText(str_send_key_combination), // text to view
                 0); // flags: regular        
             // Shift + F12
             tokens.Clear();
@@ -99,7 +99,7 @@ namespace TalmeNo.WebUtils.Consoles.Spice
                 "{0}\\r{1}\\r{2}\\r{3}\\n",
                 splitterID - 1, // parent id
                 ID_SYS_MENU_SEND_SHIFT_F12, // menu id
-                str_send_key_combination2, // text to view
+                escapeMenuText(str_send_key_combination2), // text to view
                 0); // flags: regular
 
             //send CTRL+ALT+End
@@ -170,7 +170,7 @@ namespace TalmeNo.WebUtils.Consoles.Spice
                         "{0}\\r{1}\\r{2}\\r{3}\\n",
                         parent, // parent id
                         splitter, // menu id
-                        isoImageName, // text to view
+                        escapeMenuText(isoImageName), // text to view
                         0
                         ); // flags: regular
                     isoIdMappings.Add(splitter, isoImageName);
@@ -251,6 +251,18 @@ namespace TalmeNo.WebUtils.Consoles.Spice
 
             HttpContext.Current.Session[CommonWebConf.SessionIsoIdToIsoName] = isoIdMappings;
             return convertToJScriptFriendly(MENU.ToString());
+        }
+
+        private static string escapeMenuText(string s)
+        {
+            if (s == null)
+                return s;
+            // backslashes are doubled; line breaks would split the menu record
+            return s.Replace(@"\", @"\\")
+                .Replace("\r", " ")
+                .Replace("\n", " ")
+                .Replace("\u2028", " ")
+                .Replace("\u2029", " ");
         }
 
         private static string convertToJScriptFriendly(string s)
