@@ -249,6 +249,9 @@ namespace UI.WPFClient
 
 		private void UpdateSelectedDay()
 		{
+			if (daysPanel == null)
+				return;
+
 			if (selectedDay != null)
 				Selector.SetIsSelected(selectedDay, false);
 
