@@ -46,6 +46,7 @@ namespace UI.WPFClient
                 // Reads ConfirmWindow by reflection and opens a confirmation dialog for it.
                 object w = sender.GetType().GetProperty("ConfirmWindow").GetValue(sender, null);
                 WindowView window = null;
+                if (w != null)
                 {
                     window = Container.Resolve<ConfirmationView>();
                     this.WindowManager.AddWindow(window);
