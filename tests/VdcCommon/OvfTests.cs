@@ -143,5 +143,22 @@ namespace Tests.VdcCommon
             Assert.Equal(template.vmt_guid, disk.container_guid);
             Assert.Equal(5 * GB, disk.size);
         }
+
+        [Fact]
+        public void ExportThenImportVm_KeepsAnAfternoonDiskDate()
+        {
+            DateTime afternoon = new DateTime(2010, 3, 7, 13, 5, 9, DateTimeKind.Utc).ToLocalTime();
+            DiskImage disk = Disk(Guid.NewGuid(), Guid.NewGuid(), Guid.Empty, "1", 5 * GB, true);
+            disk.creation_date = afternoon;
+
+            OvfManager manager = new OvfManager();
+            string ovf;
+            manager.ExportVm(out ovf, Vm(), new List<DiskImage> { disk });
+
+            VM read;
+            List<DiskImage> readDisks;
+            manager.ImportVm(ovf, out read, out readDisks);
+            Assert.Equal(afternoon, readDisks.Single().creation_date);
+        }
     }
 }
