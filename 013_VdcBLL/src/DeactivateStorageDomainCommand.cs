@@ -53,7 +53,6 @@ namespace VdcBLL
         protected override bool CanDoAction()
         {
             base.CanDoAction();
-            ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_OBJECT_LOCKED.ToString());
             //Check that the storage domain is not the last active domain.
             bool returnValue = CheckStorageDomain() && CheckStorageDomainStatus(StorageDomainStatus.Active);
             //validate active domains
