@@ -49,6 +49,18 @@ namespace Tests.BllVms
         }
 
         [Fact]
+        public void NicWithNoTypeIsAdded()
+        {
+            VmStatic vm = VmStand.NewVm(BackendSession.Name("untyped"), _stand.Cluster);
+            VdcReturnValueBase added = _stand.Run(VdcActionType.AddVmFromScratch, new AddVmFromScratchParameters(vm, null, _stand.DataDomain));
+            Assert.True(added.Succeeded, HostTests.Why(added));
+            Interface nic = new Interface { name = "nic1", network_name = HostTests.AddVdsGroupCommandDefaultNetwork, type = null };
+            VdcReturnValueBase n = _stand.Run(VdcActionType.AddVmInterface, new AddVmInterfaceParameters(vm.vm_guid, nic));
+            Assert.True(n.Succeeded, HostTests.Why(n));
+            Assert.Single(DbFacade.Instance.getIterfacesByVmId(vm.vm_guid));
+        }
+
+        [Fact]
         public void VmFromScratchGetsItsTwoDisksInOneAction()
         {
             VmStatic vm = VmStand.NewVm(BackendSession.Name("scratch"), _stand.Cluster);
