@@ -43,8 +43,9 @@ namespace VdcDAL
 				db.AddInParameter(command, "spm_vds_id", DbType.Int32, storage_pool.spm_vds_id.Value);
 			}
 			// The version is sent as its string form, for example "2.2". A null
-			// compatibility_version throws NullReferenceException here.
-			db.AddInParameter(command, "compatibility_version", DbType.String, storage_pool.compatibility_version.ToString());
+			// compatibility_version is sent as null.
+			db.AddInParameter(command, "compatibility_version", DbType.String,
+							  storage_pool.compatibility_version != null ? (object)storage_pool.compatibility_version.ToString() : DBNull.Value);
 			return command;
 		}
 
