@@ -532,8 +532,8 @@ namespace CalvaRix
             if (!Validator.ValidateVmName(VmObject.Name, "Name", VmObject.IsWindows))
                 return;
 
-            // Descriptions are limited to 40 characters on update, while Add-Vm allows up to 255.
-            if (!Validator.ValidateDescription(VmObject.Description, 40, "Description"))
+            // Descriptions are limited to 255 characters on update, as Add-Vm allows.
+            if (!Validator.ValidateDescription(VmObject.Description, 255, "Description"))
                 return;
 
             if (!Validator.ValidateNumberOfMonitors(VmObject.NumOfMonitors))
