@@ -79,10 +79,12 @@ namespace CalvaRix
                         // stores as its event key.
                         string subject = System.Enum.GetName(typeof(AuditLogType), EventName);
                         event_subscriber item = new event_subscriber(subject, methodId, SubscriberId, string.Empty);
-                        // The result is not checked, so the item is written even when removal
-                        // failed.
+                        // The item is written only when the removal succeeds.
                         VdcReturnValueBase returnVal = RunAction(VdcActionType.RemoveEventSubscription, new EventSubscriptionParametesBase(item, string.Empty));
-                        WriteObject(new CLIEventSubscriber(item));
+                        if (returnVal != null && returnVal.Succeeded)
+                        {
+                            WriteObject(new CLIEventSubscriber(item));
+                        }
                     }
                 }
             }
