@@ -15,6 +15,7 @@ namespace Tests.Web
             {
                 container.Controls.Add(new PlaceHolder { ID = "phTitle" });
                 container.Controls.Add(new QButton { ID = "btnOk" });
+                container.Controls.Add(new QButton { ID = "btnInstall" });
             }
         }
 
@@ -48,6 +49,22 @@ namespace Tests.Web
             Assert.Contains("New &lt;desktop&gt;", html);
             Assert.Contains(">Create</a>", html);
             Assert.Contains("$create(AjaxControlToolkit.ModalPopupBehavior, {\"backgroundCssClass\":\"modalBg\",\"popupControlID\":\"dlg\",\"shown\":true}, null, null, $get(\"dlg__dummy\"))", html);
+        }
+
+        static void WithInstallButton(Page page, HtmlForm form)
+        {
+            var dlg = NewDialog();
+            dlg.InstallButtonID = "btnInstall";
+            dlg.InstallButtonText = "Install";
+            form.Controls.Add(dlg);
+            page.Load += delegate { dlg.Show(); };
+        }
+
+        [Fact]
+        public void InstallButtonIsEnabledUnlessSetOtherwise()
+        {
+            string html = WebHost.Run(typeof(DialogTests), "WithInstallButton");
+            Assert.Contains("<a id=\"dlg_btnInstall\" href=\"javascript:__doPostBack(&#39;dlg$btnInstall&#39;,&#39;&#39;)\">Install</a>", html);
         }
 
         [Fact]
