@@ -389,7 +389,7 @@ namespace UI.Common
                 {
                     ret = Frontend.RunAction(VdcActionType.AddVmFromScratch, new AddVmFromScratchParameters(vm, new List<DiskImageBase>(), storageDomainId));
                 }
-                else if ((bool)((EntityModel)model.Provisioning.Value).Entity)
+                else if (model.IsProvisioningClone())
                 {
                     // Clone: each template disk is copied with the volume type chosen in the dialog.
                     StorageType storageType = storageDomain != null ? storageDomain.storage_type : StorageType.UNKNOWN;

@@ -595,7 +595,7 @@ namespace UI.Common
             IsDisksAvailable = IsNew && IsProvisioningClone();
         }
 
-        private bool IsProvisioningClone()
+        internal bool IsProvisioningClone()
         {
             EntityModel entity = Provisioning.Value as EntityModel;
             return entity != null ? (bool)entity.Entity : (bool)Provisioning.Value;
