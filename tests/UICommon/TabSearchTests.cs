@@ -160,6 +160,10 @@ namespace Tests.UICommon
                 {
                     var list = Search<VmListModel>("Vms: name = " + cluster.name);
                     Assert.Equal(vmId, Assert.Single(list.Items.Cast<VM>()).vm_guid);
+                    // the VM's network interfaces subtab loads its (no) interfaces
+                    var nics = LocalFrontendSession.NewContainer().Resolve<VmInterfaceListModel>();
+                    nics.Entity = list.Items.Cast<VM>().Single();
+                    Assert.Empty(nics.Items.Cast<Interface>());
                 }
                 finally
                 {

@@ -132,6 +132,7 @@ namespace Tests.UICommon
                 UpDataCentre stand = UpDataCentre.Get();
                 Guid vm = stand.AddVmWithDisk(LocalFrontendSession.Name("uivm"));
                 Guid template = Guid.Empty;
+                Guid fromTemplate = Guid.Empty;
                 try
                 {
                     var list = Search<VmListModel>("Vms: name = " + DbFacade.Instance.GetVmStaticById(vm).vm_name);
@@ -153,9 +154,24 @@ namespace Tests.UICommon
                     VmTemplate added = Assert.Single(Search<TemplateListModel>("Template: name = " + name).Items.Cast<VmTemplate>());
                     Assert.Equal(stand.Cluster.ID, added.vds_group_id);
                     Assert.Single(DbFacade.Instance.GetVmTemplateDisks(template));
+
+                    // a new server from the template, its provisioning left as the dialog offers it
+                    var vms = LocalFrontendSession.NewContainer().Resolve<VmListModel>();
+                    vms.NewServerCommand.Execute();
+                    var vmWindow = (VmModel)vms.Window;
+                    ChooseStand(vmWindow, stand);
+                    vmWindow.Template.Value = vmWindow.Template.Options.Cast<VmTemplate>().Single(t => t.vmt_guid == template);
+                    vmWindow.Name.Value = LocalFrontendSession.Name("uivm");
+                    PressOk(vmWindow);
+                    Assert.IsType<VmGuideModel>(vms.Window);
+                    fromTemplate = Assert.Single(Search<VmListModel>("Vms: name = " + vmWindow.Name.Value).Items.Cast<VM>()).vm_guid;
                 }
                 finally
                 {
+                    if (fromTemplate != Guid.Empty)
+                    {
+                        UpDataCentre.RemoveVm(fromTemplate);
+                    }
                     if (template != Guid.Empty)
                     {
                         UpDataCentre.RemoveTemplate(template);
