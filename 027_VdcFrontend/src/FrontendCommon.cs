@@ -92,9 +92,11 @@ namespace VdcFrontend
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void ReadWebRequest(ref string sessionId, ref string browser)
         {
-                // This assumes session state is enabled. If HttpContext.Current.Session is null,
-                // this line throws.
-                sessionId = HttpContext.Current.Session.SessionID;
+                // A handler without session state has no Session: the session id stays empty.
+                if (HttpContext.Current.Session != null)
+                {
+                    sessionId = HttpContext.Current.Session.SessionID;
+                }
                 browser = HttpContext.Current.Request.Browser.Browser + " " + HttpContext.Current.Request.Browser.Version;
         }
 
@@ -449,6 +451,7 @@ namespace VdcFrontend
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void InitWebRequest()
         {
+            if (HttpContext.Current.Session != null)
             {
                 CallContext.LogicalSetData("SessionId", HttpContext.Current.Session.SessionID);
                 VdcUser user = SessionContainer.Instance.GetData("VdcUser") as VdcUser;
