@@ -17,7 +17,7 @@ namespace VdcBLL
         /// </summary>
         private readonly string createCertReqCommand =
             Config.GetValue<string>(ConfigValues.CreateCertReqCommand) +
-            @" -O ""{OrganizationName}"" {vds-server} {GUID}";
+            @" -O '{OrganizationName}' {vds-server} {GUID}";
 
         private readonly string finishCommandInitial =
             Config.GetValue<string>(ConfigValues.FinishCommandInitial) +
