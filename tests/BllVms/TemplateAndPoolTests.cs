@@ -68,6 +68,19 @@ namespace Tests.BllVms
         }
 
         [Fact]
+        public void TemplateUpdateToAMemorySizeUnderTheMinimumIsRefused()
+        {
+            Guid template = AddTemplate();
+            // as the admin GUI reads it, with its disks
+            VmTemplate changed = (VmTemplate)_stand.Query(VdcQueryType.GetVmTemplate, new GetVmTemplateParameters(template));
+            changed.mem_size_mb = 1;
+            VdcReturnValueBase update = _stand.Run(VdcActionType.UpdateVmTemplate, new UpdateVmTemplateParameters(changed));
+            Assert.False(update.CanDoAction);
+            Assert.Contains(VdcBllMessages.VM_MEMORY.ToString(), update.CanDoActionMessages);
+            Assert.NotEqual(1, DbFacade.Instance.getVmTemplateByVmtGuid(template).mem_size_mb);
+        }
+
+        [Fact]
         public void PoolOfVmsIsMadeFromTheTemplate()
         {
             Guid template = AddTemplate();
