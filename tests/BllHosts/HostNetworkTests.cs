@@ -119,6 +119,27 @@ namespace Tests.BllHosts
         }
 
         [Fact]
+        public void TheManagementNetworkOfAnUpHostIsEditedKeepingItsName()
+        {
+            Guid dc = Guid.Empty;
+            int cluster = 0, id = 0;
+            using (HostAgentProcess agent = new HostAgentProcess(HostTests.AddVdsGroupCommandDefaultNetwork))
+            try
+            {
+                id = AddHost(agent, out dc, out cluster);
+                Assert.Equal(VDSStatus.Up, HostAgentProcess.WaitFor(id, VDSStatus.Up));
+                network net = DbFacade.Instance.getNetworksByClusterId(cluster).Single(n => n.name == HostTests.AddVdsGroupCommandDefaultNetwork);
+                List<Interface> nics = DbFacade.Instance.getInterfacesByVdsId(id).Where(i => i.network_name == net.name).ToList();
+                VdcReturnValueBase edited = Run(VdcActionType.UpdateNetworkToVdsInterface, new UpdateNetworkToVdsParameters(id, net, nics) { OldNetworkName = net.name });
+                Assert.True(edited.Succeeded, HostTests.Why(edited));
+            }
+            finally
+            {
+                HostTests.CleanUp(id, cluster, dc);
+            }
+        }
+
+        [Fact]
         public void FenceStatusIsAskedThroughAnUpHostOfTheDataCentre()
         {
             Guid dc = Guid.Empty;
