@@ -1473,7 +1473,7 @@ namespace VdcUtils
         LoadBalancerVMCount_LowHosts,
 
         /// <summary>
-        /// Read by VMQueries.2.cs.
+        /// Read by GetVmQueries.cs.
         /// </summary>
         [DefaultValue(false), TypeConverter(typeof(bool))]
         LogClientIp,
