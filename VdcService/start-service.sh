@@ -1,7 +1,7 @@
 #!/bin/sh
-# Starts the backend service (RhevManager.exe, built by `dotnet build 019_VdcService/RhevManager.csproj`) under Mono's
+# Starts the backend service (RhevManager.exe, built by `dotnet build VdcService/RhevManager.csproj`) under Mono's
 # service host and waits until its log says it started. Needs PostgreSQL with the telvatix database
-# (sh 026_VdcDAL/db/create_db.sh) and the host agent stand-in (mono stubs/HostAgent/bin/Debug/HostAgent.exe &).
+# (sh VdcDAL/db/create_db.sh) and the host agent stand-in (mono stubs/HostAgent/bin/Debug/HostAgent.exe &).
 # Stop: kill $(cat /tmp/RhevManager.lock)   (OnStop closes both hosts and writes the VDC_STOP audit entry)
 cd "$(dirname "$0")/bin/Debug" || exit 1
 LOG=logs/RhevManager.log

@@ -1,6 +1,6 @@
 #!/bin/sh
-# Serves 018_Brironor/site (ASP.NET 4 under Mono) on http://127.0.0.1:8089/ :
-# fastcgi-mono-server4 on 127.0.0.1:9079 behind nginx. Build 018 first (it copies its
+# Serves Brironor/site (ASP.NET 4 under Mono) on http://127.0.0.1:8089/ :
+# fastcgi-mono-server4 on 127.0.0.1:9079 behind nginx. Build Brironor first (it copies its
 # assemblies to site/bin). "start.sh stop" ends both. Pids and logs stay in site-host/tmp.
 set -e
 HOST_DIR=$(cd "$(dirname "$0")" && pwd)

@@ -4,7 +4,7 @@ namespace UI.WPFClient
 {
     public class ListView : ViewBase
     {
-        /// <summary>Where the list's dialogs open (the views of 006 use it; written).</summary>
+        /// <summary>Where the list's dialogs open (the views use it; written).</summary>
         [Unity.Dependency]
         public WindowManager WindowManager { get; set; }
 

@@ -3,7 +3,7 @@ using Unity;
 namespace UI.WPFClient
 {
     /// <summary>
-    /// The application's container for the views of 006 that resolve through TypeResolver.Instance
+    /// The application's container for the views that resolve through TypeResolver.Instance
     /// (written: no file declared it). Shell hands its container over through
     /// ModelToViewConverter.Container.
     /// </summary>

@@ -28,7 +28,7 @@ namespace UI.WPFClient
         }
 
         /// <summary>
-        /// Runs on each PropertyChanged of the current model (the views of 006 override it; written).
+        /// Runs on each PropertyChanged of the current model (the views override it; written).
         /// </summary>
         protected virtual void ModelPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {

@@ -94,7 +94,7 @@ namespace UI.WPFClient
 
         /// <summary>
         /// Closes a window added by AddWindow; Window_Closed then takes it off the surface (the views
-        /// of 006 call it; written).
+        /// call it; written).
         /// </summary>
         public void RemoveWindow(WindowView window)
         {

@@ -8,7 +8,7 @@
 # The server is reached at $PGHOST:$PGPORT (default 127.0.0.1:5432). Role and database are made as
 # the server's superuser: through `su postgres` when run as root, directly when run as postgres,
 # else as $PGADMINUSER (default postgres) over TCP.
-# Usage: sh 026_VdcDAL/db/create_db.sh        (from anywhere; needs a running server)
+# Usage: sh VdcDAL/db/create_db.sh        (from anywhere; needs a running server)
 set -eu
 
 DIR=$(cd "$(dirname "$0")" && pwd)

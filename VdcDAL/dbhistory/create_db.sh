@@ -1,13 +1,13 @@
 #!/bin/sh
 # (Re)creates the history service's PostgreSQL database and loads its scripts.
 #   - database $VDC_HISTORY_DB (default telvatix_history), owned by role $VDC_DB_USER (default vdc,
-#     made by 026_VdcDAL/db/create_db.sh), dropped and created anew
+#     made by VdcDAL/db/create_db.sh), dropped and created anew
 #   - extension postgres_fdw and the foreign server `telvatix`, through which the procedures read the
 #     main database $VDC_DB (default telvatix) at $PGHOST:$PGPORT (default 127.0.0.1:5432) as that
 #     role, with password $VDC_DB_PASSWORD (default vdc)
 #   - scripts, each with ON_ERROR_STOP=1: create_tables.sql, then every *_sp.sql
-# Made after the main database, as the server's superuser (as 026_VdcDAL/db/create_db.sh does).
-# Usage: sh 026_VdcDAL/dbhistory/create_db.sh        (from anywhere; needs a running server)
+# Made after the main database, as the server's superuser (as VdcDAL/db/create_db.sh does).
+# Usage: sh VdcDAL/dbhistory/create_db.sh        (from anywhere; needs a running server)
 set -eu
 
 DIR=$(cd "$(dirname "$0")" && pwd)

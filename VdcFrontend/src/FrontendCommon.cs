@@ -77,7 +77,7 @@ namespace VdcFrontend
         }
 
         // System.Web's HttpContext is reached only through the methods below, and only where the host has it
-        // (PowerShell 7 has neither HttpContext nor CallContext), as 014's SessionContainer does.
+        // (PowerShell 7 has neither HttpContext nor CallContext), as VdcUtils' SessionContainer does.
         private static bool InWebRequest
         {
             get { return Type.GetType("System.Web.HttpContext, System.Web, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a", false) != null && HasHttpContext(); }

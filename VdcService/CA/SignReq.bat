@@ -1,5 +1,5 @@
 #!/bin/sh
-# Signs a host's certificate request with the certificate authority (OpenSslCAWrapper in 025 runs it
+# Signs a host's certificate request with the certificate authority (OpenSslCAWrapper in VdcBackendUtils runs it
 # when a host is installed). Called as the wrapper builds the line:
 #   SignReq.bat REQUEST CERTIFICATE DAYS CA_DIRECTORY START_DATE
 # signs CA_DIRECTORY/requests/REQUEST with CA_DIRECTORY/ca.pem and its key private/ca.pem into

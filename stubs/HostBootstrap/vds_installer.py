@@ -1,6 +1,6 @@
 #!/usr/bin/env python3
 # Stand-in for the host's side of the installation (the bootstrap script of a hypervisor host, a
-# device; not the manager's code). The manager's installer (013 VdsInstaller) uploads this file from
+# device; not the manager's code). The manager's installer (VdcBLL's VdsInstaller) uploads this file from
 # the option VdsInstalationFilesLocation to the host as /tmp/vds_installer_GUID.py and runs it over
 # SSH as root, twice, with the command line VdsInstaller.InitInitialCommand builds:
 #   vds_installer_GUID.py -c 'ssl=..;management_port=..' -O ORGANIZATION [-n PORT] -t UTC_TIME

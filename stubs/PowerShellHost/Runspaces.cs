@@ -1,5 +1,5 @@
 // Stand-in (not PowerShell's own code) for the hosting types of System.Management.Automation.Runspaces that
-// 013 RunCustomActionCommand calls: a runspace holds variables, a pipeline runs its scripts in PowerShell 7
+// VdcBLL's RunCustomActionCommand calls: a runspace holds variables, a pipeline runs its scripts in PowerShell 7
 // (pwsh, found on PATH, in ~/.dotnet/tools, or named by the PWSH environment variable) as a child process,
 // with the variables set first; standard output lines raise Output.DataReady, the end raises StateChanged.
 using System;

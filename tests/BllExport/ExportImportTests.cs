@@ -13,7 +13,7 @@ namespace Tests.BllExport
 {
     /// <summary>
     /// A VM exported to an NFS export domain (its images copied and its OVF written on the host
-    /// agent stand-in), listed from there (the OVF read back by 003's OvfManager) and imported into
+    /// agent stand-in), listed from there (the OVF read back by VdcCommon's OvfManager) and imported into
     /// the data domain, through Backend.RunAction/RunQuery.
     /// </summary>
     [Collection("BllVms")]

@@ -22,7 +22,7 @@ namespace Tests.BllUsers
 {
     /// <summary>
     /// The audit log of actions run through the backend, read back by the event search; an event subscription
-    /// added and refused twice; its e-mail notification sent by 028's NotificationService pass through the SMTP
+    /// added and refused twice; its e-mail notification sent by VdcNotification's NotificationService pass through the SMTP
     /// stand-in on 127.0.0.1 (mail options set in the database and restored) and read back from the
     /// notification history; the shipped event map.
     /// </summary>

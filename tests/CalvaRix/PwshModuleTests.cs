@@ -7,7 +7,7 @@ namespace Tests.CalvaRix
 {
     /// <summary>
     /// The CLI's host is PowerShell 7.6.10 (pwsh, the dotnet tool): the cmdlets load with Import-Module of the
-    /// built 020_CalvaRix/bin/Debug/CalvaRix.dll, beside its CalvaRix.dll.config.
+    /// built CalvaRix/bin/Debug/CalvaRix.dll, beside its CalvaRix.dll.config.
     /// </summary>
     public class PwshModuleTests
     {
@@ -29,7 +29,7 @@ namespace Tests.CalvaRix
 
         internal static string ModulePath()
         {
-            return Path.Combine(RepoRoot(), "020_CalvaRix", "bin", "Debug", "CalvaRix.dll");
+            return Path.Combine(RepoRoot(), "CalvaRix", "bin", "Debug", "CalvaRix.dll");
         }
 
         /// <summary>Runs a script in a fresh pwsh after Import-Module of the CLI (with the given settings file in

@@ -16,7 +16,7 @@ namespace Tests.IsoUploader
 {
     // The ISO uploader's window lists the ISO domains of the Up data centres from the database named in
     // RHEVManager.exe.config beside it (through the SQL Server stand-in on 127.0.0.1:1433) and uploads
-    // the chosen files through its own code (frmMain's Upload button: SSH commands through 025's
+    // the chosen files through its own code (frmMain's Upload button: SSH commands through VdcBackendUtils'
     // installer wrapper, the copy through stubs/SharpSsh) to the domain's SPM host 127.0.0.1, set up by
     // stubs/IPWorksSSH/setup-sshd.sh (root logs on with password vdctest-root-pw) and
     // tests/IsoUploader/setup-iso-host.sh (vdsm, kvm, the ISO domain's folder). Its message boxes are

@@ -1,4 +1,4 @@
-// Stand-ins for the WPF client's console controls (031's Spice, Vnc and Rdp wrap ActiveX clients that
+// Stand-ins for the WPF client's console controls (UIWPFClient's Spice, Vnc and Rdp wrap ActiveX clients that
 // this machine has not): the VM tab's console models resolve them from the container when a VM is
 // selected, as Shell registers them. They keep what the models set; no console is opened here.
 using System;

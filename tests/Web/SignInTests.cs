@@ -57,7 +57,7 @@ namespace Tests.Web
         /// Without a licence file the backend refuses every user sign-in (the licence stays in force),
         /// before it looks at the password: the refusal comes back through VdcFrontend to the page,
         /// and the session holds no user afterwards (RoleModule lets the next request pass as
-        /// anonymous). Needs the backend service (019) running on 127.0.0.1.
+        /// anonymous). Needs the backend service (VdcService) running on 127.0.0.1.
         /// </summary>
         [Fact]
         public void SignInIsRefusedWithTheBackendsLicenceMessage()

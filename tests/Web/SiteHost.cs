@@ -20,7 +20,7 @@ namespace Tests.Web
     }
 
     /// <summary>
-    /// The example site (018_Brironor/site) run as the ASP.NET host runs it: its own web.config (with
+    /// The example site (Brironor/site) run as the ASP.NET host runs it: its own web.config (with
     /// RoleModule) in an application domain made by ApplicationHost, each request through the whole
     /// pipeline (HttpRuntime.ProcessRequest: modules, session state, forms sign-in, the handler).
     /// A test adds its own handlers (path.axd -> type) and App_GlobalResources files to the copy of
@@ -45,7 +45,7 @@ namespace Tests.Web
             {
                 File.Copy(dll, Path.Combine(bin, Path.GetFileName(dll)), true);
             }
-            string siteConfig = Path.Combine(Path.GetDirectoryName(testFile), "..", "..", "018_Brironor", "site", "web.config");
+            string siteConfig = Path.Combine(Path.GetDirectoryName(testFile), "..", "..", "Brironor", "site", "web.config");
             string config = File.ReadAllText(siteConfig);
             if (editConfig != null)
             {

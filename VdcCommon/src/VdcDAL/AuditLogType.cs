@@ -644,7 +644,7 @@ namespace VdcDAL
         TASK_STOPPING_ASYNC_TASK = 9500,
         TASK_CLEARING_ASYNC_TASK = 9501,
 
-        // Events that only the audit log severity table names (026 AuditLogDirector); numbered
+        // Events that only the audit log severity table names (VdcDAL's AuditLogDirector); numbered
         // from 2000, where no other member stands.
         EVENT_NOTIFICATION_SENT = 2000,
         MAC_ADDRESSES_POOL_NOT_INITIALIZED = 2001,
@@ -755,7 +755,7 @@ namespace VdcDAL
         VM_MIGRATION_TO_SERVER_FAILED = 2106,
         VM_POWER_SAVING = 2107,
         VM_POWER_SAVING_FAILED = 2108,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         AddVmPoolFailed = 3000,
         AddVmPoolSucceeded = 3001,
         CHANGE_DISPLAY_OF_NETWORK_ON_VDS_GROUP_COMPLETED = 3002,

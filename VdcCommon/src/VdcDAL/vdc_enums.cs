@@ -75,7 +75,7 @@ namespace VdcDAL
         VDS = 0,
         PowerClient = 1,
         oVirtNode = 2,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         VdsCBC,
     }
     
@@ -110,7 +110,7 @@ namespace VdcDAL
         EvenlyDistribute=1,
         [System.Runtime.Serialization.EnumMember]
         PowerSave=2,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         [System.Runtime.Serialization.EnumMember]
         VmCount,
         [System.Runtime.Serialization.EnumMember]
@@ -191,7 +191,7 @@ namespace VdcDAL
         Windows10 = 26,
         [System.Runtime.Serialization.EnumMember]
         Windows10x64 = 27,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         [System.Runtime.Serialization.EnumMember]
         RHEL6x64,
     }
@@ -316,7 +316,7 @@ namespace VdcDAL
         Swap,
         [System.Runtime.Serialization.EnumMember]
         Temp,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         [System.Runtime.Serialization.EnumMember]
         Memory,
     }
@@ -353,7 +353,7 @@ namespace VdcDAL
         ALL,
         [System.Runtime.Serialization.EnumMember]
         LOCALFS = 5,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         [System.Runtime.Serialization.EnumMember]
         POSIXFS,
     }
@@ -503,7 +503,7 @@ namespace VdcDAL
         ImportExport,
         [System.Runtime.Serialization.EnumMember]
         Unknown,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         [System.Runtime.Serialization.EnumMember]
         ExportDummyDomain,
     }
@@ -657,7 +657,7 @@ namespace VdcDAL
         LoggedOff,
         [System.Runtime.Serialization.EnumMember]
         UserSwitching,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         [System.Runtime.Serialization.EnumMember]
         RebootInProgress,
         [System.Runtime.Serialization.EnumMember]
@@ -690,7 +690,7 @@ namespace VdcDAL
         ShuttingDown = 15,
         ActionTimeout = 16,
         Kdumping = 17,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         MaintenanceEnclosure,
         MaintenanceFailed,
         NotInstalled,
@@ -728,7 +728,7 @@ namespace VdcDAL
         Version,
         TIMEOUT,
         SetStoppedByUser,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         ERRNET_DEGRADED,
         FAILED_RUN_ON_VDS,
         NotSupportedCpuFlags,
@@ -805,7 +805,7 @@ namespace VdcDAL
         GeneralTag,
         [System.Runtime.Serialization.EnumMember]
         AdElementTag,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         [System.Runtime.Serialization.EnumMember]
         TagDC,
     }

@@ -25,7 +25,7 @@ namespace VdcBLL.SearchBackend{
         string generateQueryFromSyntaxContainer(SyntaxContainer syntax);
     }
 
-#if false // one copy is built: PagingType, SearchObjects, SyntaxObjectType and valueValidationFunction stand in 005_SearchBackend (Enums.cs, IConditionValueAutoCompleter.cs)
+#if false // one copy is built: PagingType, SearchObjects, SyntaxObjectType and valueValidationFunction stand in src/Enums.cs and src/IConditionValueAutoCompleter.cs
     /// <summary>
     /// Range and Offset are the two paging modes a generated query may use.
     /// </summary>

@@ -6,7 +6,7 @@ namespace VdcBLL.SearchBackend
     /// <summary>
     /// The search objects ("Vms", "Hosts", "Events" ...) and what the syntax checker needs to know
     /// of each: its condition fields, the objects it may cross-reference, and the tables of the
-    /// database schema (026_VdcDAL/db/create_views.sql) the SQL is made from: the table searched
+    /// database schema (VdcDAL/db/create_views.sql) the SQL is made from: the table searched
     /// (the *_with_tags view where the object has tags), the table rows are returned from, its
     /// primary key, its default sort and the joins to the cross-referenced objects.
     /// Every method takes an object name in singular or plural form, in any case.

@@ -79,7 +79,7 @@ namespace VdcCommon.AsyncTasks
         deleteImage = 5,
         mergeSnapshots = 6,
         moveMultipleImages = 7,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         vdsCommand,
     }
 

@@ -787,7 +787,7 @@ namespace VdcCommon.Errors
         STORAGE_POOL_STATUS_HANDLE_SPM_CONTENDING_CHANGE_TO_PREOPERATIONAL = 5030,
         [EnumMember()]
         PrepareImageErr = 5031,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         [EnumMember()]
         CopyTemplateFailed = 6000,
         [EnumMember()]

@@ -157,7 +157,7 @@ namespace VdcCommon.VDSCommands
 
         //Storage Domains Commands: Add/Extend.
         ExtendStorageDomain,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         GetVdsBondingOptions,
     }
 }

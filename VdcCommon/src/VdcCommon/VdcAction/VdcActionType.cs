@@ -313,7 +313,7 @@ namespace VdcCommon.VdcAction
         /// SetConfigurationValue is set to 1300, after all the area values.
         /// </summary>
         SetConfigurationValue = 1300,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         ActivateStorageDomainConnection = 1400,
         AddVdsToKnownDisconnectedHosts = 1401,
         AttachAdGroupToVmFromPoolAndRunSysPrep = 1402,

@@ -62,7 +62,7 @@ namespace VdcCommon.VdcQueries
         ADAttributeString,
         DefaultMaxVCpuPerCore,
         VmPoolDefaultMaximumLeasePeriod,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         ApplicationUserVersion,
         SpiceUsesSsl,
         UseSecureConnectionWithServers,

@@ -209,7 +209,7 @@ namespace VdcCommon.VdcQueries
         /// Last member; add new query types after this one.
         /// </summary>
         GetTasksStatusesByTasksIDs,
-        // members 013 (VdcBLL) uses, appended
+        // members VdcBLL uses, appended
         GetPermittedAdElements,
         GetPowerClientByClientInfo,
         GetTopLevelPermittedAdElements,
