@@ -54,19 +54,19 @@ namespace WebUtils.Consoles.Spice.Code
         public string DefaultOptions
         {
             get {
-                bool isCtrlAltDelEnabled = false;
-                VdcQueryReturnValue isCtrlAltDelEnabledQuery = ActionsGeneral.RunFrontendQuery(
+                bool isUsbAutoShareEnabled = false;
+                VdcQueryReturnValue usbAutoShareQuery = ActionsGeneral.RunFrontendQuery(
                     VdcQueryType.GetConfigurationValue,
                     new GetConfigurationValueParameters(
                         VdcCommon.VdcQueries.ConfigurationValues.SpiceUsbAutoShare));
-                if (isCtrlAltDelEnabledQuery != null && isCtrlAltDelEnabledQuery.ReturnValue != null && isCtrlAltDelEnabledQuery.ReturnValue is bool)
-                    isCtrlAltDelEnabled = (bool)isCtrlAltDelEnabledQuery.ReturnValue;
+                if (usbAutoShareQuery != null && usbAutoShareQuery.ReturnValue != null && usbAutoShareQuery.ReturnValue is bool)
+                    isUsbAutoShareEnabled = (bool)usbAutoShareQuery.ReturnValue;
 
                 return
                     string.Format(@"{0};{1};;{2};{3};;{4};{5};;{6};{7}",
                         (int)SpiceConsoleOptions.EnableCtrlAltDeleteSending, "true",
                         (int)SpiceConsoleOptions.NoTaskMgrExecution, "true",
-                        (int)SpiceConsoleOptions.EnableUsbAutoShare, isCtrlAltDelEnabled.ToString().ToLower(),
+                        (int)SpiceConsoleOptions.EnableUsbAutoShare, isUsbAutoShareEnabled.ToString().ToLower(),
                         (int)SpiceConsoleOptions.DisplayID, "0");
             }
         }
