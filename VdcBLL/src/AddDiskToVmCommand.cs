@@ -75,8 +75,11 @@ namespace VdcBLL
                 }
                 else
                 {
-                    // Any requested mapping that is free is replaced here by the lowest free slot.
-                    AddParameters.DiskInfo.internal_drive_mapping = GetCorrectDriveForDisk();
+                    // A requested mapping that is free is kept; an empty one gets the lowest free slot.
+                    if (string.IsNullOrEmpty(AddParameters.DiskInfo.internal_drive_mapping))
+                    {
+                        AddParameters.DiskInfo.internal_drive_mapping = GetCorrectDriveForDisk();
+                    }
 
                     if (AddParameters.DiskInfo.internal_drive_mapping == null)
                     {

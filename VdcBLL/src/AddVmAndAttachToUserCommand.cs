@@ -36,12 +36,12 @@ namespace VdcBLL
 
         protected override void ExecuteVmCommand()
         {
-            // FromScratch selects the AddVm action with the given disks and storage; otherwise the
-            // blank template is used. Child actions are not logged, so this command writes the
-            // only audit entry.
+            // FromScratch selects the AddVmFromScratch action with the given disks and storage;
+            // otherwise the blank template is used. Child actions are not logged, so this command
+            // writes the only audit entry.
             if (AddVmAndAttachToUserParameters.FromScratch)
             {
-                ActionReturnValue = Backend.Instance.RunAction(VdcActionType.AddVm,
+                ActionReturnValue = Backend.Instance.RunAction(VdcActionType.AddVmFromScratch,
                                                  new AddVmFromScratchParameters(AddVmAndAttachToUserParameters.VmStaticData, 
                                                                                 AddVmAndAttachToUserParameters.DiskInfoList,
                                                                                 AddVmAndAttachToUserParameters.StorageDomainId)

@@ -33,6 +33,13 @@ namespace Tests.BllVms
             Guid vm = _stand.AddVm(BackendSession.Name("vm"));
             Assert.Equal(2, ((List<DiskImage>)_stand.Query(VdcQueryType.GetAllDisksByVmId, new GetAllDisksByVmIdParameters(vm))).Count);
             Assert.Equal(2, DbFacade.Instance.getIterfacesByVmId(vm).Count);
+            // a third disk on the free drive the user asks for, not on the lowest free one
+            DiskImageBase third = VmStand.NewDisk(1);
+            third.internal_drive_mapping = "4";
+            VdcReturnValueBase d = _stand.Run(VdcActionType.AddDiskToVm, new AddDiskToVmParameters(vm, third) { StorageDomainId = _stand.DataDomain });
+            Assert.True(d.Succeeded, HostTests.Why(d));
+            Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm, VMStatus.Down));
+            Assert.Equal(new[] { "1", "2", "4" }, DbFacade.Instance.GetImagesByVmGuid(vm).Select(i => i.internal_drive_mapping).OrderBy(m => m));
 
             VdcReturnValueBase run = _stand.Run(VdcActionType.RunVm, new RunVmParams(vm));
             Assert.True(run.Succeeded, HostTests.Why(run));
@@ -72,6 +79,18 @@ namespace Tests.BllVms
             List<DiskImage> made = DbFacade.Instance.GetImagesByVmGuid(vm.vm_guid);
             Assert.Equal(new[] { "1", "2" }, made.Select(d => d.internal_drive_mapping).OrderBy(m => m));
             Assert.All(made, d => Assert.Equal(ImageStatus.OK, d.imageStatus));
+        }
+
+        [Fact]
+        public void VmFromScratchForAUserGetsItsDisk()
+        {
+            VmStatic vm = VmStand.NewVm(BackendSession.Name("foruser"), _stand.Cluster);
+            DiskImageBase disk = VmStand.NewDisk(1);
+            disk.boot = true;
+            VdcReturnValueBase added = _stand.Run(VdcActionType.AddVmAndAttachToUser, new AddVmAndAttachToUserParameters(vm, new List<DiskImageBase> { disk }, true, _stand.Session.UserId, _stand.DataDomain));
+            Assert.True(added.Succeeded, HostTests.Why(added));
+            Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm.vm_guid, VMStatus.Down));
+            Assert.Equal(new[] { "1" }, DbFacade.Instance.GetImagesByVmGuid(vm.vm_guid).Select(d => d.internal_drive_mapping));
         }
 
         [Fact]
