@@ -23,9 +23,9 @@ namespace VdcBLL
             // Projected load is the reported usage divided by the configured interval value, plus
             // the pending vCPUs, this VM's CPUs and a share added when the host has an SPM status,
             // all over the cores. Example: 60 / 5 + (2 + 2 + 0) / 4 = 13.
-            double? xUsage = x.usage_cpu_percent.Value / (double)Config.GetValue<Int32>(ConfigValues.VdsLoadBalancingeIntervalInMinutes);
+            double? xUsage = x.usage_cpu_percent / (double)Config.GetValue<Int32>(ConfigValues.VdsLoadBalancingeIntervalInMinutes);
             xUsage += ((double)(x.pending_vcpus_count + vm.num_of_cpus + (x.spm_status != VdsSpmStatus.None ? Config.GetValue<Int32>(ConfigValues.VcpuConsumptionPercentage) : 0)) / x.cpu_cores);
-            double? yUsage = y.usage_cpu_percent.Value / (double)Config.GetValue<Int32>(ConfigValues.VdsLoadBalancingeIntervalInMinutes);
+            double? yUsage = y.usage_cpu_percent / (double)Config.GetValue<Int32>(ConfigValues.VdsLoadBalancingeIntervalInMinutes);
             yUsage += ((double)(y.pending_vcpus_count + vm.num_of_cpus + (y.spm_status != VdsSpmStatus.None ? Config.GetValue<Int32>(ConfigValues.VcpuConsumptionPercentage) : 0)) / y.cpu_cores);
             // True only when both loads are known and x's projected load is higher than y's.
             return ((xUsage > yUsage) && (xUsage.HasValue & yUsage.HasValue));

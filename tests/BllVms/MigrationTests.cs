@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Tests.BllHosts;
 using VdcCommon.VdcAction;
@@ -22,6 +23,18 @@ namespace Tests.BllVms
         public MigrationTests(VmStand stand)
         {
             _stand = stand;
+        }
+
+        [Fact]
+        public void EvenDistributionTakesAHostWithNoCpuUsageYetForNeitherBetterNorWorse()
+        {
+            object comparer = Activator.CreateInstance(typeof(global::VdcBLL.Backend).Assembly.GetType("VdcBLL.EvenlyDistributeComparer", true), true);
+            MethodInfo isBetter = comparer.GetType().GetMethod("IsBetter", BindingFlags.NonPublic | BindingFlags.Instance);
+            VDS known = new VDS { cpu_cores = 4, usage_cpu_percent = 50 };
+            VDS unknown = new VDS { cpu_cores = 4 };
+            VM vm = new VM { num_of_sockets = 1, cpu_per_socket = 1 };
+            Assert.False((bool)isBetter.Invoke(comparer, new object[] { known, unknown, vm }));
+            Assert.False((bool)isBetter.Invoke(comparer, new object[] { unknown, known, vm }));
         }
 
         [Fact]
