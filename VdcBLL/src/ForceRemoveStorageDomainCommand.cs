@@ -54,12 +54,11 @@ namespace VdcBLL
             DbFacade.Instance.ForceRemoveStorageDomain(StorageDomain.id);
             if (StoragePool != null)
             {
-                // Removing an ISO domain that belongs to a pool also destroys the pool on the
-                // hosts.
+                // Removing an ISO domain that belongs to a pool clears the pool's ISO path.
                 if (StorageDomain.storage_domain_type == StorageDomainType.ISO)
                 {
                     Backend.Instance.ResourceManager.RunVdsCommand(
-                        VDSCommandType.DestroyStoragePool,
+                        VDSCommandType.ResetISOPath,
                         new IrsBaseVDSCommandParameters(StoragePool.id)
                     );
                 }

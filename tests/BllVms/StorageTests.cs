@@ -59,6 +59,29 @@ namespace Tests.BllVms
         }
 
         [Fact]
+        public void IsoDomainInMaintenanceIsForceRemovedAndThePoolStays()
+        {
+            // the pool's one ISO domain
+            Guid iso = _stand.IsoDomain;
+            VdcReturnValueBase off = _stand.Run(VdcActionType.DeactivateStorageDomain, new StorageDomainPoolParametersBase(iso, _stand.DataCentre));
+            Assert.True(off.Succeeded, HostTests.Why(off));
+            VdcReturnValueBase removed = _stand.Run(VdcActionType.ForceRemoveStorageDomain, new StorageDomainParametersBase(iso) { VdsId = _stand.Host });
+            Assert.True(removed.Succeeded, HostTests.Why(removed));
+            Assert.Null(DbFacade.Instance.GetStorageDomainStaticById(iso));
+
+            // the data centre's pool is still on the host: a disk is made on its data domain
+            VmStatic vm = VmStand.NewVm(BackendSession.Name("afteriso"), _stand.Cluster);
+            VdcReturnValueBase added = _stand.Run(VdcActionType.AddVmFromScratch, new AddVmFromScratchParameters(vm, new List<DiskImageBase> { VmStand.NewDisk(1) }, _stand.DataDomain));
+            Assert.True(added.Succeeded, HostTests.Why(added));
+            Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm.vm_guid, VMStatus.Down));
+            Assert.Equal(ImageStatus.OK, DbFacade.Instance.GetImagesByVmGuid(vm.vm_guid).Single().imageStatus);
+
+            // a new ISO domain for the other tests
+            _stand.IsoDomain = _stand.AddNfsDomain("iso", StorageDomainType.ISO);
+            _stand.Attach(_stand.IsoDomain);
+        }
+
+        [Fact]
         public void SanDomainIsMadeOnTheHostsLunsAndRemovedNotMadeWithoutLuns()
         {
             List<LUNs> luns = (List<LUNs>)_stand.Query(VdcQueryType.GetDeviceList, new GetDeviceListQueryParameters(_stand.Host, StorageType.ISCSI));

@@ -73,7 +73,7 @@ namespace Tests.BllVms
         public int Cluster { get; private set; }
         public int Host { get; private set; }
         public Guid DataDomain { get; private set; }
-        public Guid IsoDomain { get; private set; }
+        public Guid IsoDomain { get; set; }
 
         public VdcReturnValueBase Run(VdcActionType type, VdcActionParametersBase parameters)
         {
