@@ -31,8 +31,8 @@ namespace VdcBLL
         }
 
         /// <summary>
-        /// The suspend audit types are used when the base class reports SuspendedVm; otherwise stop
-        /// types are used.
+        /// The suspend audit types are used when the base class reports SuspendedVm; otherwise
+        /// shutdown types are used.
         /// </summary>
         public override AuditLogType AuditLogTypeValue
         {
@@ -42,7 +42,7 @@ namespace VdcBLL
                 {
                     return Succeeded ? AuditLogType.USER_SUSPEND_VM : AuditLogType.USER_FAILED_SUSPEND_VM;
                 }
-                return Succeeded ? AuditLogType.USER_STOP_VM : AuditLogType.USER_FAILED_STOP_VM;
+                return Succeeded ? AuditLogType.USER_INITIATED_SHUTDOWN_VM : AuditLogType.USER_FAILED_SHUTDOWN_VM;
             }
         }
 

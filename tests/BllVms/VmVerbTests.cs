@@ -66,7 +66,10 @@ namespace Tests.BllVms
             }
             Assert.True(string.IsNullOrEmpty(DbFacade.Instance.GetVmDynamicById(vm).hibernation_vol_handle));
 
+            // a VM run with ACPI is shut down by its guest, and the audit log says so
+            before = DateTime.Now.AddSeconds(-1);
             Expect(VMStatus.Down, vm, VdcActionType.ShutdownVm, new ShutdownVmParameters(vm, false));
+            Assert.Contains(DbFacade.Instance.GetAuditLogLaterThenDate(before), l => l.vm_id == vm && l.log_type == AuditLogType.USER_INITIATED_SHUTDOWN_VM);
         }
 
         [Fact]
