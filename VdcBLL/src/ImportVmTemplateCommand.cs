@@ -257,9 +257,9 @@ namespace VdcBLL
 
         protected override void EndMoveOrCopyCommand()
         {
-            // Unlocking comes first so the template is usable once the image groups are ended.
-            VmTemplateHandler.UnLockVmTemplate(VmTemplateId);
+            // The image groups are ended before the template is unlocked, as in the base command.
             EndActionOnAllImageGroups();
+            VmTemplateHandler.UnLockVmTemplate(VmTemplateId);
             UpdateTemplateInSpm();
             Succeeded = true;
         }
