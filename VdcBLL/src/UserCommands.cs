@@ -87,7 +87,8 @@ namespace VdcBLL
                 QLogger.Instance.DebugFormat("host={0},domain={1},isDomainUser={2}", hostName, domain,isDomainUser);
                 if (hostName == domain || isDomainUser) 
                 {
-                    DbUser dbUser = DbFacade.Instance.getUserByUserName(UserName);
+                    // A name without a domain is a local account of this host; a domain user is stored with its domain.
+                    DbUser dbUser = isDomainUser ? null : DbFacade.Instance.getUserByUserName(UserName);
                     string userNameWithDomain = string.Empty;
                     if (dbUser == null)
                     {
@@ -95,6 +96,11 @@ namespace VdcBLL
                         userNameWithDomain = UserName + "@" + Domain;
                         QLogger.Instance.DebugFormat("User {0} not found in DB, trying {1}", UserName, userNameWithDomain);
                         dbUser = DbFacade.Instance.getUserByUserName(userNameWithDomain);
+                    }
+                    // The user found must be of the caller's own domain (this host's, for a local account).
+                    if (dbUser != null && string.Compare(dbUser.domain, isDomainUser ? LocalUserBroker.FriendlyDomainToLdapDomain(domain) : hostName, true) != 0)
+                    {
+                        dbUser = null;
                     }
                         
 
