@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Data;
+using System.Linq;
+using System.Runtime.Serialization;
 using VdcUtils;
 using System.Runtime.Serialization.Formatters.Binary;
 
@@ -37,12 +39,50 @@ namespace VdcDAL.DbBroker.Generic
                 MemoryStream memoryStream = new MemoryStream();
                 memoryStream.Write(buffer, 0, buffer.Length);
                 memoryStream.Seek(0, System.IO.SeekOrigin.Begin);
-                BinaryFormatter deserializer = new BinaryFormatter();
+                BinaryFormatter deserializer = new BinaryFormatter { Binder = new StoredTypesBinder() };
                 return (deserializer.Deserialize(memoryStream));
             }
             catch
             {
                 return null;
+            }
+        }
+
+        /// <summary>
+        /// Lets a stored object bring back only the entities' own types and the framework's plain
+        /// values and collections, never a delegate, so a blob written by another hand makes no
+        /// other type.
+        /// </summary>
+        private class StoredTypesBinder : SerializationBinder
+        {
+            private static readonly string[] FrameworkNamespaces = { "System", "System.Collections", "System.Collections.Generic", "System.Transactions" };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, true);
+                if (!IsStoredType(type))
+                {
+                    throw new SerializationException("Type not allowed in a stored object: " + type.FullName);
+                }
+                return type;
+            }
+
+            private static bool IsStoredType(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsStoredType(type.GetElementType());
+                }
+                if (type.IsGenericType && !type.GetGenericArguments().All(IsStoredType))
+                {
+                    return false;
+                }
+                if (type.Assembly == typeof(VdcCommon.VdcAction.VdcActionParametersBase).Assembly || type.Assembly == typeof(QLogger).Assembly)
+                {
+                    return true;
+                }
+                return FrameworkNamespaces.Contains(type.Namespace) && !typeof(Delegate).IsAssignableFrom(type)
+                    && type.FullName != "System.DelegateSerializationHolder";
             }
         }
 
