@@ -63,12 +63,12 @@ namespace VdcCommon.BusinessEntities
         protected void RaisePropertyChanged(string propertyName)
         {
             PropertyChangedEventHandler handler = this.PropertyChanged;
+            PropertyChangedEventArgs eventArgs = new PropertyChangedEventArgs(propertyName);
             if (handler != null)
             {
-                PropertyChangedEventArgs eventArgs = new PropertyChangedEventArgs(propertyName);
                 handler(this, eventArgs);
-                this.PropertyChangedEvent.raise(this, eventArgs);
             }
+            this.PropertyChangedEvent.raise(this, eventArgs);
         }
     }
 

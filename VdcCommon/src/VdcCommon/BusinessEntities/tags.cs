@@ -11,16 +11,20 @@ namespace VdcCommon.BusinessEntities
     public class tags : object, System.ComponentModel.INotifyPropertyChanged
     {
 
+        private List<tags> childrenList;
+
         [System.Xml.Serialization.XmlIgnoreAttribute()]
         public System.Collections.Generic.List<tags> Children
         {
             get
             {
-                return ChildrenArray.ToList();
+                // The same list is handed out each time, so a child added or removed through it stays.
+                return childrenList ?? (childrenList = ChildrenArray.ToList());
             }
             set
             {
                 this.ChildrenArray = value.ToArray();
+                childrenList = value;
             }
         }
 
@@ -66,6 +70,10 @@ namespace VdcCommon.BusinessEntities
         {
             get
             {
+                if (this.childrenList != null)
+                {
+                    return this.childrenList.ToArray();
+                }
                 if ((this.childrenArrayField == null))
                 {
                     return new tags[0];
@@ -80,6 +88,7 @@ namespace VdcCommon.BusinessEntities
                 if ((this.childrenArrayField != value))
                 {
                     this.childrenArrayField = value;
+                    this.childrenList = null;
                     this.RaisePropertyChanged("ChildrenArray");
                 }
             }
