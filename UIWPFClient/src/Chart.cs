@@ -24,6 +24,11 @@ namespace UI.WPFClient
         private static void ContainerChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var chart = (Chart)d;
+            // The chart leaves the container it had before.
+            if (e.OldValue != null)
+            {
+                ((ChartContainer)e.OldValue).Charts.Remove(chart);
+            }
             chart.ContainerChanged();
         }
 
@@ -33,7 +38,10 @@ namespace UI.WPFClient
         /// </summary>
         protected virtual void ContainerChanged()
         {
-            Container.RegisterChart(this);
+            if (Container != null)
+            {
+                Container.RegisterChart(this);
+            }
         }
     }
 }
