@@ -91,8 +91,8 @@ namespace VdcBLL
                     {
                         if (domain.status.Value == StorageDomainStatus.Active)
                         {
-                            // freeDiskPercent is compared with a setting named in GB, as the code
-                            // stands.
+                            // freeDiskPercent is compared with the critical-low percentage
+                            // setting.
                             if (domain.StorageDynamicData.freeDiskPercent > Config.GetValue<int>(ConfigValues.FreeSpaceCriticalLow))
                             {
                                 if (domain.available_disk_size > freeSpace)

@@ -352,8 +352,8 @@ namespace VdcBLL
                             {
                                 storage_domain_dynamic storageDomain = DbFacade.Instance.GetStorageDomainDynamicById(storageId);
 
-                                // The domain's free percentage is compared with a setting named in
-                                // GB, so the two values are taken as the same unit.
+                                // The domain's free percentage is compared with the critical-low
+                                // percentage setting.
                                 if (storageDomain != null && storageDomain.freeDiskPercent < Config.GetValue<int>(ConfigValues.FreeSpaceCriticalLow))
                                 {
                                     status = false;

@@ -198,8 +198,7 @@ namespace VdcBLL
 
             // Before modulus, we now need to ensure the result is lower than the maximum allowed memory size for VM
             int maxAllowedMemory = Config.GetValue<int>(ConfigValues.PowerClientAutoAdjustMemoryMaxMemory);
-            // The cap is compared directly to the MB total, so the configured value is used as MB
-            // here despite its GB name.
+            // The cap is compared directly to the MB total; the configured value is in MB.
             if (vdsVmUsableMemory > maxAllowedMemory)
             {
                 if (Config.GetValue<bool>(ConfigValues.PowerClientAutoAdjustMemoryLog))
