@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using VdcDAL;
 using VdcDAL.AdBroker;
 using Xunit;
@@ -36,6 +38,16 @@ namespace Tests.VdcDAL
 
             Assert.False(result.Succeeded);
             Assert.Null(result.ReturnValue);
+        }
+
+        [Fact]
+        public void UserListCarriesGroupsNestedSeveralLevelsUp()
+        {
+            AdReturnValueBase result = new AdBroker().RunAdAction(AdActionType.GetAdUserByUserIdList,
+                new AdSearchByIdListParameters(null, "vdc.local", new List<Guid> { new Guid("3f2504e0-4f89-11d3-9a0c-0305e82c3302") }));
+
+            AdUser user = ((List<AdUser>)result.ReturnValue).Single();
+            Assert.True(user.Groups.ContainsKey("vdcall@vdc.local"));
         }
 
         /// <summary>

@@ -25,8 +25,8 @@ namespace VdcDAL.AdBroker
         }
 
         /// <summary>
-        /// Holds the groups still to be searched in the current round. Each round replaces it with
-        /// the groups found as parents.
+        /// Holds the groups still to be searched. Each round takes it for its query and starts a
+        /// fresh list that collects the parent groups found for the next round.
         /// </summary>
         private List<string> _currentGroupsForSearch = new List<string>();
 
@@ -107,6 +107,7 @@ namespace VdcDAL.AdBroker
             {
                 GroupsQueryGenerator generator = new GroupsQueryGenerator(_currentGroupsForSearch);
                 string query = generator.Query;
+                _currentGroupsForSearch = new List<string>();
 
                 using (var entry = new DirectoryEntry(PROTOCOL + Domain, LoginName, Password))
                 {
@@ -125,10 +126,9 @@ namespace VdcDAL.AdBroker
                     }
                 }
                 // ProceedGroupsSearchResult may add new parent groups during the loop. If it did,
-                // the next level is searched with a fresh list.
+                // the next level is searched for them.
                 if (_currentGroupsForSearch.Count > 0)
                 {
-                    _currentGroupsForSearch = new List<string>();
                     PopulateGroups();
                 }
             }
