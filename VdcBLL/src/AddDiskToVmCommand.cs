@@ -100,7 +100,7 @@ namespace VdcBLL
                             if (image.boot)
                             {
                                 returnValue = false;
-                                ReturnValue.CanDoActionMessages.Add(VdcBllMessages.VAR__DISK_INTERFACE__VIRTIO.ToString());
+                                ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_DISK_BOOT_IN_USE.ToString());
                                 ReturnValue.CanDoActionMessages.Add(string.Format("$DiskName {0}", image.internal_drive_mapping));
                                 break;
                             }

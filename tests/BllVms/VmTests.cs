@@ -102,6 +102,18 @@ namespace Tests.BllVms
             Assert.False(twin.CanDoAction);
             Assert.Contains(VdcBllMessages.ACTION_TYPE_FAILED_VM_IS_BEING_CREATED.ToString(), twin.CanDoActionMessages);
 
+            // the VM boots from its first disk: no second disk is made bootable, added or updated
+            DiskImageBase boot = VmStand.NewDisk(1);
+            boot.boot = true;
+            VdcReturnValueBase bootAdded = _stand.Run(VdcActionType.AddDiskToVm, new AddDiskToVmParameters(vm, boot) { StorageDomainId = _stand.DataDomain });
+            Assert.False(bootAdded.CanDoAction);
+            Assert.Contains(VdcBllMessages.ACTION_TYPE_FAILED_DISK_BOOT_IN_USE.ToString(), bootAdded.CanDoActionMessages);
+            DiskImage other = DbFacade.Instance.GetImagesByVmGuid(vm).Single(i => !i.boot);
+            other.boot = true;
+            VdcReturnValueBase bootUpdated = _stand.Run(VdcActionType.UpdateVmDisk, new UpdateVmDiskParameters(vm, other.image_guid, other));
+            Assert.False(bootUpdated.CanDoAction);
+            Assert.Contains(VdcBllMessages.ACTION_TYPE_FAILED_DISK_BOOT_IN_USE.ToString(), bootUpdated.CanDoActionMessages);
+
             // a domain added but not attached to the data centre
             Guid loose = _stand.AddNfsDomain("loose", StorageDomainType.Data);
             VdcReturnValueBase disk = _stand.Run(VdcActionType.AddDiskToVm, new AddDiskToVmParameters(vm, VmStand.NewDisk(1)) { StorageDomainId = loose });
