@@ -23,10 +23,8 @@ namespace VdcBLL
 
         protected override void ExecuteCommand()
         {
+            // ApproveVds sets Succeeded: a failed install step leaves it false.
             this.ApproveVds(this.Vds);
-            // Succeeded is forced to true here, which overrides any failure result set by
-            // ApproveVds.
-            this.Succeeded = true;
         }
 
         protected override bool CanDoAction()

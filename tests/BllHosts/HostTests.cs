@@ -351,6 +351,38 @@ namespace Tests.BllHosts
             }
         }
 
+        [Fact]
+        public void ApprovalWhoseInstallFailsIsAFailure()
+        {
+            // approval installs the host (ManualHostApproveTriggerInstall, not in the shipped options):
+            // the install connects with the service's certificate, which the options do not name
+            string name = ConfigValues.ManualHostApproveTriggerInstall.ToString();
+            DbFacade.Instance.AddVdcOption(new VdcOption { option_name = name, option_value = "true", version = "general" });
+            Config.ConfigUtils = new DBConfigUtils();
+            Action restore = SetOptions(ConfigValues.CertificateFileName.ToString(), "/nonexistent/vdc-cert.p12");
+            Guid dc = DataCentreAndClusterTests.AddDataCentre(_session);
+            int cluster = AddCluster(dc);
+            VdsStatic host = null;
+            try
+            {
+                host = NewHost(cluster, 54321, VDSType.oVirtNode);
+                VdcReturnValueBase added = Run(VdcActionType.AddVds, new AddVdsActionParameters(host, null, null) { AddPending = true });
+                Assert.True(added.Succeeded, Why(added));
+                VdcReturnValueBase approved = Run(VdcActionType.ApproveVds, new ApproveVdsParameters(host.vds_id));
+                Assert.False(approved.Succeeded);
+                Assert.Equal(VDSStatus.InstallFailed, DbFacade.Instance.GetVdsDynamicById(host.vds_id).status);
+                Assert.Contains(DbFacade.Instance.GetAllFromAuditLog(), l => l.vds_id == host.vds_id && l.log_type == AuditLogType.VDS_INSTALL_FAILED);
+                Assert.DoesNotContain(DbFacade.Instance.GetAllFromAuditLog(), l => l.vds_id == host.vds_id && l.log_type == AuditLogType.USER_APPROVE_VDS);
+            }
+            finally
+            {
+                restore();
+                DbFacade.Instance.RemoveVdcOption(DbFacade.Instance.GetVdcOptionByName(name, "general").option_id);
+                Config.ConfigUtils = new DBConfigUtils();
+                CleanUp(host == null ? 0 : host.vds_id, cluster, dc);
+            }
+        }
+
         private static string RootPassword
         {
             get { return Environment.GetEnvironmentVariable("VDC_SSH_ROOT_PASSWORD") ?? "vdctest-root-pw"; }
