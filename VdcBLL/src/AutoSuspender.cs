@@ -10,7 +10,7 @@ namespace VdcBLL
 {
     /// <summary>
     /// Suspends a VM after AutoSuspendTime minutes without an active session, keeping one timer per
-    /// VM. The static map is not synchronized and is reached from timer threads.
+    /// VM. The static map is reached from timer threads, so it is used only under a lock on it.
     /// </summary>
     internal class AutoSuspender
     {
@@ -37,14 +37,17 @@ namespace VdcBLL
 
         private static void AddVmToSuspend(Guid vm_guid)
         {
-            if (!_vms.ContainsKey(vm_guid))
+            lock (_vms)
             {
-                // AutoSuspendTime is in minutes: 30 gives a 1,800,000 ms interval.
-                Timer timer = new Timer(Config.GetValue<int>(ConfigValues.AutoSuspendTimeInMinutes) * 1000 * 60) ;
-                timer.Elapsed += new ElapsedEventHandler(timer_Elapsed);
-                _vms.Add(vm_guid, timer);
-                timer.Start();
-                QLogger.Instance.InfoFormat("AutoSuspender::Started suspend timer for vm {0}", vm_guid);
+                if (!_vms.ContainsKey(vm_guid))
+                {
+                    // AutoSuspendTime is in minutes: 30 gives a 1,800,000 ms interval.
+                    Timer timer = new Timer(Config.GetValue<int>(ConfigValues.AutoSuspendTimeInMinutes) * 1000 * 60) ;
+                    timer.Elapsed += new ElapsedEventHandler(timer_Elapsed);
+                    _vms.Add(vm_guid, timer);
+                    timer.Start();
+                    QLogger.Instance.InfoFormat("AutoSuspender::Started suspend timer for vm {0}", vm_guid);
+                }
             }
         }
 
@@ -58,12 +61,15 @@ namespace VdcBLL
             // If the timer was already removed by RemoveVm, no key matches and Guid.Empty is used
             // for the lookup below.
             Guid vm_guid=Guid.Empty;
-            foreach(KeyValuePair<Guid, Timer> pair in _vms)
-                if (pair.Value == timer)
-                {
-                    vm_guid = pair.Key;
-                    break;
-                }
+            lock (_vms)
+            {
+                foreach(KeyValuePair<Guid, Timer> pair in _vms)
+                    if (pair.Value == timer)
+                    {
+                        vm_guid = pair.Key;
+                        break;
+                    }
+            }
             QLogger.Instance.InfoFormat("AutoSuspender::Timer entered for vm {0}", vm_guid);
            
 
@@ -73,17 +79,23 @@ namespace VdcBLL
                 // either way so the VM can be tracked again later.
                 if (dyn.run_on_vds != null)
                     Backend.Instance.RunAction(VdcActionType.HibernateVm, new HibernateVmParameters(vm_guid) { AutomaticSuspend = true });
-                _vms.Remove(vm_guid);
+                lock (_vms)
+                {
+                    _vms.Remove(vm_guid);
+                }
             }
         }
 
         private static void RemoveVm(Guid vm_guid)
         {
-            if (_vms.ContainsKey(vm_guid))
+            lock (_vms)
             {
-                _vms[vm_guid].Stop();
-                _vms.Remove(vm_guid);
-                QLogger.Instance.InfoFormat("AutoSuspender::Stopped suspend timer for vm {0}", vm_guid);
+                if (_vms.ContainsKey(vm_guid))
+                {
+                    _vms[vm_guid].Stop();
+                    _vms.Remove(vm_guid);
+                    QLogger.Instance.InfoFormat("AutoSuspender::Stopped suspend timer for vm {0}", vm_guid);
+                }
             }
         }
     }
