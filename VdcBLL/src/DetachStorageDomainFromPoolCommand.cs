@@ -95,8 +95,6 @@ namespace VdcBLL
         protected override bool CanDoAction()
         {
             base.CanDoAction();
-            // This message is added first and stays in the list even when every check passes.
-            ReturnValue.CanDoActionMessages.Add(VdcBllMessages.ACTION_TYPE_FAILED_STORAGE_DOMAIN_STATUS_ILLEGAL2.ToString());
             // The master-up check is skipped when detaching the master itself or while destroying
             // the pool.
             bool returnValue = CheckStoragePool()

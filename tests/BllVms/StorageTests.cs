@@ -52,6 +52,7 @@ namespace Tests.BllVms
             Assert.Empty(DbFacade.Instance.GetImagesByVmGuid(vm.vm_guid));
             VdcReturnValueBase detached = _stand.Run(VdcActionType.DetachStorageDomainFromPool, new DetachStorageDomainFromPoolParameters(domain, _stand.DataCentre));
             Assert.True(detached.Succeeded, HostTests.Why(detached));
+            Assert.DoesNotContain(VdcBllMessages.ACTION_TYPE_FAILED_STORAGE_DOMAIN_STATUS_ILLEGAL2.ToString(), detached.CanDoActionMessages);
             Assert.Null(_stand.DomainStatus(domain));
             VdcReturnValueBase removed = _stand.Run(VdcActionType.RemoveStorageDomain, new RemoveStorageDomainParameters(domain) { VdsId = _stand.Host, DoFormat = true });
             Assert.True(removed.Succeeded, HostTests.Why(removed));
