@@ -20,13 +20,13 @@ namespace VdcBLL
                 return false;
             }
             
-            // Projected load is the reported usage divided by the configured interval value, plus
-            // the pending vCPUs, this VM's CPUs and a share added when the host has an SPM status,
-            // all over the cores. Example: 60 / 5 + (2 + 2 + 0) / 4 = 13.
-            double? xUsage = x.usage_cpu_percent / (double)Config.GetValue<Int32>(ConfigValues.VdsLoadBalancingeIntervalInMinutes);
-            xUsage += ((double)(x.pending_vcpus_count + vm.num_of_cpus + (x.spm_status != VdsSpmStatus.None ? Config.GetValue<Int32>(ConfigValues.VcpuConsumptionPercentage) : 0)) / x.cpu_cores);
-            double? yUsage = y.usage_cpu_percent / (double)Config.GetValue<Int32>(ConfigValues.VdsLoadBalancingeIntervalInMinutes);
-            yUsage += ((double)(y.pending_vcpus_count + vm.num_of_cpus + (y.spm_status != VdsSpmStatus.None ? Config.GetValue<Int32>(ConfigValues.VcpuConsumptionPercentage) : 0)) / y.cpu_cores);
+            // Projected load, in vCPUs per core, is the reported usage divided by the percentage a
+            // vCPU consumes, plus the pending vCPUs, this VM's CPUs and the vCPUs the SPM role
+            // consumes, all over the cores. Example: 60 / 10 + (2 + 2 + 0) / 4 = 7.
+            double? xUsage = x.usage_cpu_percent / (double)Config.GetValue<Int32>(ConfigValues.VcpuConsumptionPercentage);
+            xUsage += ((double)(x.pending_vcpus_count + vm.num_of_cpus + (x.spm_status != VdsSpmStatus.None ? Config.GetValue<Int32>(ConfigValues.SpmVCpuConsumption) : 0)) / x.cpu_cores);
+            double? yUsage = y.usage_cpu_percent / (double)Config.GetValue<Int32>(ConfigValues.VcpuConsumptionPercentage);
+            yUsage += ((double)(y.pending_vcpus_count + vm.num_of_cpus + (y.spm_status != VdsSpmStatus.None ? Config.GetValue<Int32>(ConfigValues.SpmVCpuConsumption) : 0)) / y.cpu_cores);
             // True only when both loads are known and x's projected load is higher than y's.
             return ((xUsage > yUsage) && (xUsage.HasValue & yUsage.HasValue));
         }

@@ -38,6 +38,23 @@ namespace Tests.BllVms
         }
 
         [Fact]
+        public void EvenDistributionWeighsCpuUsageByTheVcpuShareAndTheSpmByItsVcpus()
+        {
+            object comparer = Activator.CreateInstance(typeof(global::VdcBLL.Backend).Assembly.GetType("VdcBLL.EvenlyDistributeComparer", true), true);
+            MethodInfo isBetter = comparer.GetType().GetMethod("IsBetter", BindingFlags.NonPublic | BindingFlags.Instance);
+            VM vm = new VM { num_of_sockets = 1, cpu_per_socket = 1 };
+            // usage over the share a vCPU takes (VcpuConsumptionPercentage 10), plus vCPUs per core:
+            // 30 / 10 + 1 / 4 = 3.25 is less load than 10 / 10 + 11 / 4 = 3.75
+            VDS busyCpu = new VDS { cpu_cores = 4, usage_cpu_percent = 30, pending_vcpus_count = 0 };
+            VDS manyVcpus = new VDS { cpu_cores = 4, usage_cpu_percent = 10, pending_vcpus_count = 10 };
+            Assert.False((bool)isBetter.Invoke(comparer, new object[] { busyCpu, manyVcpus, vm }));
+            Assert.True((bool)isBetter.Invoke(comparer, new object[] { manyVcpus, busyCpu, vm }));
+            // the SPM role adds its vCPUs (SpmVCpuConsumption 1): 30 / 10 + 2 / 4 = 3.5
+            busyCpu.spm_status = VdsSpmStatus.SPM;
+            Assert.False((bool)isBetter.Invoke(comparer, new object[] { busyCpu, manyVcpus, vm }));
+        }
+
+        [Fact]
         public void VmMigratesToTheSecondHostAndBackAndStaysUpWhenTheDestinationIsGone()
         {
             HostAgentProcess agent = new HostAgentProcess(HostTests.AddVdsGroupCommandDefaultNetwork, "localhost");
