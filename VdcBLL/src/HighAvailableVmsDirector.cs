@@ -56,10 +56,10 @@ namespace VdcBLL
                 {
                     VdcReturnValueBase returnValue = Backend.Instance.RunAction(VdcActionType.RunVm, new RunVmParams(vm.vm_guid));
 
-                    // stop if the action completed but failed
+                    // a VM that failed to start does not keep the remaining ones from being tried
                     if(!returnValue.Succeeded)
                     {
-                        break;
+                        continue;
                     }
                 }
             }
