@@ -377,15 +377,14 @@ namespace VdcBLL
         /// <param name="images"></param>
         private static void ProceedVmsNotFoundInIrs(IEnumerable<image_vm_map> vmImages, ICollection<Guid> images)
         {
-            // foundImage, logable and type are shared across all VMs. Once one chain finds a
-            // back-end parent, later chains skip their snapshot walk, and a single audit entry is
-            // written after the loop with the last VM's id and type.
-            bool foundImage = false;
-            AuditLogableBase logable = new AuditLogableBase();
-            AuditLogType type = 0;
-
+            // foundImage, logable and type are kept per VM: each chain is walked and gets its own
+            // audit entry with its VM's id, type and snapshot descriptions.
             foreach (image_vm_map imageVmMap in vmImages)
             {
+                bool foundImage = false;
+                AuditLogableBase logable = new AuditLogableBase();
+                AuditLogType type = 0;
+
                 // Change the main image to illegal (this is always for sure that this is the top image)
                 DiskImage tempImage = DbFacade.Instance.GetImageByImageId(imageVmMap.image_id);
                 tempImage.imageStatus = ImageStatus.ILLEGAL;
@@ -451,10 +450,10 @@ namespace VdcBLL
                     // back end, or when the top image has no parent.
                     type = AuditLogType.IRS_IMAGE_STATUS_ILLEGAL_SNAPSHOTS_ILLEGAL;
                 }
-            }
 
-            // if there are no vm images to do the snapshots illegal and event to the audit log
-            AuditLogDirector.log(logable, type);
+                // one event per vm in the audit log
+                AuditLogDirector.log(logable, type);
+            }
         }
     }
 }

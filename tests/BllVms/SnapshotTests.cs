@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Tests.BllHosts;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
@@ -72,6 +73,33 @@ namespace Tests.BllVms
             Assert.All(disks, d => Assert.Equal(true, d.active));
             Assert.All(disks, d => Assert.Equal(first, DbFacade.Instance.GetSnapshotById(d.ParentId).vm_snapshot_id));
             Assert.Empty(DbFacade.Instance.GetSnapshotsByVmSnapshotId(second));
+        }
+
+        [Fact]
+        public void ImagesTheHostLostAreReportedForEachVm()
+        {
+            // two VMs of one disk with a snapshot each; the top images are missing from the host, the
+            // snapshots below them are there: each VM's chain is walked down to its snapshot
+            List<Guid> vms = new List<Guid>();
+            for (int i = 0; i < 2; i++)
+            {
+                VmStatic vm = VmStand.NewVm(BackendSession.Name("lost"), _stand.Cluster);
+                VdcReturnValueBase added = _stand.Run(VdcActionType.AddVmFromScratch, new AddVmFromScratchParameters(vm, new List<DiskImageBase> { VmStand.NewDisk(1) }, _stand.DataDomain));
+                Assert.True(added.Succeeded, HostTests.Why(added));
+                Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm.vm_guid, VMStatus.Down));
+                TakeSnapshot(vm.vm_guid, "lost");
+                vms.Add(vm.vm_guid);
+            }
+            List<image_vm_map> tops = vms.Select(vm => DbFacade.Instance.GetImageVmMapByImageId(DbFacade.Instance.GetImagesByVmGuid(vm).Single().image_guid)).ToList();
+            DateTime before = DateTime.Now.AddSeconds(-1);
+
+            typeof(global::VdcBLL.Backend).Assembly.GetType("VdcBLL.ImagesSyncronizer", true).GetMethod("ProceedVmsNotFoundInIrs", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { tops, new List<Guid>() });
+            List<AuditLog> events = DbFacade.Instance.GetAuditLogLaterThenDate(before);
+            foreach (Guid vm in vms)
+            {
+                Assert.Single(events, l => l.vm_id == vm && l.log_type == AuditLogType.IRS_IMAGE_STATUS_ILLEGAL_DESKTOP);
+            }
         }
 
         [Fact]
