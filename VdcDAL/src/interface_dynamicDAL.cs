@@ -218,19 +218,19 @@ namespace VdcDAL
 	
 		
 	/// <summary>
-	/// Runs the VM insert factory through Add, so it inserts a row and does not update one; SaveVm
-	/// is the method that goes through Updatevm_interface.
+	/// Runs the VM update factory through Save, so the existing row is updated through
+	/// Updatevm_interface, as SaveVm does.
 	/// </summary>
 	public void UpdateVm(interface_dynamic interface_dynamic)
 	{
-		interface_dynamicVmInsertFactory insertFactory = new interface_dynamicVmInsertFactory();
+		interface_dynamicVmUpdateFactory updateFactory = new interface_dynamicVmUpdateFactory();
         try
         {
-            Add(insertFactory, interface_dynamic);
+            Save(updateFactory, interface_dynamic);
         }
         catch (System.Data.SqlClient.SqlException ex)
         {
-            HandleSqlException(ex, insertFactory);
+            HandleSqlException(ex, updateFactory);
         }
 	}
 	

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using VdcDAL;
 using VdcDAL.DbBroker;
+using VdcUtils;
 using Xunit;
 
 namespace Tests.VdcDAL
@@ -75,6 +76,14 @@ namespace Tests.VdcDAL
                 vm.mem_size_mb = 1024;
                 Db.SaveVmStatic(vm);
                 Assert.Equal(1024, Db.GetVmStaticById(vm.vm_guid).mem_size_mb);
+
+                // its interface is updated in place
+                interface_dynamic iface = new interface_dynamic { id = Guid.NewGuid(), name = "nic1", vm_guid = vm.vm_guid, mac_addr = "00:1a:4a:00:00:01" };
+                Db.addVmInterface(iface);
+                var repository = new interface_dynamicRepository(Config.GetValue<string>(ConfigValues.DefaultDataBaseName));
+                iface.name = "nic2";
+                repository.UpdateVm(iface);
+                Assert.Equal("nic2", repository.Getvm_interfaceByid(iface.id).name);
             }
             finally
             {
