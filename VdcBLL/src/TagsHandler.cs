@@ -56,7 +56,7 @@ namespace VdcBLL
         /// <returns>if the user is attached to tag or any of its children</returns>
         public static bool IsUserAttachedToTag(int tagId, Guid userId)
         {
-            return (DbFacade.Instance.GetUserTagsByTagIds(TagsDirector.Instance.GetTagIdAndChildrenIds(tagId)).Count > 0);
+            return DbFacade.Instance.GetTagsByUserId(userId.ToString()).Exists(t => TagsDirector.Instance.GetTagIdAndChildrenIdsAsSet(tagId).Contains(t.tag_id));
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace VdcBLL
         /// <returns>if the ADgroup is attached to tag or any of its children</returns>
         public static bool IsUserGroupAttachedToTag(int tagId, Guid groupId)
         {
-            return (DbFacade.Instance.GetUserGroupTagsByTagIds(TagsDirector.Instance.GetTagIdAndChildrenIds(tagId)).Count > 0);
+            return DbFacade.Instance.GetTagsByUserGroupId(groupId.ToString()).Exists(t => TagsDirector.Instance.GetTagIdAndChildrenIdsAsSet(tagId).Contains(t.tag_id));
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace VdcBLL
         /// <returns>if the vm is attached to tag or any of its children</returns>
         public static bool IsVmAttachedToTag(int tagId, Guid vmId)
         {
-            return (DbFacade.Instance.GetVmTagsByTagIds(TagsDirector.Instance.GetTagIdAndChildrenIds(tagId)).Count > 0);
+            return DbFacade.Instance.GetTagsByVmId(vmId.ToString()).Exists(t => TagsDirector.Instance.GetTagIdAndChildrenIdsAsSet(tagId).Contains(t.tag_id));
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace VdcBLL
         /// <returns>if the vds is attached to tag or any of its children</returns>
         public static bool IsVdsAttachedToTag(int tagId, int vdsId)
         {
-            return (DbFacade.Instance.GetVdsTagsByTagIds(TagsDirector.Instance.GetTagIdAndChildrenIds(tagId)).Count > 0);
+            return DbFacade.Instance.GetTagsByVdsId(vdsId.ToString()).Exists(t => TagsDirector.Instance.GetTagIdAndChildrenIdsAsSet(tagId).Contains(t.tag_id));
         }
     }
 }

@@ -76,6 +76,11 @@ namespace Tests.BllUsers
                 // the event names the VMs the command attached (its custom value VmsNames)
                 Assert.Contains(DbFacade.Instance.GetAuditLogLaterThenDate(before), l => l.log_type == AuditLogType.TAG_ATTACHED_VMS && l.message.Contains(DbFacade.Instance.GetVmStaticById(vm).vm_name));
                 Assert.True(Run(VdcActionType.AttachVdsToTag, new AttachVdsToTagParameters(child.tag_id, new List<int> { host.vds_id })).Succeeded);
+                // the VM and the host carry a tag below the root; a VM or host with no tag does not
+                Assert.True(TagsHandler.IsVmAttachedToTag(root.tag_id, vm));
+                Assert.False(TagsHandler.IsVmAttachedToTag(root.tag_id, Guid.NewGuid()));
+                Assert.True(TagsHandler.IsVdsAttachedToTag(root.tag_id, host.vds_id));
+                Assert.False(TagsHandler.IsVdsAttachedToTag(root.tag_id, -1));
                 Assert.Equal(new[] { child.tag_id }, ((List<tags>)Backend.Instance.RunQuery(VdcQueryType.GetTagsByVmId, new GetTagsByVmIdParameters(vm.ToString())).ReturnValue).Select(t => t.tag_id));
                 Assert.Equal(new[] { child.tag_id }, ((List<tags>)Backend.Instance.RunQuery(VdcQueryType.GetTagsByVdsId, new GetTagsByVdsIdParameters(host.vds_id.ToString())).ReturnValue).Select(t => t.tag_id));
 
@@ -101,6 +106,30 @@ namespace Tests.BllUsers
             {
                 DbFacade.Instance.RemoveVmStatic(vm);
                 DbFacade.Instance.RemoveVdsStatic(host.vds_id);
+            }
+        }
+
+        [Fact]
+        public void AUserOrGroupIsAttachedToATagOnlyThroughItsOwnMap()
+        {
+            tags root = AddTag(BackendSession.Name("tag"), -1);
+            tags child = AddTag(BackendSession.Name("tag"), root.tag_id);
+            Guid group = Guid.NewGuid();
+            DbFacade.Instance.AttachUserToTag(new tags_user_map(child.tag_id, Alice));
+            DbFacade.Instance.AttachUserGroupToTag(new tags_user_group_map(group, child.tag_id));
+            try
+            {
+                // the user and the group carry a tag below the root; another user or group does not
+                Assert.True(TagsHandler.IsUserAttachedToTag(root.tag_id, Alice));
+                Assert.False(TagsHandler.IsUserAttachedToTag(root.tag_id, Guid.NewGuid()));
+                Assert.True(TagsHandler.IsUserGroupAttachedToTag(root.tag_id, group));
+                Assert.False(TagsHandler.IsUserGroupAttachedToTag(root.tag_id, Admins));
+            }
+            finally
+            {
+                DbFacade.Instance.DetachUserFromTag(child.tag_id, Alice);
+                DbFacade.Instance.DetachUserGroupFromTag(child.tag_id, group);
+                Run(VdcActionType.RemoveTag, new TagsActionParametersBase(root.tag_id));
             }
         }
 
