@@ -199,9 +199,8 @@ namespace VdcBLL
                 }
                 else
                 {
-                    // For groups the same check tests the result for null and not for an empty
-                    // count.
-                    if (DbFacade.Instance.GetVmPoolTagsByVmPoolIdAndAdElementId(map.vm_pool_id, map.id) == null)
+                    // A group is attached only when no pool tag links it already, as for a user.
+                    if (DbFacade.Instance.GetVmPoolTagsByVmPoolIdAndAdElementId(map.vm_pool_id, map.id).Count == 0)
                     {
                         VdcQueryReturnValue retValue = Backend.Instance.RunQuery(VdcQueryType.GetAdGroupById, new GetAdGroupByIdParameters(map.id));
                         if (retValue != null && retValue.ReturnValue != null)

@@ -155,6 +155,20 @@ namespace Tests.BllVms
                 Thread.Sleep(500);
             }
             Assert.Equal("User removed from VM pool time leased: VM pool " + pool.vm_pool_name + ".", removed?.message);
+
+            // a tagged group whose lease has begun is attached to the pool (the pool takes the group's tag) by the lease manager's own timer
+            ad_groups group = new ad_groups(Guid.NewGuid(), BackendSession.Name("group"), "vdc.local");
+            VdcReturnValueBase tagged = _stand.Run(VdcActionType.AddTag, new TagsOperationParameters(new tags { tag_name = group.name, description = "test", parent_id = -1, type = TagsType.GeneralTag }));
+            Assert.True(tagged.Succeeded, HostTests.Why(tagged));
+            DbFacade.Instance.AttachUserGroupToTag(new tags_user_group_map(group.id, DbFacade.Instance.GetTagByTagName(group.name).tag_id));
+            VdcReturnValueBase leased = _stand.Run(VdcActionType.AttachAdGroupTimeLeasedPool, new AttachAdGroupTimeLeasedPoolCommandParameters(group,
+                new time_lease_vm_pool_map(DateTime.Now.AddHours(1), group.id, DateTime.Now.AddMinutes(-1), 1, poolId)));
+            Assert.True(leased.Succeeded, HostTests.Why(leased));
+            for (int i = 0; i < 40 && DbFacade.Instance.GetVmPoolTagsByVmPoolIdAndAdElementId(poolId, group.id).Count == 0; i++)
+            {
+                Thread.Sleep(500);
+            }
+            Assert.NotEmpty(DbFacade.Instance.GetVmPoolTagsByVmPoolIdAndAdElementId(poolId, group.id));
         }
     }
 }
