@@ -41,10 +41,9 @@ namespace VdcBLL
 
         protected override void ExecuteCommand()
         {
+            // Success is reported only when the snapshot was taken and storage accepted the
+            // request, so the parent's failure handling runs otherwise.
             base.ExecuteCommand();
-            // Success is reported even when the snapshot was refused or storage rejected the
-            // request.
-            Succeeded = true;
         }
 
         protected override void EndWithFailure()

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Tests.BllHosts;
+using VdcBLL;
 using VdcCommon.VdcAction;
 using VdcCommon.VdcQueries;
 using VdcDAL;
@@ -62,6 +63,10 @@ namespace Tests.BllVms
             Assert.True(tried.Succeeded, HostTests.Why(tried));
             Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm, VMStatus.Down));
             // the preview runs on new volumes over the first snapshot; the images it left stay mapped, inactive
+            Assert.Equal(4, DbFacade.Instance.GetImagesByVmGuid(vm).Count);
+            // the child action on a drive already in preview takes no new volume and reports no success
+            DiskImage snapped = DbFacade.Instance.GetSnapshotsByVmSnapshotId(first)[0];
+            Assert.False(Backend.Instance.RunAction(VdcActionType.TryBackToSnapshot, new ImagesContainterParametersBase(snapped.image_guid, snapped.internal_drive_mapping, vm)).Succeeded);
             Assert.Equal(4, DbFacade.Instance.GetImagesByVmGuid(vm).Count);
 
             // restored: the VM keeps the preview; the second snapshot and the images above the first go
