@@ -166,6 +166,15 @@ namespace Tests.Search
         }
 
         [Fact]
+        public void ServersOnlyCheckersRefusePoolsAfterTheFullOnesWereMade()
+        {
+            // the full checkers (mChecker and the UI one) are made first and offer pools
+            Assert.Equal(SyntaxError.NO_ERROR, SyntaxCheckerFactory.CreateUISyntaxChecker().analyzeSyntaxState("Pools: name = x", true).Error);
+            Assert.Equal(SyntaxError.INVALID_SEARCH_OBJECT, SyntaxCheckerFactory.CreateUISyntaxCheckerServersOnly().analyzeSyntaxState("Pools: name = x", true).Error);
+            Assert.Equal(SyntaxError.INVALID_SEARCH_OBJECT, SyntaxCheckerFactory.CreateBackendSyntaxCheckerServersOnly().analyzeSyntaxState("Pools: name = x", true).Error);
+        }
+
+        [Fact]
         public void DirectorySearchGivesLdapFilterAndRefusesOtherObjects()
         {
             ISyntaxChecker ad = SyntaxCheckerFactory.CreateADSyntaxChecker();

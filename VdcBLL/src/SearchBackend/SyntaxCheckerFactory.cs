@@ -9,7 +9,9 @@ namespace SearchBackend
         private static readonly Dictionary<string, VdcBLL.SearchBackend.ISyntaxChecker> syntaxCheckers = new Dictionary<string, VdcBLL.SearchBackend.ISyntaxChecker>();
 
         private const string UISyntaxChecker = "UISyntaxChecker";
+        private const string UISyntaxCheckerServersOnly = "UISyntaxCheckerServersOnly";
         private const string BackendSyntaxChecker = "BackendSyntaxChecker";
+        private const string BackendSyntaxCheckerServersOnly = "BackendSyntaxCheckerServersOnly";
         private const string ADSyntaxChecker = "ADSyntaxChecker";
 
 
@@ -30,12 +32,12 @@ namespace SearchBackend
         {
             lock (syntaxCheckers)
             {
-                if (!syntaxCheckers.ContainsKey(UISyntaxChecker))
+                if (!syntaxCheckers.ContainsKey(UISyntaxCheckerServersOnly))
                 {
                     SyntaxChecker UICsyntaxChecker = new SyntaxChecker(100, false);
-                    syntaxCheckers.Add(UISyntaxChecker, UICsyntaxChecker);
+                    syntaxCheckers.Add(UISyntaxCheckerServersOnly, UICsyntaxChecker);
                 }
-                return syntaxCheckers[UISyntaxChecker];
+                return syntaxCheckers[UISyntaxCheckerServersOnly];
             }
         }
 
@@ -57,12 +59,12 @@ namespace SearchBackend
         {
             lock (syntaxCheckers)
             {
-                if (!syntaxCheckers.ContainsKey(BackendSyntaxChecker))
+                if (!syntaxCheckers.ContainsKey(BackendSyntaxCheckerServersOnly))
                 {
                     SyntaxChecker UICsyntaxChecker = new SyntaxChecker(Config.GetValue<int>(ConfigValues.SearchResultsLimit), false);
-                    syntaxCheckers.Add(BackendSyntaxChecker, UICsyntaxChecker);
+                    syntaxCheckers.Add(BackendSyntaxCheckerServersOnly, UICsyntaxChecker);
                 }
-                return syntaxCheckers[BackendSyntaxChecker];
+                return syntaxCheckers[BackendSyntaxCheckerServersOnly];
             }
         }
 
