@@ -18,15 +18,14 @@ namespace CalvaRix
         [Parameter(Position = 1, ParameterSetName = "details", Mandatory = true, ValueFromPipelineByPropertyName = true, HelpMessage = "Storage Type")]
         public StorageType StorageType { get; set; }
 
-        [Parameter(Position = 2, ParameterSetName = "details", Mandatory = true, ValueFromPipelineByPropertyName = true, HelpMessage = "Host Id")]
+        [Parameter(Position = 2, Mandatory = true, ValueFromPipelineByPropertyName = true, HelpMessage = "Host Id")]
         public int HostId { get; set; }
 
         [Parameter(Position = 0, ParameterSetName = "object", Mandatory = true, ValueFromPipeline = true, ValueFromPipelineByPropertyName = true, HelpMessage = "Server Connection Object")]
         public CLIStorageServerConnection StorageServerConnectionObject { get; set; }
 
         /// <summary>
-        /// The object parameter set takes a data center id, but the connection is still sent with
-        /// HostId, which that set cannot bind, so it stays 0 there.
+        /// The object parameter set sends the connection with this data center id as its pool.
         /// </summary>
         [Parameter(Position=1, ParameterSetName = "object", Mandatory = true, ValueFromPipelineByPropertyName = true, HelpMessage = "Data Center Id")]
         public Guid DataCenterId { get; set; }
@@ -82,7 +81,7 @@ namespace CalvaRix
                     Connection = StorageServerConnectionObject.Connection;
                     Iqn = StorageServerConnectionObject.Iqn;
                     UserName = StorageServerConnectionObject.UserName;
-                    Password = StorageServerConnectionObject.Password;
+                    Password = GetEncryptedValue(StorageServerConnectionObject.Password, StorageServerConnectionObject.ConnectionId);
                     StorageType = StorageServerConnectionObject.Type;
                     Port = StorageServerConnectionObject.Port;
                         Portal = StorageServerConnectionObject.Portal;
@@ -95,7 +94,7 @@ namespace CalvaRix
             // The two empty strings given to the constructor are then overridden by the port and
             // portal initializers.
             storage_server_connections ssc = new storage_server_connections(Connection, _id, Iqn, Password, (int)StorageType, UserName, String.Empty, String.Empty) {port=Port,portal=Portal };
-            StorageServerConnectionParametersBase ssxp = new StorageServerConnectionParametersBase(ssc, HostId);
+            StorageServerConnectionParametersBase ssxp = new StorageServerConnectionParametersBase(ssc, HostId) { StoragePoolId = DataCenterId };
             VdcReturnValueBase res = RunAction(VdcActionType.ConnectStorageToVds, ssxp);
             // Writes only the success flag, not the connection, so a pipeline gets a boolean here.
             WriteObject(res.Succeeded);

@@ -20,7 +20,7 @@ namespace CalvaRix
 
         [Parameter(Position = 1, ParameterSetName = "details", Mandatory = true, ValueFromPipelineByPropertyName = true, HelpMessage = "Storage Type")]
         public StorageType StorageType { get; set; }
-        [Parameter(Position = 2, ParameterSetName = "details", Mandatory = true, ValueFromPipelineByPropertyName = true, HelpMessage = "Host Id")]
+        [Parameter(Position = 2, Mandatory = true, ValueFromPipelineByPropertyName = true, HelpMessage = "Host Id")]
         public int HostId { get; set; }
 
         [Parameter(Position = 0, ParameterSetName = "object", Mandatory = true, ValueFromPipeline = true, ValueFromPipelineByPropertyName = true, HelpMessage = "Server Connection Object")]
@@ -62,6 +62,7 @@ namespace CalvaRix
                         break;
                     }
                 case "object":
+                    StorageType = ServerConnectionObject.Type;
                     break;
                 default:
                     ThrowErrorInvalidParameterSet();
@@ -80,7 +81,7 @@ namespace CalvaRix
             // record.
             storage_server_connections ssc = CLIStorageServerConnection.Create(ServerConnectionObject);
 
-            StorageServerConnectionParametersBase ssc_params = new StorageServerConnectionParametersBase(ssc, HostId);
+            StorageServerConnectionParametersBase ssc_params = new StorageServerConnectionParametersBase(ssc, HostId) { StoragePoolId = DataCenterId };
 
             // Only NFS connections go on to the disconnect; for any other type nothing is written
             // and no action runs.

@@ -62,6 +62,8 @@ namespace Tests.CalvaRix
             "T 'SD-ADDED' { (Get-StorageDomain -StorageDomainId $sd.StorageDomainId).Name -eq \"cli-sd-$n\" }\n" +
             "Attach-StorageDomain -StorageDomainId $sd.StorageDomainId -DataCenterId $dc.DataCenterId | Out-Null\n" +
             "T 'SD' { Until 'Active' { (Get-StorageDomain -StorageDomainId $sd.StorageDomainId -DataCenterId $dc.DataCenterId).Status } }\n" +
+            // the domain's connection, piped with its data centre: detached from the host, then connected again
+            "T 'SSC' { $c = Get-StorageServerConnections -DataCenterId $dc.DataCenterId; ($c | Detach-StorageServerConnection -HostId $h.HostId).Connection -eq $c.Connection; $c | Add-StorageServerConnection -HostId $h.HostId }\n" +
             // VMs
             "T 'VM-ADDED' { $script:vm = Add-Vm -TemplateObject (Get-Template | Where-Object Name -eq 'Blank') -HostClusterId $cl.ClusterID -Name \"cli-vm-$n\" -MemorySize 256 -StorageDomainId $sd.StorageDomainId; (Get-Vm -VmId $vm.VmId).Status }\n" +
             "T 'VM-DISK' { (Add-Disk -DiskObject (New-Disk -DiskSize 1 -Bootable) -VmObject $vm -StorageDomainId $sd.StorageDomainId) -ne $null }\n" +
@@ -121,6 +123,12 @@ namespace Tests.CalvaRix
         {
             Assert.True(output.Contains("\nSD-ADDED True\n"), output);
             Assert.True(output.Contains("\nSD Active\n"), output);
+        }
+
+        [Fact]
+        public void StorageServerConnections_DetachAndAddAPipedConnectionOfTheDataCentre_OnTheHostGiven()
+        {
+            Assert.True(output.Contains("\nSSC True True\n"), output);
         }
 
         [Fact]
