@@ -16,9 +16,8 @@ namespace CalvaRix
         {
             get
             {
-                // _domain is reset on every read, so a value from the setter is never returned;
-                // the getter always queries the first available domain.
-                _domain = string.Empty;
+                // A domain given by the caller is kept; without one the first available domain
+                // is queried.
                 if (string.IsNullOrEmpty(_domain))
                 {
                     // get first allowed domain
