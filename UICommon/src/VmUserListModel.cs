@@ -80,9 +80,9 @@ namespace UI.Common
             {
                 // Users are split by IsGroup so that each action type gets its own batch of
                 // parameters.
-                Frontend.RunMultipleActions(VdcActionType.DetachVmPoolFromAdGroup,
+                Frontend.RunMultipleActions(VdcActionType.DetachVmFromUser,
                     SelectedItems.Cast<DbUser>().Where(a => a.IsGroup == false).Select(a => (VdcActionParametersBase)new VmToAdElementParameters(a.user_id, Entity.vm_guid)).ToList());
-                Frontend.RunMultipleActions(VdcActionType.DetachVmPoolFromUser,
+                Frontend.RunMultipleActions(VdcActionType.DetachVmFromAdGroup,
                     SelectedItems.Cast<DbUser>().Where(a => a.IsGroup == true).Select(a => (VdcActionParametersBase)new VmToAdElementParameters(a.user_id, Entity.vm_guid)).ToList());
             }
 
@@ -120,10 +120,10 @@ namespace UI.Common
 
             // Groups and single users need different parameter types, so they go out as two
             // separate batches.
-            Frontend.RunMultipleActions(VdcActionType.AttachVmPoolToAdGroup,
+            Frontend.RunMultipleActions(VdcActionType.AttachVmToAdGroup,
                 selection.Where(a => a.IsGroup == true).Select(a => (VdcActionParametersBase)new VmToAdGroupParameters(Entity.vm_guid, new ad_groups(a.user_id, a.name, a.domain))).ToList());
 
-            Frontend.RunMultipleActions(VdcActionType.AttachVmPoolToUser,
+            Frontend.RunMultipleActions(VdcActionType.AttachVmToUser,
                 selection.Where(a => a.IsGroup == false).Select(a => (VdcActionParametersBase)new VmToUserParameters(new VdcUser(a.user_id, a.username, a.domain), Entity.vm_guid)).ToList());
 
             Cancel();

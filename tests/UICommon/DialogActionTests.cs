@@ -204,5 +204,53 @@ namespace Tests.UICommon
                 }
             });
         }
+
+        /// <summary>
+        /// A VM's users tab: a user attached to the VM (the VM on the user's tag) is detached from
+        /// it after the confirmation.
+        /// </summary>
+        [Fact]
+        public void VmUserDetachTakesTheUserOffTheVm()
+        {
+            _session.Run(() =>
+            {
+                VDSGroup cluster = new VDSGroup { name = LocalFrontendSession.Name("uicl"), compatibility_version = new Version(2, 2), high_utilization = 75, max_vds_memory_over_commit = 100 };
+                DbFacade.Instance.AddVDSGroups(cluster);
+                Guid vmId = Guid.NewGuid();
+                DbFacade.Instance.AddVmStatic(new VmStatic { vm_guid = vmId, vm_name = cluster.name, vds_group_id = cluster.ID, vmt_guid = Guid.Empty, mem_size_mb = 256, num_of_monitors = 1, num_of_sockets = 1, cpu_per_socket = 1, creation_date = DateTime.Now, vm_type = VmType.Server });
+                DbFacade.Instance.AddVmDynamic(new VmDynamic { vm_guid = vmId, status = VMStatus.Down });
+                DbFacade.Instance.AddVmStatistics(new VmStatistics { vm_guid = vmId });
+                var user = new DbUser { user_id = Guid.NewGuid(), username = LocalFrontendSession.Name("uius"), domain = "vdc.local", groups = "", role = "" };
+                user.name = user.username;
+                DbFacade.Instance.AddDbUser(user);
+                DbFacade.Instance.AddTag(new tags("ui", -1, false, 0, user.username));
+                tags tag = DbFacade.Instance.GetTagByTagName(user.username);
+                DbFacade.Instance.AttachUserToTag(new tags_user_map(tag.tag_id, user.user_id));
+                DbFacade.Instance.AttachVmToTag(new tags_vm_map(tag.tag_id, vmId));
+                try
+                {
+                    var list = LocalFrontendSession.NewContainer().Resolve<VmUserListModel>();
+                    list.Entity = DbFacade.Instance.GetvmsBy_vm_guid(vmId);
+                    list.SelectedItems = list.Items.Cast<DbUser>().Where(u => u.user_id == user.user_id).ToList();
+                    Assert.Equal(1, list.SelectedItems.Count);
+                    list.DetachCommand.Execute();
+                    PressOk(list.Window);
+
+                    Assert.True(UpDataCentre.WaitUntil(() => DbFacade.Instance.GetTagVmByTagIdAndByvmId(tag.tag_id, vmId) == null),
+                        "the user is still on the VM; frontend reported: " + string.Join("; ", LocalFrontendSession.Reported));
+                }
+                finally
+                {
+                    DbFacade.Instance.DetachVmFromTag(tag.tag_id, vmId);
+                    DbFacade.Instance.DetachUserFromTag(tag.tag_id, user.user_id);
+                    DbFacade.Instance.RemoveTag(tag.tag_id);
+                    DbFacade.Instance.RemoveDbUser(user.user_id);
+                    DbFacade.Instance.RemoveVmStatistics(vmId);
+                    DbFacade.Instance.RemoveVmDynamic(vmId);
+                    DbFacade.Instance.RemoveVmStatic(vmId);
+                    DbFacade.Instance.RemoveVDSGroups(cluster.ID);
+                }
+            });
+        }
     }
 }
