@@ -635,9 +635,8 @@ namespace VdcFrontend
                 passed = false;
                 List<VdcReturnValueBase> errors = new List<VdcReturnValueBase>() { returnValue };
                 TranslateErrors(errors);
-                // Unlike the other call sites, this one does not check for null, so it throws when
-                // no events handler has been set.
-                EventsHandler.RunActionFailed(errors);
+                if (EventsHandler != null)
+                    EventsHandler.RunActionFailed(errors);
             }
             else if (returnValue.IsSyncronious && !returnValue.Succeeded)
             {

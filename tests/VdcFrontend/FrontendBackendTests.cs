@@ -71,6 +71,30 @@ namespace Tests.VdcFrontend
             Assert.NotNull(seen[2]);
         }
 
+        // Runs in the client domain: an SSO login (the auto backend channel) before any events handler is set.
+        static void SsoLoginWithNoEventsHandler()
+        {
+            AppDomain.CurrentDomain.SetData("user", Frontend.Login() == null ? "none" : "signed in");
+        }
+
+        [Fact]
+        public void OverWcf_TheServiceRefusesAnSsoLoginByLicence_WithNoEventsHandlerTheLoginReturnsNoUser()
+        {
+            AppDomain client = ServiceDomain.ClientDomain("FrontendSso",
+                new[] { "RemoteBackend", "true", "RemoteInterface", "Backend_tcp", "AutoRemoteInterface", "AutoBackend_tcp" }, Endpoints);
+            string config = client.SetupInformation.ConfigurationFile;
+            try
+            {
+                client.DoCallBack(SsoLoginWithNoEventsHandler);
+                Assert.Equal("none", client.GetData("user"));
+            }
+            finally
+            {
+                AppDomain.Unload(client);
+                System.IO.File.Delete(config);
+            }
+        }
+
         [Fact]
         public void LocalMode_LoadsVdcBllByName_AndItAnswersAPublicQuery()
         {
