@@ -24,7 +24,8 @@ namespace VdcUpgrade
 
         /// <summary>
         /// Errors from the certificate update and from encryption are logged and the upgrade
-        /// continues; a missing log4net node throws.
+        /// continues; without a fingerprint the certificate step is skipped. A missing log4net
+        /// node throws.
         /// </summary>
         public override void UpgradeConfig()
         {
@@ -34,9 +35,12 @@ namespace VdcUpgrade
             string error;
 
             //Insert certifiacte finger print and set EncyrptAndSign bindind.
-            AddCertificateFingerPrint(serviceExeCfg, certFingerPrint, out error);
-            if (error != string.Empty)
-                QLogger.Instance.Error(error);
+            if (!string.IsNullOrEmpty(certFingerPrint))
+            {
+                AddCertificateFingerPrint(serviceExeCfg, certFingerPrint, out error);
+                if (error != string.Empty)
+                    QLogger.Instance.Error(error);
+            }
 
             //Update log4net section
             SetLog4NetConfigValues(serviceExeCfg);
@@ -55,7 +59,7 @@ namespace VdcUpgrade
 
         /// <summary>
         /// Reads the fingerprint with direct SQL from the original catalog. Any failure is logged
-        /// and returns an empty string, which is then written into the config.
+        /// and returns an empty string, and then nothing is written into the config.
         /// </summary>
         private static string GetCertificateFingerPrint()
         {
