@@ -36,6 +36,10 @@ namespace VdcBLL
         private SortedList<DateTime, List<time_lease_vm_pool_map>> _startQueue = new SortedList<DateTime, List<time_lease_vm_pool_map>>();
         private SortedList<DateTime, List<time_lease_vm_pool_map>> _endQueue = new SortedList<DateTime, List<time_lease_vm_pool_map>>();
 
+        /// <summary>
+        /// Guards the start and end queues. It is taken before the lock of the request queue, never
+        /// while that lock is held.
+        /// </summary>
         private object sync = new object();
        
         private static readonly TimeLeasedVmPoolManager _instance = new TimeLeasedVmPoolManager();
@@ -89,32 +93,38 @@ namespace VdcBLL
        #region Start and End Timers
         private void OnStartTimer(object obj, ElapsedEventArgs arg)
         {
-            try
+            lock (sync)
             {
-                // The timer is disabled while the queue is processed, so a long run cannot overlap
-                // the next tick.
-                _startTimer.Enabled = false;
-                DoAction(_startQueue, true);
-                _startTimer.Enabled = RecalcTimer(_startTimer, _startQueue);
+                try
+                {
+                    // The timer is disabled while the queue is processed, so a long run cannot overlap
+                    // the next tick.
+                    _startTimer.Enabled = false;
+                    DoAction(_startQueue, true);
+                    _startTimer.Enabled = RecalcTimer(_startTimer, _startQueue);
+                }
+                catch
+                {
+                }
+                PrintQueues();
             }
-            catch
-            {
-            }
-            PrintQueues();
         }
 
         private void OnEndTimer(object obj, ElapsedEventArgs arg)
         {
-            try
+            lock (sync)
             {
-                _endTimer.Enabled = false;
-                DoAction(_endQueue, false);
-                _endTimer.Enabled = RecalcTimer(_endTimer, _endQueue);
+                try
+                {
+                    _endTimer.Enabled = false;
+                    DoAction(_endQueue, false);
+                    _endTimer.Enabled = RecalcTimer(_endTimer, _endQueue);
+                }
+                catch 
+                {
+                }
+                PrintQueues();
             }
-            catch 
-            {
-            }
-            PrintQueues();
         }
 
         private bool RecalcTimer(System.Timers.Timer timer, SortedList<DateTime, List<time_lease_vm_pool_map>> queue)
@@ -232,31 +242,43 @@ namespace VdcBLL
 
         private void OnActionsTimer(object obj, ElapsedEventArgs arg)
         {
-            try
+            lock (sync)
             {
-                // All pending requests are drained in one tick, then the timer is turned off until
-                // InternalAddAction turns it back on.
-                while (_actions.Count > 0)
+                try
                 {
-                    TimeLeasedAction ta = _actions.Dequeue();
-                    switch (ta._action)
+                    // All pending requests are drained in one tick. Each is taken under the lock of the
+                    // request queue, and the timer is turned off under that lock once the queue is found
+                    // empty, until InternalAddAction turns it back on.
+                    while (true)
                     {
-                        case Actions.Add:
-                            ConcreteAddAction(ta._map, true);
-                            break;
-                        case Actions.Remove:
-                            ConcreteRemoveAction(ta._map);
-                            break;
-                        case Actions.Update:
-                            ConcreteUpdateAction(ta._map);
-                            break;
+                        TimeLeasedAction ta;
+                        lock (_actions)
+                        {
+                            if (_actions.Count == 0)
+                            {
+                                _actionsTimer.Enabled = false;
+                                break;
+                            }
+                            ta = _actions.Dequeue();
+                        }
+                        switch (ta._action)
+                        {
+                            case Actions.Add:
+                                ConcreteAddAction(ta._map, true);
+                                break;
+                            case Actions.Remove:
+                                ConcreteRemoveAction(ta._map);
+                                break;
+                            case Actions.Update:
+                                ConcreteUpdateAction(ta._map);
+                                break;
+                        }
+                        ActionDescription(ta);
                     }
-                    ActionDescription(ta);
                 }
-                _actionsTimer.Enabled = false;
-            }
-            catch
-            {
+                catch
+                {
+                }
             }
         }
 
@@ -362,7 +384,7 @@ namespace VdcBLL
 
         public void AddAction(time_lease_vm_pool_map map)
         {
-            // Callers lock only the request queue; the actions timer dequeues without this lock.
+            // Callers lock only the request queue; the actions timer dequeues under this lock too.
             lock (_actions)
             {
                 TimeLeasedAction action = new TimeLeasedAction(Actions.Add, map);
