@@ -170,15 +170,24 @@ namespace VdcBLL
                 keys.Add(kp.Key);
                 foreach (time_lease_vm_pool_map mapFromQueue in kp.Value)
                 {
-                    // select actual information from DB irrespectual to state of the object in queue
-                    time_lease_vm_pool_map map = DbFacade.Instance.getTimeLeasedVmPoolMapByIdAndVmPoolId(mapFromQueue.id, mapFromQueue.vm_pool_id);
-                    if (map != null)
+                    // A lease that fails is logged and the next one is handled, so the due times are
+                    // still removed and the timer is set again.
+                    try
                     {
-                        CommandBase cb = createCommand(map, isAttach);
-                        if (cb != null)
+                        // select actual information from DB irrespectual to state of the object in queue
+                        time_lease_vm_pool_map map = DbFacade.Instance.getTimeLeasedVmPoolMapByIdAndVmPoolId(mapFromQueue.id, mapFromQueue.vm_pool_id);
+                        if (map != null)
                         {
-                            cb.ExecuteAction();
+                            CommandBase cb = createCommand(map, isAttach);
+                            if (cb != null)
+                            {
+                                cb.ExecuteAction();
+                            }
                         }
+                    }
+                    catch (Exception ex)
+                    {
+                        QLogger.Instance.Error(string.Format("Time leased manager failed to {0} {1}", isAttach ? "attach" : "detach", mapFromQueue), ex);
                     }
                 }
             }
