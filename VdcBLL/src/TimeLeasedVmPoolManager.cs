@@ -253,23 +253,24 @@ namespace VdcBLL
         {
             lock (sync)
             {
-                try
+                // All pending requests are drained in one tick. Each is taken under the lock of the
+                // request queue, and the timer is turned off under that lock once the queue is found
+                // empty, until InternalAddAction turns it back on.
+                while (true)
                 {
-                    // All pending requests are drained in one tick. Each is taken under the lock of the
-                    // request queue, and the timer is turned off under that lock once the queue is found
-                    // empty, until InternalAddAction turns it back on.
-                    while (true)
+                    TimeLeasedAction ta;
+                    lock (_actions)
                     {
-                        TimeLeasedAction ta;
-                        lock (_actions)
+                        if (_actions.Count == 0)
                         {
-                            if (_actions.Count == 0)
-                            {
-                                _actionsTimer.Enabled = false;
-                                break;
-                            }
-                            ta = _actions.Dequeue();
+                            _actionsTimer.Enabled = false;
+                            break;
                         }
+                        ta = _actions.Dequeue();
+                    }
+                    // A request that fails is logged and the next one is applied.
+                    try
+                    {
                         switch (ta._action)
                         {
                             case Actions.Add:
@@ -284,9 +285,10 @@ namespace VdcBLL
                         }
                         ActionDescription(ta);
                     }
-                }
-                catch
-                {
+                    catch (Exception ex)
+                    {
+                        QLogger.Instance.Error(string.Format("Time leased manager action {0} for {1} failed", ta._action, ta._map), ex);
+                    }
                 }
             }
         }
