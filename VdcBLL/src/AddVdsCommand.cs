@@ -46,7 +46,7 @@ namespace VdcBLL
 
             VdsGroupCommandBase.HandleVdsGroupInitialization(Vds.vds_group_id);
 
-            // A host in a cluster tied to a storage pool needs an SPM id, so SPMStart runs only
+            // A host in a cluster tied to a storage pool needs an SPM id, so one is added only
             // then.
             if (VdsGroup.storage_pool_id.HasValue)
             {
