@@ -11,7 +11,7 @@ namespace VdcBLL
 {
     /// <summary>
     /// Process-wide singleton that queues text messages per user until they are read. The
-    /// dictionary has no locking, so concurrent calls are not synchronized.
+    /// dictionary is locked where it is read and changed, so concurrent calls are synchronized.
     /// </summary>
     internal class UserMessageController
     {
@@ -26,18 +26,21 @@ namespace VdcBLL
 
         internal void AddUserMessage(Guid user, String userMessage)
         {
-            LinkedList<string> messages;
-            if (mUsersMessages.ContainsKey(user))
+            lock (mUsersMessages)
             {
-                messages = mUsersMessages[user];
+                LinkedList<string> messages;
+                if (mUsersMessages.ContainsKey(user))
+                {
+                    messages = mUsersMessages[user];
+                }
+                else
+                {
+                    messages = new LinkedList<String>();
+                    mUsersMessages.Add(user, messages);
+                }
+                // Messages are kept in arrival order, and duplicates are kept.
+                messages.AddLast(userMessage);
             }
-            else
-            {
-                messages = new LinkedList<String>();
-                mUsersMessages.Add(user, messages);
-            }
-            // Messages are kept in arrival order, and duplicates are kept.
-            messages.AddLast(userMessage);
         }
 
         /// <summary>
@@ -107,17 +110,20 @@ namespace VdcBLL
         /// </summary>
         internal String GetUserMessage(Guid user)
         {
-            if (mUsersMessages.ContainsKey(user))
+            lock (mUsersMessages)
             {
-                LinkedList<string> messages = mUsersMessages[user];
-                StringBuilder message = new StringBuilder();
-                foreach (string s in messages)
+                if (mUsersMessages.ContainsKey(user))
                 {
-                    message.Append(s);
-                    message.AppendLine();
+                    LinkedList<string> messages = mUsersMessages[user];
+                    StringBuilder message = new StringBuilder();
+                    foreach (string s in messages)
+                    {
+                        message.Append(s);
+                        message.AppendLine();
+                    }
+                    mUsersMessages.Remove(user);
+                    return message.ToString();
                 }
-                mUsersMessages.Remove(user);
-                return message.ToString();
             }
 
             return "";
