@@ -15,6 +15,7 @@ namespace VdsBroker
         protected override void ExecuteVdsBrokerCommand()
         {
             infoReturn = Broker.getCapabilities();
+            ProceedProxyReturnValue();
             VDSReturnValue.ReturnValue = GetBondingOptions(
                 infoReturn.mInfo);
             VDSReturnValue.Succeeded = true;
