@@ -169,13 +169,13 @@ namespace VdcBLL
                 switch (ActionState)
                 {
                     case CommandActionState.EXECUTE:
-                        return Succeeded ? AuditLogType.VM_EXPORT : AuditLogType.VM_EXPORT_FAILED;
+                        return Succeeded ? AuditLogType.USER_MERGE_SNAPSHOT : AuditLogType.USER_FAILED_MERGE_SNAPSHOT;
 
                     case CommandActionState.END_SUCCESS:
-                        return Succeeded ? AuditLogType.USER_RUN_VM_EXPORT_SUCCESSFULLY : AuditLogType.USER_RUN_VM_EXPORT_FAILED;
+                        return Succeeded ? AuditLogType.USER_MERGE_SNAPSHOT_FINISHED_SUCCESS : AuditLogType.USER_MERGE_SNAPSHOT_FINISHED_FAILURE;
 
                     default:
-                        return AuditLogType.USER_RUN_VM_EXPORT_FAILED;
+                        return AuditLogType.USER_MERGE_SNAPSHOT_FINISHED_FAILURE;
                 }
             }
         }

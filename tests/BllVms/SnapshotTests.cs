@@ -121,11 +121,15 @@ namespace Tests.BllVms
 
             // the first snapshot is merged into the images above it, which take its parent
             List<Guid> parents = DbFacade.Instance.GetSnapshotsByVmSnapshotId(first).Select(d => d.ParentId).ToList();
+            string name = DbFacade.Instance.GetSnapshotsByVmSnapshotId(first)[0].description;
+            DateTime before = DateTime.Now.AddSeconds(-1);
             VdcReturnValueBase merged = _stand.Run(VdcActionType.MergeSnapshot, new MergeSnapshotParamenters(first, null, vm));
             Assert.True(merged.Succeeded, HostTests.Why(merged));
             Assert.Equal(VMStatus.Down, VmStand.WaitFor(vm, VMStatus.Down));
             Assert.Empty(DbFacade.Instance.GetSnapshotsByVmSnapshotId(first));
             Assert.Equal(parents.OrderBy(g => g), DbFacade.Instance.GetImagesByVmGuid(vm).Select(d => d.ParentId).OrderBy(g => g));
+            // the audit log records the merge, by the name the snapshot's images carry
+            Assert.Contains(DbFacade.Instance.GetAuditLogLaterThenDate(before), l => l.vm_id == vm && l.log_type == AuditLogType.USER_MERGE_SNAPSHOT && l.message.Contains("snapshot " + name + ","));
         }
     }
 }
