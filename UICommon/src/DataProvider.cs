@@ -1850,8 +1850,8 @@ namespace UI.Common
                 }
                 else
                 {
-                    //The itn/iface name is the name of the vlan's parent.
-                    defaultInterfaceName = vlanParent.name;
+                    //The itn/iface name is the name of the vlan's parent (none when no parent is found).
+                    defaultInterfaceName = vlanParent != null ? vlanParent.name : null;
                 }
             }
 

@@ -88,6 +88,33 @@ namespace Tests.UICommon
             });
         }
 
+        /// <summary>
+        /// The Edit Management Network dialog's interfaces (as HostInterfaceListModel asks for them)
+        /// for a VLAN whose NIC (eth7) is not among the host's interfaces: no parent, so none preselected.
+        /// </summary>
+        [Fact]
+        public void EditNetworkOnAVlanOfANicTheHostDoesNotListPreselectsNoInterface()
+        {
+            _session.Run(() =>
+            {
+                UpDataCentre stand = UpDataCentre.Get();
+                interface_dynamic vlan = new interface_dynamic { id = Guid.NewGuid(), name = "eth7.100", vlan_id = 100, vds_id = stand.Host };
+                DbFacade.Instance.addVdsInterface(vlan);
+                try
+                {
+                    Interface nic = DbFacade.Instance.getInterfacesByVdsId(stand.Host).Single(i => i.name == vlan.name);
+                    string defaultInterfaceName;
+                    IEnumerable<Interface> options = DataProvider.GetInterfaceOptionsForEditNetwork(nic, null, stand.Host, out defaultInterfaceName);
+                    Assert.Contains(options, i => i.name == "eth1");
+                    Assert.Null(defaultInterfaceName);
+                }
+                finally
+                {
+                    DbFacade.Instance.RemoveVdsInterfaceById(vlan.id);
+                }
+            });
+        }
+
         [Fact]
         public void NewServerVmFromBlankRefusesAnEmptyNameThenAddsTheVm()
         {
