@@ -265,13 +265,13 @@ namespace VdcFrontend
 
         /// <summary>
         /// In WCF mode a user counts as logged in when the channel for the current login style
-        /// exists. Without WCF this always returns true.
+        /// exists. Without WCF (local backend or the "Remoting" configuration) this always returns true.
         /// </summary>
         public static bool IsUserLoggedIn
         {
             get
             {
-                if (Config.GetValue<bool>(ConfigValues.RemoteBackend))
+                if (Config.GetValue<bool>(ConfigValues.RemoteBackend) && Config.GetValue<string>(ConfigValues.RemoteInterface) != "Remoting")
                 {
                     // Failed logins, logoff and channel faults all null these properties, so they
                     // are what this check relies on.

@@ -95,6 +95,41 @@ namespace Tests.VdcFrontend
             }
         }
 
+        // Runs in the client domain: a password login, then a query (the Remoting configuration).
+        static void LoginAndQuery()
+        {
+            Frontend.InitEventsHandler(new Recorder());
+            Frontend.Login("admin", "admin", "vdc.local");
+            VdcQueryReturnValue tags = Frontend.RunQuery(VdcQueryType.GetAllTags, new VdcQueryParametersBase());
+            AppDomain.CurrentDomain.SetData("result", tags == null ? "none" : "refused");
+            AppDomain.CurrentDomain.SetData("messages", string.Join("|", Recorder.Messages));
+        }
+
+        [Fact]
+        public void OverRemoting_AQueryIsSentToTheRemotingBackend_NotRefusedAsNotLoggedIn()
+        {
+            // RemoteUri names a free port where no remoting backend listens: the query is handed to the
+            // remoting proxy and its failure is reported as a closed connection, not refused as not logged in.
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            AppDomain client = ServiceDomain.ClientDomain("FrontendRemoting",
+                new[] { "RemoteBackend", "true", "RemoteInterface", "Remoting", "RemoteUri", "tcp://127.0.0.1:" + port + "/Backend" }, null);
+            string config = client.SetupInformation.ConfigurationFile;
+            try
+            {
+                client.DoCallBack(LoginAndQuery);
+                Assert.Equal("none", client.GetData("result"));
+                Assert.StartsWith("closed: ", (string)client.GetData("messages"));
+            }
+            finally
+            {
+                AppDomain.Unload(client);
+                System.IO.File.Delete(config);
+            }
+        }
+
         [Fact]
         public void LocalMode_LoadsVdcBllByName_AndItAnswersAPublicQuery()
         {
