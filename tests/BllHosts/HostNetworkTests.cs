@@ -108,6 +108,8 @@ namespace Tests.BllHosts
                 List<Interface> nics = (List<Interface>)Backend.Instance.RunQuery(VdcQueryType.GetVdsInterfacesByVdsId, new GetVdsByVdsIdParameters(id)).ReturnValue;
                 Assert.Equal(net.name, nics.Single(i => i.name == "bond0").network_name);
                 Assert.Equal(new[] { "bond0", "bond0" }, DbFacade.Instance.getInterfacesByVdsId(id).Where(i => i.name == "eth1" || i.name == "eth2").Select(i => i.bond_name));
+                // the bond's options are read from the host's capabilities (the stand-in reports none)
+                Assert.True(Backend.Instance.RunQuery(VdcQueryType.GetVdsBondingOptions, new GetVdsBondingOptionsQueryParameters(id, "bond0")).Succeeded);
 
                 VdcReturnValueBase again = Run(VdcActionType.AddBond, new AddBondParameters(id, "bond1", net, new[] { "eth1", "eth2" }));
                 Assert.Contains(VdcBllMessages.SLAVE_ALREADY_ATTACHED_TO_BOND.ToString(), again.CanDoActionMessages);

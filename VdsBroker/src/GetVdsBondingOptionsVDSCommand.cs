@@ -6,9 +6,9 @@ namespace VdsBroker
     /// Reads the host's capabilities and maps each bond name to its configured bonding options
     /// string.
     /// </summary>
-    internal class GetBondingOptionsVDSCommand : InfoVdsBrokerCommand
+    internal class GetVdsBondingOptionsVDSCommand : InfoVdsBrokerCommand
     {
-        internal GetBondingOptionsVDSCommand(VdcCommon.VDSCommands.VdsIdAndVdsVDSCommandParametersBase parameters)
+        internal GetVdsBondingOptionsVDSCommand(VdcCommon.VDSCommands.VdsIdAndVdsVDSCommandParametersBase parameters)
             : base(parameters)
         { }
 
